@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace CoreSystem
+{
+    [DisallowMultipleComponent]
+    public class ListObjectCreator : MonoBehaviour
+    {
+        public ListObjectCreator()
+        {
+        }
+    }
+}

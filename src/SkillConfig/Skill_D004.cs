@@ -1,0 +1,75 @@
+namespace SkillConfig
+{
+    using System;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Adds power to the user's division's CalcD004 at battle start.
+    /// </summary>
+    [Serializable, SkillClassSetup]
+    public class Skill_D004 : SkillBase
+    {
+        /// <summary>
+        /// The init timing means this is meant to run once, at battle start.
+        /// </summary>
+        public override void setInfo()
+        {
+            //スキル名称
+            this.name = "戦意高揚";
+            //スキルＩＤ
+            this.id = "D004";
+            //スキルタイプ
+            this.type = SkillType.InitPassive;
+            //スキルモード
+            this.mode = SkillMode.Skill;
+            //　威力
+            this.power = 0;
+            //個人スキル階級
+            this.hierarchy = this.Hierarchy;
+            //　発動タイミング
+            this.timing = SkillTiming.初期化;
+            //　スキル解説文
+            this.comment = "戦闘開始時に、スキル性能値分、フォース値増加させる。";
+            //　効果持続回数
+            this.count = SkillBase.MAXCOUNT;
+            //　スキル発動支配条件
+            this.dominion = -1;
+            //　スキル対象の番号
+            this.index = -1;
+        }
+
+        /// <summary>
+        /// Copies the four battle values from dat.
+        /// </summary>
+        public override void LoadSet(object dat)
+        {
+            SkillBase base2 = (SkillBase)dat;
+            this.power = base2.power;
+            this.count = base2.count;
+            this.dominion = base2.dominion;
+            this.index = base2.index;
+        }
+
+        /// <summary>
+        /// Full type name, so a saved record can be matched back to this subclass.
+        /// </summary>
+        public override string GetTypeName()
+        {
+            System.Type type = base.GetType();
+            return type.FullName;
+        }
+
+        /// <summary>
+        /// Accumulates with +=, so several holders stack their power.
+        /// </summary>
+        public override List<string> execCalac()
+        {
+            if (this.execActive)
+            {
+                // Writes to the user's own division, divFrom.
+                this.divFrom.battle.CalcD004 += this.power;
+            }
+            return null;
+        }
+    }
+}

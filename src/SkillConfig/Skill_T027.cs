@@ -1,0 +1,99 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using TacticsCore;
+
+namespace SkillConfig
+{
+	/// <summary>
+	/// Passive support skill that adds the supporting unit's intelligence to each living front-line
+	/// unit of its own division, whatever the timing.
+	/// </summary>
+	[System.Serializable]
+	[SkillClassSetup]
+	/// <summary>
+	/// 知力布陣Ｂ：前軍
+	/// </summary>
+	public class Skill_T027 : SkillBase
+	{
+		public Skill_T027()
+		{
+		}
+		/// <summary>
+		/// 継承先でこのメソッドを実装しないと正常に動作しません
+		/// </summary>
+		public override void setInfo()
+		{
+			this.id = "T027";
+			this.type = SkillType.Passive;
+			this.mode = SkillMode.Skill;
+			this.name = "知力布陣Ｂ";
+			this.power = 0;
+			this.hierarchy = Hierarchy;
+			this.timing = SkillTiming.オール;
+			this.comment = "前線師団に知力布陣の能力支援を行う";
+			this.count = SkillBase.MAXCOUNT;
+			this.dominion = -1;
+			this.index = -1;
+		}
+
+		/// <summary>
+		/// 作成済みSkillを複製する
+		/// </summary>
+		/// <param name="dat"></param>
+		public override void LoadSet(object dat)
+		{
+			SkillBase src = (SkillBase)dat;
+
+			this.power = src.power;
+			this.count = src.count;
+			this.dominion = src.dominion;
+			this.index = src.index;
+
+		}
+		/// <summary>
+		/// タイプ名を返す
+		/// </summary>
+		/// <returns></returns>
+		public override string GetTypeName()
+		{
+			return this.GetType().FullName;
+		}
+
+        public override List<string> execCalac()
+        {
+            List<string> rtn = new List<string>();
+			if (execActive)
+			{
+				this.divFrom.battle.trick.SetAbility(divFrom);
+
+				GetBattleCalcObj();
+				if (trickDiv > -1 && trickDiv < divFrom.battle.trickAbility.Count)
+				{
+					// WIS_T is truncated toward zero, so with power 0 and WIS_T 37.8 each unit
+					// gains 37.
+					int calcpower = this.power + (int)(this.divFrom.battle.trick.assist[trickDiv].WIS_T);
+					for (int i = 0; i < this.divFrom.divs.Length; i++)
+					{
+						if (this.divFrom.CheckAlive(i))
+						{
+							// The bonus is added, not assigned, so several skills writing this
+							// value stack.
+							this.divFrom.unit[i].battle.CalcL034 += calcpower;
+						}
+					}
+				}
+				// Reset on every run so a later call cannot reuse an index that GetBattleCalcObj
+				// did not set again.
+				trickDiv = -1;
+			}
+			// Always returns an empty list.
+			return rtn;
+
+		}
+
+	}
+}

@@ -1,0 +1,90 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using TacticsCore;
+using KingForces;
+
+namespace SkillConfig
+{
+	/// <summary>
+	/// Initialization-timing skill that adds the supporting unit's intelligence to CalcD001 of the
+	/// opposing division as a whole.
+	/// </summary>
+	[System.Serializable]
+	[SkillClassSetup]
+	/// <summary>
+	/// 城壁崩しＦ：前軍
+	/// </summary>
+	public class Skill_T040 : SkillBase
+	{
+		public Skill_T040()
+		{
+		}
+		/// <summary>
+		/// 継承先でこのメソッドを実装しないと正常に動作しません
+		/// </summary>
+		public override void setInfo()
+		{
+			this.id = "T040";
+			this.type = SkillType.Passive;
+			this.mode = SkillMode.Skill;
+			this.name = "城壁崩しＦ";
+			this.power = 0;
+			this.hierarchy = Hierarchy;
+			this.timing = SkillTiming.初期化;
+			this.comment = "攻撃師団に城壁崩しを追加する";
+			this.count = SkillBase.MAXCOUNT;
+			this.dominion = -1;
+			this.index = -1;
+		}
+
+		/// <summary>
+		/// 作成済みSkillを複製する
+		/// </summary>
+		/// <param name="dat"></param>
+		public override void LoadSet(object dat)
+		{
+			SkillBase src = (SkillBase)dat;
+
+			this.power = src.power;
+			this.count = src.count;
+			this.dominion = src.dominion;
+			this.index = src.index;
+
+		}
+		/// <summary>
+		/// タイプ名を返す
+		/// </summary>
+		/// <returns></returns>
+		public override string GetTypeName()
+		{
+			return this.GetType().FullName;
+		}
+
+        public override List<string> execCalac()
+        {
+            List<string> rtn = new List<string>();
+			if (execActive)
+			{
+				this.divFrom.battle.trick.SetAbility(divFrom);
+
+				GetBattleCalcObj();
+				if (trickDiv > -1 && trickDiv < divFrom.battle.trickAbility.Count)
+				{
+					// Truncated to int, so power 0 and WIS_T 22.6 give 22.
+					int calcpower = this.power + (int)(this.divFrom.battle.trick.assist[trickDiv].WIS_T);
+					// This writes to divTo, the opposing division, and not to its units; the value
+					// is added.
+					divTo.battle.CalcD001 += calcpower;
+				}
+				// Reset so the index is not reused on the next call.
+				trickDiv = -1;
+			}
+			return rtn;
+		}
+
+	}
+}

@@ -1,0 +1,93 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using TacticsCore;
+
+namespace SkillConfig
+{
+	/// <summary>
+	/// Initialization-timing skill that gives skill G004 to each living unit of the own division;
+	/// intelligence is not used.
+	/// </summary>
+	[System.Serializable]
+	[SkillClassSetup]
+	/// <summary>
+	/// 削減治療Ｐ：前軍
+	/// </summary>
+	public class Skill_T047 : SkillBase
+	{
+		public Skill_T047()
+		{
+		}
+		/// <summary>
+		/// 継承先でこのメソッドを実装しないと正常に動作しません
+		/// </summary>
+		public override void setInfo()
+		{
+			this.id = "T047";
+			this.type = SkillType.Passive;
+			this.mode = SkillMode.Skill;
+			this.name = "削減治療Ｐ";
+			this.power = 0;
+			this.hierarchy = Hierarchy;
+			this.timing = SkillTiming.初期化;
+			this.comment = "攻撃師団に削減治療を追加する";
+			this.count = SkillBase.MAXCOUNT;
+			this.dominion = -1;
+			this.index = -1;
+		}
+
+		/// <summary>
+		/// 作成済みSkillを複製する
+		/// </summary>
+		/// <param name="dat"></param>
+		public override void LoadSet(object dat)
+		{
+			SkillBase src = (SkillBase)dat;
+
+			this.power = src.power;
+			this.count = src.count;
+			this.dominion = src.dominion;
+			this.index = src.index;
+
+		}
+		/// <summary>
+		/// タイプ名を返す
+		/// </summary>
+		/// <returns></returns>
+		public override string GetTypeName()
+		{
+			return this.GetType().FullName;
+		}
+
+        public override List<string> execCalac()
+        {
+            List<string> rtn = new List<string>();
+			if (execActive)
+			{
+				this.divFrom.battle.trick.SetAbility(divFrom);
+
+				GetBattleCalcObj();
+				if (trickDiv > -1 && trickDiv < divFrom.battle.trickAbility.Count)
+				{
+					// The index check only gates the effect; no assist values are read.
+					for (int i = 0; i < divFrom.divs.Length; i++)
+					{
+						if (divFrom.CheckAlive(i))
+						{
+							// Only units alive when this runs receive the skill.
+							divFrom.unit[i].skills.AddSkillsId("G004");
+						}
+					}
+				}
+				// Cleared so the next call requires a fresh valid index.
+				trickDiv = -1;
+			}
+			return rtn;
+		}
+
+	}
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Ionic.Zlib;
+using GameDataEditor;
+using DataKey = GameDataEditor.DataStructureManager.JsonDataKey;
+namespace SkillConfig
+{
+    /// <summary>
+    /// Intelligence debuff on divTo, written to slot 3 of tacticsStatusMinus.
+    /// </summary>
+    [Serializable]
+    [SkillClassSetup]
+    public class Skill_TCS097 : SkillBase
+    {
+        public Skill_TCS097()
+            : base()
+        {
+        }
+        public override void setInfo()
+        {
+            id = "TCS097";
+            type = SkillType.Active;
+            mode = SkillMode.Skill;
+            name = "知力弱化";
+            power = 0;
+            hierarchy = Hierarchy;
+            timing = SkillTiming.チャージ後即発動;
+            comment = "対象陣営の知力値を威力値分％分減少させる。";
+            count = MAXCOUNT;
+            dominion = -1;
+            index = -1;
+        }
+
+        /// <summary>
+        /// The argument must be a SkillBase, or the cast throws.
+        /// </summary>
+        public override void LoadSet(object dat)
+        {
+            SkillBase data = (SkillBase)dat;
+            power = data.power;
+            count = data.count;
+            dominion = data.dominion;
+            index = data.index;
+        }
+
+        public override string GetTypeName()
+        {
+            return this.GetType().FullName;
+        }
+
+        public override List<string> execCalac()
+        {
+            List<string> ret = new List<string>();
+            if (execActive == true)
+            {
+                // Keeps the larger of the existing value and power; debuffs never stack.
+                divTo.battle.tacticsStatusMinus[3] = divTo.battle.tacticsStatusMinus[3] < power ? power : divTo.battle.tacticsStatusMinus[3];
+                // "Status" signals the caller to recalculate stats.
+                ret.Add("Status");
+            }
+            return ret;
+        }
+    }
+}
