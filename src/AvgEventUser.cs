@@ -14,6 +14,20 @@ using AvgSystem;
 public class AvgEventUser : coreEventClassBase
 {
 	/// <summary>
+	/// 戻り値：preEvent.label[0] へ飛ぶ
+	/// </summary>
+	public const int PASS = 0;
+	/// <summary>
+	/// 戻り値：飛ばずに次へ
+	/// </summary>
+	public const int NEXT = -1;
+
+	/// <summary>
+	/// CalacComparison の結果。Error は不成立
+	/// </summary>
+	public enum CompResult { Error = -1, Evaluation = 0, Equal, NotEqual, GreaterEqual, LessEqual, Greater, Less }
+
+	/// <summary>
 	/// avgViewControl  オブジェクトの最上位要素
 	/// </summary>
 	avgViewControlRoot m_cuts;

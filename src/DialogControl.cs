@@ -125,7 +125,7 @@ public class DialogControl : ControlBase
         return( ( DialogQueue.Count > 0 ) || isShow );
     }
 
-    public void QueueDialogSwitch( string t, UnityAction<bool> c, Mode m, bool b, ControlBase cb )
+    public void QueueDialogSwitch( string t, UnityAction<bool> c, Mode m, bool b, ControlBase cb = null )
     {
         if ( b )
         {
@@ -157,7 +157,7 @@ public class DialogControl : ControlBase
         Debug.Log(string.Format("QueueDialog( {0},{1},{2},{3} )= {4}", isShow, t, c, m, DialogQueue.Count));
     }
 
-    public void QueueDialog(string t, UnityAction<bool> c, float o )
+    public void QueueDialog(string t, UnityAction<bool> c, float o = 0f )
     {
         isDialog = true;
         DialogQueue.Enqueue(new DialogQueueData(t, c, Mode.Info, o, null));

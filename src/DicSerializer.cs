@@ -59,6 +59,13 @@ public class DicSerializer<T>
 			return m_Dic [n]; 
 		}
 		set {
+			DicList d = m_flg.Find (a => a.name.Equals (n));
+			if (d == null) {
+				d = new DicList ();
+				d.name = n;
+				m_flg.Add (d);
+			}
+			d.value = (T)value;
 			DicUpdate ();
 		}
 	}

@@ -7,7 +7,7 @@ using CoreSystem;
 /// Side panel that shows the stats, cost and attached skills of one item. A null item hides the
 /// panel.
 /// </summary>
-public class EquiplistInfoHandler : ComponentsBase,ICallUpdareDraw {
+public class EquiplistInfoHandler : ComponentsBase,ICallUpdareDraw,IShowInfo {
 	[SerializeField] [SetComponent("panel/name")] valueControl _name = null;
 	[SerializeField] [SetComponent("panel/comment")] valueControl _comment = null;
 	[SerializeField] [SetComponent("panel/sta2/special")] valueControl _special = null;
@@ -91,5 +91,9 @@ public class EquiplistInfoHandler : ComponentsBase,ICallUpdareDraw {
 		// The cast throws if the object is not an ItemDataSet. A null passes through and hides the
 		// panel.
 		DrawData((DataSet.ItemDataSet)u);
+	}
+
+	public void InfomationDrawData(){
+		DrawData(_datas);
 	}
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using UnityEngine.SceneManagement;
 using CoreSystem;
+using AvgSystem;
 
 /// <summary>
 /// Main extras menu; switches off in _switch force their toggle on instead of listing it.

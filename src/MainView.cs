@@ -6,7 +6,6 @@ using DG.Tweening;
 
 using DataSet;
 
-using SaveLibrary;
 using RootManagers;
 
 public class MainView : ViewBase {

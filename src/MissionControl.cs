@@ -6,7 +6,6 @@ using RootManagers;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Conditions = CoreSystem.ConditionsT<DataSet.MissionDataSet>;
 
 
 // ミッション用コントロール

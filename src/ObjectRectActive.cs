@@ -8,6 +8,7 @@ using UnityEngine.EventSystems;
 public interface IObjectRectActiveReciever : IEventSystemHandler
 {
     void UpdatePositionActive(Vector2 p);
+    void SetScreenFoucas(RectTransform target);
 }
 
 /// <summary>

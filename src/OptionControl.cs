@@ -249,6 +249,7 @@ public class OptionControl : ControlBase
     public override void OnClose()
     {
         isShow = false;
+        StartCoroutine(this.SaveSystemDatas());
         StartCoroutine(this.HideMotion());
 
     }

@@ -273,7 +273,7 @@ public class SaveLoadControl : ControlBase
                             {
                                 _enableLoading = true;
 
-                                dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quicksaved"), userSaveExecCallback, 0);
+                                dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quicksaved"), userSaveExecCallback, 0f);
                             }
                         }
                         , DialogControl.Mode.YesNo);
@@ -291,7 +291,7 @@ public class SaveLoadControl : ControlBase
                         {
                             _enableLoading = true;
 
-                            dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quickloaded"), userLoadExecCallback, 0);
+                            dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quickloaded"), userLoadExecCallback, 0f);
                         }
                     }
                     , DialogControl.Mode.YesNo);
@@ -319,7 +319,7 @@ public class SaveLoadControl : ControlBase
 
                 if (GetSaveNumber(m_isProcessNumber) > 100) break;
                 {
-                    dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quicksaved"), userSaveExecCallback, 0);
+                    dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quicksaved"), userSaveExecCallback, 0f);
                 }
 
                 break;
@@ -327,7 +327,7 @@ public class SaveLoadControl : ControlBase
             case ModeType.Load:
                 if (dataList[GetSaveNumber(m_isProcessNumber)] == null) return;
                 {
-                    dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quickloaded"), userLoadExecCallback, 0);
+                    dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quickloaded"), userLoadExecCallback, 0f);
                 }
 
                 break;
@@ -378,13 +378,13 @@ public class SaveLoadControl : ControlBase
             {
                 if (b)
                 {
-                    dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quicksaved"), OnQuickSaveShowCallbackExec, 0);
+                    dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quicksaved"), OnQuickSaveShowCallbackExec, 0f);
                 }
             }
             , DialogControl.Mode.YesNo, obj);
         }
         else {
-            dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quicksaved"), OnQuickSaveShowCallbackExec, 0);
+            dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quicksaved"), OnQuickSaveShowCallbackExec, 0f);
         }
 
     }
@@ -420,14 +420,14 @@ public class SaveLoadControl : ControlBase
             {
                 if (b)
                 {
-                    dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quickloaded"), OnQuickLoadCallback, 0);
+                    dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quickloaded"), OnQuickLoadCallback, 0f);
                 }
             }
              , DialogControl.Mode.YesNo,obj);
         }
         else
         {
-            dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quickloaded"), OnQuickLoadCallback, 0);
+            dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quickloaded"), OnQuickLoadCallback, 0f);
         }
         return true;
     }

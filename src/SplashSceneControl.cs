@@ -3,7 +3,6 @@ using DG.Tweening;
 using RootManagers;
 using System.Collections;
 using UnityEngine;
-using UnityEngine.Diagnostics;
 using UnityEngine.UI;
 
 /// <summary>

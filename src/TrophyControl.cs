@@ -24,7 +24,7 @@ public class TrophyControl : ControlBase {
 	}
 	
 	public void OnReturnTitle(CoreSystem.coreButtonEventData ev){
-		CoreSystem.CoreModalControl.Instance.restorModalEvent(()=>{
+		CoreModalControl.Instance.restorModalEvent(()=>{
 			RootManagers.RootManager.OnReturnTitle();
 		});
 	}
@@ -54,12 +54,12 @@ public class TrophyControl : ControlBase {
 	}
 	public override void OnAddModal()
 	{
-		CoreSystem.CoreModalControl.Instance.activeModal(this.gameObject);
+		CoreModalControl.Instance.activeModal(this.gameObject);
 	}
 
 	//右クリック
 	public override void OnRightClick(){
-		CoreSystem.CoreModalControl.ExecuteEventClick("TrophyCanvas/Panel/Toggle4");
+		CoreModalControl.ExecuteEventClick("TrophyCanvas/Panel/Toggle4");
 	}
 	//トロフィーアニメ
 	IEnumerator ShowMotion(){

@@ -52,11 +52,11 @@ public class ViewController : ViewBase
         Transform targetTrans = divi[targetDivi].transform.Find("unit" + targetUnit).transform;
         if (Random.Range(0, 2) == 0)
         {
-            fontPrefab.GetComponent<Text>().font = recovery;
+            damages.GetComponent<Text>().font = recovery;
         }
         else
         {
-            fontPrefab.GetComponent<Text>().font = damage;
+            damages.GetComponent<Text>().font = damage;
         }
         
         RectTransform canvasRect = HUD.GetComponent<RectTransform>();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using cs;
 
 /// <summary>
 /// Modal info screen showing cleared missions, unit rankings and mission info together.

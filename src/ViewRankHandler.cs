@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using cs;
 using CoreSystem;
 
 public class ViewRankHandler : ComponentsBase

@@ -45,9 +45,9 @@ public class defaultRootClass : RootManagerEvent {
 	public int onBatStarter(){return 0;}
 	public int onTopStarter(){return 0;}
 	public int SetMovieStarter(){
-		// Expects three options: movie name, duration parsed as a float, and mode; float.Parse
-		// throws on malformed text.
-		if(m_option.Length > 0 && m_option[0] != string.Empty && m_option[1] != string.Empty){
+		// Expects three options: movie name, duration parsed as a float, and mode; without a name
+		// and a duration nothing is set. float.Parse throws on malformed text.
+		if(!string.IsNullOrEmpty(m_option[0]) && !string.IsNullOrEmpty(m_option[1])){
 			moviePlayControl.movieName = m_option[0];
 			moviePlayControl.duration = float.Parse(m_option[1]);
 			moviePlayControl.mode = m_option[2];
@@ -55,7 +55,7 @@ public class defaultRootClass : RootManagerEvent {
 		return 0;
 	}
 	public int SetSplashSceneStarter(){
-		if(m_option.Length > 0 && m_option[0] != string.Empty && m_option[1] != string.Empty){
+		if(!string.IsNullOrEmpty(m_option[0]) && !string.IsNullOrEmpty(m_option[1])){
 			SplashSceneControl.imageFile = m_option[0];
 			SplashSceneControl.duration = float.Parse(m_option[1]);
 			SplashSceneControl.soundFile = m_option[2];

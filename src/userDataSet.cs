@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using DataSet;
+using AvgSystem;
 
 [System.Serializable]
 public class userDataSet

@@ -251,7 +251,7 @@ namespace AvgSystem
                     if (stage.audio.voice.CheckStop()) {
                         CoreSystem.SoundManager5.Instance.StopVoice();
                     }
-                    else if (stage.audio.voice.isEmpty()) {
+                    else if (!stage.audio.voice.isEmpty()) {
                         if (GetVolPlayVoice(stage.audio.voice.file))
                         {
                             // A "next" voice keeps playing over the following cut. It only starts
@@ -391,8 +391,6 @@ namespace AvgSystem
                 // The jump label is stored before onCutsEnd so that cutsNext seeks to it.
                 controlData.jumplabel = enableSelectors[n].jumplabel;
 
-                // onCutsEnd increments indexNum again after this.
-                controlData.indexNum++;
                 if (stage.preEvent != null)
                 {
                     // The Select event receives the chosen index n, which the event's testMode can
@@ -544,7 +542,7 @@ namespace AvgSystem
 
             for (int i = 0; i < stage.audio.sound.Count; i++)
             {
-                if (stage.audio.sound[i].isEmpty())
+                if (!stage.audio.sound[i].isEmpty())
                 {
                     if (stage.audio.sound[i].CheckStop())
                     {
@@ -571,9 +569,9 @@ namespace AvgSystem
                     }
                 }
             }
-            // Only when isEmpty() returns true is the ambient track played or stopped by its own
-            // data. Otherwise it is always stopped.
-            if (stage.audio.atoms.isEmpty()) {
+            // With a file set, the ambient track is played or stopped by its own data. Otherwise it
+            // is always stopped.
+            if (!stage.audio.atoms.isEmpty()) {
                 if (stage.audio.atoms.CheckStop())
                 {
                     CoreSystem.SoundManager5.Instance.StopAtoms();

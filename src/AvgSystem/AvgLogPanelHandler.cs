@@ -6,8 +6,6 @@ using DG.Tweening;
 
 namespace AvgSystem
 {
-    using LittleShop;
-
     public class AvgLogPanelHandler : ComponentsBase
     {
 

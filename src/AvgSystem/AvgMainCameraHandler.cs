@@ -5,9 +5,6 @@ using UnityStandardAssets.ImageEffects;
 
 namespace AvgSystem
 {
-    using LittleShop;
-    using Common;
-
     public class AvgMainCameraHandler : ComponentsBase
     {
         public float zz = 0;

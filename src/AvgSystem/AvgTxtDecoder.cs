@@ -618,14 +618,14 @@ namespace AvgSystem
 							dataload.lights.spotL.color = new ColorSerializer (vec [0], vec [1], vec [2], 1f);
 						}
 						if (tinobj [4] != "null" && tinobj [4] != "*") {
-							dataload.lights.point.range = float.Parse (tinobj [4]);
+							dataload.lights.spotL.range = float.Parse (tinobj [4]);
 						}
 						if (tinobj [5] != "null" && tinobj [5] != "*") {
 							vec = getXparse (tinobj [5]);
 							dataload.lights.spotL.rotation = new Vector3Serializer (vec [0], vec [1], vec [2]);
 						}
 						if (tinobj [6] != "null" && tinobj [6] != "*") {
-							dataload.lights.point.angle = float.Parse (tinobj [6]);
+							dataload.lights.spotL.angle = float.Parse (tinobj [6]);
 						}
 					}
 					break;
@@ -645,14 +645,14 @@ namespace AvgSystem
 							dataload.lights.spotR.color = new ColorSerializer (vec [0], vec [1], vec [2], 1f);
 						}
 						if (tinobj [4] != "null" && tinobj [4] != "*") {
-							dataload.lights.point.range = float.Parse (tinobj [4]);
+							dataload.lights.spotR.range = float.Parse (tinobj [4]);
 						}
 						if (tinobj [5] != "null" && tinobj [5] != "*") {
 							vec = getXparse (tinobj [5]);
 							dataload.lights.spotR.rotation = new Vector3Serializer (vec [0], vec [1], vec [2]);
 						}
 						if (tinobj [6] != "null" && tinobj [6] != "*") {
-							dataload.lights.point.angle = float.Parse (tinobj [6]);
+							dataload.lights.spotR.angle = float.Parse (tinobj [6]);
 						}
 					}
 					break;

@@ -130,7 +130,7 @@ namespace AvgSystem
 
 				if (line.IndexOf("LINE") != -1 && packedline.Count == 0)
 				{
-					arr = new string[2];
+					arr = line.Trim().Split(' ');
 					string key = arr[1].Trim();
 					packedline.Add(key);
 					continue;

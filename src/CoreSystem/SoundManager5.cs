@@ -457,7 +457,7 @@ namespace CoreSystem
 		// ====================================================================
 		
 		// サウンド再生(Delay付きのキーで上書き防止)
-		public void PlaySound (string n, string fn, float dl)
+		public void PlaySound (string n, string fn, float dl = 0f)
 		{
 			PlaySound (n, fn, dl, modes);
 		}
@@ -550,7 +550,7 @@ namespace CoreSystem
 		}
 		
 		// サウンド再生
-		public void PlaySystem (string n, AudioClip cp, float dl)
+		public void PlaySystem (string n, AudioClip cp, float dl = 0f)
 		{
 			PlaySystem (n, cp, dl, modes);
 		}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using CommonResource;
 using UnityEngine.UI;
 using TMPro;
 

@@ -41,6 +41,26 @@ namespace CoreSystem
 
         [SerializeField]
         protected Text m_TextTarget;
+
+        [SerializeField]
+        protected string m_text2 = string.Empty;
+        [SerializeField]
+        protected Text m_TextTarget2;
+        [SerializeField]
+        protected Image m_targetImage;
+
+        /// <summary>
+        /// 値が全部0なら m_zeroText を表示する
+        /// </summary>
+        [SerializeField]
+        protected bool m_zeroNone = false;
+        [SerializeField]
+        protected string m_zeroText = string.Empty;
+        /// <summary>
+        /// 1始まりで表示する
+        /// </summary>
+        [SerializeField]
+        protected bool plusOne = false;
 	    
         /// <summary>
         /// The display is redrawn on every enable so it reflects values set while inactive.
@@ -66,6 +86,42 @@ namespace CoreSystem
         {
             get { return m_text; }
             set { m_text = value; }
+        }
+
+        /// <summary>
+        /// 2つ目のテキスト(TextTarget2 に表示)
+        /// </summary>
+        public string text2
+        {
+            get { return m_text2; }
+            set {
+                m_text2 = value;
+                if (m_TextTarget2 != null) m_TextTarget2.text = value;
+            }
+        }
+
+        public Text TextTarget
+        {
+            get { return m_TextTarget; }
+        }
+
+        public Text TextTarget2
+        {
+            get { return m_TextTarget2; }
+        }
+
+        public Image targetImage
+        {
+            get { return m_targetImage; }
+        }
+
+        /// <summary>
+        /// テキストの色
+        /// </summary>
+        public Color color
+        {
+            get { return m_TextTarget.color; }
+            set { m_TextTarget.color = value; }
         }
 
         /// <summary>
@@ -151,6 +207,103 @@ namespace CoreSystem
             m_min2 = min2;
 
             drawValue();
+        }
+
+        /// <summary>
+        /// 値を設定して描画。
+        /// </summary>
+        public void Set(double value)
+        {
+            m_value1 = value;
+            drawValue();
+        }
+
+        /// <summary>
+        /// 値と最大値を設定して描画。
+        /// </summary>
+        public void Set(double value, double max)
+        {
+            m_value1 = value;
+            m_max1 = max;
+            drawValue();
+        }
+
+        /// <summary>
+        /// テキストを設定して描画。
+        /// </summary>
+        public void Set(string text)
+        {
+            m_text = text;
+            drawValue();
+        }
+
+        /// <summary>
+        /// 値が変わったときだけ設定して描画。
+        /// </summary>
+        public void Check(double value)
+        {
+            if (m_value1 != value)
+            {
+                Set(value);
+            }
+        }
+
+        /// <summary>
+        /// 画像の設定(Resources のパス)。
+        /// </summary>
+        public void SetImage(string fn)
+        {
+            m_targetImage.sprite = BinaryLoad.Load<Sprite>(fn);
+        }
+
+        /// <summary>
+        /// 画像の設定(複数スプライトの画像から名前で)。
+        /// </summary>
+        public void SetImage(string fp, string fn)
+        {
+            m_targetImage.sprite = BinaryLoad.LoadSpriteMultiple(fp, fn);
+        }
+
+        public void ResetImage()
+        {
+            m_targetImage.sprite = null;
+        }
+
+        public void enableImage(bool b)
+        {
+            m_targetImage.enabled = b;
+        }
+
+        public void SetActive(bool b)
+        {
+            gameObject.SetActive(b);
+        }
+
+        /// <summary>
+        /// min から max の間に収める。max が0なら上限なし。
+        /// </summary>
+        protected double GetClamp(double v, double min, double max)
+        {
+            if (max != 0 && v > max) v = max;
+            if (v < min) v = min;
+            return v;
+        }
+
+        protected int GetInt(double v)
+        {
+            return (int)v;
+        }
+
+        /// <summary>
+        /// 書式で文字列にする。書式が空なら最初の値だけ。
+        /// </summary>
+        protected string GetString(string fmt, params object[] args)
+        {
+            if (string.IsNullOrEmpty(fmt))
+            {
+                return args[0].ToString();
+            }
+            return string.Format(fmt, args);
         }
 
         /// <summary>

@@ -5,8 +5,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using CoreSystem;
-using CoreSystem.Serialization.Json;
-using CoreSystem.SaveData;
 
 namespace RootManagers
 {
@@ -569,11 +567,12 @@ namespace RootManagers
                     , null);
 
                 // A branch name in over takes priority over nextNode.id. A name not found among
-                // the outgoing nodes gives id 0. over is always cleared, so it applies to one
-                // transition only.
+                // the outgoing nodes leaves nextNode.id as it is. over is always cleared, so it
+                // applies to one transition only.
                 if (!string.IsNullOrEmpty(m_rmsav.over))
                 {
-                    m_rmsav.nextNode.id = nd.GetNodeId(m_rmsav.over);
+                    int id = nd.GetNodeId(m_rmsav.over);
+                    if (id != -1) m_rmsav.nextNode.id = id;
                 }
                 m_rmsav.over = string.Empty;
 
@@ -930,7 +929,7 @@ namespace RootManagers
 
         /// <summary>
         /// This returns the id of the first outgoing node with the given name. An unknown name
-        /// gives 0, not -1.
+        /// gives -1.
         /// </summary>
         public int GetNodeId(string name)
         {
@@ -939,7 +938,7 @@ namespace RootManagers
             {
                 return outNode[n].id;
             }
-            return 0;
+            return -1;
         }
 
         /// <summary>
@@ -1023,11 +1022,12 @@ namespace RootManagers
         public int SetGoNode(string name)
         {
             // This returns -1 only when callFunction has not yet supplied the save set and node.
-            // Otherwise nextNode.id is set from the branch name, and an unknown name gives 0.
+            // Otherwise nextNode.id is set from the branch name, and an unknown name leaves it as it is.
             if (m_savenode != null && m_node != null)
             {
                 Debug.Log("SetGoNode(" + name + ")= " + m_node.GetNodeId(name));
-                m_savenode.nextNode.id = m_node.GetNodeId(name);
+                int id = m_node.GetNodeId(name);
+                if (id != -1) m_savenode.nextNode.id = id;
                 return 0;
             }
             return -1;

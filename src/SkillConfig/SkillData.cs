@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using DataSet;
-using Enum;// スキル定数定義
 using SkillConfig;// スキル定数定義
 //----------
 using System;

@@ -4,8 +4,6 @@ using System;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using TacticsCore;
-using KingForces;
 
 namespace SkillConfig
 {

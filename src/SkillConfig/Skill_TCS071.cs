@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Ionic.Zlib;
-using GameDataEditor;
-using DataKey = GameDataEditor.DataStructureManager.JsonDataKey;
 
 
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Ionic.Zlib;
-using GameDataEditor;
-using DataKey = GameDataEditor.DataStructureManager.JsonDataKey;
 namespace SkillConfig
 {
     /// <summary>

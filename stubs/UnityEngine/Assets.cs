@@ -2,6 +2,8 @@
 // placeholders of these types, named after their path; nothing is drawn or heard.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 
 namespace UnityEngine
 {
@@ -21,6 +23,8 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		Texture2D() { }
+
+		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
 		public Texture2D(int width, int height, TextureFormat format, bool mipChain)
 		{
@@ -42,6 +46,61 @@ namespace UnityEngine
 		{
 			if (colors.Length < width * height) throw new ArgumentException("Array size must be at least width*height");
 			m_Pixels = (Color[])colors.Clone();
+		}
+
+		public bool Resize(int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+			m_Pixels = null;
+			return true;
+		}
+
+		/// <summary>The pixels as an RGBA PNG file.</summary>
+		public byte[] EncodeToPNG()
+		{
+			Color[] p = GetPixels();
+			var raw = new MemoryStream();
+			using (var z = new ZLibStream(raw, CompressionLevel.Optimal, true))
+			{
+				for (int y = height - 1; y >= 0; --y)
+				{
+					z.WriteByte(0);
+					for (int x = 0; x < width; ++x)
+					{
+						Color32 c = p[y * width + x];
+						z.Write(new[] { c.r, c.g, c.b, c.a }, 0, 4);
+					}
+				}
+			}
+			var png = new MemoryStream();
+			png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
+			byte[] ihdr = { 0, 0, 0, 0, 0, 0, 0, 0, 8, 6, 0, 0, 0 };
+			System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(new Span<byte>(ihdr, 0, 4), width);
+			System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(new Span<byte>(ihdr, 4, 4), height);
+			PngChunk(png, "IHDR", ihdr);
+			PngChunk(png, "IDAT", raw.ToArray());
+			PngChunk(png, "IEND", new byte[0]);
+			return png.ToArray();
+		}
+
+		static void PngChunk(Stream s, string type, byte[] data)
+		{
+			byte[] head = new byte[8];
+			System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(new Span<byte>(head, 0, 4), data.Length);
+			for (int i = 0; i < 4; ++i) head[4 + i] = (byte)type[i];
+			uint crc = 0xFFFFFFFFu;
+			for (int i = 4; i < 8 + data.Length; ++i)
+			{
+				crc ^= i < 8 ? head[i] : data[i - 8];
+				for (int k = 0; k < 8; ++k) crc = (crc & 1) != 0 ? 0xEDB88320u ^ (crc >> 1) : crc >> 1;
+			}
+			crc ^= 0xFFFFFFFFu;
+			byte[] tail = new byte[4];
+			System.Buffers.Binary.BinaryPrimitives.WriteUInt32BigEndian(tail, crc);
+			s.Write(head, 0, 8);
+			s.Write(data, 0, data.Length);
+			s.Write(tail, 0, 4);
 		}
 
 		public void Apply() { }
@@ -89,7 +148,7 @@ namespace UnityEngine
 		public Vector2 pivot { get; private set; }
 		public float pixelsPerUnit { get; private set; } = 100f;
 
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
 		{
 			return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit, name = texture != null ? texture.name : "" };
 		}

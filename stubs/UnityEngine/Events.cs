@@ -40,4 +40,17 @@ namespace UnityEngine.Events
 			foreach (UnityAction<T0> a in m_Calls.ToArray()) a(arg0);
 		}
 	}
+
+	[Serializable]
+	public abstract class UnityEvent<T0, T1> : UnityEventBase
+	{
+		readonly List<UnityAction<T0, T1>> m_Calls = new List<UnityAction<T0, T1>>();
+		public void AddListener(UnityAction<T0, T1> call) { m_Calls.Add(call); }
+		public void RemoveListener(UnityAction<T0, T1> call) { m_Calls.Remove(call); }
+		public void RemoveAllListeners() { m_Calls.Clear(); }
+		public void Invoke(T0 arg0, T1 arg1)
+		{
+			foreach (UnityAction<T0, T1> a in m_Calls.ToArray()) a(arg0, arg1);
+		}
+	}
 }

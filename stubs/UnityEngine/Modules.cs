@@ -166,6 +166,19 @@ namespace UnityEngine
 		}
 
 		public void Stop() { m_Playing.Clear(); }
+
+		/// <summary>The clips are art that is not here: each name has a blank clip of no length.</summary>
+		public AnimationState this[string name] { get { return new AnimationState { clip = new AnimationClip { name = name } }; } }
+	}
+
+	public sealed class AnimationClip : Object
+	{
+		public float length;
+	}
+
+	public sealed class AnimationState
+	{
+		public AnimationClip clip;
 	}
 
 	/// <summary>Nothing is emitted or drawn.</summary>

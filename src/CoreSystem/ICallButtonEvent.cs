@@ -1,0 +1,10 @@
+namespace CoreSystem
+{
+	/// <summary>
+	/// クリックを外から起こせるもの
+	/// </summary>
+	public interface ICallButtonEvent
+	{
+		void ExecuteClick();
+	}
+}

@@ -1,0 +1,839 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using SkillConfig;
+
+namespace DataSet
+{
+	/// <summary>
+	/// 師団（6枠のユニット編成）
+	/// </summary>
+	[Serializable]
+	public class DivisionData : IHealControl
+	{
+		public const int UNITMAX = 6;
+
+		public int index = -1;
+		/// <summary>
+		/// 敵師団一覧での番号
+		/// </summary>
+		public int listIndex = -1;
+		public string unique = string.Empty;
+		/// <summary>
+		/// 所属勢力
+		/// </summary>
+		public int dominion;
+		/// <summary>
+		/// 戦闘での陣営（0 自軍側 / 1 敵軍側）
+		/// </summary>
+		public int dominions;
+		public int leader = -1;
+		/// <summary>
+		/// 攻撃目標の指定
+		/// </summary>
+		public int target;
+		/// <summary>
+		/// 2 で特技を使う
+		/// </summary>
+		public int state;
+		public int force;
+		public int wall;
+		public int barrier;
+		public int progress;
+		/// <summary>
+		/// 枠ごとのユニット番号（-1 空き）
+		/// </summary>
+		public int[] divs = new int[] { -1, -1, -1, -1, -1, -1 };
+		public UnitData[] unit = new UnitData[UNITMAX];
+		[NonSerialized]
+		public int[] backUpDivs;
+		/// <summary>
+		/// 特技（リーダーのもの）
+		/// </summary>
+		public List<SkillData> trick = new List<SkillData>();
+		public TacticalData tactics = new TacticalData();
+		public EnemyDivision enemyDivision = new EnemyDivision();
+		public DivisionDataBattle battle = new DivisionDataBattle();
+		/// <summary>
+		/// 援護時の知力補正
+		/// </summary>
+		public double WIS_T;
+
+		#region Unit check
+		/// <summary>
+		/// 枠にユニットがいるか
+		/// </summary>
+		public bool CheckUnit(int i)
+		{
+			return i > -1 && i < UNITMAX && divs[i] > -1 && unit[i] != null;
+		}
+
+		/// <summary>
+		/// ユニットのいる枠の数
+		/// </summary>
+		public int CheckUnit()
+		{
+			int cnt = 0;
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckUnit(i)) cnt++;
+			}
+			return cnt;
+		}
+
+		public bool CheckAlive(int i)
+		{
+			return CheckUnit(i) && !unit[i].DEATH;
+		}
+
+		/// <summary>
+		/// 生存数
+		/// </summary>
+		public int CheckAlive()
+		{
+			int cnt = 0;
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckAlive(i)) cnt++;
+			}
+			return cnt;
+		}
+
+		public bool CheckDeath(int i)
+		{
+			return CheckUnit(i) && unit[i].DEATH;
+		}
+
+		/// <summary>
+		/// 死亡数
+		/// </summary>
+		public int CheckDeath()
+		{
+			int cnt = 0;
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckDeath(i)) cnt++;
+			}
+			return cnt;
+		}
+
+		public bool CheckAllDeath()
+		{
+			return CheckAlive() == 0;
+		}
+
+		/// <summary>
+		/// 位置 loc にいるユニットの枠（いなければ -1）
+		/// </summary>
+		public int GetDivsIndex(int loc)
+		{
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckUnit(i) && unit[i].location == loc) return i;
+			}
+			return -1;
+		}
+
+		/// <summary>
+		/// 所属ユニットが待機中なら待機中
+		/// </summary>
+		public bool IsStandby()
+		{
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckUnit(i) && unit[i].IsStandBy) return true;
+			}
+			return false;
+		}
+
+		public int HPALL
+		{
+			get
+			{
+				int hp = 0;
+				for (int i = 0; i < UNITMAX; i++)
+				{
+					if (CheckUnit(i)) hp += unit[i].hp.now;
+				}
+				return hp;
+			}
+		}
+
+		public int HPMAXALL
+		{
+			get
+			{
+				int hp = 0;
+				for (int i = 0; i < UNITMAX; i++)
+				{
+					if (CheckUnit(i)) hp += unit[i].hp.max;
+				}
+				return hp;
+			}
+		}
+
+		/// <summary>
+		/// 挑発行為（P010）を持つ生存ユニット数
+		/// </summary>
+		public int TotalP010
+		{
+			get
+			{
+				int cnt = 0;
+				for (int i = 0; i < UNITMAX; i++)
+				{
+					if (CheckAlive(i)) cnt += unit[i].battle.CalcP010;
+				}
+				return cnt;
+			}
+		}
+
+		/// <summary>
+		/// 合計 [pow, def, spd, wis, 最大HP, 現在HP]
+		/// </summary>
+		public List<int> GetStatusAll()
+		{
+			List<int> ret = HDDataSetDef.SetInitialize<int>(6, 0);
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (!CheckUnit(i)) continue;
+				List<int> st = unit[i].GetStatus();
+				for (int j = 0; j < ret.Count; j++) ret[j] += st[j];
+			}
+			return ret;
+		}
+
+		/// <summary>
+		/// [知力合計, HP合計, 最大HP合計]
+		/// </summary>
+		public List<float> GetDivsWisHPTotalHPMax()
+		{
+			List<float> ret = HDDataSetDef.SetInitialize<float>(3, 0f);
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (!CheckUnit(i)) continue;
+				ret[0] += unit[i].WIS;
+				ret[1] += unit[i].hp.now;
+				ret[2] += unit[i].hp.max;
+			}
+			return ret;
+		}
+
+		public string GetLeaderImage()
+		{
+			return CheckUnit(leader) ? unit[leader].image1[4] : string.Empty;
+		}
+
+		public SkillData GetTrick()
+		{
+			return trick.Count > 0 ? trick[0] : null;
+		}
+		#endregion
+
+		#region Heal
+		public int GetHealthCost(float per)
+		{
+			int cost = 0;
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckUnit(i)) cost += unit[i].GetHealthCost(per);
+			}
+			return cost;
+		}
+
+		public void Heal(float per)
+		{
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckUnit(i)) unit[i].Heal(per);
+			}
+		}
+		#endregion
+
+		#region Formation
+		/// <summary>
+		/// 枠 n にユニットを置く
+		/// </summary>
+		public void SetUnit(int n, UnitData ud)
+		{
+			unit[n] = ud;
+			divs[n] = ud.index;
+			ud.division = index;
+			ud.location = n;
+		}
+
+		/// <summary>
+		/// 編成画面から枠 n にユニットを置く（他師団からは抜き、同じ師団なら入れ替え）
+		/// </summary>
+		public void SetUnitPlayerEx(int n, UnitData ud)
+		{
+			int cur = Array.IndexOf(unit, ud);
+			if (cur > -1)
+			{
+				ExchangeUnit(cur, n);
+				return;
+			}
+			if (ud.division > -1)
+			{
+				GameDatas.Instance.userData.Divisions.RemovePlayerUnit(ud);
+			}
+			RemovePlayerUnit(n);
+			SetUnit(n, ud);
+			if (leader == -1)
+			{
+				leader = n;
+			}
+		}
+
+		/// <summary>
+		/// 枠 a と b を入れ替える（リーダーはユニットに付いて動く）
+		/// </summary>
+		public void ExchangeUnit(int a, int b)
+		{
+			UnitData u = unit[a];
+			unit[a] = unit[b];
+			unit[b] = u;
+			int d = divs[a];
+			divs[a] = divs[b];
+			divs[b] = d;
+			if (unit[a] != null) unit[a].location = a;
+			if (unit[b] != null) unit[b].location = b;
+			if (leader == a) leader = b;
+			else if (leader == b) leader = a;
+		}
+
+		/// <summary>
+		/// 枠 n のユニットを外す
+		/// </summary>
+		public void RemovePlayerUnit(int n)
+		{
+			if (unit[n] != null)
+			{
+				unit[n].division = -1;
+				unit[n].location = -1;
+			}
+			unit[n] = null;
+			divs[n] = -1;
+			if (leader == n)
+			{
+				leader = -1;
+			}
+		}
+
+		/// <summary>
+		/// 師団内のユニット番号 idx を idx2 に差し替える
+		/// </summary>
+		public void SwitchUnit(int idx, int idx2)
+		{
+			int n = Array.IndexOf(divs, idx);
+			if (n < 0)
+			{
+				return;
+			}
+			UnitData ud2 = GameDatas.Instance.userData.UnitData.player[idx2];
+			RemovePlayerUnit(n);
+			SetUnit(n, ud2);
+			if (leader == -1)
+			{
+				leader = n;
+			}
+		}
+
+		public void SetLeader(int n)
+		{
+			if (CheckUnit(n))
+			{
+				leader = n;
+			}
+		}
+
+		/// <summary>
+		/// 先頭のユニットをリーダーにする（いなければ -1）
+		/// </summary>
+		public void AutoLeaderSet()
+		{
+			if (CheckUnit(leader))
+			{
+				return;
+			}
+			leader = -1;
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckUnit(i))
+				{
+					leader = i;
+					break;
+				}
+			}
+		}
+		#endregion
+
+		#region Tactics
+		/// <summary>
+		/// 戦術を設定し、使用者に戦術スキルを付ける
+		/// </summary>
+		public void SetTacticsData(int user, int idx, HDDataSetDef.ENUMTACTICSDATASETTIMING timing, bool permanency, DivisionData divTo)
+		{
+			ClearTacticsData();
+			TacticsDataSet tds = GameDatas.Instance.userData.tacticsDatas[idx];
+			tactics.id = tds.id;
+			tactics.name = tds.name;
+			tactics.index = idx;
+			tactics.user = user;
+			tactics.timing = (int)timing;
+			tactics.permanency = permanency;
+			if (!CheckUnit(user))
+			{
+				return;
+			}
+			SkillBase.SkillTiming tm = (SkillBase.SkillTiming)Enum.Parse(typeof(SkillBase.SkillTiming), timing.ToString());
+			foreach (Effect ef in tds.effect)
+			{
+				SkillBase sb = unit[user].skills.AddSkillsId(ef.id, ef.power, unit[user].location, dominions);
+				if (sb != null)
+				{
+					sb.timing = tm;
+					sb.target = ef.target;
+					sb.attribute = ef.type;
+				}
+			}
+		}
+
+		/// <summary>
+		/// 戦術を外し、使用者から戦術スキルを消す
+		/// </summary>
+		public void ClearTacticsData()
+		{
+			ClearTacticsData2();
+			tactics.Init();
+		}
+
+		/// <summary>
+		/// 使用者から戦術スキルを消す
+		/// </summary>
+		public void ClearTacticsData2()
+		{
+			if (tactics.index < 0 || !CheckUnit(tactics.user))
+			{
+				return;
+			}
+			TacticsDataSet tds = GameDatas.Instance.userData.tacticsDatas[tactics.index];
+			foreach (Effect ef in tds.effect)
+			{
+				unit[tactics.user].skills.skills.Del(ef.id);
+			}
+		}
+
+		/// <summary>
+		/// 戦術による能力補正 [pow, def, spd, wis]（1.0 で等倍）
+		/// </summary>
+		public List<double> GetTacricsCorrection()
+		{
+			List<double> ret = new List<double>();
+			foreach (int st in battle.tacticsStatus)
+			{
+				ret.Add(st / 100.0);
+			}
+			return ret;
+		}
+		#endregion
+
+		#region Skill
+		/// <summary>
+		/// 生存ユニットの指定名スキルの発動数
+		/// </summary>
+		public int GetActiveSkills(params string[] names)
+		{
+			int cnt = 0;
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (!CheckAlive(i)) continue;
+				foreach (string nm in names)
+				{
+					cnt += unit[i].skills.skills.GetSkillNameActiveCount(nm);
+				}
+			}
+			return cnt;
+		}
+
+		int GetSkillIdActiveCount(string id)
+		{
+			int cnt = 0;
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckAlive(i)) cnt += unit[i].skills.skills.GetSkillIdActiveCount(id);
+			}
+			return cnt;
+		}
+
+		/// <summary>
+		/// 地形効果無効
+		/// </summary>
+		public bool CheckJ019()
+		{
+			return GetSkillIdActiveCount("J019") > 0;
+		}
+
+		/// <summary>
+		/// 闘技場（被乗算無効）
+		/// </summary>
+		public bool CheckJ020()
+		{
+			return GetSkillIdActiveCount("J020") > 0;
+		}
+
+		/// <summary>
+		/// 生存ユニットの発動中 H001 の威力合計
+		/// </summary>
+		public int GetH001()
+		{
+			int pow = 0;
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (!CheckAlive(i)) continue;
+				foreach (SkillBase sb in unit[i].skills.skills.GetSkillId("H001"))
+				{
+					if (sb.execActive) pow += sb.power;
+				}
+			}
+			return pow;
+		}
+
+		public void GetCountPassive(List<string> ids, ref List<int> counts)
+		{
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckAlive(i)) unit[i].skills.skills.GetCountPassive(ids, ref counts);
+			}
+		}
+
+		/// <summary>
+		/// 各枠の状態異常２を消す（消えた枠が true）
+		/// </summary>
+		public List<bool> DelAilment2All()
+		{
+			List<bool> ret = HDDataSetDef.SetInitialize<bool>(UNITMAX, false);
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckUnit(i)) ret[i] = unit[i].skills.skills.DelAilment2();
+			}
+			return ret;
+		}
+
+		public void SetExecActiveAll()
+		{
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckUnit(i)) unit[i].skills.skills.SetExecActiveAll();
+			}
+		}
+
+		/// <summary>
+		/// 虚状態：各ユニットの基本スキルのうち先頭 power 個を発動させない
+		/// </summary>
+		public void LockExecActiveBase(int power)
+		{
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (!CheckUnit(i)) continue;
+				List<SkillData> sbase = unit[i].unitDatas.skillBase;
+				for (int j = 0; j < power && j < sbase.Count; j++)
+				{
+					foreach (SkillBase sb in unit[i].skills.skills.GetSkillId(sbase[j].id))
+					{
+						sb.execActive = false;
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// 常時（オール）スキル
+		/// </summary>
+		public void AllTimingSkillExecCalc(DivisionData divTo)
+		{
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckAlive(i)) unit[i].skills.skills.AllTimingSkillExecCalc(this, divTo, unit[i]);
+			}
+		}
+
+		/// <summary>
+		/// 計算時スキル
+		/// </summary>
+		public void AllBattleCalcTimingSkillExecCalc()
+		{
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckAlive(i)) unit[i].skills.skills.BattleCalcTimingSkillExecCalc(this, null, unit[i]);
+			}
+		}
+
+		/// <summary>
+		/// 報酬スキル
+		/// </summary>
+		public List<string> SkillBattlePay()
+		{
+			List<string> ret = new List<string>();
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckAlive(i)) ret.AddRange(unit[i].skills.skills.BattlePaySkillExecCalc(this, null, unit[i]));
+			}
+			return ret;
+		}
+
+		/// <summary>
+		/// 資源工面（R005）の合計（最大75％）
+		/// </summary>
+		public void SkillR005ExecCalc()
+		{
+			battle.CalcR005 = 0;
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (!CheckUnit(i)) continue;
+				unit[i].battle.CalcR005 = 0;
+				unit[i].skills.skills.BattleSkillExecCalc("R005", this, null, unit[i], null);
+				battle.CalcR005 += unit[i].battle.CalcR005;
+			}
+			battle.CalcR005 = Math.Min(75, battle.CalcR005);
+		}
+
+		/// <summary>
+		/// 城壁崩し・城壁構築・バリアー・戦意高揚（D001～D004）を反映
+		/// </summary>
+		public void ExecSkillD()
+		{
+			wall += battle.CalcD002 - battle.CalcD001;
+			barrier += battle.CalcD003;
+			force += battle.CalcD004;
+		}
+
+		/// <summary>
+		/// 奇襲（Q001 − Q002）÷10 の隊列ずらし
+		/// </summary>
+		public int ExecSkillQ()
+		{
+			return Math.Max(0, battle.CalcQ001 - battle.CalcQ002) / 10;
+		}
+		#endregion
+
+		#region Battle
+		public void CreateBattle()
+		{
+			battle = new DivisionDataBattle();
+		}
+
+		public void InitDividsionField()
+		{
+			force = 0;
+			barrier = 0;
+		}
+
+		/// <summary>
+		/// 所属と位置をユニットに書く
+		/// </summary>
+		public void SetUnitDivision()
+		{
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (!CheckUnit(i)) continue;
+				unit[i].division = index;
+				unit[i].location = i;
+			}
+		}
+
+		public void BackUpDivs()
+		{
+			backUpDivs = (int[])divs.Clone();
+		}
+
+		public void SetBattleHPAll()
+		{
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckUnit(i)) unit[i].battleHP = unit[i].hp.now;
+			}
+		}
+
+		public void BTL_BackUpHPNowAll()
+		{
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckUnit(i)) unit[i].battle.HP = unit[i].hp.now;
+			}
+		}
+
+		public void HP1All()
+		{
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckUnit(i)) unit[i].hp.now = 1;
+			}
+		}
+
+		/// <summary>
+		/// 位置 loc のユニットに dmg を与える。バリアが先に受け、受けた量を返す
+		/// </summary>
+		public int SubHP(int loc, int dmg)
+		{
+			int n = GetDivsIndex(loc);
+			if (n < 0)
+			{
+				return 0;
+			}
+			int absorb = 0;
+			if (dmg > 0)
+			{
+				absorb = Math.Min(barrier, dmg);
+				barrier -= absorb;
+			}
+			unit[n].hp.now = Math.Max(0, unit[n].hp.now - (dmg - absorb));
+			return absorb;
+		}
+
+		/// <summary>
+		/// 位置 loc のユニットに dmg を与える（HPは1残る）
+		/// </summary>
+		public void Sub1HP(int loc, int dmg)
+		{
+			int n = GetDivsIndex(loc);
+			if (n < 0)
+			{
+				return;
+			}
+			unit[n].hp.now = dmg > 0 ? Math.Max(1, unit[n].hp.now - dmg) : unit[n].hp.now - dmg;
+		}
+
+		public void UnitBattleInitAll()
+		{
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckUnit(i)) unit[i].battle.Init();
+			}
+		}
+
+		public void BattleDamagesInit()
+		{
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckUnit(i)) unit[i].battle.BattleDamages = 0;
+			}
+		}
+
+		public void BTL_InitCalcL1M1N1()
+		{
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (!CheckUnit(i)) continue;
+				unit[i].battle.CalcL1 = 0;
+				unit[i].battle.CalcM1 = 0;
+				unit[i].battle.CalcN1 = 0;
+			}
+		}
+
+		/// <summary>
+		/// C・E（対術・増幅）の初期化
+		/// </summary>
+		public void BTL_InitCalcCE()
+		{
+			battle.CalcE004 = 0;
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (!CheckUnit(i)) continue;
+				UnitDataBattle b = unit[i].battle;
+				b.CalcC001 = b.CalcE001 = b.CalcE002 = b.CalcE003 = b.CalcE004 = b.CalcE005 = b.CalcE006 = 0;
+				b.CalcC001_2 = b.CalcE001_2 = b.CalcE003_2 = b.CalcE004_2 = b.CalcE005_2 = 0;
+			}
+		}
+
+		/// <summary>
+		/// 特技の援護：特技を使う（state 2）他の自軍師団を援護に付ける
+		/// </summary>
+		public void BTL_TrickInit()
+		{
+			battle.trick = new TrickData();
+			if (dominions != 0)
+			{
+				return;
+			}
+			foreach (DivisionData d in GameDatas.Instance.userData.Divisions.player)
+			{
+				if (d == null || d == this || d.state != 2 || d.GetTrick() == null) continue;
+				SkillData sd = d.GetTrick();
+				SkillBase sb = GameDatas.Instance.userData.skillList.getClassFindId(sd.id);
+				if (sb == null) continue;
+				battle.trick.assist.Add(d);
+				battle.trick.skills.AddSkill(sb, sd.power, -1, dominions);
+			}
+		}
+
+		/// <summary>
+		/// 援護の特技スキルを timing で発動（trickDiv は援護の番号）
+		/// </summary>
+		public List<string> BTL_TrickSkillExecCalc(DivisionData divTo, SkillBase.SkillTiming timing)
+		{
+			List<SkillBase> sblst;
+			return battle.trick.skills.TrickSkillExecCalc(timing, this, divTo, out sblst);
+		}
+		#endregion
+
+		[Serializable]
+		public class EnemyDivision
+		{
+			public string bg = string.Empty;
+			public string bgm = string.Empty;
+			public int dominion;
+		}
+	}
+
+	/// <summary>
+	/// 師団に設定した戦術
+	/// </summary>
+	[Serializable]
+	public class TacticalData
+	{
+		public string id = string.Empty;
+		public string name = string.Empty;
+		public int index = -1;
+		public int user = -1;
+		public int timing;
+		public bool permanency;
+
+		public void Init()
+		{
+			id = string.Empty;
+			name = string.Empty;
+			index = -1;
+			ReetUnitTacticalData();
+		}
+
+		/// <summary>
+		/// 使用者の割り当てを外す
+		/// </summary>
+		public void ReetUnitTacticalData()
+		{
+			user = -1;
+		}
+	}
+
+	/// <summary>
+	/// 特技の援護
+	/// </summary>
+	[Serializable]
+	public class TrickData
+	{
+		public List<DivisionData> assist = new List<DivisionData>();
+		public SkillsControl skills = new SkillsControl();
+	}
+
+	/// <summary>
+	/// 援護師団の能力
+	/// </summary>
+	[Serializable]
+	public class TrickAbility
+	{
+		public int pow;
+		public int hp;
+		public int wis;
+	}
+}
