@@ -116,7 +116,7 @@ public class EventBattleView : ViewBase {
 	}
 
 	public void SetBackImage(string s) {
-		_backSprite.sprite = CoreSystem.BinaryLoad.LoadSprite("advBgs/" + s, 0.5f, 0.5f, CoreSystem.BinaryLoad.LoadType.Auto, 100);
+		_backSprite.sprite = BinaryLoad.LoadSprite("advBgs/" + s, 0.5f, 0.5f, BinaryLoad.LoadType.Auto, 100);
 	}
 
 

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using DG.Tweening;
-using JsonParse;
 using UnityEngine.UI;
 using CoreSystem;
 
@@ -395,7 +394,7 @@ public class FormationControl : ControlBaseT<FormationView>
             return;
         }
         int index = _DivisionlistHandler.selectIndex;
-        if (index < 10)
+        if (index < 9)
         {
             _userData.Divisions.ExchangeUnit(index, index + 1);
             _DivisionlistHandler.coreSelectedEvent.SetSelectFoucs(PositionSide.Down);

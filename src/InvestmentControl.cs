@@ -4,7 +4,6 @@ using UnityEngine.Events;
 
 using DataSet;
 
-using SaveLibrary;
 using CoreSystem;
 
 /// <summary>

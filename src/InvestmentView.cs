@@ -5,7 +5,6 @@ using DG.Tweening;
 
 using DataSet;
 
-using SaveLibrary;
 using CoreSystem;
 public class InvestmentView : ViewStandardBase {
 	// Use this for initialization

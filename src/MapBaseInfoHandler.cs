@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using CoreSystem;
 using DataSet;
-using BinaryData;
 using DG.Tweening;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BinaryData;
 using CoreSystem;
 using DataSet;
 using UnityEngine;

@@ -5,7 +5,6 @@ using DG.Tweening;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using CoreSystem;
-using Libs;
 
 /// <summary>
 /// Map screen view. Drives open and close transitions through OnExecCue tags, moves LookTarget

@@ -6,16 +6,9 @@ using System.Collections.Generic;
 
 using CoreSystem;
 
-using SaveLibrary;
 
-using EventSystem;
 
 using RootManagers;
-using GameSystems;
-using GameControllers;
-using StageSelectSys;
-using MapSystem;
-using UnitSystem;
 using DataSet;
 
 /// <summary>

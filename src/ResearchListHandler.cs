@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using CoreSystem;
 using Conditions;
 using DataSet;
-using myClass;
 
 /// <summary>
 /// Screen for one page of the five-by-five research grid; the 25 cells are indexed row-major, so

@@ -6,8 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using CoreSystem;
-using SaveLibrary;
-using MapSystem;
 
 public class SetupView : ViewStandardBase
 {

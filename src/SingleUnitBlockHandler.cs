@@ -213,7 +213,7 @@ public class SingleUnitBlockHandler : ComponentsBase {
 		// path changes, and the name is updated after the load so the next redraw skips it.
 		if(this._Image.name != data.image1[2])
 		{
-			this._Image.sprite = DataSet.BinaryLoad.Load<Sprite>(data.image1[2], BinaryLoad.LoadType.Resources);
+			this._Image.sprite = BinaryLoad.Load<Sprite>(data.image1[2], BinaryLoad.LoadType.Resources);
 			this._Image.name = data.image1[2];
 		}
 
@@ -226,7 +226,7 @@ public class SingleUnitBlockHandler : ComponentsBase {
 				// An equipment entry with an empty name is drawn as a half-transparent black
 				// silhouette instead of full colour.
 				this._equImage[i].color = (this.data.equip[i].name == string.Empty) ? new Color(0.0f, 0.0f, 0.0f, 0.5f) : Color.white;
-				this._equImage[i].sprite = DataSet.BinaryLoad.LoadResources<Sprite>(ExValue.itemImage[this.data.equip[i].equipID]);
+				this._equImage[i].sprite = BinaryLoad.LoadResources<Sprite>(ExValue.itemImage[this.data.equip[i].equipID]);
 			}
 		}
 		
@@ -260,7 +260,7 @@ public class SingleUnitBlockHandler : ComponentsBase {
 			if(this._equImage[i] != null && this.data.equip[i].equipID != -1)
 			{
 				this._equImage[i].color = (this.data.equip[i].name == string.Empty) ? new Color(0.0f, 0.0f, 0.0f, 0.5f) : Color.white;
-				this._equImage[i].sprite = DataSet.BinaryLoad.LoadResources<Sprite>(ExValue.itemImage[this.data.equip[i].equipID]);
+				this._equImage[i].sprite = BinaryLoad.LoadResources<Sprite>(ExValue.itemImage[this.data.equip[i].equipID]);
 			}
 		}
 		

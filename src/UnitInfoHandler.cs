@@ -137,7 +137,7 @@ public class UnitInfoHandler : ComponentsBase, IShowInfo
 	/// Caches u so the parameterless overloads and the page button can redraw it. The ua argument
 	/// is not read here.
 	/// </summary>
-	public void DrawData(DataSet.UnitData u, DataSet.UnitData[] ua)
+	public void DrawData(DataSet.UnitData u, DataSet.UnitData[] ua = null)
 	{
 		this._data = u;
 

@@ -775,6 +775,11 @@ namespace BattleSystem
             ret.resultLog.Add(battleDivision[0].unique);
             ret.resultLog.Add(battleDivision[1].unique);
             ret.resultLog.Add(gamedata.baseName);
+            // The base line: dominion 1 is a player base, defended on a win and fallen on a loss;
+            // another's base is captured on a win. mapBase -1 means no base.
+            MapBaseDataSet mb = fieldMap.GetMapBase(gamedata.battleSettingData[0].mapBase);
+            if (mb != null && mb.dominion == 1) ret.basesResult = gamedata.result[0] < 0 ? "防衛" : "陥落";
+            else if (mb != null && gamedata.result[0] < 0) ret.basesResult = "占領";
 
             return ret.Encode();
         }

@@ -172,16 +172,14 @@ namespace BattleSystem
 			}
 			attack.effectA = effA;
 			attack.effectD = effD;
-			attack.soundA = string.IsNullOrEmpty (sndA) ? sndA : EffectSound.SetEffectSound (effA);
-			attack.soundD = string.IsNullOrEmpty (sndD) ? sndA : EffectSound.SetEffectSound (effA);
+			attack.soundA = string.IsNullOrEmpty (sndA) ? EffectSound.SetEffectSound (effA) : sndA;
+			attack.soundD = string.IsNullOrEmpty (sndD) ? EffectSound.SetEffectSound (effD) : sndD;
 			attack.panelAtt = pAtt == null ? new List<string>() : pAtt;
 			attack.panelDef = pDef == null ? new List<string>() : pDef;
 			attack.panelEnv = pEnv == null ? new List<string>() : pEnv;
 
-			// The script pair is dropped only when both the name and the line are null.
-			if (scnam == null && scser == null) {
-				attack.script = null;
-			} else {
+			// The script pair is left empty only when both the name and the line are null.
+			if (scnam != null || scser != null) {
 				attack.script.Add (scnam);
 				attack.script.Add (scser);
 			}

@@ -112,6 +112,7 @@ namespace BattleSystem
 		void Start()
 		{
 			battleDivision = HDDataSetDef.SetInitialize<DataSet.DivisionData>(2);
+			tags = new List<string>();
 			NewCodeList();
 			BV = GetComponent<BattleView>();
             battleStartFlg = true;

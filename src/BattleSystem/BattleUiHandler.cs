@@ -6,8 +6,6 @@ using UnityEngine.UI;
 using DataSet;
 using System.Linq;
 using UnityEngine.EventSystems;
-using Action;
-using CoreModal;
 
 namespace BattleSystem {
     public class BattleUiHandler : ComponentsBase {

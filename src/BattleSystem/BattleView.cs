@@ -1471,7 +1471,7 @@ namespace BattleSystem
                 {
                     CoreSystem.SoundManager5.Instance.PlaySound(string.Empty, "se/SE0007_tick-tock.vintage", 0f);
                 }
-                this.round.GetComponent<RoundControl>().ViewPlate(_code.plate, this.viewCamera, this.HUD, 5);
+                this.round.GetComponent<RoundControl>().ViewPlate(_code.plate, this.viewCamera, this.HUD, 5, -1);
             }
             this.EndSynchronized();
             yield break;

@@ -131,7 +131,7 @@ namespace BattleSystem
 			{
 				bn = "bgm/td13_bgm19";
 			}
-			SoundManager5.Instance.bgm.Play(bn);
+			SoundManager5.Instance.PlayBgm(bn);
 			result = _res.view;
 
 		}

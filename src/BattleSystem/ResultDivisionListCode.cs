@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace BattleSystem {
     /// <summary>
-    /// Holds one division's result line; basesResult is read by Decode but never written by Encode.
+    /// Holds one division's result line; basesResult (占領, 防衛, 陥落) is written only when set.
     /// </summary>
     public class ResultDivisionListCode : OptionDecoder {
         public List<string> enemysIcon;
@@ -38,6 +38,7 @@ namespace BattleSystem {
             // Log entries must not contain '/', and no value here may contain '=', since only the
             // text after the first '=' is kept.
             _options.Add(string.Format("resultLog={0}", string.Join("/", resultLog.ToArray())));
+            if (!string.IsNullOrEmpty(basesResult)) _options.Add(string.Format("basesResult={0}", basesResult));
 
             return(Save(_options.ToArray()));
         }

@@ -1,4 +1,3 @@
-using BattleStateManager;
 using CoreSystem;
 using DG.Tweening;
 using System;

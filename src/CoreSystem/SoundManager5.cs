@@ -386,7 +386,7 @@ namespace CoreSystem
 			voice.Play (fn, 0, lp, lp, md);
 		}
 		
-		public void PlayVoice (string fn, bool lp, bool ck)
+		public void PlayVoice (string fn, bool lp = false, bool ck = false)
 		{
 			PlayVoice (fn, lp, ck, modes);
 		}

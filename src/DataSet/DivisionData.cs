@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 using SkillConfig;
 
 namespace DataSet
@@ -40,6 +39,8 @@ namespace DataSet
 		public int wall;
 		public int barrier;
 		public int progress;
+		public int position;
+		public int reinforcements;
 		/// <summary>
 		/// 枠ごとのユニット番号（-1 空き）
 		/// </summary>
@@ -135,15 +136,26 @@ namespace DataSet
 		}
 
 		/// <summary>
-		/// 所属ユニットが待機中なら待機中
+		/// 所属ユニットの待機値（最大のもの）
 		/// </summary>
-		public bool IsStandby()
+		public int GetStandby()
 		{
+			int ret = 0;
 			for (int i = 0; i < UNITMAX; i++)
 			{
-				if (CheckUnit(i) && unit[i].IsStandBy) return true;
+				if (CheckUnit(i)) ret = Math.Max(ret, unit[i].standby);
 			}
-			return false;
+			return ret;
+		}
+
+		public bool GetStandby(int n)
+		{
+			return GetStandby() == n;
+		}
+
+		public bool IsStandby()
+		{
+			return GetStandby() > 0;
 		}
 
 		public int HPALL
@@ -617,6 +629,19 @@ namespace DataSet
 		}
 		#endregion
 
+		#region Standby
+		/// <summary>
+		/// 戦闘に出た師団のユニットを待機中（1）にする
+		/// </summary>
+		public void SetStandby()
+		{
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckUnit(i)) unit[i].standby = 1;
+			}
+		}
+		#endregion
+
 		#region Battle
 		public void CreateBattle()
 		{
@@ -775,6 +800,202 @@ namespace DataSet
 			List<SkillBase> sblst;
 			return battle.trick.skills.TrickSkillExecCalc(timing, this, divTo, out sblst);
 		}
+
+		/// <summary>
+		/// 援護師団としての特技 id の威力：(威力 + WIS_T) × n（持っていなければ 0）
+		/// </summary>
+		public int BTL_CalcTrickSkillPower(string id, int n)
+		{
+			SkillData sd = trick.Find(a => a.id == id);
+			return sd == null ? 0 : (sd.power + (int)WIS_T) * n;
+		}
+
+		/// <summary>
+		/// 撃破金運Ｒ（T039）：特技の威力をレアリティ（1～14）として、その枠に1つ
+		/// </summary>
+		public List<int> BTL_CalcTrickSkillT039()
+		{
+			List<int> ret = HDDataSetDef.SetInitialize<int>(HDDataSetDef.ITEMRARECOUNT, 0);
+			SkillData sd = trick.Find(a => a.id == "T039");
+			if (sd != null && sd.power > 0)
+			{
+				ret[Math.Min(sd.power, HDDataSetDef.ITEMRARECOUNT) - 1]++;
+			}
+			return ret;
+		}
+
+		/// <summary>
+		/// 奇襲の隊列ずらし：枠 i のユニットを枠 (i + n) % 6 へ（リーダー・戦術の使用者も付いて動く）
+		/// </summary>
+		public void ShiftDivs(int n)
+		{
+			n %= UNITMAX;
+			if (n <= 0)
+			{
+				return;
+			}
+			UnitData[] u = (UnitData[])unit.Clone();
+			int[] d = (int[])divs.Clone();
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				int j = (i + n) % UNITMAX;
+				unit[j] = u[i];
+				divs[j] = d[i];
+				if (unit[j] != null) unit[j].location = j;
+			}
+			if (leader > -1) leader = (leader + n) % UNITMAX;
+			if (tactics.user > -1) tactics.user = (tactics.user + n) % UNITMAX;
+		}
+
+		/// <summary>
+		/// 戦場のユニット6枠の make タグ（target は狙われている枠、shift は奇襲のずれ）
+		/// </summary>
+		public List<string> TagMake(int target, int shift)
+		{
+			List<string> ret = new List<string>();
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				BattleSystem.MakeCode m = new BattleSystem.MakeCode();
+				m.powered = dominions;
+				m.unit = i;
+				m.file = m.rank = m.image = m.name = HDDataSetDef.STRTAGNONE;
+				m.surprise = shift;
+				if (CheckUnit(i))
+				{
+					UnitData u = unit[i];
+					m.file = u.image1[0];
+					m.rank = ExValue.rankBackImage[u.rank % ExValue.rankBackImage.Length];
+					m.image = u.image1[4];
+					m.name = u.unique;
+					m.status = new List<int> { u.hp.now, u.POW, u.DEF, u.SPD, u.WIS };
+					m.job = u.job;
+					m.divine = u.divine.ConvertAll(a => a.ToString());
+					m.leader = i == leader;
+					m.target = i == target;
+				}
+				ret.Add(m.Encode());
+			}
+			return ret;
+		}
+
+		/// <summary>
+		/// 遭遇時のリーダーのセリフ [名前, 攻撃セリフ]。num に喋る枠（陣営×6＋枠、いなければ -1）を足す
+		/// </summary>
+		public List<string> GetEncountScript(ref List<int> num)
+		{
+			if (!CheckAlive(leader))
+			{
+				num.Add(-1);
+				return new List<string> { string.Empty, string.Empty };
+			}
+			UnitData u = unit[leader];
+			num.Add(dominions * UNITMAX + leader);
+			return new List<string> { u.unique, u.unitDatas.attack[CoreSystem.TextResource.iMode(UnityEngine.Random.Range(0, 3), 3)] };
+		}
+		#endregion
+
+		#region Target
+		/// <summary>
+		/// 狙われる枠：枠 target が生きていればそこ、でなければ前から最初の生存枠（いなければ -1）
+		/// </summary>
+		public int GetTarget(int target)
+		{
+			if (CheckAlive(target))
+			{
+				return target;
+			}
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckAlive(i)) return i;
+			}
+			return -1;
+		}
+
+		/// <summary>
+		/// 通常攻撃の対象（位置 loc のユニットが divTo を攻撃）。主目標の枠を返す（いなければ -1）。
+		/// 前列(0-2)が残っていれば後列(3-5)は側面・遠隔（昼）・次元斬撃でしか狙えない。
+		/// 貫通は前後、扇形は同じ列、十字は両方、全域・軍団は全員（無効スキルで消える、軍団は消えない）。
+		/// 使った攻撃スキルを CheckAttackSkill に記録する
+		/// </summary>
+		public int SetSelectTarget(int loc, DivisionData divTo, int lockTarget, out DivisionData divOut, out List<UnitData> units)
+		{
+			divOut = divTo;
+			units = new List<UnitData>();
+			UnitData ud = unit[GetDivsIndex(loc)];
+			SkillsControl sc = ud.skills.skills;
+			int t = divTo.CheckAlive(lockTarget) ? lockTarget : divTo.GetTarget(target);
+			if (t == -1)
+			{
+				return -1;
+			}
+			bool side = sc.GetSkillNameActiveCount("側面攻撃") > 0 && divTo.GetActiveSkills("側面無効") == 0;
+			bool range = sc.GetSkillNameActiveCount("遠隔攻撃") > 0 && divTo.GetActiveSkills("遠隔無効") == 0;
+			bool dim = sc.GetSkillNameActiveCount("次元斬撃") > 0;
+			int front = divTo.GetTarget(-1);
+			if (t >= 3 && front < 3 && !(side || dim || (range && GameDatas.Instance.userData.gameData.Day)))
+			{
+				t = divTo.CheckAlive(t - 3) ? t - 3 : front;
+			}
+			bool corps = sc.GetSkillNameActiveCount("軍団攻撃") > 0;
+			bool area = divTo.GetActiveSkills("範囲無効") == 0;
+			bool all = area && sc.GetSkillNameActiveCount("全域攻撃") > 0 && divTo.GetActiveSkills("全域無効") == 0;
+			bool cross = area && divTo.GetActiveSkills("十字無効") == 0 && sc.GetSkillNameActiveCount("十字攻撃") > 0;
+			bool pierce = area && divTo.GetActiveSkills("十字無効") == 0 && divTo.GetActiveSkills("貫通無効") == 0
+				&& (cross || sc.GetSkillNameActiveCount("貫通攻撃") > 0);
+			bool fan = area && divTo.GetActiveSkills("十字無効") == 0 && divTo.GetActiveSkills("扇形無効") == 0
+				&& (cross || sc.GetSkillNameActiveCount("扇形攻撃") > 0);
+			bool[] flg = ud.battle.CheckAttackSkill;
+			flg[0] = side;
+			flg[1] = range;
+			flg[2] = dim;
+			flg[3] = pierce && !fan;
+			flg[4] = fan && !pierce;
+			flg[5] = pierce && fan;
+			flg[6] = all && !corps;
+			flg[7] = corps;
+			units.Add(divTo.unit[t]);
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (i == t || !divTo.CheckAlive(i)) continue;
+				if (corps || all || (pierce && i == (t + 3) % UNITMAX) || (fan && i / 3 == t / 3)) units.Add(divTo.unit[i]);
+			}
+			return t;
+		}
+
+		/// <summary>
+		/// 戦術・スキルの対象（STREFFECTTARGET：単体, 前列, 後列, 全体, 自軍全体）。
+		/// 自軍全体は自師団、他は other から選ぶ。単体・全体は狙われている枠 lockTarget が先頭
+		/// （死んでいれば自軍は idx の枠、相手は自師団の target 指定から選び直す）
+		/// </summary>
+		public void SetSelectTarget(DivisionData other, string target, int idx, int lockTarget, out DivisionData divOut, out List<UnitData> units, SkillBase.SkillTiming timing)
+		{
+			bool own = target == HDDataSetDef.STREFFECTTARGET[4];
+			divOut = own ? this : other;
+			units = new List<UnitData>();
+			if (target == HDDataSetDef.STREFFECTTARGET[1] || target == HDDataSetDef.STREFFECTTARGET[2])
+			{
+				int from = target == HDDataSetDef.STREFFECTTARGET[1] ? 0 : 3;
+				for (int i = from; i < from + 3; i++)
+				{
+					if (divOut.CheckAlive(i)) units.Add(divOut.unit[i]);
+				}
+				return;
+			}
+			int t = divOut.CheckAlive(lockTarget) ? lockTarget : divOut.GetTarget(own ? idx : this.target);
+			if (t == -1)
+			{
+				return;
+			}
+			units.Add(divOut.unit[t]);
+			if (!own && target != HDDataSetDef.STREFFECTTARGET[3])
+			{
+				return;
+			}
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (i != t && divOut.CheckAlive(i)) units.Add(divOut.unit[i]);
+			}
+		}
 		#endregion
 
 		[Serializable]
@@ -783,6 +1004,8 @@ namespace DataSet
 			public string bg = string.Empty;
 			public string bgm = string.Empty;
 			public int dominion;
+			public int ai;
+			public int progress;
 		}
 	}
 
@@ -824,6 +1047,35 @@ namespace DataSet
 	{
 		public List<DivisionData> assist = new List<DivisionData>();
 		public SkillsControl skills = new SkillsControl();
+
+		/// <summary>
+		/// 援護師団ごとの能力（生存ユニットの平均 攻撃・現在HP・知力）を div.battle.trickAbility に、
+		/// 知力補正 WIS_T（平均知力÷10）を援護師団に書く
+		/// </summary>
+		public void SetAbility(DivisionData div)
+		{
+			div.battle.trickAbility = new List<TrickAbility>();
+			foreach (DivisionData d in assist)
+			{
+				TrickAbility ab = new TrickAbility();
+				int n = d.CheckAlive();
+				for (int i = 0; i < DivisionData.UNITMAX; i++)
+				{
+					if (!d.CheckAlive(i)) continue;
+					ab.pow += d.unit[i].POW;
+					ab.hp += d.unit[i].hp.now;
+					ab.wis += d.unit[i].WIS;
+				}
+				if (n > 0)
+				{
+					ab.pow /= n;
+					ab.hp /= n;
+					ab.wis /= n;
+				}
+				d.WIS_T = ab.wis / 10.0;
+				div.battle.trickAbility.Add(ab);
+			}
+		}
 	}
 
 	/// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 using SkillConfig;
 
 namespace DataSet
@@ -42,6 +41,11 @@ namespace DataSet
 		public List<int> divine = new List<int>();
 		public string[] image1 = new string[0];
 		public string[] script = new string[0];
+		public string[] winComm = new string[0];
+		/// <summary>
+		/// 最大レベルでの経験値
+		/// </summary>
+		public float growth;
 
 		/// <summary>
 		/// 所属師団（-1 未所属）と師団内の位置
@@ -99,10 +103,12 @@ namespace DataSet
 			rank = ds.rank;
 			exp = ds.exp;
 			loyalty = ds.loyalty;
+			barrack = ds.barrack;
 			magnitude = ds.magnitude;
 			divine = new List<int>(ds.divine);
 			image1 = ds.image1;
 			script = ds.script;
+			winComm = ds.winComm;
 			hp.max = hp.now = ds.hp;
 			foreach (int eq in ds.equip)
 			{
@@ -142,6 +148,8 @@ namespace DataSet
 			divine = new List<int>(ud.divine);
 			image1 = ud.image1;
 			script = ud.script;
+			winComm = ud.winComm;
+			growth = ud.growth;
 			division = ud.division;
 			location = ud.location;
 			standby = ud.standby;
@@ -222,11 +230,95 @@ namespace DataSet
 		}
 
 		/// <summary>
+		/// 曜日（属性）による補正％
+		/// </summary>
+		public int GetWeekCorrection()
+		{
+			return 100 + GameDatas.Instance.userData.gameData.weekTime.GetWeekCorrection(divine);
+		}
+
+		/// <summary>
+		/// 戦場の地形による補正％（持っている種族の効果の合計、invalid で無効）
+		/// </summary>
+		public int GetGeographEffect(bool invalid)
+		{
+			int ret = 100;
+			if (invalid)
+			{
+				return ret;
+			}
+			GameData gd = GameDatas.Instance.userData.gameData;
+			GeographDataSet geo = GameDatas.Instance.userData.fieldMap.geographData[gd.battleField];
+			for (int i = 0; i < geo.effect.Length && i < HDDataSetDef.STRTRIBE.Count; i++)
+			{
+				if (tribe.NTCountStr(HDDataSetDef.STRTRIBE[i]) > 0) ret += geo.effect[i];
+			}
+			return ret;
+		}
+
+		/// <summary>
 		/// 行動順の値は最終的な速度
 		/// </summary>
 		public void SetInitiative()
 		{
 			battle.initiative = status.spd;
+		}
+		#endregion
+
+		/// <summary>
+		/// 師団に居ないユニット ud と入れ替わる（兵舎と待機の状態を引き継ぐ）
+		/// </summary>
+		public void SetSwitch(UnitData ud)
+		{
+			barrack = ud.barrack;
+			standby = ud.standby;
+		}
+
+		#region Rank
+		/// <summary>
+		/// 今のランクの最大レベル（ランクは3段ずつの組、段 = rank % 3）
+		/// </summary>
+		public int GetRankMaxLevel
+		{
+			get { return HDDataSetDef.RANKMAXLEVEL[rank % 3]; }
+		}
+
+		/// <summary>
+		/// 最大レベルを返し、その経験値を growth に入れる
+		/// </summary>
+		public int GetMaxLevel()
+		{
+			int lv = GetRankMaxLevel;
+			growth = 10 * (lv - 1) * (lv - 1);
+			return lv;
+		}
+
+		/// <summary>
+		/// 次のランクへ上げる勲功（-1 これ以上上がらない）
+		/// </summary>
+		public int GetUnitRankUpCost()
+		{
+			return HDDataSetDef.RANKUPCOST[rank % 3];
+		}
+
+		/// <summary>
+		/// 勲功を払ってランクを一つ上げる
+		/// </summary>
+		public void SetUnitRankUp()
+		{
+			valor -= GetUnitRankUpCost();
+			rank++;
+			GetMaxLevel();
+		}
+
+		/// <summary>
+		/// ランクを組の最初の段に戻す（経験値は新しい最大レベルまで）
+		/// </summary>
+		public void SetUnitRankReset()
+		{
+			rank = rank / 3 * 3;
+			GetMaxLevel();
+			exp = Math.Min(exp, (int)growth);
 		}
 		#endregion
 
@@ -274,6 +366,21 @@ namespace DataSet
 			equip[n].Clear();
 			skillEquip[n * 2] = new SkillData();
 			skillEquip[n * 2 + 1] = new SkillData();
+		}
+		public void RemoveEquipAll()
+		{
+			for (int i = 0; i < equip.Count; i++)
+			{
+				RemoveEquip(i);
+			}
+		}
+
+		/// <summary>
+		/// 維持費（資源工面 R005 ％だけ減る）
+		/// </summary>
+		public int Payment(int R005)
+		{
+			return cost * (100 - R005) / 100;
 		}
 		#endregion
 
@@ -415,6 +522,261 @@ namespace DataSet
 				ret.Add(td == null || string.IsNullOrEmpty(td.id) ? null : GameDatas.Instance.userData.tacticsDatas.Find(a => a.id == td.id));
 			}
 			return ret;
+		}
+		#endregion
+
+		#region Battle
+		/// <summary>
+		/// 戦闘開始時に戦闘中の値を作り直す
+		/// </summary>
+		public void BTL_InitBattleRoundStart()
+		{
+			battle = new UnitDataBattle();
+			battle.HP = hp.now;
+		}
+
+		/// <summary>
+		/// 呪い（H105）中の能力補正％
+		/// </summary>
+		public int GetCurseCorrection()
+		{
+			return skills.skills.GetSkillIdActiveCount("H105") > 0 ? 90 : 100;
+		}
+
+		static bool Roll(double per)
+		{
+			return per > UnityEngine.Random.Range(0, 100);
+		}
+
+		static void AddPanel(List<string> panel, string id)
+		{
+			if (panel.FindIndex(a => a == id) == -1) panel.Add(id);
+		}
+
+		static double Cut(double dmg, int per)
+		{
+			return dmg * (100 - Math.Min(100, per)) / 100.0;
+		}
+
+		/// <summary>
+		/// 会心判定：√(速度差) + 必殺増加(I008) − 必殺耐性(J021、心核穿ちI018で無視)。
+		/// 会心なら与ダメージ増加％ 50 + 致命必殺(I011) − 致命耐性(J022)、外れは 0
+		/// </summary>
+		public int BTL_CriticalDamageUp(UnitData target)
+		{
+			double per = Math.Sqrt(Math.Max(0, SPD - target.SPD)) + battle.CalcI008;
+			if (battle.CalcI018 == 0) per -= target.battle.CalcJ021;
+			battle.criticalDamageUP = Roll(per) ? Math.Max(0, 50 + battle.CalcI011 - target.battle.CalcJ022) : 0;
+			return battle.criticalDamageUP;
+		}
+
+		public double BTL_GetCriticalDamage(double dmg)
+		{
+			return dmg * (100 + battle.criticalDamageUP) / 100.0;
+		}
+
+		/// <summary>
+		/// パリング（J009）：down は相手の多段攻撃(I017)
+		/// </summary>
+		public bool BTL_CheckParrying(int down)
+		{
+			return Roll(battle.CalcJ009 - down);
+		}
+
+		/// <summary>
+		/// イベイド（J010）：相手の側面攻撃(I005)・多段攻撃(I017)で減り、corval を足す
+		/// </summary>
+		public bool BTL_CheckEvade(DivisionData div, UnitData attacker, int corval)
+		{
+			return Roll(battle.CalcJ010 - attacker.battle.CalcI005 - attacker.battle.CalcI017 + corval);
+		}
+
+		/// <summary>
+		/// 相手のカブト割(I012)・次元斬撃(I010)が自分の防御を削るなら表示
+		/// </summary>
+		public void BTL_CheckI010I012(UnitData attacker, ref List<string> panelAtt)
+		{
+			if (attacker.battle.CalcI010 + attacker.battle.CalcI012 > 0 && DEF > 0) AddPanel(panelAtt, "I012");
+		}
+
+		/// <summary>
+		/// 通常攻撃のダメージ：POW × (1 + 0.01×レベル − 0.02×√防御) × (1 − 0.02×√城壁)。
+		/// 防御はカブト割(I012)・次元斬撃(I010)の％だけ無視する
+		/// </summary>
+		public double BTL_GetAttackDamage(DivisionData divTo, UnitData target)
+		{
+			double def = Cut(target.DEF, battle.CalcI012 + battle.CalcI010);
+			double dmg = POW * (1 + 0.01 * level - 0.02 * Math.Sqrt(def)) * (1 - 0.02 * Math.Sqrt(Math.Max(0, divTo.wall)));
+			return dmg < 0 ? 0 : dmg;
+		}
+
+		/// <summary>
+		/// counter から自分が受ける反撃ダメージ（div は自分の師団）：
+		/// 通常攻撃の 50％ + 反撃倍加(I009)、自分の全力攻撃(I015)の分だけ増える
+		/// </summary>
+		public double BTL_GetAttackDamageCounter(DivisionData div, UnitData counter)
+		{
+			return counter.BTL_GetAttackDamage(div, this) * (50 + counter.battle.CalcI009) / 100.0 * (100 + battle.CalcI015) / 100.0;
+		}
+
+		/// <summary>
+		/// 特攻：相手の種族ごとに、特攻数（K1・special）×100％と師団の特攻（CalcK、100で無し）を足す。
+		/// 相手の特攻防御(J008)％で減る
+		/// </summary>
+		public double BTL_GetTokkouDamage(DivisionData div, UnitData target, double dmg, ref List<string> panelEnv, ref List<string> panelDef)
+		{
+			double add = 0;
+			for (int i = 0; i < HDDataSetDef.STRTRIBE.Count; i++)
+			{
+				if (target.tribe.NTCountStr(HDDataSetDef.STRTRIBE[i]) == 0) continue;
+				int n = battle.CalcK1[i] + special.NTCountStr(HDDataSetDef.STRSPECIAL[i]);
+				if (n > 0)
+				{
+					add += dmg * n;
+					AddPanel(panelEnv, "K" + (i + 1).ToString("000"));
+				}
+				if (div.battle.CalcK[i] != 100)
+				{
+					add += dmg * (div.battle.CalcK[i] - 100) / 100.0;
+					AddPanel(panelEnv, "TCS" + (i + 20).ToString("000"));
+				}
+			}
+			if (add > 0 && target.battle.CalcJ008 > 0)
+			{
+				add = Cut(add, target.battle.CalcJ008);
+				AddPanel(panelDef, "J008");
+			}
+			return dmg + add;
+		}
+
+		public double BTL_GetTokkouDamageCounter(DivisionData div, UnitData target, double dmg, ref List<string> panelEnv, ref List<string> panelDef)
+		{
+			return BTL_GetTokkouDamage(div, target, dmg, ref panelEnv, ref panelDef);
+		}
+
+		/// <summary>
+		/// 全力攻撃（I015）：与ダメージ＋I015％
+		/// </summary>
+		public double BTL_GetZenryokuDamage(double dmg, ref List<string> panelAtt)
+		{
+			if (battle.CalcI015 <= 0) return dmg;
+			AddPanel(panelAtt, "I015");
+			return dmg * (100 + battle.CalcI015) / 100.0;
+		}
+
+		/// <summary>
+		/// 多段攻撃（I017）：与ダメージ＋I017％、10 ごとに1回ずつ手数が増える（最低2回）
+		/// </summary>
+		public double BTL_GetMultiAttack(double dmg, ref int dmgCount, ref List<string> panelAtt)
+		{
+			if (battle.CalcI017 <= 0) return dmg;
+			dmgCount = Math.Max(2, 1 + battle.CalcI017 / 10);
+			AddPanel(panelAtt, "I017");
+			return dmg * (100 + battle.CalcI017) / 100.0;
+		}
+
+		/// <summary>
+		/// 堅守体躯（J014）：受けるダメージ−J014％
+		/// </summary>
+		public double BTL_GetDiffBody(double dmg, ref List<string> panelDef)
+		{
+			if (battle.CalcJ014 <= 0) return dmg;
+			AddPanel(panelDef, "J014");
+			return Cut(dmg, battle.CalcJ014);
+		}
+
+		/// <summary>
+		/// 専守防衛（J011）：受けるダメージ−J011％。挑発（P010）されていれば無効
+		/// </summary>
+		public double BTL_ExclusiveDefense(double dmg, ref List<string> panelDef, ref List<string> panelAtt, bool provoked)
+		{
+			if (battle.CalcJ011 <= 0) return dmg;
+			if (provoked)
+			{
+				AddPanel(panelAtt, "P010");
+				return dmg;
+			}
+			AddPanel(panelDef, "J011");
+			return Cut(dmg, battle.CalcJ011);
+		}
+
+		/// <summary>
+		/// 職相性：職 1～ の (job-1)%3 で三すくみ、有利 +20％（V002）・不利 −20％（V003）。職 0 は無し
+		/// </summary>
+		public double BTL_JobCorrect(UnitData target, double dmg, ref List<string> panelEnv)
+		{
+			if (job <= 0 || target.job <= 0) return dmg;
+			int d = ((job - 1) % 3 - (target.job - 1) % 3 + 3) % 3;
+			if (d == 1)
+			{
+				AddPanel(panelEnv, "V002");
+				return dmg * 1.2;
+			}
+			if (d == 2)
+			{
+				AddPanel(panelEnv, "V003");
+				return dmg * 0.8;
+			}
+			return dmg;
+		}
+
+		/// <summary>
+		/// 竜鱗守護（J017）：自分の反撃ダメージ otherDmg の J017％ までを受けるダメージから防ぐ。
+		/// 相手の次元斬撃（I010）で無効
+		/// </summary>
+		public double BTL_RyurinProtect(UnitData other, double dmg, double otherDmg, ref List<string> panelDef)
+		{
+			if (battle.CalcJ017 <= 0 || other.battle.CalcI010 > 0 || dmg <= 0) return dmg;
+			AddPanel(panelDef, "J017");
+			return dmg - Math.Min(dmg, otherDmg * battle.CalcJ017 / 100.0);
+		}
+
+		/// <summary>
+		/// 反撃耐性（I016）：受ける反撃ダメージ−I016％（最大90）
+		/// </summary>
+		public double BTL_GetResistDamageCounter(double dmg, ref List<string> panelDef)
+		{
+			if (battle.CalcI016 <= 0) return dmg;
+			AddPanel(panelDef, "I016");
+			return Cut(dmg, Math.Min(90, battle.CalcI016));
+		}
+
+		/// <summary>
+		/// 吸血攻撃（H013）：自分の現在HPの H013％を回復（最大HPまで）。回復量を返す
+		/// </summary>
+		public double BTL_DamageHeal(UnitData target, ref List<string> panelAtt)
+		{
+			if (battle.CalcH013 <= 0) return 0;
+			AddPanel(panelAtt, "H013");
+			return Math.Min(hp.max - hp.now, hp.now * battle.CalcH013 / 100);
+		}
+
+		/// <summary>
+		/// 自決自爆（I013）：残HP × I013％を other へ。other の自爆障壁（CalcJ023_2）％で減る
+		/// </summary>
+		public double BTL_DestructDamage(UnitData other, bool attacker)
+		{
+			return Math.Max(0, hp.now * battle.CalcI013 / 100.0 * (100 - other.battle.CalcJ023_2) / 100.0);
+		}
+
+		/// <summary>
+		/// 精神攻撃（I014）：当てた相手の士気を I014 減らし、先頭の相手の分を自師団のフォースにする
+		/// </summary>
+		public void SpriteAttack(double dmg, int i, UnitData target, DivisionData divFrom, DivisionData divTo, ref List<string> panelAtt)
+		{
+			if (battle.CalcI014 <= 0 || dmg <= 0) return;
+			target.loyalty = Math.Max(0, target.loyalty - battle.CalcI014);
+			if (i == 0) divFrom.force += battle.CalcI014;
+			AddPanel(panelAtt, "I014");
+		}
+
+		/// <summary>
+		/// 攻撃1回のフォース増減 [攻撃側の増加, 防御側の増加, 防御側の減少（側面攻撃I005、側面無効で無し）]
+		/// </summary>
+		public List<int> BTL_ForceUp(UnitData target, DivisionData divTo)
+		{
+			int cut = divTo.GetActiveSkills("側面無効") > 0 ? 0 : battle.CalcI005;
+			return new List<int> { 10, 5, cut };
 		}
 		#endregion
 

@@ -23,6 +23,10 @@ namespace DataSet
 		public int rank;
 		public int exp;
 		public int loyalty;
+		/// <summary>
+		/// 初期の兵舎（-1 未加入）
+		/// </summary>
+		public int barrack = -1;
 		public int hp;
 		public float magnitude = 1f;
 		public AbilityData basic = new AbilityData();
@@ -39,6 +43,10 @@ namespace DataSet
 		/// 攻撃時の台詞（言語ごとに3つ）
 		/// </summary>
 		public string[] attack = new string[0];
+		/// <summary>
+		/// 勝利時の台詞（言語ごとに3つ）
+		/// </summary>
+		public string[] winComm = new string[0];
 		/// <summary>
 		/// [0] 攻撃側 [1] 防御側
 		/// </summary>

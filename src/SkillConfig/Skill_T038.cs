@@ -73,7 +73,7 @@ namespace SkillConfig
 				{
 					// The percent comes from the assist unit's own calculation; power is not used
 					// here.
-					int addTrickPercent = this.divFrom.battle.trick.assist[trickDiv].BTL_CalcTrickSkillPower(KingForces.HDDataSetDef.STRT038, 1);
+					int addTrickPercent = this.divFrom.battle.trick.assist[trickDiv].BTL_CalcTrickSkillPower(HDDataSetDef.STRT038, 1);
 					Debug.Log("トレハンR：" + addTrickPercent + " トレハン：" + this.divFrom.battle.CalcR003);
 
 					// Takes the larger value instead of adding, so several sources do not stack:

@@ -531,7 +531,7 @@ namespace SkillConfig
                 ud.status.MulPerAll((int)(CalcM061 - CalcM062 + 100));
                 // By day, units of tribe STRTRIBE[18] have def halved unless M063 is set. At night
                 // the rule flips: other tribes are halved unless M062 is set.
-                if (ud.tribe.NTCountStr(DataSet.HDDataSetDef.STRTRIBE[18]) > 0 && ud.battle.CalcM063 == 0)
+                if (ud.tribe.NTCountStr(HDDataSetDef.STRTRIBE[18]) > 0 && ud.battle.CalcM063 == 0)
                 {
                     ud.status.def /= 2;
                 }
@@ -543,7 +543,7 @@ namespace SkillConfig
                 double CalcM061 = ud.battle.CalcM062==0 ? (ud.battle.CalcM060):0;
                 double CalcM062 = (double)(ud.battle.CalcM061);
                 ud.status.MulPerAll((int)(CalcM062 - CalcM061 + 100));
-                if (ud.tribe.NTCountStr(DataSet.HDDataSetDef.STRTRIBE[18]) == 0 && ud.battle.CalcM062 == 0)
+                if (ud.tribe.NTCountStr(HDDataSetDef.STRTRIBE[18]) == 0 && ud.battle.CalcM062 == 0)
                 {
                     ud.status.def /= 2;
                 }
@@ -655,7 +655,7 @@ namespace SkillConfig
 		/// </summary>
 		public List<int> GetPowerTotal(params string[] arg)
 		{
-			List<int> retPow = DataSet.HDDataSetDef.SetInitialize<int>(arg.Length, 0);
+			List<int> retPow = HDDataSetDef.SetInitialize<int>(arg.Length, 0);
 			for (int i = 0; i < arg.Length; i++)
 			{
 				List<SkillBase> sblst = skill.FindAll(a => (a.id == arg[i]));

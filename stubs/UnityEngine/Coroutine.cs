@@ -37,6 +37,7 @@ namespace UnityEngine
 	{
 		readonly MonoBehaviour m_Owner;
 		internal readonly IEnumerator m_Root;
+		internal string m_Method;
 		readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		object m_Wait;
 		int m_Frame;

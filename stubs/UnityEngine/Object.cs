@@ -340,7 +340,18 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName)
 		{
 			MethodInfo m = Host.FindMethod(GetType(), methodName, 0);
-			return StartCoroutine((IEnumerator)m.Invoke(this, null));
+			Coroutine co = StartCoroutine((IEnumerator)m.Invoke(this, null));
+			if (co != null) co.m_Method = methodName;
+			return co;
+		}
+
+		/// <summary>Stops the coroutines started by that method's name.</summary>
+		public void StopCoroutine(string methodName)
+		{
+			foreach (Coroutine co in m_Coroutines.ToArray())
+			{
+				if (co.m_Method == methodName) co.Stop();
+			}
 		}
 
 		public void StopCoroutine(Coroutine routine)

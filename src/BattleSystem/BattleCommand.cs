@@ -1,0 +1,10 @@
+namespace BattleSystem
+{
+	/// <summary>
+	/// 戦闘コマンド（BattleCalc.btlCmd の要素）。
+	/// </summary>
+	[System.Serializable]
+	public class BattleCommand
+	{
+	}
+}
