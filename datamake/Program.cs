@@ -38,7 +38,8 @@ static class Program
 			BinaryLoad.SaveToBinaryFileZip(obj, output);
 			Console.WriteLine(json + " -> " + output);
 		}
-		foreach (string txt in Directory.GetFiles(Path.Combine(assets, "StreamingAssets", "scenario"), "*.txt"))
+		string scenario = Path.Combine(assets, "StreamingAssets", "scenario");
+		foreach (string txt in Directory.Exists(scenario) ? Directory.GetFiles(scenario, "*.txt") : new string[0])
 		{
 			string output = Path.ChangeExtension(txt, ".bytes");
 			BinaryLoad.SaveToBinaryFileZip(new AvgTxtDecoder().getDecodeExec(txt), output);

@@ -27,6 +27,21 @@ namespace DataSet
 		public int[] corps = new int[] { -1, -1, -1, -1, -1, -1, -1, -1, -1, -1 };
 		// 資源 0-3
 		public int[] material = new int[4];
+		// つながっている拠点の id
+		public int[] link = new int[0];
+		// 最初に駐留する敵師団（SetMapBase が Divisions.enemy に作る）
+		public List<DivisionSet> divisions = new List<DivisionSet>();
+
+		/// <summary>
+		/// 敵師団の定義：難易度 difficulty 以上で出る。units は UnitDataSet の id（6 枠まで）
+		/// </summary>
+		[Serializable]
+		public class DivisionSet
+		{
+			public string name = string.Empty;
+			public int difficulty;
+			public string[] units = new string[0];
+		}
 
 		/// <summary>
 		/// 敵に攻められている自軍拠点
