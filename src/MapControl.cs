@@ -141,6 +141,9 @@ public class MapControl : ControlBaseT<MapView>
 
 		missionData = GameDatas.Instance.userData.gameData.missionData;
 
+		//戦闘の結果を地図に反映
+		selectData.SetBattleResult();
+
 		// The field map scene is loaded additively so this screen's UI stays in place.
 		SceneManager.LoadScene(missionData.mapdata,LoadSceneMode.Additive);		//フィールド移動
 	}

@@ -247,9 +247,8 @@ public class MapSelectorControl : ControlBaseT<MapSelectorView>
 	// 部隊を選択.
 	public void OnSelectDivisionEnemy(coreButtonEventData e)
 	{
-		// Uses unitIndex from the last unit selection, not the button index, to find the enemy
-		// division.
-		DataSet.DivisionData div = m_enemyList.Find(a => a.index == unitIndex);
+		// The button index is the division's index (MapListPlayerHandler.DrawList).
+		DataSet.DivisionData div = m_enemyList.Find(a => a.index == e.buttonIndex);
 		selectEnemy = div.listIndex;
 		OnInfoView();
 		SoundManager5.Instance.PlaySystem(_soundSetDrop);
@@ -553,6 +552,7 @@ public class MapSelectorControl : ControlBaseT<MapSelectorView>
             if (selectPlayer != -1)
             {
                 MapControl.menumode = 1;	// ターン終了モードに設定.
+                _userData.fieldMap.SetOccupation(mapBaseData, _userData.Divisions.player[selectPlayer]);
                 _userData.gameData.battleSettingData.Clear();
                 SoundManager5.Instance.PlaySystem(_soundCancel);
                 MapControl.GoAttack = true;

@@ -156,6 +156,10 @@ public class MenuHandler : ComponentsBase {
 					// In battle mode the event battle is marked before going to the win root node.
 					defaultNodeEventClass.EventBattleRes = true;
 				}
+				else {
+					// Turn end on the map: enemies move, occupations are counted.
+					_userData.fieldMap.TurnEnd();
+				}
 				CoreModalControl.Instance.restorModalEvent(()=>{
 					RootManager.GoRootNode("win");
 				});

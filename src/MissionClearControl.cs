@@ -126,15 +126,14 @@ public class MissionClearControl : ControlBaseT<MissionClearView>
     {
     }
 
+    // restorModal runs OnClose (once).
     public override void OnRightClick()
     {
-        OnClose();
         CoreModalControl.Instance.restorModal(gameObject);
     }
 
     public override void OnClick()
     {
-        OnClose();
         CoreModalControl.Instance.restorModal(gameObject);
     }
 
@@ -194,6 +193,7 @@ public class MissionClearControl : ControlBaseT<MissionClearView>
             killed = killed
         };
         forcedata.missions.Add(mi);
+        gamedata.missionClear++;
 
         // Both arrays are indexed straight by difficulty values, so a difficulty of 0 to 5 is
         // required, or the lookup throws.

@@ -3231,8 +3231,8 @@ namespace Conditions
 		static Dictionary<string, int> metaassistData;
 
 		/// <summary>
-		/// The turn overflow check comes first, so -1 wins even when an enemy has reached the base
-		/// HQ. The id argument is not read.
+		/// -1 = out of turns (provision), 1 = goal met (every enemy HQ taken), 0 = go on. The turn
+		/// overflow check comes first, so -1 wins even when the HQ is taken. The id argument is not read.
 		/// </summary>
 		public int GetClear(string id)
 		{

@@ -171,11 +171,11 @@ namespace DataSet
 		}
 
 		/// <summary>
-		/// 待機中の敵師団の数
+		/// 復活待機の敵師団（地図の外 position -1 にいる）の数
 		/// </summary>
 		public int GetEnemyBackStandby()
 		{
-			return enemy.FindAll(d => d.IsStandby()).Count;
+			return enemy.FindAll(d => d.position == -1).Count;
 		}
 
 		/// <summary>
@@ -223,7 +223,7 @@ namespace DataSet
 		}
 
 		/// <summary>
-		/// 敵師団の枠（マスター番号）から敵ユニットを作る
+		/// 敵師団の枠（マスター番号）から敵ユニットを作る。作った後の divs は units の番号
 		/// </summary>
 		public void CreateEnemyUnits(List<DivisionData> divs, List<UnitData> units)
 		{
@@ -236,6 +236,8 @@ namespace DataSet
 					if (d.divs[i] < 0 || d.divs[i] >= master.Count) continue;
 					UnitData ud = new UnitData(master[d.divs[i]]);
 					ud.isEnemy = true;
+					ud.index = units.Count;
+					ud.standby = 0;
 					units.Add(ud);
 					d.SetUnit(i, ud);
 				}

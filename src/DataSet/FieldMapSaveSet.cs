@@ -14,6 +14,7 @@ namespace DataSet
 		public string selectBgm = string.Empty;
 		// 現在の地図の拠点
 		public List<MapBaseDataSet> mapBase = new List<MapBaseDataSet>();
+		// このターンに攻撃・占領をした（MapView は自軍の攻撃線を引き直さない）。ターン終了で下ろす
 		public bool IsAttackMap;
 		// 敵拠点に接する自軍拠点
 		public List<int> playerConnectsMap = new List<int>();
@@ -55,7 +56,9 @@ namespace DataSet
 		}
 
 		/// <summary>
-		/// ミッションの拠点データを読む (dataset + override が名前)
+		/// ミッションの拠点データを読む (dataset + override が名前)。
+		/// 拠点の divisions のうち difficulty 以下のものを敵師団 enemy に作り、拠点の corps に置く
+		/// （ユニットは DivisionDataControl.CreateEnemyUnits が divs のマスター番号から作る）
 		/// </summary>
 		public void SetMapBase(string dataset, int difficulty, string over, List<DivisionData> enemy)
 		{
@@ -63,7 +66,63 @@ namespace DataSet
 			mapBase = BinaryLoad.ReadDataSet<MapBaseDataSet>(dataset + over);
 			mapBaseCashe = new Dictionary<int, MapBaseHandler>();
 			playerConnectsMap = new List<int>();
+			IsAttackMap = false;
 			SetGeograph();
+
+			// 前の戦闘設定は新しい敵師団を指さないので消す
+			GameDatas.Instance.userData.gameData.battleSettingData.Clear();
+			List<UnitDataSet> master = GameDatas.Instance.userData.UnitDataSet;
+			enemy.Clear();
+			foreach (var b in mapBase)
+			{
+				foreach (var s in b.divisions)
+				{
+					if (s.difficulty > difficulty) continue;
+					var d = new DivisionData();
+					d.index = enemy.Count;
+					d.listIndex = enemy.Count;
+					d.unique = s.name;
+					d.dominion = b.dominion;
+					d.dominions = 1;
+					for (int i = 0; i < s.units.Length && i < DivisionData.UNITMAX; i++)
+					{
+						d.divs[i] = master.FindIndex(a => a.id == s.units[i]);
+					}
+					enemy.Add(d);
+					AddCorps(b, d);
+				}
+			}
+		}
+
+		/// <summary>
+		/// 拠点 b の空いた枠に敵師団 d を置く（空きが無ければ地図の外 position -1）
+		/// </summary>
+		private void AddCorps(MapBaseDataSet b, DivisionData d)
+		{
+			int n = Array.IndexOf(b.corps, -1);
+			if (n != -1)
+			{
+				b.corps[n] = d.index;
+			}
+			d.position = n != -1 ? b.id : -1;
+		}
+
+		/// <summary>
+		/// 敵師団 d を拠点から外し、地図の外 (position -1) に出す
+		/// </summary>
+		private void RemoveCorps(DivisionData d)
+		{
+			foreach (var b in mapBase)
+			{
+				int n = Array.IndexOf(b.corps, d.index);
+				if (n != -1) b.corps[n] = -1;
+			}
+			d.position = -1;
+		}
+
+		private bool IsCorpsFree(MapBaseDataSet b)
+		{
+			return Array.IndexOf(b.corps, -1) != -1;
 		}
 
 		public List<MapBaseDataSet> GetActiveMapBase()
@@ -101,10 +160,26 @@ namespace DataSet
 		public List<int> GetMapHandleTartget(int id)
 		{
 			var ret = new List<int>();
+			// 拠点データの link（両向き）
+			foreach (var b in mapBase)
+			{
+				if (b.id == id)
+				{
+					foreach (int t in b.link)
+					{
+						if (!ret.Contains(t)) ret.Add(t);
+					}
+				}
+				else if (Array.IndexOf(b.link, id) != -1 && !ret.Contains(b.id))
+				{
+					ret.Add(b.id);
+				}
+			}
 			if (mapBaseCashe == null)
 			{
 				return ret;
 			}
+			// シーンの拠点ハンドラの target
 			MapBaseHandler h;
 			if (mapBaseCashe.TryGetValue(id, out h))
 			{
@@ -173,11 +248,11 @@ namespace DataSet
 		}
 
 		/// <summary>
-		/// 敵が国土の自軍拠点に達した
+		/// 敵の本拠（国土 head の拠点）をすべて自軍が取った＝作戦目標の達成
 		/// </summary>
 		public bool IsEnamyToBaseHq()
 		{
-			return mapBase.Exists(a => a.head && a.IsDominionPlayerToEnamy());
+			return mapBase.Exists(a => a.head) && mapBase.TrueForAll(a => !a.head || a.dominion == 1);
 		}
 
 		/// <summary>
@@ -199,6 +274,115 @@ namespace DataSet
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// 守備のいない拠点 b を自軍師団 d で占領する（d は今のターンは出撃済み）
+		/// </summary>
+		public void SetOccupation(MapBaseDataSet b, DivisionData d)
+		{
+			b.dominion = 1;
+			foreach (var ud in d.unit)
+			{
+				if (ud != null) ud.standby = 1;
+			}
+			IsAttackMap = true;
+		}
+
+		/// <summary>
+		/// 終わった戦闘（battleSettingData[0]）の結果を地図に反映する。反映したら result[0] を 0 に戻す。
+		/// 負けた・全滅した敵師団は地図の外へ（全滅は撃破数に数える）。
+		/// 自軍拠点で負ければ陥落、他の拠点で勝って守備が残らなければ占領。
+		/// </summary>
+		public void SetBattleResult()
+		{
+			userDataSet u = GameDatas.Instance.userData;
+			if (u.gameData.battleSettingData.Count == 0 || u.gameData.eventBattle) return;
+			GameData.BattleSettingData bs = u.gameData.battleSettingData[0];
+			if (bs.result[0] == 0) return;
+
+			bool win = bs.result[0] < 0;
+			DivisionData e = u.Divisions.enemy[bs.battling[1]];
+			u.forceData.resultNow[win ? 0 : 1]++;
+			if (win || e.CheckAllDeath())
+			{
+				if (e.CheckAllDeath()) u.forceData.killing++;
+				RemoveCorps(e);
+			}
+			MapBaseDataSet b = GetMapBase(bs.mapBase);
+			if (b != null)
+			{
+				if (b.dominion == 1 && !win)
+				{
+					b.dominion = e.dominion;
+				}
+				else if (b.dominion != 1 && win && !Array.Exists(b.corps, a => a != -1))
+				{
+					b.dominion = 1;
+				}
+			}
+			IsAttackMap = true;
+			bs.result[0] = 0;
+		}
+
+		/// <summary>
+		/// ターン終了：残った戦果の反映、敵に居座られた自軍拠点の陥落、敵の進攻（2 師団以上いる敵拠点から
+		/// 1 師団が隣の自軍拠点へ）、地図の外の敵師団の復帰（待機が明けたもの、全快して自勢力の拠点へ）、
+		/// 待機（standby）を 0 に戻す、ターン数を進める、拠点数を数え直して資源の収入（ForceData.TurnEnd）
+		/// </summary>
+		public void TurnEnd()
+		{
+			userDataSet u = GameDatas.Instance.userData;
+			SetBattleResult();
+
+			foreach (var b in GetPlayerToEnemyBaseAttackMap())
+			{
+				b.dominion = u.Divisions.GetEnemys(b.corps)[0].dominion;
+			}
+
+			foreach (var b in mapBase)
+			{
+				if (b.dominion == 0 || b.dominion == 1) continue;
+				List<DivisionData> ds = u.Divisions.GetEnemys(b.corps);
+				if (ds.Count < 2) continue;
+				foreach (int n in GetMapHandleTartget(b.id))
+				{
+					var t = GetMapBase(n);
+					if (t != null && t.dominion == 1 && IsCorpsFree(t))
+					{
+						RemoveCorps(ds[ds.Count - 1]);
+						AddCorps(t, ds[ds.Count - 1]);
+						break;
+					}
+				}
+			}
+
+			foreach (var d in u.Divisions.enemy)
+			{
+				if (d.position != -1 || d.IsStandby()) continue;
+				var b = mapBase.Find(a => a.head && a.dominion == d.dominion && IsCorpsFree(a))
+					?? mapBase.Find(a => a.dominion == d.dominion && IsCorpsFree(a));
+				if (b == null) continue;
+				foreach (var ud in d.unit)
+				{
+					if (ud != null) ud.hp.now = ud.hp.max;
+				}
+				AddCorps(b, d);
+			}
+
+			foreach (var ud in u.UnitData.player)
+			{
+				if (ud.standby > 0) ud.standby = 0;
+			}
+			foreach (var ud in u.UnitData.enemy)
+			{
+				if (ud.standby > 0) ud.standby = 0;
+			}
+
+			u.gameData.missions++;
+			IsAttackMap = false;
+			u.forceData.domestic.UpdateDatas(this);
+			u.forceData.TurnEnd();
 		}
 
 		/// <summary>

@@ -39,7 +39,7 @@ namespace DataSet
 		// ミッション
 		public string mission = string.Empty;
 		public MissionDataSet missionData;
-		// ミッション内のターン数
+		// ミッション内のターン（1 から。ターン終了で進む）
 		public int missions;
 		// ミッションクリア数
 		public int missionClear;
@@ -115,10 +115,14 @@ namespace DataSet
 			get { return missionData != null && missionData.provision > 0 && missions > missionData.provision; }
 		}
 
+		/// <summary>
+		/// ミッションを始める（ターン 1 から）
+		/// </summary>
 		public void SetMissionDataSet(MissionDataSet m)
 		{
 			missionData = m;
 			mission = m.mission;
+			missions = 1;
 		}
 
 		public void SetMissionDataSet(string m)
@@ -127,11 +131,11 @@ namespace DataSet
 		}
 
 		/// <summary>
-		/// ミッションのターン数を通算ターンへ移す
+		/// ミッションで使ったターン数を通算ターンへ移す（クリア時の missions は最後のターンの次）
 		/// </summary>
 		public void AddTurnMissions()
 		{
-			turn += missions;
+			turn += missions - 1;
 			missions = 0;
 		}
 
