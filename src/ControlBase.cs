@@ -83,6 +83,7 @@ public abstract class ControlBase : ComponentsBase {
 
 	//-------------------------------
 	// ダイアログ: err があればそれを表示、無ければ msg で確認し、yes なら exec(data)
+	// msg が無い(または ask が false)なら聞かずに exec(data) し、caller を開き直す
 
 	public void DialogFunction(string err, object data, Action<object> exec, string msg = "", bool ask = true, ControlBase caller = null) {
 		if (!string.IsNullOrEmpty(err)) {
@@ -91,7 +92,7 @@ public abstract class ControlBase : ComponentsBase {
 		}
 		dialogcontrol.QueueDialogSwitch(msg, (b) => {
 			if (b) exec(data);
-		}, DialogControl.Mode.YesNo, ask, caller);
+		}, DialogControl.Mode.YesNo, ask && !string.IsNullOrEmpty(msg), caller);
 	}
 
 	public void DialogFunction(string err, object data, Action<object> exec, ControlBase caller) {

@@ -245,6 +245,7 @@ public abstract class ViewBase : ComponentsBase {
 		
 		m_callCounter = 0;
 		m_waitCounter = 0;
+		m_isWait = false;
 
 		// Keeps running commands in the same frame until one of them makes the queue wait, stop or
 		// lock.

@@ -85,7 +85,7 @@ namespace CoreSystem
         public string text
         {
             get { return m_text; }
-            set { m_text = value; }
+            set { m_text = value; drawValue(); }
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace CoreSystem
         public double value1
         {
             get { return m_value1; }
-            set { m_value1 = value; }
+            set { m_value1 = value; drawValue(); }
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace CoreSystem
         public double max1
         {
             get { return m_max1; }
-            set { m_max1 = value; }
+            set { m_max1 = value; drawValue(); }
         }
 
         /// <summary>
