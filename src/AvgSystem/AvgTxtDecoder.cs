@@ -971,14 +971,13 @@ namespace AvgSystem
 							));
 						}
 					}
-					// The fixed bounds assume indexable lists of at least 8 backgrounds, 10
-					// sprites, 10 sub-sprites and 5 choices. A shorter list throws.
-					for (int x = 0; x < 8; x++) {
+					// The layer lists hold only the layers set, each with its id.
+					for (int x = 0; x < cut.bgimage.Count; x++) {
 						if (cut.bgimage [x] != null) {
-							_data.Add (string.Format ("\tBgSprite {0} {1} {2} {3} {4}",x,cut.bgimage [x].image, encAvgTransform (cut.bgimage [x].transform),encAvgColor(cut.bgimage [x].color),"False"));
+							_data.Add (string.Format ("\tBgSprite {0} {1} {2} {3} {4}",cut.bgimage [x].id,cut.bgimage [x].image, encAvgTransform (cut.bgimage [x].transform),encAvgColor(cut.bgimage [x].color),"False"));
 							for (int ix = 0; ix < cut.bgimage [x].moveData.Count; ix++) {
 								_data.Add (string.Format ("\tBgSpriteM {0} {1} {2} {3} {4} {5} {6}",
-									x,
+									cut.bgimage [x].id,
 									System.Enum.GetName (typeof(AvgMoveHandler.typeString), cut.bgimage [x].moveData [ix].moveMode),
 									encAvgTransform (cut.bgimage [x].moveData [ix].transform),
 									encAvgColor (cut.bgimage [x].moveData [ix].color),
@@ -989,12 +988,12 @@ namespace AvgSystem
 							}
 						}
 					}
-					for (int x = 0; x < 10; x++) {
+					for (int x = 0; x < cut.mainimage.Count; x++) {
 						if (cut.mainimage [x] != null) {
-							_data.Add (string.Format ("\tSprite {0} {1} {2} {3} {4}",x,cut.mainimage [x].image, encAvgTransform (cut.mainimage [x].transform),encAvgColor(cut.mainimage [x].color),cut.mainimage [x].bill));
+							_data.Add (string.Format ("\tSprite {0} {1} {2} {3} {4}",cut.mainimage [x].id,cut.mainimage [x].image, encAvgTransform (cut.mainimage [x].transform),encAvgColor(cut.mainimage [x].color),cut.mainimage [x].bill));
 							for (int ix = 0; ix < cut.mainimage [x].moveData.Count; ix++) {
 								_data.Add (string.Format ("\tSpriteM {0} {1} {2} {3} {4} {5} {6}",
-									x,
+									cut.mainimage [x].id,
 									System.Enum.GetName (typeof(AvgMoveHandler.typeString), cut.mainimage [x].moveData [ix].moveMode),
 									encAvgTransform (cut.mainimage [x].moveData [ix].transform),
 									encAvgColor (cut.mainimage [x].moveData [ix].color),
@@ -1005,9 +1004,9 @@ namespace AvgSystem
 							}
 						}
 					}
-					for (int x = 0; x < 10; x++) {
+					for (int x = 0; x < cut.subimage.Count; x++) {
 						if (cut.subimage [x] != null) {
-							_data.Add (string.Format ("\tSubSprite {0} {1} {2} {3} {4}",x,cut.subimage [x].image, encAvgTransform (cut.subimage [x].transform),encAvgColor(cut.subimage [x].color),"False"));
+							_data.Add (string.Format ("\tSubSprite {0} {1} {2} {3} {4}",cut.subimage [x].id,cut.subimage [x].image, encAvgTransform (cut.subimage [x].transform),encAvgColor(cut.subimage [x].color),"False"));
 						}
 					}
 					_data.Add ("\t" + encAvgViewImageDataCam (cut.camrrapos));
@@ -1114,7 +1113,7 @@ namespace AvgSystem
 				if (txto) {
 					_data.Add (string.Format("\tSelectEnable {0}",cut.select_enable));
 					if (cut.select_enable) {
-						for (int x = 0; x < 5; x++) {
+						for (int x = 0; x < cut.select.Count; x++) {
 							if (cut.select [x] != null) {
 								string jumlab = "null";
 								string jumlibs = "null";

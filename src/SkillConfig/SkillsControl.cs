@@ -340,6 +340,7 @@ namespace SkillConfig
             {
                 if ((int)sb.mode == (int)SkillBase.SkillMode.Title)
                 {
+                    sb.setBase(null, null, ud, new DataSet.UnitData[] { ud });
                     List<string> tlst = sb.execCalac();
                     if (tlst != null && tlst.Count > 0)
                     {
@@ -393,6 +394,7 @@ namespace SkillConfig
             {
                 if (sb.mode == SkillBase.SkillMode.Item)
                 {
+                    sb.setBase(null, null, ud, new DataSet.UnitData[] { ud });
                     List<string> tlst = sb.execCalac();
                     if (tlst != null && tlst.Count > 0)
                     {
