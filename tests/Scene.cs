@@ -1,8 +1,64 @@
+using System;
 using System.Reflection;
+using CoreSystem;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
 
-/// <summary>What the tests share: a fresh game, as the game itself starts one.</summary>
+/// <summary>What the tests share: a fresh game, as the game itself starts one; and what a test builds
+/// in place of the engine's scene loader: the objects a control looks up, and its inspector fields
+/// set as Unity would.</summary>
 static class Scene
 {
+	const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+	static FieldInfo Field(Type t, string name)
+	{
+		for (; t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, All | BindingFlags.DeclaredOnly);
+			if (f != null) return f;
+		}
+		throw new MissingFieldException(name);
+	}
+
+	/// <summary>Sets a (private, serialized) field, as the scene loader does.</summary>
+	public static void Set(object o, string name, object value) { Field(o.GetType(), name).SetValue(o, value); }
+
+	public static T Get<T>(object o, string name) { return (T)Field(o.GetType(), name).GetValue(o); }
+
+	/// <summary>Gives the inspector's sound clips (any AudioClip field left empty) to c.</summary>
+	public static void Clips(Component c)
+	{
+		for (Type t = c.GetType(); t != null; t = t.BaseType)
+		{
+			foreach (FieldInfo f in t.GetFields(All | BindingFlags.DeclaredOnly))
+			{
+				if (f.FieldType == typeof(AudioClip) && f.GetValue(c) == null) f.SetValue(c, Resources.Load<AudioClip>("se/" + f.Name));
+			}
+		}
+	}
+
+	/// <summary>The object at path under root (made when missing), with a T on it.</summary>
+	public static T Add<T>(GameObject root, string path) where T : Component
+	{
+		Transform t = root.transform;
+		foreach (string n in path.Split('/'))
+		{
+			Transform c = t.Find(n);
+			if (c == null)
+			{
+				c = new GameObject(n).transform;
+				c.SetParent(t);
+			}
+			t = c;
+		}
+		T got = t.GetComponent<T>();
+		return got != null ? got : t.gameObject.AddComponent<T>();
+	}
+
+	public static GameObject Child(GameObject root, string path) { return Add<RectTransform>(root, path).gameObject; }
+
 	/// <summary>A fresh GameDatas (its singleton field cleared, then GetInstance) holding a new
 	/// game's user data, as GameDatas.loadProcessStart makes it.</summary>
 	public static GameDatas NewGame()
@@ -15,4 +71,85 @@ static class Scene
 		gd.userData.OnPostInitialization();
 		return gd;
 	}
+
+	/// <summary>What RootManagerStart holds besides the RootManager: an EventSystem, the sound
+	/// manager and the CoreModalControl (its Awake logs the missing dialog prefab).</summary>
+	public static CoreModalControl Modal()
+	{
+		EventSystem es = new GameObject("EventSystem").AddComponent<EventSystem>();
+		var sound = new GameObject("SoundManager");
+		sound.SetActive(false);
+		sound.AddComponent<SoundManager5>().audioMixer = new AudioMixer("Mixer", "Master", "Master/Bgm", "Master/System", "Master/Fx", "Master/Voice", "Master/test", "Master/test/child");
+		sound.SetActive(true);
+		var go = new GameObject("CoreModalControl");
+		go.SetActive(false);
+		CoreModalControl modal = go.AddComponent<CoreModalControl>();
+		Set(modal, "m_EventSystemTarget", es);
+		modal.addSceneList = new string[0];
+		go.SetActive(true);
+		return modal;
+	}
+
+	/// <summary>A control's root as a modal needs it (a raycaster), inactive until the test has
+	/// set its fields.</summary>
+	public static T Control<T>(string name) where T : ControlBase
+	{
+		var go = new GameObject(name);
+		go.SetActive(false);
+		go.AddComponent<UnityEngine.UI.GraphicRaycaster>();
+		go.AddComponent<CanvasGroup>();
+		T c = go.AddComponent<T>();
+		Clips(c);
+		return c;
+	}
+
+	/// <summary>The "Dialog" modal (the DefaultDialogPrefab layout).</summary>
+	public static DialogControl Dialog()
+	{
+		DialogControl d = Control<DialogControl>("Dialog");
+		GameObject g = d.gameObject;
+		Set(d, "m_Panel", Child(g, "Panel"));
+		Set(d, "m_Back", Child(g, "Back"));
+		Set(d, "m_Text", Add<UnityEngine.UI.Text>(g, "Back/Panel/Text"));
+		Set(d, "m_Text2", Add<UnityEngine.UI.Text>(g, "Back/Panel/Text2"));
+		foreach (string b in new[] { "yes", "no", "ok" })
+		{
+			var button = Add<UnityEngine.UI.Button>(g, "Back/Panel/" + b + "Button");
+			button.targetGraphic = Add<UnityEngine.UI.Image>(g, "Back/Panel/" + b + "Button");
+			Set(d, "m_" + b + "Button", button);
+		}
+		d.callback = new UnityEventDialog();
+		g.SetActive(true);
+		return d;
+	}
+
+	/// <summary>Runs frames until go is the open modal and the modal queue waits for input.</summary>
+	public static bool Opened(GameObject go)
+	{
+		return Until(() => CoreModalControl.Instance.avtiveGameObject == go && CoreModalControl.Instance.IsStandby);
+	}
+
+	/// <summary>Runs frames until the condition holds (at most n frames).</summary>
+	public static bool Until(Func<bool> done, int n = 600)
+	{
+		for (int i = 0; i < n && !done(); i++) Host.Frame();
+		return done();
+	}
+}
+
+/// <summary>A modal whose layout is not the test's concern (InfoSub, OptionScene ...): it opens
+/// and closes at once, as a screen does when its cues end.</summary>
+class Probe : ControlBase
+{
+	public override void OnOpen() { isShow = true; EndModelEvent(); }
+	public override void OnClose() { isShow = false; EndModelEvent(); }
+	public override void OnKeyUpdate() { }
+}
+
+/// <summary>The unit mini panel: keeps the unit it was asked to show.</summary>
+class InfoSink : MonoBehaviour, IShowInfo
+{
+	public object shown;
+	public void InfomationDrawData(object o) { shown = o; }
+	public void InfomationDrawData() { }
 }

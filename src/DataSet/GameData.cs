@@ -46,8 +46,8 @@ namespace DataSet
 		// 終了したミッションのターン合計
 		public int turn;
 		public int chapter;
-		// 行動値
-		public int moved;
+		// 行動値（ミッションを始めると減る。新しいゲームは満タン）
+		public int moved = HDDataSetDef.MAXMOVED;
 		public int difficulty;
 		public int difficulty2;
 		public int clear;
