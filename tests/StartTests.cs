@@ -1,0 +1,441 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using AvgSystem;
+using DG.Tweening;
+using RootManagers;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Issue 5, the start: RootManager walking the shipped node graph (data/nodesystem, data/root,
+/// data/chapter1) from player/'s RootManagerStart, and the splash, title, option, extra and trophy
+/// scenes through their controls' own handlers inside it.</summary>
+public class StartTests
+{
+	// ---- the game's statics, the node scenes and the frame loop
+
+	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+	/// <summary>The scenes loaded since NewProcess, in order.</summary>
+	static readonly List<string> Loaded = new List<string>();
+
+	static StartTests()
+	{
+		SceneManager.sceneLoaded += (s, m) => Loaded.Add(s.name);
+	}
+
+	/// <summary>A new start of the program: no objects or tweens, the game's statics as at process
+	/// start (no GameDatas yet, no node tables read, the splash's defaults), RootManagerStart and
+	/// RootManagerEnd registered by player/'s builders.</summary>
+	static void NewProcess()
+	{
+		Host.Reset();
+		DOTween.KillAll();
+		SetStatic(typeof(GameDatas), "m_instance", null);
+		GameDatas.isLoaded = false;
+		SetStatic(typeof(RootManager), "m_nodesystemdatas", null);
+		SetStatic(typeof(RootManager), "m_nodedatas", null);
+		SetStatic(typeof(RootManager), "backupFile", "none");
+		AvgDataControl.sceneRecollectionMode = false;
+		SplashSceneControl.duration = 3.0f;
+		SplashSceneControl.imageFile = string.Empty;
+		SplashSceneControl.soundFile = string.Empty;
+		Host.RegisterScene("RootManagerStart", Program.BuildRootManagerStart);
+		Host.RegisterScene("RootManagerEnd", Program.BuildRootManagerEnd);
+		Loaded.Clear();
+	}
+
+	/// <summary>NewProcess, then RootManagerStart runs the start node up to the scene it asks for
+	/// (the splash).</summary>
+	static void StartGame()
+	{
+		NewProcess();
+		SceneManager.LoadScene("RootManagerStart");
+		if (!RunUntil("SplashScene")) throw new InvalidOperationException("the start node never asked for SplashScene");
+	}
+
+	/// <summary>Runs frames until the scene is active, at most max frames.</summary>
+	static bool RunUntil(string scene, int max = 600)
+	{
+		for (int i = 0; i < max; i++)
+		{
+			Host.Frame();
+			if (SceneManager.GetActiveScene().name == scene) return true;
+		}
+		return false;
+	}
+
+	static void SetStatic(Type t, string field, object value)
+	{
+		t.GetField(field, Any).SetValue(null, value);
+	}
+
+	static void Set(object o, string field, object value)
+	{
+		for (Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(field, Any | BindingFlags.DeclaredOnly);
+			if (f != null)
+			{
+				f.SetValue(o, value);
+				return;
+			}
+		}
+		throw new MissingFieldException(o.GetType().Name, field);
+	}
+
+	static object Get(object o, string field)
+	{
+		for (Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(field, Any | BindingFlags.DeclaredOnly);
+			if (f != null) return f.GetValue(o);
+		}
+		throw new MissingFieldException(o.GetType().Name, field);
+	}
+
+	/// <summary>A scene's CoreModalControl with its EventSystem. Its Awake stops at the dialog prefab,
+	/// which is not written, before it registers the scene's controls: Register does that part.</summary>
+	static CoreModalControl Modal()
+	{
+		var eventSystem = new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+		var go = new GameObject("CoreModalControl");
+		go.SetActive(false);
+		CoreModalControl modal = go.AddComponent<CoreModalControl>();
+		Set(modal, "m_EventSystemTarget", eventSystem);
+		go.SetActive(true);
+		return modal;
+	}
+
+	/// <summary>What CoreModalControl.Awake does for each control of its scene.</summary>
+	static void Register(ControlBase control)
+	{
+		CoreModalControl.Instance.addModal(control.gameObject);
+	}
+
+	/// <summary>A control's object, inactive so that its fields can be set before Awake: a
+	/// GraphicRaycaster and a CanvasGroup beside T, and its null serialized fields of the given types
+	/// filled with child objects (see Fill). Activate it with SetActive(true).</summary>
+	static T Control<T>(string name, params Type[] fill) where T : Component
+	{
+		var go = new GameObject(name);
+		go.SetActive(false);
+		go.AddComponent<GraphicRaycaster>();
+		go.AddComponent<CanvasGroup>();
+		T c = go.AddComponent<T>();
+		Fill(c, fill);
+		return c;
+	}
+
+	/// <summary>Sets each null serialized field of c whose type is one of types to a new child object
+	/// (named as the field's SetComponent/CheckComponent path ends, else as the field) holding that
+	/// component, and fills the child's own fields the same way.</summary>
+	static void Fill(Component c, params Type[] types)
+	{
+		for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+		{
+			foreach (FieldInfo f in t.GetFields(Any | BindingFlags.DeclaredOnly))
+			{
+				if (f.IsStatic || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+				if (!types.Contains(f.FieldType) || (f.GetValue(c) as UnityEngine.Object) != null) continue;
+				string path = f.GetCustomAttribute<SetComponentAttribute>()?.path ?? f.GetCustomAttribute<CheckComponentAttribute>()?.path ?? f.Name;
+				var child = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+				child.transform.SetParent(c.transform, false);
+				if (f.FieldType == typeof(GameObject))
+				{
+					f.SetValue(c, child);
+					continue;
+				}
+				Component added = child.AddComponent(f.FieldType);
+				if (f.FieldType == typeof(ViewObjectData)) child.AddComponent<CanvasGroup>();
+				f.SetValue(c, added);
+				Fill(added, types);
+			}
+		}
+	}
+
+	static RootManagerSaveSet Save { get { return GameDatas.Instance.rootManagerSave; } }
+
+	// ---- the node graph
+
+	[Fact]
+	public void StartRunsTheStartNodeAndHandsBackThroughRootManagerEnd()
+	{
+		StartGame();
+
+		Assert.Equal("1.00 net", GameDatas.Instance.gameVersion);
+		Assert.Equal("root", Save.currentNode.file);
+		Assert.Equal(0, Save.currentNode.id);
+		Assert.Equal(1, Save.nextNode.id);
+
+		// The splash scene's control hands back as SplashSceneControl does.
+		RootManager.GoRootNode();
+		Assert.True(RunUntil("TitleScene"));
+
+		Assert.Equal(new[] { "RootManagerStart", "SplashScene", "RootManagerEnd", "RootManagerStart", "TitleScene" }, Loaded);
+		Assert.Equal(new[] { 0, 1 }, Save.isNodes.Select(n => n.id));
+	}
+
+	[Fact]
+	public void ABranchNameChoosesItsOutNodeAndAnUnknownNameKeepsTheFirst()
+	{
+		StartGame();
+		RootManager.GoToRootNode(3, "root");
+		Assert.True(RunUntil("MainScene"));
+		Assert.Equal(4, Save.nextNode.id);
+
+		// home: outNode win(4) first, end(1) second; node 1 ends in the title.
+		RootManager.GoRootNode("end");
+		Assert.True(RunUntil("TitleScene"));
+		Assert.Contains(Save.isNodes, n => n.file == "root" && n.id == 1);
+
+		RootManager.GoToRootNode(3, "root");
+		Assert.True(RunUntil("MainScene"));
+		RootManager.GoRootNode("lose");
+		Assert.True(RunUntil("avgViews"));
+		Assert.Equal("chapter1", Save.currentNode.file);
+	}
+
+	[Fact]
+	public void ASubFileCallRunsTheFileAndReturnsToTheNextNode()
+	{
+		StartGame();
+		RootManager.GoToRootNode(4, "root");
+		Assert.True(RunUntil("avgViews"));
+
+		Assert.Equal("chapter1", Save.currentNode.file);
+		Assert.Equal(0, Save.currentNode.id);
+		RootManagerSaveSet.isNodeData back = Assert.Single(Save.stackList);
+		Assert.Equal("root", back.file);
+		Assert.Equal(5, back.id);
+
+		// The novel ends through its QUIT branch, as AvgDataModel.cutsEnd does.
+		RootManager.nextRootNode("next");
+		RootManager.GoRootNode();
+		Assert.True(RunUntil("avgViews"));
+
+		Assert.Equal("root", Save.currentNode.file);
+		Assert.Equal(5, Save.currentNode.id);
+		Assert.Empty(Save.stackList);
+		Assert.Equal("epilogue", RootManager.nodedatas.findNodeDatas(5).Name);
+		Assert.Equal(new[] { "RootManagerEnd", "RootManagerStart", "RootManagerStart", "avgViews" }, Loaded.Skip(Loaded.Count - 4));
+	}
+
+	[Fact]
+	public void SetAvgStarterSetsTheScenarioAndKeepsTheReadPlaceOnlyForALoadedSave()
+	{
+		StartGame();
+		avgDataControlUser avg = GameDatas.Instance.avgDataUser;
+		avg.indexNum = 7;
+		RootManager.GoToRootNode(2, "root");
+		Assert.True(RunUntil("avgViews"));
+
+		Assert.Equal("S_demo01", avg.filename);
+		Assert.Equal(0, avg.indexNum);
+		Assert.False(avg.onLoaded);
+
+		avg.indexNum = 7;
+		GameDatas.isLoaded = true;
+		RootManager.GoToRootNode(2, "root");
+		Assert.True(RunUntil("avgViews"));
+
+		Assert.Equal(7, avg.indexNum);
+		Assert.True(avg.onLoaded);
+		Assert.False(GameDatas.isLoaded);
+	}
+
+	[Fact]
+	public void TheEndNodeReturnsToTheTitleAtTheStartNode()
+	{
+		StartGame();
+		RootManager.GoToRootNode(5, "root");
+		Assert.True(RunUntil("avgViews"));
+		GameDatas.Instance.userData.Flags[3] = 1;
+
+		RootManager.GoRootNode();
+		Assert.True(RunUntil("TitleScene"));
+
+		Assert.Equal("root", Save.currentNode.file);
+		Assert.Equal(0, Save.currentNode.id);
+		Assert.Equal(2, Save.status);
+		Assert.Equal(0, GameDatas.Instance.userData.Flags[3]);
+	}
+
+	// ---- splash, title, options, extras, trophies
+
+	[Fact]
+	public void TheSplashEndsInTheNextNode()
+	{
+		NewProcess();
+		Host.RegisterScene("SplashScene", () =>
+		{
+			Modal();
+			var splash = Control<SplashSceneControl>("SplashCanvas", typeof(Image));
+			splash.gameObject.SetActive(true);
+			Register(splash);
+		});
+		SceneManager.LoadScene("RootManagerStart");
+
+		Assert.True(RunUntil("TitleScene"));
+
+		// node 0's sceneOption "logo;1.5;" through SetSplashSceneStarter
+		Assert.Equal("logo", SplashSceneControl.imageFile);
+		Assert.Equal(1.5f, SplashSceneControl.duration);
+		Assert.InRange(Time.time, 3.0f, 3.2f);
+		Assert.Equal(new[] { "RootManagerStart", "SplashScene", "RootManagerEnd", "RootManagerStart", "TitleScene" }, Loaded);
+	}
+
+	[Fact]
+	public void TheTitlesNewGameStartsTheGraphAtTheStartBranch()
+	{
+		TitleControl title = null;
+		StartGame();
+		Host.RegisterScene("TitleScene", () =>
+		{
+			Modal();
+			title = Control<TitleControl>("TitleCanvas", typeof(GameObject), typeof(TitleView), typeof(ViewObjectData));
+			title.gameObject.SetActive(true);
+		});
+		RootManager.GoRootNode();
+		Assert.True(RunUntil("TitleScene"));
+		userDataSet before = GameDatas.Instance.userData;
+
+		title.onInitStart();
+		Assert.True(RunUntil("avgViews"));
+
+		Assert.NotSame(before, GameDatas.Instance.userData);
+		Assert.Equal("root", Save.currentNode.file);
+		Assert.Equal(2, Save.currentNode.id);
+		Assert.Equal("S_demo01", GameDatas.Instance.avgDataUser.filename);
+		Assert.Equal(new[] { "RootManagerEnd", "RootManagerStart", "avgViews" }, Loaded.Skip(Loaded.Count - 3));
+	}
+
+	/// <summary>The option window with its ADV page, as the title's OptionScene holds them; the
+	/// text speed slider is wired as its inspector wires it (slider → SliderSelector → OnSetParam).</summary>
+	static Slider OptionWindow(out OptionControl option, out OptionAdvControl adv)
+	{
+		Modal();
+		option = Control<OptionControl>("OptionScene", typeof(RectTransform), typeof(CoreSystem.valueControl));
+		adv = Control<OptionAdvControl>("OptionAdv", typeof(GameObject), typeof(SliderSelector), typeof(Slider), typeof(SideSelector), typeof(Text), typeof(Image));
+		Set(adv, "m_OptionControl", option);
+		var speed = (SliderSelector)Get(adv, "m_TextSpeed");
+		var slider = (Slider)Get(speed, "_slider");
+		slider.maxValue = 10;
+		slider.onValueChanged.AddListener(speed.OnChanged);
+		((ButtonSelectorEvent)Get(speed, "_OnChanged")).AddListener(adv.OnSetParam);
+		option.gameObject.SetActive(true);
+		adv.gameObject.SetActive(true);
+		OptionControl.IsMode = 1;
+		return slider;
+	}
+
+	[Fact]
+	public void AnOptionChangeIsSavedWhenTheWindowClosesAndReadBack()
+	{
+		NewProcess();
+		System.IO.File.Delete(Application.persistentDataPath + "/system.dat");
+		Slider speed = OptionWindow(out OptionControl option, out OptionAdvControl adv);
+		Host.Frames(2);
+		option.Show();
+		Host.Frames(60);
+		Assert.Equal(5f, speed.value);
+
+		speed.value = 8;
+		option.Hide();
+		Host.Frames(60);
+
+		SetStatic(typeof(GameDatas), "m_instance", null);
+		GameDatas.GetInstance();
+		Assert.Equal(8f, GameDatas.Instance.optoinData.avgOption.textSpeeds);
+	}
+
+	[Fact]
+	public void ResetPutsThePagesValuesBackToTheDefaults()
+	{
+		NewProcess();
+		Slider speed = OptionWindow(out OptionControl option, out OptionAdvControl adv);
+		Host.Frames(2);
+		option.Show();
+		Host.Frames(60);
+		speed.value = 8;
+		GameDatas.Instance.optoinData.defaultOption.movespeed = 3;
+
+		option.OnResetSettingCallback(true);
+
+		Assert.Equal(5f, GameDatas.Instance.optoinData.avgOption.textSpeeds);
+		Assert.Equal(5f, speed.value);
+		Assert.Equal(1f, GameDatas.Instance.optoinData.defaultOption.movespeed);
+	}
+
+	[Fact]
+	public void ACgPictureTheNovelShowedCountsItsGalleryEntryAsSeen()
+	{
+		NewProcess();
+		Modal();
+		var cg = Control<ExtraCgControl>("ExtraCgCanvas", typeof(ExtraCgDataHandler), typeof(CoreSystem.valueControl), typeof(ViewObjectData), typeof(Selectable));
+		var cells = new ExtraCgButtonHandler[36];
+		for (int i = 0; i < cells.Length; i++)
+		{
+			var cell = new GameObject("CgPrefab (" + i + ")");
+			cell.transform.SetParent(cg.transform, false);
+			cell.AddComponent<Button>();
+			cell.AddComponent<CoreSystem.coreExpanderEventBase>();
+			cells[i] = cell.AddComponent<ExtraCgButtonHandler>();
+			Fill(cells[i], typeof(Image), typeof(Text));
+		}
+		Set(cg, "_Cell", cells);
+		Set(cg, "_Pages", Enumerable.Range(0, 10).Select(i => new GameObject("Toggle" + i)).ToArray());
+		cg.gameObject.SetActive(true);
+		// The novel logs the pictures it shows (AvgDataModel: avgDataControl.SetImageLog).
+		GameDatas.Instance.systemData.avgDataControl.SetImageLog("ev01a");
+
+		Register(cg);
+		Host.Frames(30);
+
+		// ExtraCgData: ev01 = ev01a;ev01b, ev02 = ev02a
+		Assert.Equal("ev01", cells[0].dataName);
+		Assert.Equal("1/2", ((Text)Get(cells[0], "_Count")).text);
+		Assert.Equal(string.Empty, cells[1].dataName);
+		Assert.False(cells[2].gameObject.activeSelf);
+		Assert.Equal(33.0, ((CoreSystem.valueControl)Get(cg, "_ParText")).value1);
+	}
+
+	[Fact]
+	public void TrophyChecksRaiseTheLevelsTheTrophySceneShows()
+	{
+		NewProcess();
+		Modal();
+		var trophy = Control<TrophyControl>("TrophyCanvas", typeof(ViewObjectData));
+		var blocks = new TroBlock[2];
+		for (int i = 0; i < blocks.Length; i++)
+		{
+			var block = new GameObject("Trophy" + i);
+			block.transform.SetParent(trophy.transform, false);
+			blocks[i] = block.AddComponent<TroBlock>();
+			Fill(blocks[i], typeof(Image), typeof(Text));
+			Set(blocks[i], "resTitle", "trophy_0" + i);
+			Set(blocks[i], "resText", new[] { "level_1", "level_2", "level_3", "level_4" });
+		}
+		Set(trophy, "_blocks", blocks);
+		trophy.gameObject.SetActive(true);
+		Host.Frames(2);
+		systemDataSet system = GameDatas.Instance.systemData;
+		system.Flags[9] = 1;
+		system.avgDataControl.SetImageLog("ev01a");
+		system.avgDataControl.SetImageLog("ev01b");
+
+		trophy.OnTestCheckClear();
+		trophy.OnTestCheck();
+		Register(trophy);
+		Host.Frames(30);
+
+		Assert.Equal(1, system.achievements[0]);
+		Assert.Equal(2, system.achievements[6]);
+		Assert.Equal("トロフィー 1", ((Text)Get(blocks[0], "toTitle")).text);
+		Assert.Equal("ブロンズ", ((Text)Get(blocks[0], "toText")).text);
+		Assert.False(((Text)Get(blocks[1], "toText")).enabled);
+	}
+}
