@@ -172,6 +172,7 @@ public class userDataSet
 		for (int i = 0 ; i < 10 ; i++) 
 		{
 			GameDatas.Instance.userData.Divisions.player[i] = new DivisionData();
+			GameDatas.Instance.userData.Divisions.player[i].index = i;
 		}
 
 		for (int i = 0; i < 6; i ++) {

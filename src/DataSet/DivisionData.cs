@@ -1031,10 +1031,12 @@ namespace DataSet
 		}
 
 		/// <summary>
-		/// 使用者の割り当てを外す
+		/// 使用者の割り当てを外す（戦術も未設定になる）
 		/// </summary>
 		public void ReetUnitTacticalData()
 		{
+			id = string.Empty;
+			name = string.Empty;
 			user = -1;
 		}
 	}
