@@ -4,6 +4,7 @@ using CoreSystem;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 /// <summary>What the tests share: a fresh game, as the game itself starts one; and what a test builds
 /// in place of the engine's scene loader: the objects a control looks up, and its inspector fields
@@ -134,6 +135,134 @@ static class Scene
 	{
 		for (int i = 0; i < n && !done(); i++) Host.Frame();
 		return done();
+	}
+
+	/// <summary>A GameObject named name holding T, with every [SetComponent]/[CheckComponent]
+	/// reference made under it (recursively), as the scene's serialized references give them, every
+	/// AudioClip set, then setup, then activated.</summary>
+	public static T Build<T>(string name, Action<T> setup = null) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		T c = go.AddComponent<T>();
+		if (c is ControlBase)
+		{
+			go.AddComponent<GraphicRaycaster>();
+			go.AddComponent<CanvasGroup>();
+		}
+		Wire(c, 0);
+		setup?.Invoke(c);
+		go.SetActive(true);
+		return c;
+	}
+
+	/// <summary>Adds T to go with its references made (before activation, when go is inactive).</summary>
+	public static T Wire<T>(GameObject go) where T : Component
+	{
+		T c = go.GetComponent<T>() ?? go.AddComponent<T>();
+		Wire(c, 0);
+		return c;
+	}
+
+	/// <summary>A GameObject holding T with data set, e.g. the block a list hands to a handler as
+	/// its event's selectTarget.</summary>
+	public static GameObject Block<T>(Action<T> set) where T : Component
+	{
+		T c = Build<T>(typeof(T).Name);
+		set(c);
+		return c.gameObject;
+	}
+
+	/// <summary>Gives screen its view: a TView with the slide parts its open and close cues move.
+	/// The screen is not made the active modal, so its lists (prefab rows, not written) are not
+	/// redrawn.</summary>
+	public static void View<TView>(ControlBase screen, int parts) where TView : ViewStandardBase
+	{
+		TView view = Build<TView>(screen.name + "View", v =>
+		{
+			Set(v, "_Target", new GameObject("Target").AddComponent<ViewObjectData>());
+			Set(v, "_Front", new GameObject("Front").AddComponent<Image>());
+			ViewObjectData[] datas = new ViewObjectData[parts];
+			for (int i = 0; i < parts; i++) datas[i] = new GameObject("Part" + i).AddComponent<ViewObjectData>();
+			Set(v, "_Datas", datas);
+		});
+		view.transform.SetParent(screen.transform, false);
+		Set(screen, "m_ViewBase", view);
+	}
+
+	/// <summary>Runs frames until the queued dialog shows, answers it (yes / OK when yes) and lets it
+	/// close; gives its mode and text, or null when no dialog came.</summary>
+	public static (DialogControl.Mode mode, string text)? Answer(bool yes = true)
+	{
+		DialogControl d = CoreModalControl.Instance.GetModal("Dialog").GetComponent<DialogControl>();
+		CoreModalControl modal = CoreModalControl.Instance;
+		for (int i = 0; i < 10 && !(d.execQueue != null && Array.IndexOf(modal.modalStack, d.gameObject) >= 0 && modal.IsStandby); i++) Host.Frame();
+		if (d.execQueue == null) return null;
+		var shown = (d.execQueue.mode, Get<Text>(d, "m_Text").text);
+		d.onButtonEvent(yes);
+		for (int i = 0; i < 10 && d.isShow; i++) Host.Frame();
+		Host.Frame();
+		return shown;
+	}
+
+	const BindingFlags Own = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+	static void Wire(Component c, int depth)
+	{
+		if (c is Selectable s && s.targetGraphic == null)
+		{
+			s.targetGraphic = c.GetComponent<Image>() ?? c.gameObject.AddComponent<Image>();
+		}
+		if (c is valueControl v)
+		{
+			// A value widget draws into its text and image, as its prefab gives them.
+			if (!Get<Text>(v, "m_TextTarget")) Set(v, "m_TextTarget", Resolve(c.gameObject, "Text", typeof(Text), depth));
+			if (!Get<Text>(v, "m_TextTarget2")) Set(v, "m_TextTarget2", Resolve(c.gameObject, "Text2", typeof(Text), depth));
+			if (!Get<Image>(v, "m_targetImage")) Set(v, "m_targetImage", c.GetComponent<Image>() ?? c.gameObject.AddComponent<Image>());
+		}
+		for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+		{
+			foreach (FieldInfo f in t.GetFields(Own))
+			{
+				SetComponentAttribute sc = f.GetCustomAttribute<SetComponentAttribute>();
+				CheckComponentAttribute cc = f.GetCustomAttribute<CheckComponentAttribute>();
+				string path = sc != null ? sc.path : cc?.path;
+				if (path == null)
+				{
+					if (f.FieldType == typeof(AudioClip) && f.GetValue(c) == null) f.SetValue(c, Resources.Load<AudioClip>("se/" + f.Name));
+					// Unity's serializer gives a serialized array that the scene leaves unset as empty.
+					if (f.FieldType.IsArray && f.GetValue(c) == null && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
+						f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+					continue;
+				}
+				int count = sc != null ? sc.count : 0;
+				if (count > 0)
+				{
+					Type et = f.FieldType.GetElementType();
+					Array a = Array.CreateInstance(et, count);
+					for (int i = 0; i < count; i++) a.SetValue(Resolve(c.gameObject, string.Format(path, i), et, depth), i);
+					f.SetValue(c, a);
+				}
+				else if (!(f.GetValue(c) is UnityEngine.Object o && o))
+				{
+					f.SetValue(c, Resolve(c.gameObject, path, f.FieldType, depth));
+				}
+			}
+		}
+	}
+
+	static object Resolve(GameObject root, string path, Type type, int depth)
+	{
+		GameObject g = path == "this" ? root : Child(root, path.StartsWith("./") ? path.Substring(2) : path);
+		if (type == typeof(GameObject)) return g;
+		if (!typeof(Component).IsAssignableFrom(type)) return null;
+		Component comp = g.GetComponent(type);
+		if (comp == null && !type.IsAbstract && !type.IsInterface)
+		{
+			comp = g.AddComponent(type);
+			if (depth < 8) Wire(comp, depth + 1);
+		}
+		return comp;
 	}
 }
 
