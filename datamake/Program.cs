@@ -22,7 +22,7 @@ static class Program
 		foreach (string json in Directory.GetFiles(data, "*.json").OrderBy(f => f, StringComparer.Ordinal))
 		{
 			string name = Path.GetFileNameWithoutExtension(json);
-			Type type = types.FirstOrDefault(t => t.Name == name);
+			Type type = types.FirstOrDefault(t => t.Name == (name == "ScriptEventDataSet" ? "ScriptEventData" : name));
 			object obj;
 			string output;
 			if (type != null)

@@ -1866,7 +1866,7 @@ namespace BattleSystem
                 DG.Tweening.ShortcutExtensions.DOMoveX(this.m_sprite[i].transform, (float)((i > 5) ? -16.5f : 16.5f), 0f, false);
             }
             this.m_battleUiHandler.Encount();
-            GameObject.Find("DivisionText").GetComponent<DivisionText>().Hide();
+            this.transform.Find("UiPanel/DivisionText").GetComponent<DivisionText>().Hide();
             yield return DG.Tweening.ShortcutExtensions46.DOAnchorPosY(this.basePanel.GetComponent<RectTransform>(), -250f, 0f, false);
             Debug.Log("師団リスト数：" + this._diviList.Count);
             this.FinalResultPanel.GetComponent<FinalResultControl>().ViewDiviList(this._diviList);

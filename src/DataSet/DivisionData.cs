@@ -753,6 +753,8 @@ namespace DataSet
 				unit[i].battle.CalcL1 = 0;
 				unit[i].battle.CalcM1 = 0;
 				unit[i].battle.CalcN1 = 0;
+				// 計算時スキルが足し直し、Status2ExecCalc が 100 を足して％にするので毎回 0 から
+				unit[i].battle.CalcM050 = unit[i].battle.CalcM051 = unit[i].battle.CalcM052 = 0;
 			}
 		}
 

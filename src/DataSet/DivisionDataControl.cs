@@ -231,6 +231,7 @@ namespace DataSet
 			units.Clear();
 			foreach (DivisionData d in divs)
 			{
+				d.dominions = 1;
 				for (int i = 0; i < DivisionData.UNITMAX; i++)
 				{
 					if (d.divs[i] < 0 || d.divs[i] >= master.Count) continue;

@@ -1,0 +1,164 @@
+using System.Collections.Generic;
+using System.Linq;
+using BattleSystem;
+using DataSet;
+using DG.Tweening;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests
+{
+	/// <summary>A new game, with one enemy division made from the unit master data (units 0 and 1)
+	/// and the battle settings MapSelectorControl writes for player division 0 against it; then the
+	/// battle scene loaded.</summary>
+	static userDataSet NewBattle(int charge)
+	{
+		Host.Reset();
+		DOTween.KillAll();
+		BattleScene.NewGame();
+		userDataSet ud = GameDatas.Instance.userData;
+		var enemy = new DivisionData { index = 0, unique = "敵師団" };
+		enemy.divs[0] = 0;
+		enemy.divs[1] = 1;
+		ud.Divisions.enemy.Add(enemy);
+		ud.Divisions.CreateEnemyUnits(ud.Divisions.enemy, ud.UnitData.enemy);
+		ud.gameData.missionData = new MissionDataSet();
+		ud.gameData.battleSettingData.Clear();
+		var bsd = new GameData.BattleSettingData();
+		bsd.battling[0] = 0;
+		bsd.battling[1] = 0;
+		bsd.baseName = "砦";
+		bsd.battleField = 0;
+		bsd.result[1] = charge;
+		ud.gameData.battleSettingData.Add(bsd);
+		BattleScene.Load();
+		return ud;
+	}
+
+	static void WaitForCommand()
+	{
+		BattleScene.RunUntil(() => BattleScene.control.inputMode || BattleScene.rootNodeAsked);
+	}
+
+	/// <summary>Runs to the end; the battle record is cleared when the final result closes, so it is
+	/// taken as it is written.</summary>
+	static List<int> RunToEnd(userDataSet ud, bool pressStart)
+	{
+		List<int> record = null;
+		for (int i = 0; i < 20 && !BattleScene.rootNodeAsked; i++)
+		{
+			BattleScene.RunUntil(() => BattleScene.rootNodeAsked || BattleScene.control.inputMode || (record == null && ud.gameData.resultBattle.Count > 0));
+			if (record == null && ud.gameData.resultBattle.Count > 0) record = ud.gameData.resultBattle.ToList();
+			if (BattleScene.control.inputMode)
+			{
+				Assert.True(pressStart);
+				BattleScene.ui.BattleStart(null);
+			}
+		}
+		Assert.True(BattleScene.rootNodeAsked);
+		return record;
+	}
+
+	[Fact]
+	public void FightABattleToTheEnd()
+	{
+		userDataSet ud = NewBattle(0);
+		ud.forceData.resource[0].now = 1000;
+		DivisionData player = ud.Divisions.player[0];
+		DivisionData enemy = ud.Divisions.enemy[0];
+		int playerHp = player.HPALL;
+
+		WaitForCommand();
+		Assert.True(BattleScene.control.inputMode);
+		List<int> record = RunToEnd(ud, true);
+
+		// the enemy (2 units) falls to the player's 6: a perfect win, recorded and handed back
+		Assert.True(enemy.CheckAllDeath());
+		Assert.InRange(player.HPALL, 1, playerHp - 1);
+		Assert.Equal(-1, ud.gameData.battleSettingData[0].result[0]);
+		Assert.Equal(new List<int> { 0, -1 }, record);
+		// upkeep: each of the 6 units costs 100 of its resource (food)
+		Assert.Equal(1000 - 6 * 100, ud.forceData.resource[0].now);
+		Assert.True(defaultNodeEventClass.EventBattleRes);
+	}
+
+	[Fact]
+	public void ChargeResolvesWithoutCommands()
+	{
+		userDataSet ud = NewBattle(1);
+		List<int> record = RunToEnd(ud, false);
+
+		Assert.Equal(1, ud.gameData.battleSettingData[0].result[1]);
+		Assert.Equal(-1, ud.gameData.battleSettingData[0].result[0]);
+		Assert.Equal(new List<int> { 0, -1 }, record);
+		Assert.True(ud.Divisions.enemy[0].CheckAllDeath());
+	}
+
+	[Fact]
+	public void RetreatAndWinSkipEndTheBattle()
+	{
+		userDataSet ud = NewBattle(0);
+		WaitForCommand();
+		BattleScene.ui.Escape(null);
+		Host.Frame();
+		Assert.Equal(new List<int> { 0, 3 }, RunToEnd(ud, false));
+		Assert.Equal(3, ud.gameData.battleSettingData[0].result[0]);
+		Assert.False(ud.Divisions.enemy[0].CheckAllDeath());
+
+		ud = NewBattle(0);
+		WaitForCommand();
+		BattleScene.ui.WinSkip(null);
+		Host.Frame();
+		Assert.Equal(new List<int> { 0, -3 }, RunToEnd(ud, false));
+		Assert.True(ud.gameData.winSkip);
+		// a skipped win leaves every enemy at 1 HP
+		Assert.All(ud.Divisions.enemy[0].unit.Where(u => u != null), u => Assert.Equal(1, u.hp.now));
+	}
+
+	[Fact]
+	public void UnitsActInInitiativeOrder()
+	{
+		NewBattle(0);
+		WaitForCommand();
+		BattleCalc bc = BattleScene.calc;
+		List<UnitData> units = bc.battleDivision.SelectMany(d => d.unit).Where(u => u != null).ToList();
+		List<int> pow = units.Select(u => u.status.pow).ToList();
+		bc.GetInitiative();
+		var speeds = new List<int>();
+		while (!bc.unitBattleEndFlg && !bc.CheckAllDeath())
+		{
+			bc.SetTarget();
+			bc.SkillBattleUnit();
+			speeds.Add(bc.att.status.spd);
+		}
+		Assert.True(speeds.Count > 1);
+		Assert.Equal(speeds.OrderByDescending(s => s), speeds);
+		// each action recomputes the stats from the same skills: they stay as they were
+		Assert.Equal(pow, units.Select(u => u.status.pow));
+	}
+
+	[Fact]
+	public void CheckResultBands()
+	{
+		NewBattle(0);
+		WaitForCommand();
+		BattleCalc bc = BattleScene.calc;
+		DivisionData p = bc.battleDivision[0], e = bc.battleDivision[1];
+		List<int> result = GameDatas.Instance.userData.gameData.battleSettingData[0].result;
+		void Hp(DivisionData d, float rate) { foreach (UnitData u in d.unit.Where(u => u != null)) u.hp.now = (int)(u.hp.max * rate); }
+
+		Hp(p, 0.5f); Hp(e, 0f);
+		bc.CheckResult(HDDataSetDef.ENUMRESULT0.通常);
+		Assert.Equal(-1, result[0]);
+		Hp(p, 0.5f); Hp(e, 0.5f);
+		bc.CheckResult(HDDataSetDef.ENUMRESULT0.通常);
+		Assert.Equal(-2, result[0]);
+		Assert.False(defaultNodeEventClass.EventBattleRes);
+		Hp(p, 0.2f); Hp(e, 0.8f);
+		bc.CheckResult(HDDataSetDef.ENUMRESULT0.通常);
+		Assert.Equal(2, result[0]);
+		Hp(p, 0f); Hp(e, 0.8f);
+		bc.CheckResult(HDDataSetDef.ENUMRESULT0.通常);
+		Assert.Equal(1, result[0]);
+	}
+}
