@@ -7,8 +7,6 @@ using CoreSystem;
 using DG.Tweening;
 using RootManagers;
 using UnityEngine;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
@@ -19,76 +17,15 @@ public class AvgTests
 {
 	#region stage
 
-	static void Set(object o, string field, object v)
-	{
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(o, v); return; }
-		}
-		throw new MissingFieldException(o.GetType().Name, field);
-	}
-
-	/// <summary>The child at path under parent, made when missing.</summary>
-	static GameObject Node(GameObject parent, string path)
-	{
-		Transform t = parent.transform;
-		foreach (string n in path.Split('/'))
-		{
-			Transform c = t.Find(n);
-			if (c == null)
-			{
-				c = new GameObject(n).transform;
-				c.SetParent(t);
-			}
-			t = c;
-		}
-		return t.gameObject;
-	}
-
-	static T Add<T>(GameObject parent, string path) where T : Component
-	{
-		return Node(parent, path).AddComponent<T>();
-	}
-
-	static T Add<T>(Component parent, string path) where T : Component
-	{
-		return Add<T>(parent.gameObject, path);
-	}
-
 	/// <summary>A fresh game: new GameDatas, the novel's static modes as a new start leaves them.</summary>
 	static void NewGame()
 	{
 		Host.Reset();
 		DOTween.KillAll();
-		typeof(GameDatas).GetField("m_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		GameDatas.GetInstance();
-		GameDatas.isLoaded = false;
+		Scene.NewProcess();
 		AvgDataControl.ResetAutoSkip();
 		AvgDataControl.SetSkipModes(AvgDataControl.skipModeStatus.stndby);
 		AvgDataControl.sceneRecollectionMode = false;
-	}
-
-	/// <summary>
-	/// What every scene stands on: the sound manager, an EventSystem and the CoreModalControl. Its
-	/// Awake stops at the missing dialog prefab before it lists the controls, so each screen is
-	/// registered with addModal, the way additively loaded scenes join.
-	/// </summary>
-	static void Host0()
-	{
-		GameObject snd = new GameObject("SoundManager");
-		snd.SetActive(false);
-		snd.AddComponent<SoundManager5>().audioMixer = new AudioMixer("Mixer", "Master", "Master/Bgm", "Master/System", "Master/Fx", "Master/Voice", "Master/test", "Master/test/child");
-		snd.SetActive(true);
-
-		EventSystem es = new GameObject("EventSystem").AddComponent<EventSystem>();
-		GameObject modal = new GameObject("CoreModalControl");
-		modal.SetActive(false);
-		CoreModalControl mc = modal.AddComponent<CoreModalControl>();
-		Set(mc, "m_EventSystemTarget", es);
-		mc.addSceneList = new string[0];
-		modal.SetActive(true);
-		Host.Frame();
 	}
 
 	class Novel
@@ -130,27 +67,28 @@ public class AvgTests
 	{
 		new defaultRootClass().callFunction("SetAvgStarter",
 			new object[] { GameDatas.Instance.rootManagerSave, new RootManagerDataNode { Name = "avgViews" }, coreEventClassBase.EventType.Init, file, 0 }, null);
-		Host0();
+		Scene.Modal();
+		Host.Frame();
 
 		Novel n = new Novel();
 		GameObject root = new GameObject("avgPrefab");
 		root.SetActive(false);
 		AvgDataControl control = root.AddComponent<AvgDataControl>();
-		control.avgDataModel = n.model = Add<AvgDataModel>(root, "avgPlayer");
-		Set(n.model, "m_fontRawTexture", Add<RawImage>(root, "Stage/FrontRawImage"));
-		Set(n.model, "m_backRawTexture", Add<RawImage>(root, "Stage/BackRawImage"));
+		control.avgDataModel = n.model = Scene.Add<AvgDataModel>(root, "avgPlayer");
+		Scene.Set(n.model, "m_fontRawTexture", Scene.Add<RawImage>(root, "Stage/FrontRawImage"));
+		Scene.Set(n.model, "m_backRawTexture", Scene.Add<RawImage>(root, "Stage/BackRawImage"));
 
-		control.BackStage = n.back = Add<AvgBackStageHandler>(root, "BackStageHandler");
+		control.BackStage = n.back = Scene.Add<AvgBackStageHandler>(root, "BackStageHandler");
 		for (int i = 0; i < 8; i++) Mover(n.back.gameObject, "bg_Sprite" + i);
 		n.back.SetControlComponents();
-		control.CharsStage = n.chars = Add<AvgCharsStageHandler>(root, "CharsStageHandler");
+		control.CharsStage = n.chars = Scene.Add<AvgCharsStageHandler>(root, "CharsStageHandler");
 		for (int i = 0; i < 10; i++)
 		{
 			Mover(n.chars.gameObject, "Sprite" + i).gameObject.AddComponent<SpriteBillboard>();
 			Mover(n.chars.gameObject, "Sprite" + i + "/subSprite" + i);
 		}
 		n.chars.SetControlComponents();
-		GameObject cam = Node(root, "MainCameraHandler");
+		GameObject cam = Scene.Child(root, "MainCameraHandler");
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
 		cam.AddComponent<AvgMoveHandler>();
@@ -162,75 +100,75 @@ public class AvgTests
 		cam.AddComponent<VignetteAndChromaticAberration>();
 		control.MainCamera = cam.AddComponent<AvgMainCameraHandler>();
 
-		AvgUiControl ui = control.avgUiBase = n.ui = Add<AvgUiControl>(root, "UiControl");
+		AvgUiControl ui = control.avgUiBase = n.ui = Scene.Add<AvgUiControl>(root, "UiControl");
 		ui.gameObject.AddComponent<GraphicRaycaster>();
 		ui.avgDataModel = n.model;
 		ui.avgDataControl = control;
-		AvgWindowHandler w = Add<AvgWindowHandler>(ui, "WindowHandler");
-		Set(w, "m_CanvasWindowImage", Add<Image>(w, "windowImage"));
-		Set(w, "m_CanvasNameSize", Node(w.gameObject, "windowImage/NameSize"));
-		Set(w, "m_CanvasNameImage", Add<Image>(w, "windowImage/NameSize/NameImage"));
-		n.name = Add<Text>(w, "windowImage/NameSize/NameImage/Name");
+		AvgWindowHandler w = Scene.Add<AvgWindowHandler>(ui, "WindowHandler");
+		Scene.Set(w, "m_CanvasWindowImage", Scene.Add<Image>(w, "windowImage"));
+		Scene.Set(w, "m_CanvasNameSize", Scene.Child(w.gameObject, "windowImage/NameSize"));
+		Scene.Set(w, "m_CanvasNameImage", Scene.Add<Image>(w, "windowImage/NameSize/NameImage"));
+		n.name = Scene.Add<Text>(w, "windowImage/NameSize/NameImage/Name");
 		TextFit fit = n.name.gameObject.AddComponent<TextFit>();
-		Set(fit, "target", fit.rectTransform);
-		Set(w, "m_CanvasName", fit);
-		Set(w, "m_CanvasText", n.text = Add<Text>(w, "windowImage/Text"));
-		Set(w, "m_markImage", Add<Image>(w, "windowImage/MarkImage"));
-		Set(w, "m_CanvasFaceImage", Add<Image>(w, "windowImage/FaceImage"));
-		Add<Image>(ui, "FixImage");
+		Scene.Set(fit, "target", fit.rectTransform);
+		Scene.Set(w, "m_CanvasName", fit);
+		Scene.Set(w, "m_CanvasText", n.text = Scene.Add<Text>(w, "windowImage/Text"));
+		Scene.Set(w, "m_markImage", Scene.Add<Image>(w, "windowImage/MarkImage"));
+		Scene.Set(w, "m_CanvasFaceImage", Scene.Add<Image>(w, "windowImage/FaceImage"));
+		Scene.Add<Image>(ui, "FixImage");
 		ui.SetControlComponents();
-		Set(ui, "m_CanvasFixEffect", Add<RawImage>(ui, "FixEffect"));
-		AvgCanvasUIHandler cui = Add<AvgCanvasUIHandler>(ui, "CanvasUIHandler");
-		Add<CanvasGroup>(cui, "ControlButton");
-		Add<CanvasGroup>(cui, "SystemButton");
+		Scene.Set(ui, "m_CanvasFixEffect", Scene.Add<RawImage>(ui, "FixEffect"));
+		AvgCanvasUIHandler cui = Scene.Add<AvgCanvasUIHandler>(ui, "CanvasUIHandler");
+		Scene.Add<CanvasGroup>(cui, "ControlButton");
+		Scene.Add<CanvasGroup>(cui, "SystemButton");
 		cui.SetControlComponents();
-		cui.SkipButton = Add<Button>(cui, "ControlButton/SkipButton");
-		cui.AutoButton = Add<Button>(cui, "ControlButton/AutoButton");
-		cui.SkipImage = Node(cui.gameObject, "ControlButton/SkipImage");
-		cui.AutoImage = Node(cui.gameObject, "ControlButton/AutoImage");
+		cui.SkipButton = Scene.Add<Button>(cui, "ControlButton/SkipButton");
+		cui.AutoButton = Scene.Add<Button>(cui, "ControlButton/AutoButton");
+		cui.SkipImage = Scene.Child(cui.gameObject, "ControlButton/SkipImage");
+		cui.AutoImage = Scene.Child(cui.gameObject, "ControlButton/AutoImage");
 		foreach (string b in new[] { "SaveButton", "LoadButton", "QSaveButton", "QLoadButton" })
 		{
-			Set(cui, "m_" + b, Add<Button>(cui, "SystemButton/" + b));
+			Scene.Set(cui, "m_" + b, Scene.Add<Button>(cui, "SystemButton/" + b));
 		}
-		Set(ui, "m_CanvasUi", cui);
-		Set(ui, "m_autoBar", Add<Image>(ui, "AutoBar"));
-		Set(ui, "m_PageButton", Node(cui.gameObject, "SystemButton/PageButton"));
-		Set(ui, "m_WindowOnButton", Node(ui.gameObject, "WindowOnButton"));
-		ui.sceneSkipPanel = Node(ui.gameObject, "SkipImage");
-		ui.sceneSkipInfo = Add<Text>(ui, "SkipImage/TextInfo");
+		Scene.Set(ui, "m_CanvasUi", cui);
+		Scene.Set(ui, "m_autoBar", Scene.Add<Image>(ui, "AutoBar"));
+		Scene.Set(ui, "m_PageButton", Scene.Child(cui.gameObject, "SystemButton/PageButton"));
+		Scene.Set(ui, "m_WindowOnButton", Scene.Child(ui.gameObject, "WindowOnButton"));
+		ui.sceneSkipPanel = Scene.Child(ui.gameObject, "SkipImage");
+		ui.sceneSkipInfo = Scene.Add<Text>(ui, "SkipImage/TextInfo");
 
-		n.select = Add<AvgCanvasSelectHandler>(root, "SelectHandler");
+		n.select = Scene.Add<AvgCanvasSelectHandler>(root, "SelectHandler");
 		n.select.gameObject.AddComponent<GraphicRaycaster>();
-		Set(n.select, "m_BackPanel", Add<Image>(n.select, "BackPanel").gameObject);
+		Scene.Set(n.select, "m_BackPanel", Scene.Add<Image>(n.select, "BackPanel").gameObject);
 		for (int i = 0; i < 7; i++)
 		{
-			Add<Toggle>(n.select, "Panel/selectButton" + i);
-			Add<Text>(n.select, "Panel/selectButton" + i + "/Text");
+			Scene.Add<Toggle>(n.select, "Panel/selectButton" + i);
+			Scene.Add<Text>(n.select, "Panel/selectButton" + i + "/Text");
 		}
 		n.select.SetControlComponents();
 		n.select.avgDataModel = n.model;
-		Set(ui, "m_CanvasSelect", n.select);
+		Scene.Set(ui, "m_CanvasSelect", n.select);
 
-		n.log = Add<AvgCanvasLogControl2>(root, "CanvasLogControl2");
+		n.log = Scene.Add<AvgCanvasLogControl2>(root, "CanvasLogControl2");
 		n.log.gameObject.AddComponent<GraphicRaycaster>();
-		Set(n.log, "m_logObject", Node(n.log.gameObject, "logObject"));
-		RectTransform view = Node(n.log.gameObject, "logObject/View").GetComponent<RectTransform>();
+		Scene.Set(n.log, "m_logObject", Scene.Child(n.log.gameObject, "logObject"));
+		RectTransform view = Scene.Child(n.log.gameObject, "logObject/View").GetComponent<RectTransform>();
 		view.sizeDelta = new Vector2(1000, 300);
-		GameObject row = Node(root, "Prefabs/LogRow");
+		GameObject row = Scene.Child(root, "Prefabs/LogRow");
 		row.transform.parent.gameObject.SetActive(false);
 		row.GetComponent<RectTransform>().sizeDelta = new Vector2(1000, 100);
 		AvgLogPanelHandler rh = row.AddComponent<AvgLogPanelHandler>();
-		Set(rh, "m_panelButton", row.AddComponent<Button>());
-		Set(rh, "_panel", Node(row, "panel"));
-		Set(rh, "nametext", Add<Text>(row, "panel/NameText"));
-		Set(rh, "logtext", Add<Text>(row, "panel/Text"));
-		Set(rh, "VoiceImage", Node(row, "panel/VoiceImage"));
-		n.list = Add<coreListExpander>(n.log, "ListPanel");
-		Set(n.list, "_targetRect", view);
-		Set(n.list, "_targetList", Node(view.gameObject, "List").GetComponent<RectTransform>());
-		Set(n.list, "_Prefb", row);
-		Set(n.log, "_coreListExpander", n.list);
-		Set(ui, "m_AvgCanvasLogHandler", n.log);
+		Scene.Set(rh, "m_panelButton", row.AddComponent<Button>());
+		Scene.Set(rh, "_panel", Scene.Child(row, "panel"));
+		Scene.Set(rh, "nametext", Scene.Add<Text>(row, "panel/NameText"));
+		Scene.Set(rh, "logtext", Scene.Add<Text>(row, "panel/Text"));
+		Scene.Set(rh, "VoiceImage", Scene.Child(row, "panel/VoiceImage"));
+		n.list = Scene.Add<coreListExpander>(n.log, "ListPanel");
+		Scene.Set(n.list, "_targetRect", view);
+		Scene.Set(n.list, "_targetList", Scene.Child(view.gameObject, "List").GetComponent<RectTransform>());
+		Scene.Set(n.list, "_Prefb", row);
+		Scene.Set(n.log, "_coreListExpander", n.list);
+		Scene.Set(ui, "m_AvgCanvasLogHandler", n.log);
 
 		root.SetActive(true);
 		CoreModalControl.Instance.addModal(n.select.gameObject);
@@ -242,8 +180,8 @@ public class AvgTests
 
 	static AvgMoveHandler Mover(GameObject parent, string path)
 	{
-		Add<SpriteRenderer>(parent, path);
-		return Node(parent, path).AddComponent<AvgMoveHandler>();
+		Scene.Add<SpriteRenderer>(parent, path);
+		return Scene.Child(parent, path).AddComponent<AvgMoveHandler>();
 	}
 
 	#endregion
@@ -572,7 +510,7 @@ RETURN
 
 	static Component Make(Component parent, string path, Type t, int n)
 	{
-		GameObject g = path == "this" ? parent.gameObject : Node(parent.gameObject, path);
+		GameObject g = path == "this" ? parent.gameObject : Scene.Child(parent.gameObject, path);
 		Component k = g.GetComponent(t) ?? g.AddComponent(t);
 		if (t.Assembly == typeof(GameDatas).Assembly) Wire(k, n);
 		return k;
@@ -603,7 +541,8 @@ RETURN
 		u.UnitData.player.Add(new DataSet.UnitData { unique = "ヒルデ", job = 2, ranking = { attack = 300, kill = 1 } });
 		u.UnitData.player.Add(new DataSet.UnitData { unique = "ヴァーリ", job = 1, ranking = { attack = 500, strike = 40 } });
 		u.gameData.missionData = new DataSet.MissionDataSet { name = "第1話", winConditions = "敵の全滅" };
-		Host0();
+		Scene.Modal();
+		Host.Frame();
 
 		ViewInfoControl v = Screen<ViewInfoControl>(3);
 
@@ -631,7 +570,8 @@ RETURN
 		GameDatas.Instance.userData.gameData.turn = 3;
 		log.AddActiveLog("第1話 開始");
 		log.AddActiveLog("第1話 勝利");
-		Host0();
+		Scene.Modal();
+		Host.Frame();
 
 		ViewLogControl v = Screen<ViewLogControl>(1);
 

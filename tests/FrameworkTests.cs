@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using CoreSystem;
 using DG.Tweening;
 using UnityEngine;
@@ -15,58 +14,13 @@ public class FrameworkTests
 {
 	// ---- building the objects a prefab would hold
 
-	/// <summary>A child at path under parent (the steps made as needed).</summary>
-	static GameObject Child(GameObject parent, string path)
-	{
-		GameObject g = parent;
-		foreach (string step in path.Split('/'))
-		{
-			Transform t = g.transform.Find(step);
-			if (t == null)
-			{
-				var c = new GameObject(step);
-				c.transform.SetParent(g.transform, false);
-				t = c.transform;
-			}
-			g = t.gameObject;
-		}
-		return g;
-	}
-
-	/// <summary>Sets a (private, serialized) field as the scene loader would.</summary>
-	static void Set(object target, string field, object value)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(target, value); return; }
-		}
-		throw new MissingFieldException(target.GetType().Name, field);
-	}
-
 	/// <summary>A screen object: inactive while its fields are set, then woken as a loaded scene is.</summary>
 	static T Control<T>(string name, Action<T, GameObject> wire) where T : Component
 	{
-		var g = new GameObject(name, typeof(CanvasGroup), typeof(GraphicRaycaster));
-		g.SetActive(false);
-		T c = g.AddComponent<T>();
-		wire(c, g);
-		g.SetActive(true);
+		T c = Scene.Control<T>(name);
+		wire(c, c.gameObject);
+		c.gameObject.SetActive(true);
 		return c;
-	}
-
-	/// <summary>CoreModalControl beside an EventSystem. Its Awake stops at the missing dialog prefab (logged,
-	/// as in Unity); its Start coroutine brings it to Standby in the first frame.</summary>
-	static CoreModalControl Modal()
-	{
-		var es = new GameObject("EventSystem").AddComponent<EventSystem>();
-		var g = new GameObject("CoreModalControl");
-		g.SetActive(false);
-		var modal = g.AddComponent<CoreModalControl>();
-		Set(modal, "m_EventSystemTarget", es);
-		g.SetActive(true);
-		Host.Frame();
-		return modal;
 	}
 
 	/// <summary>The help screen: Stage (Image + ViewObjectData, hidden) with its page counter Stage/panel/Text
@@ -75,14 +29,14 @@ public class FrameworkTests
 	{
 		return Control<HelpControl>("HelpScene", (help, g) =>
 		{
-			GameObject stage = Child(g, "Stage");
-			Set(help, "_Panel", stage.AddComponent<Image>());
-			Set(help, "_Target", stage.AddComponent<ViewObjectData>());
-			GameObject text = Child(stage, "panel/Text");
+			GameObject stage = Scene.Child(g, "Stage");
+			Scene.Set(help, "_Panel", stage.AddComponent<Image>());
+			Scene.Set(help, "_Target", stage.AddComponent<ViewObjectData>());
+			GameObject text = Scene.Child(stage, "panel/Text");
 			var counter = text.AddComponent<valueSetControl>();
-			Set(counter, "m_TextTarget", text.AddComponent<Text>());
+			Scene.Set(counter, "m_TextTarget", text.AddComponent<Text>());
 			counter.fix = "{0}/{1}";
-			Set(help, "_Text", counter);
+			Scene.Set(help, "_Text", counter);
 			stage.SetActive(false);
 		});
 	}
@@ -97,33 +51,11 @@ public class FrameworkTests
 	{
 		return Control<ImageViewerControl>("ImageViewer", (viewer, g) =>
 		{
-			GameObject panel = Child(g, "Panel");
-			Set(viewer, "_Panel", panel);
-			Set(viewer, "_Image", Child(panel, "Button").AddComponent<Image>());
+			GameObject panel = Scene.Child(g, "Panel");
+			Scene.Set(viewer, "_Panel", panel);
+			Scene.Set(viewer, "_Image", Scene.Child(panel, "Button").AddComponent<Image>());
 			panel.SetActive(false);
 			viewer.Set(new[] { "ev001" });
-		});
-	}
-
-	/// <summary>The dialog: Panel, Back, Back/Panel/Text, Text2 and the yes/no/ok buttons, each button's click
-	/// wired to onButtonEvent as in the dialog prefab (yes and ok true, no false).</summary>
-	static DialogControl Dialog()
-	{
-		return Control<DialogControl>("Dialog", (dialog, g) =>
-		{
-			Set(dialog, "m_Panel", Child(g, "Panel"));
-			Set(dialog, "m_Back", Child(g, "Back"));
-			Set(dialog, "m_Text", Child(g, "Back/Panel/Text").AddComponent<Text>());
-			Set(dialog, "m_Text2", Child(g, "Back/Panel/Text2").AddComponent<Text>());
-			foreach (var b in new[] { ("m_yesButton", "yesButton", true), ("m_noButton", "noButton", false), ("m_okButton", "okButton", true) })
-			{
-				GameObject o = Child(g, "Back/Panel/" + b.Item2);
-				var button = o.AddComponent<Button>();
-				button.targetGraphic = o.AddComponent<Image>();
-				bool answer = b.Item3;
-				button.onClick.AddListener(() => dialog.onButtonEvent(answer));
-				Set(dialog, b.Item1, button);
-			}
 		});
 	}
 
@@ -142,9 +74,9 @@ public class FrameworkTests
 	{
 		return Control<TestView>("TestView", (view, g) =>
 		{
-			Set(view, "m_Panel", Child(g, "Panel"));
-			Set(view, "m_Text", Child(g, "Panel/Text").AddComponent<Text>());
-			for (int i = 1; i <= 3; ++i) Set(view, "m_Block" + i, Child(g, "Panel/Block" + i));
+			Scene.Set(view, "m_Panel", Scene.Child(g, "Panel"));
+			Scene.Set(view, "m_Text", Scene.Child(g, "Panel/Text").AddComponent<Text>());
+			for (int i = 1; i <= 3; ++i) Scene.Set(view, "m_Block" + i, Scene.Child(g, "Panel/Block" + i));
 		});
 	}
 
@@ -160,26 +92,26 @@ public class FrameworkTests
 		coreListExpander made = null;
 		MissionControl screen = Control<MissionControl>("MissionScene", (mission, g) =>
 		{
-			GameObject prefabs = Child(g, "prefabs");
+			GameObject prefabs = Scene.Child(g, "prefabs");
 			prefabs.SetActive(false);
-			GameObject bar = Child(prefabs, "MissionBar");
+			GameObject bar = Scene.Child(prefabs, "MissionBar");
 			bar.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 60);
 			var button = bar.AddComponent<Button>();
 			button.targetGraphic = bar.AddComponent<Image>();
 			bar.AddComponent<coreButtonExpander>();
 			var label = bar.AddComponent<valueTextControl>();
-			Set(label, "m_TextTarget", Child(bar, "Text").AddComponent<Text>());
-			Set(label, "m_targetImage", button.targetGraphic);
+			Scene.Set(label, "m_TextTarget", Scene.Child(bar, "Text").AddComponent<Text>());
+			Scene.Set(label, "m_targetImage", button.targetGraphic);
 
-			GameObject panel = Child(g, "ListPanel");
+			GameObject panel = Scene.Child(g, "ListPanel");
 			panel.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 200);
 			made = panel.AddComponent<coreListExpander>();
-			Set(made, "_targetRect", panel.GetComponent<RectTransform>());
-			Set(made, "_targetList", Child(panel, "List").GetComponent<RectTransform>());
-			Set(made, "_Prefb", bar);
-			Set(mission, "_coreListExpander", made);
-			Set(mission, "_backImage", new[] { Child(g, "backImage0"), Child(g, "backImage1") });
-			Set(mission, "missionLists", Enumerable.Range(0, count)
+			Scene.Set(made, "_targetRect", panel.GetComponent<RectTransform>());
+			Scene.Set(made, "_targetList", Scene.Child(panel, "List").GetComponent<RectTransform>());
+			Scene.Set(made, "_Prefb", bar);
+			Scene.Set(mission, "_coreListExpander", made);
+			Scene.Set(mission, "_backImage", new[] { Scene.Child(g, "backImage0"), Scene.Child(g, "backImage1") });
+			Scene.Set(mission, "missionLists", Enumerable.Range(0, count)
 				.Select(i => new DataSet.MissionDataSet { name = "M" + i, category = i % 2 }).ToList());
 		});
 		list = made;
@@ -189,9 +121,9 @@ public class FrameworkTests
 	/// <summary>An item info panel (EquiplistInfoHandler over its "panel", shown).</summary>
 	static GameObject InfoPanel(GameObject parent, string path)
 	{
-		GameObject g = Child(parent, path);
+		GameObject g = Scene.Child(parent, path);
 		g.SetActive(false);
-		Set(g.AddComponent<EquiplistInfoHandler>(), "_panel", Child(g, "panel"));
+		Scene.Set(g.AddComponent<EquiplistInfoHandler>(), "_panel", Scene.Child(g, "panel"));
 		g.SetActive(true);
 		return g.transform.Find("panel").gameObject;
 	}
@@ -203,7 +135,8 @@ public class FrameworkTests
 	{
 		Host.Reset();
 		DOTween.KillAll();
-		CoreModalControl modal = Modal();
+		CoreModalControl modal = Scene.Modal();
+		Host.Frame();
 		HelpControl help = Help();
 		help.SetData("p1;p2;p3;");
 		ImageViewerControl viewer = Viewer();
@@ -254,8 +187,9 @@ public class FrameworkTests
 	{
 		Host.Reset();
 		DOTween.KillAll();
-		CoreModalControl modal = Modal();
-		DialogControl dialog = Dialog();
+		CoreModalControl modal = Scene.Modal();
+		Host.Frame();
+		DialogControl dialog = Scene.Dialog();
 		Host.Frame();                       // DialogControl.Start registers it
 		var answers = new List<bool>();
 
@@ -290,8 +224,9 @@ public class FrameworkTests
 	{
 		Host.Reset();
 		DOTween.KillAll();
-		CoreModalControl modal = Modal();
-		DialogControl dialog = Dialog();
+		CoreModalControl modal = Scene.Modal();
+		Host.Frame();
+		DialogControl dialog = Scene.Dialog();
 		HelpControl screen = Help();
 		screen.SetData("p1");
 		Host.Frame();
@@ -352,7 +287,8 @@ public class FrameworkTests
 	{
 		Host.Reset();
 		DOTween.KillAll();
-		CoreModalControl modal = Modal();
+		CoreModalControl modal = Scene.Modal();
+		Host.Frame();
 		HelpControl help = Help();
 		help.SetData("p1;p2;p3;");
 		Host.Frame();
@@ -400,7 +336,8 @@ public class FrameworkTests
 	{
 		Host.Reset();
 		DOTween.KillAll();
-		CoreModalControl modal = Modal();
+		CoreModalControl modal = Scene.Modal();
+		Host.Frame();
 		HelpControl help = Help();
 		help.SetData("p1");
 		GameObject near = InfoPanel(help.gameObject, "info");
@@ -423,7 +360,8 @@ public class FrameworkTests
 	{
 		Host.Reset();
 		DOTween.KillAll();
-		CoreModalControl modal = Modal();
+		CoreModalControl modal = Scene.Modal();
+		Host.Frame();
 		HelpControl help = Help();
 		help.SetData("p1");
 		ImageViewerControl viewer = Viewer();
@@ -462,8 +400,9 @@ public class FrameworkTests
 	{
 		Host.Reset();
 		DOTween.KillAll();
-		CoreModalControl modal = Modal();
-		DialogControl dialog = Dialog();
+		CoreModalControl modal = Scene.Modal();
+		Host.Frame();
+		DialogControl dialog = Scene.Dialog();
 		HelpControl help = Help();
 		help.SetData("p1");
 		Host.Frame();

@@ -6,7 +6,6 @@ using CoreSystem;
 using DataSet;
 using RootManagers;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -15,15 +14,6 @@ using Xunit;
 public class GameDataTests
 {
 	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-
-	// A fresh game process: no saves read yet, then GetInstance as CoreModalControl.Awake calls it.
-	static GameDatas NewProcess()
-	{
-		typeof(GameDatas).GetField("m_instance", Any).SetValue(null, null);
-		GameDatas.isLoaded = false;
-		GameDatas.GetInstance();
-		return GameDatas.Instance;
-	}
 
 	static void NoSaves()
 	{
@@ -43,48 +33,10 @@ public class GameDataTests
 
 	// ---- building the objects a prefab would hold (those layouts are not written)
 
-	// A private serialized field, set as Unity's scene loader would.
-	static void Set(object o, string field, object v)
-	{
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, Any | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(o, v); return; }
-		}
-		throw new ArgumentException(field);
-	}
-
-	// A private field's value.
-	static T Get<T>(object o, string field)
-	{
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, Any | BindingFlags.DeclaredOnly);
-			if (f != null) return (T)f.GetValue(o);
-		}
-		throw new ArgumentException(field);
-	}
-
-	static GameObject Child(GameObject root, string path)
-	{
-		Transform t = root.transform;
-		foreach (string name in path.Split('/'))
-		{
-			Transform c = t.Find(name);
-			if (c == null)
-			{
-				c = new GameObject(name).transform;
-				c.SetParent(t, false);
-			}
-			t = c;
-		}
-		return t.gameObject;
-	}
-
 	// The component of this type at path under root (made if missing, with the parts Unity's menu adds).
 	static object Add(GameObject root, string path, Type type)
 	{
-		GameObject go = Child(root, path);
+		GameObject go = Scene.Child(root, path);
 		if (type == typeof(GameObject)) return go;
 		Component c = go.GetComponent(type) ?? go.AddComponent(type);
 		if (c is Selectable s && s.targetGraphic == null) s.targetGraphic = go.GetComponent<Image>() ?? go.AddComponent<Image>();
@@ -123,23 +75,6 @@ public class GameDataTests
 		}
 	}
 
-	// What the game's modal scenes hold around a screen: a CoreModalControl (its Awake calls
-	// GetInstance) and the "Dialog" that the DefaultDialogPrefab would give.
-	static DialogControl ModalWithDialog()
-	{
-		var core = new GameObject("Core");
-		core.SetActive(false);
-		Set(core.AddComponent<CoreModalControl>(), "m_EventSystemTarget", core.AddComponent<EventSystem>());
-		core.SetActive(true);
-
-		var go = new GameObject("Dialog", typeof(CanvasGroup), typeof(GraphicRaycaster));
-		go.SetActive(false);
-		DialogControl dialog = go.AddComponent<DialogControl>();
-		Fill(dialog);
-		go.SetActive(true);
-		return dialog;
-	}
-
 	// Once the yes/no dialog asking this is open, answers yes, then lets the follow-up info dialog
 	// run its callback.
 	static void Yes(DialogControl dialog, string ask)
@@ -147,7 +82,7 @@ public class GameDataTests
 		CoreModalControl core = CoreModalControl.Instance;
 		for (int i = 0; i < 60 && !(core.IsStandby && core.modalStack.Contains(dialog.gameObject)); i++) Host.Frame();
 		Assert.Equal(DialogControl.Mode.YesNo, dialog.execQueue.mode);
-		Assert.Equal(ask, Get<Text>(dialog, "m_Text").text);
+		Assert.Equal(ask, Scene.Get<Text>(dialog, "m_Text").text);
 		dialog.onButtonEvent(true);
 		Host.Frames(20);
 	}
@@ -161,14 +96,14 @@ public class GameDataTests
 		go.SetActive(false);
 		SaveLoadView view = go.AddComponent<SaveLoadView>();
 		SaveLoadControl control = go.AddComponent<SaveLoadControl>();
-		Set(control, "m_ViewBase", view);
+		Scene.Set(control, "m_ViewBase", view);
 		for (int i = 0; i < 11; i++)
 		{
 			Add(go, "Panel/ListPanel/saveload_" + i, typeof(Button));
 			Add(go, "Panel/ListPanel/saveload_" + i, typeof(SaveloadButtonHandler));
 			Add(go, "Tab/page" + i, typeof(Toggle));
 		}
-		Set(view, "m_pageButton", Add(go, "Tab", typeof(ToggleGroup)));
+		Scene.Set(view, "m_pageButton", Add(go, "Tab", typeof(ToggleGroup)));
 		Add(go, "Panel/ButtonPanel/ButtonExec/Text", typeof(Text));
 		Add(go, "Panel/ButtonPanel/TitleTextImage/TitleText", typeof(Text));
 		Add(go, "Panel/ButtonPanel/ButtonExec", typeof(Button));
@@ -195,7 +130,7 @@ public class GameDataTests
 		Host.Reset();
 		DG.Tweening.DOTween.KillAll();
 		NoSaves();
-		GameDatas gd = NewProcess();
+		GameDatas gd = Scene.NewProcess();
 		WithNodeSystem(() => gd.loadProcessStart());
 		Host.Frame();
 		return gd;
@@ -206,7 +141,7 @@ public class GameDataTests
 	{
 		Host.Reset();
 		NoSaves();
-		GameDatas gd = NewProcess();
+		GameDatas gd = Scene.NewProcess();
 		gd.userData.gameData.turn = 7;
 		gd.rootManagerSave.currentNode.Set(12, "other");
 		gd.gamePlayTimes = 12345;
@@ -251,7 +186,7 @@ public class GameDataTests
 
 		gd.saveUserDatas(7, new Texture2D(320, 180, TextureFormat.RGB24, false));
 
-		gd = NewProcess();
+		gd = Scene.NewProcess();
 		Assert.Equal(new[] { 7 }, Enumerable.Range(0, 111).Where(i => gd.savedataList[i] != null));
 		GameDatas.SaveLoadAttach slot = gd.savedataList[7];
 		Assert.Equal("第一章 出陣", slot.datas.name);
@@ -261,7 +196,7 @@ public class GameDataTests
 
 		gd.deleteSaveUserDatas(7);
 		Assert.Null(gd.savedataList[7]);
-		Assert.Null(NewProcess().savedataList[7]);
+		Assert.Null(Scene.NewProcess().savedataList[7]);
 	}
 
 	[Fact]
@@ -300,7 +235,7 @@ public class GameDataTests
 	{
 		Host.Reset();
 		NoSaves();
-		GameDatas gd = NewProcess();
+		GameDatas gd = Scene.NewProcess();
 		gd.optoinData.defaultOption.windowSize = 2;
 		gd.optoinData.defaultOption.quickSaveDialog = false;
 		gd.optoinData.avgOption.textSpeeds = 9f;
@@ -315,7 +250,7 @@ public class GameDataTests
 
 		gd.saveSystemDatas();
 		Screen.fullScreen = false;
-		gd = NewProcess();
+		gd = Scene.NewProcess();
 
 		Assert.Equal(2, gd.optoinData.defaultOption.windowSize);
 		Assert.False(gd.optoinData.defaultOption.quickSaveDialog);
@@ -337,7 +272,8 @@ public class GameDataTests
 		GameDatas gd = NewGame();
 		gd.userData.gameData.turn = 6;
 		gd.rootManagerSave.SaveName = "第一章";
-		DialogControl dialog = ModalWithDialog();
+		Scene.Modal();
+		DialogControl dialog = Scene.Dialog();
 		SaveLoadControl control = SaveLoadScreen();
 
 		gd.systemData.currentUserPage = 1;
@@ -348,11 +284,11 @@ public class GameDataTests
 		Assert.True(File.Exists(Path.Combine(Env.Persistent, "save013.dat")));
 		Assert.True(File.Exists(Path.Combine(Env.Persistent, "system.dat")));
 		var slot = control.GetComponent<SaveLoadView>().pageButtons[3].GetComponent<SaveloadButtonHandler>();
-		Assert.Equal("No. 13", Get<valueControl>(slot, "_TextIndex").text);
-		Assert.Equal("第一章 ", Get<valueControl>(slot, "_TextTitle").text);
-		Assert.Equal(6, Get<valueControl>(slot, "_Turn").value1);
-		Assert.True(Get<Image>(slot, "_NewImage").enabled);
-		Assert.Equal(Color.white, Get<Image>(slot, "_SnapImage").color);
+		Assert.Equal("No. 13", Scene.Get<valueControl>(slot, "_TextIndex").text);
+		Assert.Equal("第一章 ", Scene.Get<valueControl>(slot, "_TextTitle").text);
+		Assert.Equal(6, Scene.Get<valueControl>(slot, "_Turn").value1);
+		Assert.True(Scene.Get<Image>(slot, "_NewImage").enabled);
+		Assert.Equal(Color.white, Scene.Get<Image>(slot, "_SnapImage").color);
 
 		control.Hide();
 		Host.Frames(30);
@@ -373,7 +309,8 @@ public class GameDataTests
 		gd.saveUserDatas(13, null);
 		gd.saveloadUserCheckAdd(13);
 		gd.userData.gameData.turn = 9;
-		DialogControl dialog = ModalWithDialog();
+		Scene.Modal();
+		DialogControl dialog = Scene.Dialog();
 		SaveLoadControl control = SaveLoadScreen();
 
 		gd.systemData.currentUserPage = 1;
@@ -421,7 +358,7 @@ public class GameDataTests
 		gd.userData.gameData.unitmasks[3] = true;
 		gd.saveUserDatas(4, null);
 
-		userSavedataAttach sum = NewProcess().savedataList[4].datas;
+		userSavedataAttach sum = Scene.NewProcess().savedataList[4].datas;
 		Assert.InRange(sum.playTime, TimeSpan.FromMinutes(150).Ticks, TimeSpan.FromMinutes(151).Ticks);
 		Assert.Equal("HARD", sum.values[4]);
 		Assert.Equal(false, sum.values[2]);

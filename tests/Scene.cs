@@ -60,13 +60,25 @@ static class Scene
 
 	public static GameObject Child(GameObject root, string path) { return Add<RectTransform>(root, path).gameObject; }
 
-	/// <summary>A fresh GameDatas (its singleton field cleared, then GetInstance) holding a new
-	/// game's user data, as GameDatas.loadProcessStart makes it.</summary>
+	public static T Add<T>(Component root, string path) where T : Component { return Add<T>(root.gameObject, path); }
+
+	public static void SetStatic(Type t, string name, object value) { Field(t, name).SetValue(null, value); }
+
+	/// <summary>GameDatas as at a new start of the program: its singleton field cleared and no save
+	/// read, then GetInstance (as CoreModalControl.Awake calls it).</summary>
+	public static GameDatas NewProcess()
+	{
+		SetStatic(typeof(GameDatas), "m_instance", null);
+		GameDatas.isLoaded = false;
+		GameDatas.GetInstance();
+		return GameDatas.Instance;
+	}
+
+	/// <summary>A fresh GameDatas (NewProcess) holding a new game's user data, as
+	/// GameDatas.loadProcessStart makes it.</summary>
 	public static GameDatas NewGame()
 	{
-		typeof(GameDatas).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		GameDatas.GetInstance();
-		GameDatas gd = GameDatas.Instance;
+		GameDatas gd = NewProcess();
 		gd.userData.OnExternalLoad(gd);
 		gd.userData.OnInitialization();
 		gd.userData.OnPostInitialization();
@@ -93,7 +105,7 @@ static class Scene
 
 	/// <summary>A control's root as a modal needs it (a raycaster), inactive until the test has
 	/// set its fields.</summary>
-	public static T Control<T>(string name) where T : ControlBase
+	public static T Control<T>(string name) where T : Component
 	{
 		var go = new GameObject(name);
 		go.SetActive(false);
@@ -104,7 +116,8 @@ static class Scene
 		return c;
 	}
 
-	/// <summary>The "Dialog" modal (the DefaultDialogPrefab layout).</summary>
+	/// <summary>The "Dialog" modal (the DefaultDialogPrefab layout), each button's click wired to
+	/// onButtonEvent as in the prefab (yes and ok true, no false).</summary>
 	public static DialogControl Dialog()
 	{
 		DialogControl d = Control<DialogControl>("Dialog");
@@ -117,6 +130,8 @@ static class Scene
 		{
 			var button = Add<UnityEngine.UI.Button>(g, "Back/Panel/" + b + "Button");
 			button.targetGraphic = Add<UnityEngine.UI.Image>(g, "Back/Panel/" + b + "Button");
+			bool answer = b != "no";
+			button.onClick.AddListener(() => d.onButtonEvent(answer));
 			Set(d, "m_" + b + "Button", button);
 		}
 		d.callback = new UnityEventDialog();

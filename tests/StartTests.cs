@@ -34,11 +34,11 @@ public class StartTests
 	{
 		Host.Reset();
 		DOTween.KillAll();
-		SetStatic(typeof(GameDatas), "m_instance", null);
+		Scene.SetStatic(typeof(GameDatas), "m_instance", null);
 		GameDatas.isLoaded = false;
-		SetStatic(typeof(RootManager), "m_nodesystemdatas", null);
-		SetStatic(typeof(RootManager), "m_nodedatas", null);
-		SetStatic(typeof(RootManager), "backupFile", "none");
+		Scene.SetStatic(typeof(RootManager), "m_nodesystemdatas", null);
+		Scene.SetStatic(typeof(RootManager), "m_nodedatas", null);
+		Scene.SetStatic(typeof(RootManager), "backupFile", "none");
 		AvgDataControl.sceneRecollectionMode = false;
 		SplashSceneControl.duration = 3.0f;
 		SplashSceneControl.imageFile = string.Empty;
@@ -68,48 +68,6 @@ public class StartTests
 		return false;
 	}
 
-	static void SetStatic(Type t, string field, object value)
-	{
-		t.GetField(field, Any).SetValue(null, value);
-	}
-
-	static void Set(object o, string field, object value)
-	{
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, Any | BindingFlags.DeclaredOnly);
-			if (f != null)
-			{
-				f.SetValue(o, value);
-				return;
-			}
-		}
-		throw new MissingFieldException(o.GetType().Name, field);
-	}
-
-	static object Get(object o, string field)
-	{
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, Any | BindingFlags.DeclaredOnly);
-			if (f != null) return f.GetValue(o);
-		}
-		throw new MissingFieldException(o.GetType().Name, field);
-	}
-
-	/// <summary>A scene's CoreModalControl with its EventSystem. Its Awake stops at the dialog prefab,
-	/// which is not written, before it registers the scene's controls: Register does that part.</summary>
-	static CoreModalControl Modal()
-	{
-		var eventSystem = new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
-		var go = new GameObject("CoreModalControl");
-		go.SetActive(false);
-		CoreModalControl modal = go.AddComponent<CoreModalControl>();
-		Set(modal, "m_EventSystemTarget", eventSystem);
-		go.SetActive(true);
-		return modal;
-	}
-
 	/// <summary>What CoreModalControl.Awake does for each control of its scene.</summary>
 	static void Register(ControlBase control)
 	{
@@ -119,13 +77,9 @@ public class StartTests
 	/// <summary>A control's object, inactive so that its fields can be set before Awake: a
 	/// GraphicRaycaster and a CanvasGroup beside T, and its null serialized fields of the given types
 	/// filled with child objects (see Fill). Activate it with SetActive(true).</summary>
-	static T Control<T>(string name, params Type[] fill) where T : Component
+	static T Control<T>(string name, params Type[] fill) where T : ControlBase
 	{
-		var go = new GameObject(name);
-		go.SetActive(false);
-		go.AddComponent<GraphicRaycaster>();
-		go.AddComponent<CanvasGroup>();
-		T c = go.AddComponent<T>();
+		T c = Scene.Control<T>(name);
 		Fill(c, fill);
 		return c;
 	}
@@ -272,7 +226,7 @@ public class StartTests
 		NewProcess();
 		Host.RegisterScene("SplashScene", () =>
 		{
-			Modal();
+			Scene.Modal();
 			var splash = Control<SplashSceneControl>("SplashCanvas", typeof(Image));
 			splash.gameObject.SetActive(true);
 			Register(splash);
@@ -295,7 +249,7 @@ public class StartTests
 		StartGame();
 		Host.RegisterScene("TitleScene", () =>
 		{
-			Modal();
+			Scene.Modal();
 			title = Control<TitleControl>("TitleCanvas", typeof(GameObject), typeof(TitleView), typeof(ViewObjectData));
 			title.gameObject.SetActive(true);
 		});
@@ -317,15 +271,15 @@ public class StartTests
 	/// text speed slider is wired as its inspector wires it (slider → SliderSelector → OnSetParam).</summary>
 	static Slider OptionWindow(out OptionControl option, out OptionAdvControl adv)
 	{
-		Modal();
+		Scene.Modal();
 		option = Control<OptionControl>("OptionScene", typeof(RectTransform), typeof(CoreSystem.valueControl));
 		adv = Control<OptionAdvControl>("OptionAdv", typeof(GameObject), typeof(SliderSelector), typeof(Slider), typeof(SideSelector), typeof(Text), typeof(Image));
-		Set(adv, "m_OptionControl", option);
-		var speed = (SliderSelector)Get(adv, "m_TextSpeed");
-		var slider = (Slider)Get(speed, "_slider");
+		Scene.Set(adv, "m_OptionControl", option);
+		var speed = Scene.Get<SliderSelector>(adv, "m_TextSpeed");
+		var slider = Scene.Get<Slider>(speed, "_slider");
 		slider.maxValue = 10;
 		slider.onValueChanged.AddListener(speed.OnChanged);
-		((ButtonSelectorEvent)Get(speed, "_OnChanged")).AddListener(adv.OnSetParam);
+		Scene.Get<ButtonSelectorEvent>(speed, "_OnChanged").AddListener(adv.OnSetParam);
 		option.gameObject.SetActive(true);
 		adv.gameObject.SetActive(true);
 		OptionControl.IsMode = 1;
@@ -347,7 +301,7 @@ public class StartTests
 		option.Hide();
 		Host.Frames(60);
 
-		SetStatic(typeof(GameDatas), "m_instance", null);
+		Scene.SetStatic(typeof(GameDatas), "m_instance", null);
 		GameDatas.GetInstance();
 		Assert.Equal(8f, GameDatas.Instance.optoinData.avgOption.textSpeeds);
 	}
@@ -374,7 +328,7 @@ public class StartTests
 	public void ACgPictureTheNovelShowedCountsItsGalleryEntryAsSeen()
 	{
 		NewProcess();
-		Modal();
+		Scene.Modal();
 		var cg = Control<ExtraCgControl>("ExtraCgCanvas", typeof(ExtraCgDataHandler), typeof(CoreSystem.valueControl), typeof(ViewObjectData), typeof(Selectable));
 		var cells = new ExtraCgButtonHandler[36];
 		for (int i = 0; i < cells.Length; i++)
@@ -386,8 +340,8 @@ public class StartTests
 			cells[i] = cell.AddComponent<ExtraCgButtonHandler>();
 			Fill(cells[i], typeof(Image), typeof(Text));
 		}
-		Set(cg, "_Cell", cells);
-		Set(cg, "_Pages", Enumerable.Range(0, 10).Select(i => new GameObject("Toggle" + i)).ToArray());
+		Scene.Set(cg, "_Cell", cells);
+		Scene.Set(cg, "_Pages", Enumerable.Range(0, 10).Select(i => new GameObject("Toggle" + i)).ToArray());
 		cg.gameObject.SetActive(true);
 		// The novel logs the pictures it shows (AvgDataModel: avgDataControl.SetImageLog).
 		GameDatas.Instance.systemData.avgDataControl.SetImageLog("ev01a");
@@ -397,17 +351,17 @@ public class StartTests
 
 		// ExtraCgData: ev01 = ev01a;ev01b, ev02 = ev02a
 		Assert.Equal("ev01", cells[0].dataName);
-		Assert.Equal("1/2", ((Text)Get(cells[0], "_Count")).text);
+		Assert.Equal("1/2", Scene.Get<Text>(cells[0], "_Count").text);
 		Assert.Equal(string.Empty, cells[1].dataName);
 		Assert.False(cells[2].gameObject.activeSelf);
-		Assert.Equal(33.0, ((CoreSystem.valueControl)Get(cg, "_ParText")).value1);
+		Assert.Equal(33.0, Scene.Get<CoreSystem.valueControl>(cg, "_ParText").value1);
 	}
 
 	[Fact]
 	public void TrophyChecksRaiseTheLevelsTheTrophySceneShows()
 	{
 		NewProcess();
-		Modal();
+		Scene.Modal();
 		var trophy = Control<TrophyControl>("TrophyCanvas", typeof(ViewObjectData));
 		var blocks = new TroBlock[2];
 		for (int i = 0; i < blocks.Length; i++)
@@ -416,10 +370,10 @@ public class StartTests
 			block.transform.SetParent(trophy.transform, false);
 			blocks[i] = block.AddComponent<TroBlock>();
 			Fill(blocks[i], typeof(Image), typeof(Text));
-			Set(blocks[i], "resTitle", "trophy_0" + i);
-			Set(blocks[i], "resText", new[] { "level_1", "level_2", "level_3", "level_4" });
+			Scene.Set(blocks[i], "resTitle", "trophy_0" + i);
+			Scene.Set(blocks[i], "resText", new[] { "level_1", "level_2", "level_3", "level_4" });
 		}
-		Set(trophy, "_blocks", blocks);
+		Scene.Set(trophy, "_blocks", blocks);
 		trophy.gameObject.SetActive(true);
 		Host.Frames(2);
 		systemDataSet system = GameDatas.Instance.systemData;
@@ -434,8 +388,8 @@ public class StartTests
 
 		Assert.Equal(1, system.achievements[0]);
 		Assert.Equal(2, system.achievements[6]);
-		Assert.Equal("トロフィー 1", ((Text)Get(blocks[0], "toTitle")).text);
-		Assert.Equal("ブロンズ", ((Text)Get(blocks[0], "toText")).text);
-		Assert.False(((Text)Get(blocks[1], "toText")).enabled);
+		Assert.Equal("トロフィー 1", Scene.Get<Text>(blocks[0], "toTitle").text);
+		Assert.Equal("ブロンズ", Scene.Get<Text>(blocks[0], "toText").text);
+		Assert.False(Scene.Get<Text>(blocks[1], "toText").enabled);
 	}
 }
