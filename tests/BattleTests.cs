@@ -161,4 +161,81 @@ public class BattleTests
 		bc.CheckResult(HDDataSetDef.ENUMRESULT0.通常);
 		Assert.Equal(1, result[0]);
 	}
+
+	/// <summary>必殺増加 (I008) at 100 puts the critical chance past every roll: the first exchange's
+	/// hit and counter are both critical, the hit half again as hard as the plain one.</summary>
+	[Fact]
+	public void ACertainCriticalHitsHalfAgainAsHard()
+	{
+		NewBattle(0);
+		WaitForCommand();
+		BattleCalc bc = BattleScene.calc;
+		foreach (DivisionData d in bc.battleDivision)
+			foreach (UnitData u in d.unit.Where(u => u != null)) u.skills.AddSkillsId("I008", 100, u.location, d.dominions);
+		bc.GetInitiative();
+		bc.SetTarget();
+		List<string> tags = bc.SkillBattleUnit();
+
+		var attack = new AttackCode();
+		attack.Decode(tags.First(t => t.StartsWith("attack ")));
+		var defend = new DefendCode();
+		defend.Decode(tags.First(t => t.StartsWith("defend ")));
+		DivisionData divFrom = bc.battleDivision[attack.unit[0]], divTo = bc.battleDivision[defend.unit[0]];
+		UnitData att = divFrom.unit[divFrom.GetDivsIndex(attack.unit[1])];
+		UnitData def = divTo.unit[divTo.GetDivsIndex(defend.unit[1])];
+		Assert.Contains("V001", defend.panelDef);
+		Assert.Contains("V007", attack.panelDef);
+		var env = new List<string>();
+		double plain = att.BTL_JobCorrect(def, att.BTL_GetAttackDamage(divTo, def), ref env);
+		Assert.Equal((int)(plain * 1.5), defend.damage[0]);
+		Assert.Equal(def.hp.max - defend.damage[0], def.hp.now);
+	}
+
+	/// <summary>TA01 (TCS090: 自軍全体, power 10) set on the player's division as the tactics command
+	/// leaves it, with the force to pay for it, fires after the charge: its attack tag first, every
+	/// unit's POW up to 10%, the cost paid and the one-shot tactic taken off.</summary>
+	[Fact]
+	public void ATacticFiresAfterTheCharge()
+	{
+		NewBattle(0);
+		WaitForCommand();
+		BattleCalc bc = BattleScene.calc;
+		DivisionData p = bc.battleDivision[0];
+		p.SetTacticsData(0, 0, HDDataSetDef.ENUMTACTICSDATASETTIMING.チャージ後即発動, false, bc.battleDivision[1]);
+		bc.InitTactics();
+		p.force = 100;
+		List<UnitData> units = p.unit.Where(u => u != null).ToList();
+		List<int> pow = units.Select(u => u.POW).ToList();
+
+		List<string> tags = bc.SkillBattleTactics2();
+
+		var attack = new AttackCode();
+		attack.Decode(tags[0]);
+		Assert.Equal(new List<int> { 0, p.unit[0].location }, attack.unit);
+		Assert.Contains(tags, t => t.StartsWith("field powered=0 pow=110 "));
+		Assert.True(units.Select(u => u.POW).Sum() > pow.Sum());
+		Assert.All(units.Select((u, i) => (u.POW, pow[i])), x => Assert.InRange(x.Item1, x.Item2, (x.Item2 + 1) * 1.1));
+		Assert.Equal(0, p.force);
+		Assert.Equal("", p.tactics.id);
+		Assert.Equal(0, p.unit[0].skills.skills.GetSkillIdActiveCount("TCS090"));
+	}
+
+	/// <summary>Poison (H103), given as SetAilmentBefore gives it on a hit (the ailment skill at the
+	/// attacker's H003 power), takes that % of the unit's HP at the round's continuation.</summary>
+	[Fact]
+	public void PoisonTakesHpAtTheContinuation()
+	{
+		NewBattle(0);
+		WaitForCommand();
+		BattleCalc bc = BattleScene.calc;
+		UnitData poisoned = bc.battleDivision[1].unit[0], other = bc.battleDivision[1].unit[1];
+		int hp = poisoned.hp.now, otherHp = other.hp.now;
+		poisoned.skills.AddSkillsId(HDDataSetDef.STRTAGAILMENT[1], 20);
+
+		List<string> tags = bc.SkillBattleContinuation();
+
+		Assert.Equal(hp - hp * 20 / 100, poisoned.hp.now);
+		Assert.Equal(otherHp, other.hp.now);
+		Assert.Contains(tags, t => t.StartsWith("defend unit=10 ") && t.Contains(" ailment=01") && t.Contains(" damage=" + hp * 20 / 100 + " "));
+	}
 }
