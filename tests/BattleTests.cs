@@ -238,4 +238,37 @@ public class BattleTests
 		Assert.Equal(otherHp, other.hp.now);
 		Assert.Contains(tags, t => t.StartsWith("defend unit=10 ") && t.Contains(" ailment=01") && t.Contains(" damage=" + hp * 20 / 100 + " "));
 	}
+
+	/// <summary>Skill totals are summed afresh each time their skills run again: over two round
+	/// ends poison (H103, 20) takes 20% of what is left each time, and after two unit
+	/// actions a calculation-time skill's total (I008, 100) and an always-on one's (M060, 10) are
+	/// their powers.</summary>
+	[Fact]
+	public void SkillTotalsAreSummedAfreshEachTime()
+	{
+		NewBattle(0);
+		WaitForCommand();
+		BattleCalc bc = BattleScene.calc;
+		UnitData poisoned = bc.battleDivision[1].unit[0], critical = bc.battleDivision[0].unit[0];
+		poisoned.skills.AddSkillsId(HDDataSetDef.STRTAGAILMENT[1], 20);
+		critical.skills.AddSkillsId("I008", 100, critical.location, 0);
+		critical.skills.AddSkillsId("M060", 10, critical.location, 0);
+		int hp = poisoned.hp.now;
+		for (int i = 0; i < 2; i++)
+		{
+			hp -= hp * 20 / 100;
+			bc.SkillBattleTactics4();
+			bc.SkillBattleContinuation();
+			Assert.Equal(hp, poisoned.hp.now);
+		}
+
+		bc.GetInitiative();
+		for (int i = 0; i < 2; i++)
+		{
+			bc.SetTarget();
+			bc.SkillBattleUnit();
+		}
+		Assert.Equal(100, critical.battle.CalcI008);
+		Assert.Equal(10, critical.battle.CalcM060);
+	}
 }

@@ -498,6 +498,7 @@ Debug.Log("*** タグセット ***");
 			{
 				if(battleDivision[i].CheckAlive(j))
 				{
+					battleDivision[i].unit[j].battle.ClearContinue();
 					battleDivision[i].unit[j].skills.skills.BattleRoundContinueSkillExecCalc2(battleDivision[i], battleDivision[i == 0 ? 1 : 0], battleDivision[i].unit[j]);
 				}
 			}        

@@ -197,6 +197,8 @@ namespace BattleSystem
 		IEnumerator Round()
 		{
 			yield return StartCoroutine(Show(bc.SetTrickTag()));
+			// 開幕の増幅(C/E)は毎ラウンド足し直す
+			bc.BTL_InitCalcCE();
 			yield return StartCoroutine(Show(bc.SkillBattleStart()));
 			yield return StartCoroutine(Show(bc.SkillBattleTactics3()));
 			bc.GetInitiative();

@@ -575,6 +575,11 @@ namespace DataSet
 		/// </summary>
 		public void AllBattleCalcTimingSkillExecCalc()
 		{
+			// 計算時スキルは足し込むので、毎回 0 から（計算時の特技もこの後で足す）
+			for (int i = 0; i < UNITMAX; i++)
+			{
+				if (CheckUnit(i)) unit[i].battle.ClearCalcTiming();
+			}
 			for (int i = 0; i < UNITMAX; i++)
 			{
 				if (CheckAlive(i)) unit[i].skills.skills.BattleCalcTimingSkillExecCalc(this, null, unit[i]);
@@ -753,8 +758,13 @@ namespace DataSet
 				unit[i].battle.CalcL1 = 0;
 				unit[i].battle.CalcM1 = 0;
 				unit[i].battle.CalcN1 = 0;
-				// 計算時スキルが足し直し、Status2ExecCalc が 100 を足して％にするので毎回 0 から
+				// オールスキルが足し直し、Status2ExecCalc が 100 を足して％にするので毎回 0 から
 				unit[i].battle.CalcM050 = unit[i].battle.CalcM051 = unit[i].battle.CalcM052 = 0;
+				UnitDataBattle b = unit[i].battle;
+				b.CalcL031 = b.CalcL032 = b.CalcL033 = b.CalcL034 = 0;
+				b.CalcM031 = b.CalcM032 = b.CalcM033 = b.CalcM034 = 0;
+				b.CalcN031 = b.CalcN032 = b.CalcN033 = b.CalcN034 = 0;
+				b.CalcM060 = b.CalcM061 = 0;
 			}
 		}
 

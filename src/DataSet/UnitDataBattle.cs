@@ -163,5 +163,25 @@ namespace DataSet
 		{
 			CalcH104 = 0;
 		}
+
+		/// <summary>
+		/// 計算時スキル（と計算時の特技）が足し直す集計値を消す
+		/// </summary>
+		public void ClearCalcTiming()
+		{
+			CalcH003 = CalcH004 = CalcH006 = CalcH009 = CalcH010 = CalcH011 = CalcH012 = CalcH013 = CalcH016 = 0;
+			CalcH104 = CalcH106 = CalcH109 = CalcH110 = CalcH111 = CalcH112 = 0;
+			CalcI008 = CalcI009 = CalcI010 = CalcI011 = CalcI013 = 0;
+			CalcJ008 = CalcJ009 = CalcJ010 = CalcJ014 = CalcJ017 = CalcJ021 = CalcJ022 = CalcJ023 = 0;
+			for (int i = 0; i < CalcK1.Count; i++) CalcK1[i] = 0;
+		}
+
+		/// <summary>
+		/// 継続スキルが足し直す状態異常の集計値（毒）を消す
+		/// </summary>
+		public void ClearContinue()
+		{
+			CalcH103 = 0;
+		}
 	}
 }
