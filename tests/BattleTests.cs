@@ -242,7 +242,7 @@ public class BattleTests
 	/// <summary>Skill totals are summed afresh each time their skills run again: over two round
 	/// ends poison (H103, 20) takes 20% of what is left each time, and after two unit
 	/// actions a calculation-time skill's total (I008, 100) and an always-on one's (M060, 10) are
-	/// their powers.</summary>
+	/// their powers, and so is a round-timing one's (I012, 10) after the same unit acted twice.</summary>
 	[Fact]
 	public void SkillTotalsAreSummedAfreshEachTime()
 	{
@@ -253,6 +253,7 @@ public class BattleTests
 		poisoned.skills.AddSkillsId(HDDataSetDef.STRTAGAILMENT[1], 20);
 		critical.skills.AddSkillsId("I008", 100, critical.location, 0);
 		critical.skills.AddSkillsId("M060", 10, critical.location, 0);
+		critical.skills.AddSkillsId("I012", 10, critical.location, 0);
 		int hp = poisoned.hp.now;
 		for (int i = 0; i < 2; i++)
 		{
@@ -262,12 +263,16 @@ public class BattleTests
 			Assert.Equal(hp, poisoned.hp.now);
 		}
 
-		bc.GetInitiative();
 		for (int i = 0; i < 2; i++)
 		{
+			// a fresh order each time: the fastest (critical) acts first again
+			bc.GetInitiative();
 			bc.SetTarget();
-			bc.SkillBattleUnit();
+			var attack = new AttackCode();
+			attack.Decode(bc.SkillBattleUnit().First(t => t.StartsWith("attack ")));
+			Assert.Equal((0, critical.location), (attack.unit[0], attack.unit[1]));
 		}
+		Assert.Equal(10, critical.battle.CalcI012);
 		Assert.Equal(100, critical.battle.CalcI008);
 		Assert.Equal(10, critical.battle.CalcM060);
 	}

@@ -80,6 +80,7 @@ public partial class BattleCalc : MonoBehaviour
 			// view can compare before and after values for this action.
 			BackUpHPNowAll();
 			
+			initiativedata.unit.battle.ClearRoundTiming();
 			battleDivision[initiativedata.side].BTL_TrickSkillExecCalc(battleDivision[initiativedata.side == 0 ? 1 : 0], SkillBase.SkillTiming.ラウンド);
 
 			bevt.AddRange(initiativedata.unit.skills.skills.BattleUnitSkillExecCalc(battleDivision[initiativedata.side], battleDivision[initiativedata.side == 0 ? 1 : 0], initiativedata.unit));

@@ -183,5 +183,13 @@ namespace DataSet
 		{
 			CalcH103 = 0;
 		}
+
+		/// <summary>
+		/// ラウンドスキル（とラウンドの特技）が行動毎に足し直す集計値を消す
+		/// </summary>
+		public void ClearRoundTiming()
+		{
+			CalcI005 = CalcI012 = CalcI014 = CalcI015 = CalcI016 = CalcI017 = CalcI018 = 0;
+		}
 	}
 }
