@@ -276,4 +276,24 @@ public class BattleTests
 		Assert.Equal(100, critical.battle.CalcI008);
 		Assert.Equal(10, critical.battle.CalcM060);
 	}
+
+	/// <summary>A flag a calculation-time skill only sets to 1 is on exactly while the skill is
+	/// there: a one-round seal (H107) on a unit and a one-round cure (G001) for its division go
+	/// off at the next calculation after round end drops them.</summary>
+	[Fact]
+	public void AFlagGoesOffWithItsSkill()
+	{
+		NewBattle(0);
+		WaitForCommand();
+		BattleCalc bc = BattleScene.calc;
+		UnitData u = bc.battleDivision[1].unit[0];
+		u.skills.AddSkillsId(HDDataSetDef.STRTAGAILMENT[5], 0, u.location, -1, 1);
+		u.skills.AddSkillsId("G001", 0, u.location, -1, 1);
+		bc.AllBattleCalcTimingSkillExecCalc();
+		Assert.Equal((1, 1), (u.battle.CalcH107, bc.battleDivision[1].battle.CalcG001));
+
+		u.skills.skills.RoundEnd(u);
+		bc.AllBattleCalcTimingSkillExecCalc();
+		Assert.Equal((0, 0), (u.battle.CalcH107, bc.battleDivision[1].battle.CalcG001));
+	}
 }

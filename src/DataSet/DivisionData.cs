@@ -576,6 +576,7 @@ namespace DataSet
 		public void AllBattleCalcTimingSkillExecCalc()
 		{
 			// 計算時スキルは足し込むので、毎回 0 から（計算時の特技もこの後で足す）
+			battle.CalcG001 = battle.CalcG002 = battle.CalcG003 = battle.CalcG004 = battle.CalcG005 = 0;
 			for (int i = 0; i < UNITMAX; i++)
 			{
 				if (CheckUnit(i)) unit[i].battle.ClearCalcTiming();

@@ -174,6 +174,8 @@ namespace DataSet
 			CalcI008 = CalcI009 = CalcI010 = CalcI011 = CalcI013 = 0;
 			CalcJ008 = CalcJ009 = CalcJ010 = CalcJ014 = CalcJ017 = CalcJ021 = CalcJ022 = CalcJ023 = 0;
 			for (int i = 0; i < CalcK1.Count; i++) CalcK1[i] = 0;
+			// 1 を立てるだけのスキルも、スキルが無くなれば落ちるように
+			CalcG006 = CalcH005 = CalcH007 = CalcH008 = CalcH015 = CalcH107 = CalcH108 = 0;
 		}
 
 		/// <summary>
@@ -190,6 +192,7 @@ namespace DataSet
 		public void ClearRoundTiming()
 		{
 			CalcI005 = CalcI012 = CalcI014 = CalcI015 = CalcI016 = CalcI017 = CalcI018 = 0;
+			CalcH014 = 0;
 		}
 	}
 }
