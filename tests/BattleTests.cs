@@ -296,4 +296,19 @@ public class BattleTests
 		bc.AllBattleCalcTimingSkillExecCalc();
 		Assert.Equal((0, 0), (u.battle.CalcH107, bc.battleDivision[1].battle.CalcG001));
 	}
+
+	[Fact]
+	public void ARoundEndDropsTheSkillsWhoseCountRunsOut()
+	{
+		NewBattle(0);
+		WaitForCommand();
+		UnitData u = BattleScene.calc.battleDivision[1].unit[0];
+		u.skills.AddSkillsId(HDDataSetDef.STRTAGAILMENT[5], 0, u.location, -1, 1);
+		Assert.Single(u.skills.skills.GetSkillId(HDDataSetDef.STRTAGAILMENT[5]));
+
+		BattleScene.ui.BattleStart(null);
+		WaitForCommand();
+		Assert.Empty(u.skills.skills.GetSkillId(HDDataSetDef.STRTAGAILMENT[5]));
+		Assert.Contains(u.skills.skills.skill, a => a.id == "Z001");
+	}
 }

@@ -192,7 +192,7 @@ namespace BattleSystem
 
 		/// <summary>
 		/// 1 ラウンド：特技演出、開幕、開始時戦術、行動順、各ユニットの行動（ラウンド終了か全滅まで）、
-		/// チャージ後戦術、終了時戦術、継続効果、ラウンド減算。
+		/// チャージ後戦術、終了時戦術、継続効果、ラウンド減算、スキルの回数減算。
 		/// </summary>
 		IEnumerator Round()
 		{
@@ -211,6 +211,14 @@ namespace BattleSystem
 			yield return StartCoroutine(Show(bc.SkillBattleTactics4()));
 			yield return StartCoroutine(Show(bc.SkillBattleContinuation()));
 			yield return StartCoroutine(Show(bc.SetRoundUp()));
+			// ラウンド終了：スキルの残り回数を減らし、切れたものを外す
+			foreach (DataSet.DivisionData d in bc.battleDivision)
+			{
+				for (int i = 0; i < DataSet.DivisionData.UNITMAX; i++)
+				{
+					if (d.CheckUnit(i)) d.unit[i].skills.skills.RoundEnd(d.unit[i]);
+				}
+			}
 		}
 
 		/// <summary>
