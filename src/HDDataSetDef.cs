@@ -47,7 +47,7 @@ public static class HDDataSetDef
 	public const int ForceData_BUDGET = 4;
 	public const int ForceData_PAYMENT = 4;
 	public const int ForceData_RESULT = 20;
-	public const int ForceData_RESOURCE = 4;
+	public const int ForceData_RESOURCE = 6;
 	public const int GAMEDATA_SCRIPTEVENTS = 1000;
 
 	public const int DISMEDALS = -1;
@@ -83,6 +83,12 @@ public static class HDDataSetDef
 	/// 資源（[i] が domestic.city[i] と resource[i] に対応）
 	/// </summary>
 	public static readonly List<string> STRMATERIAL = new List<string> { "食料", "木材", "石材", "資金" };
+	/// <summary>
+	/// 新しいゲームの都市（[i] が domestic.city[i]）：投資ランクの上限、次のランクの費用、拠点一つの産出
+	/// </summary>
+	public static readonly List<int> CITYRANKLIMIT = new List<int> { 5, 5, 5, 5, 3, 3 };
+	public static readonly List<int> CITYNEXT = new List<int> { 200, 200, 200, 200, 300, 300 };
+	public static readonly List<int> CITYVALUECOF = new List<int> { 20, 20, 10, 40, 10, 10 };
 	#endregion
 
 	#region ユニット

@@ -153,6 +153,8 @@ public class userDataSet
 		for (int i = 0; i < readItemDatas.Count; i++) {
 			itemDatas[i].UpdateSet(readItemDatas[i]);
 		}
+		// Pads the resources up to ForceData_RESOURCE, covering saves made with fewer entries.
+		forceData.resource.AddRange(HDDataSetDef.SetInitialize<ResourceData>(HDDataSetDef.ForceData_RESOURCE - forceData.resource.Count));
 		forceData.resource[3].MaxLimit();
 		UnitDataSet = UnitDataSet ?? BinaryLoad.ReadDataSet<UnitDataSet>();
 		// Pads the script events up to GAMEDATA_SCRIPTEVENTS, covering saves made with fewer

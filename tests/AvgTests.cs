@@ -277,6 +277,11 @@ public class AvgTests
 		call("enableSelect", "S_demo01,true,none", coreEventClassBase.EventType.Pre);
 		Assert.True(cut.select[0].enable);
 		Assert.True(cut.select[1].enable);
+
+		// Resources 4 (medical supplies) and 5 (troops); a fall below 0 stops at 0.
+		call("setMedicCalc", "+=,30", coreEventClassBase.EventType.Pre);
+		call("setArmyCalc", "-=,5", coreEventClassBase.EventType.Pre);
+		Assert.Equal((30, 0), (GameDatas.Instance.userData.forceData.resource[4].now, GameDatas.Instance.userData.forceData.resource[5].now));
 	}
 
 	[Fact]

@@ -209,6 +209,8 @@ public class GameDataTests
 		gd.rootManagerSave.currentNode.Set(4, "root");
 		gd.avgDataUser.filename = "ch01";
 		gd.avgDataUser.indexNum = 17;
+		// A save made when there were four resources.
+		gd.userData.forceData.resource.RemoveRange(4, 2);
 		gd.saveUserDatas(2, null);
 
 		gd.userData.gameData.turn = 8;
@@ -226,6 +228,7 @@ public class GameDataTests
 		Assert.Equal(4, gd.rootManagerSave.currentNode.id);
 		Assert.Equal("ch01", gd.avgDataUser.filename);
 		Assert.Equal(17, gd.avgDataUser.indexNum);
+		Assert.Equal(6, gd.userData.forceData.resource.Count);
 		Host.Frame();
 		Assert.Equal("RootManagerStart", SceneManager.GetActiveScene().name);
 	}

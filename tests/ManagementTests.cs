@@ -638,20 +638,25 @@ public class ManagementTests
 		Host.Frame();
 		List<ResourceData> res = u.forceData.resource;
 		BaseInfo city = u.forceData.domestic.city[4];
-		city.rankLimit = 1;
-		city.next = 300;
 		screen.OnOpen();
 		Host.Frames(30);
-		res[0].now = 500;
-		res[1].now = 300;
+		res[0].now = 1000;
+		res[1].now = 900;
 		res[2].now = 600;
 
-		// Category 4 pays next from both of its resources.
-		screen.OnRankUp(new coreButtonEventData(null, 4));
-		Assert.Equal(DialogControl.Mode.YesNo, Scene.Answer().Value.mode);
-		Assert.Equal((1, 200, 0), (city.rank, res[0].now, res[1].now));
+		// City 4 (category 4) pays its next rank (300) from both of its resources, up to its rank limit (3).
+		for (int i = 0; i < 3; i++)
+		{
+			screen.OnRankUp(new coreButtonEventData(null, 4));
+			Assert.Equal(DialogControl.Mode.YesNo, Scene.Answer().Value.mode);
+		}
+		Assert.Equal((3, 100, 0), (city.rank, res[0].now, res[1].now));
 		screen.OnRankUp(new coreButtonEventData(null, 4));
 		Assert.Equal((DialogControl.Mode.Check, TextResource.Get("scene_investment", "dialog001")), Scene.Answer());
+		// City 0's next rank costs 200 of resource 0, which holds 100.
+		screen.OnRankUp(new coreButtonEventData(null, 0));
+		Assert.Equal((DialogControl.Mode.Check, TextResource.Get("scene_investment", "dialog002")), Scene.Answer());
+		Assert.Equal(0, u.forceData.domestic.city[0].rank);
 
 		// Resource 0's limit (1000) is raised by 1000 for half of it, paid from resource 2.
 		screen.OnLimitUp(new coreButtonEventData(null, 0));

@@ -352,8 +352,8 @@ public class MissionMapTests
 		MissionInfo mi = Assert.Single(u.forceData.missions);
 		Assert.Equal((1, "初陣", "A++", 6, 2), (mi.index, mi.name, mi.rank, mi.log, mi.killed));
 		Assert.Equal(1, u.gameData.missionClear);
-		// Reward + (materials of the bases held) x (turns to spare + 1, at most 5).
-		Assert.Equal(new[] { 100 + 25 * 5, 100 + 35 * 5, 50 + 25 * 5, 200 + 50 * 5 }, u.forceData.resource.Select((r, i) => r.now - resource[i]));
+		// Reward + (materials of the bases held + their cities' output 20, 20, 10, 40) x (turns to spare + 1, at most 5).
+		Assert.Equal(new[] { 100 + 45 * 5, 100 + 55 * 5, 50 + 35 * 5, 200 + 90 * 5 }, u.forceData.resource.Take(4).Select((r, i) => r.now - resource[i]));
 		// Rank A gives one ore (REMSTONE 3 + difficulty 0 - 2).
 		Assert.Equal(ore + 1, u.itemDatas.Find(a => a.id == "E11-01").max);
 		Assert.Equal("鉄鉱石", Scene.Get<GameObject>(mc, "_getItem").transform.GetChild(0).Find("Name").GetComponent<Text>().text);
@@ -405,11 +405,16 @@ public class MissionMapTests
 	}
 
 	[Fact]
-	public void HomeMenuEndTurnAsksThenEndsTheTurnThroughWin()
+	public void HomeMenuEndTurnAsksThenEndsTheTurnWithIncomeThroughWin()
 	{
 		Host.Reset();
 		userDataSet u = Scene.NewGame().userData;
 		StartMission(u, "q001");
+		// 王都 (city 0) and 森の村 (city 1) held; city 1 at rank 2, city 2 at rank 1; resource 1 10 under its limit.
+		u.fieldMap.GetMapBase(1).dominion = 1;
+		u.forceData.domestic.city[1].rank = 2;
+		u.forceData.domestic.city[2].rank = 1;
+		u.forceData.resource[1].now = 990;
 		CoreModalControl modal = Scene.Modal();
 		DialogControl dialog = Scene.Dialog();
 		MenuHandler menu = Menu();
@@ -424,6 +429,8 @@ public class MissionMapTests
 		Assert.True(Scene.Until(() => SceneManager.GetActiveScene().name == "RootManagerEnd"));
 		Assert.Equal("win", GameDatas.Instance.rootManagerSave.over);
 		Assert.Equal(2, u.gameData.missions);
+		// Income: (bases held + rank) x output (20, 20, 10, 40), stopped at the limit (1000).
+		Assert.Equal(new[] { 20, 1000, 10, 0 }, u.forceData.resource.Take(4).Select(r => r.now));
 	}
 
 	[Fact]

@@ -15,6 +15,19 @@ namespace DataSet
 		public List<int> mapOverrideCount = HDDataSetDef.SetInitialize(4, 0);
 
 		/// <summary>
+		/// 新しいゲームの都市（HDDataSetDef の表から）
+		/// </summary>
+		public DomesticData()
+		{
+			for (int i = 0; i < city.Count; i++)
+			{
+				city[i].rankLimit = HDDataSetDef.CITYRANKLIMIT[i];
+				city[i].next = HDDataSetDef.CITYNEXT[i];
+				city[i].baseCountValueCof = HDDataSetDef.CITYVALUECOF[i];
+			}
+		}
+
+		/// <summary>
 		/// 地図から拠点数を数え直す
 		/// </summary>
 		public void UpdateDatas(FieldMapSaveSet map)

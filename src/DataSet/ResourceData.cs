@@ -47,11 +47,11 @@ namespace DataSet
 		}
 
 		/// <summary>
-		/// 収入を求める（投資ランク × 拠点の産出）
+		/// 収入を求める（（都市 i の自軍拠点数 + 投資ランク）× 拠点一つの産出。保管上限で止まる）
 		/// </summary>
 		public void GetAdd(int rank, int cof, int i)
 		{
-			add = rank * cof;
+			add = Math.Max(0, Math.Min((GameDatas.Instance.userData.forceData.domestic.city[i].baseCount + rank) * cof, limit - now));
 		}
 
 		public object Clone()
