@@ -3,6 +3,7 @@ using CoreSystem;
 using DG.Tweening;
 using DataSet;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -405,6 +406,20 @@ public class ManagementTests
 			Info(c);
 			Object.DestroyImmediate(c.transform.Find("MedallionSet").gameObject);
 			Scene.Set(c, "_MedallionControl", medallion);
+			// The roster list: one row of seven unit blocks in view; a row's click is wired to OnSetBarrackClick.
+			UnitlistBarrackHandler list = c.transform.Find("Unitlist").GetComponent<UnitlistBarrackHandler>();
+			GameObject row = new GameObject("SingleUnitBlock");
+			row.SetActive(false);
+			row.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
+			Scene.Set(Scene.Wire<coreButtonExpander>(row), "m_ButtonTarget", Scene.Wire<Button>(row));
+			Scene.Wire<SingleUnitBlockHandler>(row);
+			coreListExpander panel = list.transform.Find("ListPanel").GetComponent<coreListExpander>();
+			panel.GetComponent<RectTransform>().sizeDelta = new Vector2(700, 100);
+			Scene.Set(panel, "_targetRect", panel.GetComponent<RectTransform>());
+			Scene.Set(panel, "_targetList", Scene.Add<RectTransform>(panel, "List"));
+			Scene.Set(panel, "_Prefb", row);
+			Scene.Set(panel, "_columnCount", 7);
+			Scene.Get<coreButtonEvent>(list, "_OnClick").AddListener(c.OnSetBarrackClick);
 		});
 		Host.Frame();
 		// Shown, as after its opening (which draws the prefab lists, not written).
@@ -432,6 +447,24 @@ public class ManagementTests
 		// A unit in a division stays.
 		screen.OnSetBarrackClick(new coreButtonEventData(UnitBlock(units[1]), 0));
 		Assert.Equal(0, units[1].barrack);
+	}
+
+	[Fact]
+	public void AUnitRowClickedInTheBarrackListMovesTheUnitToTheReserve()
+	{
+		Host.Reset();
+		DOTween.KillAll();
+		userDataSet u = NewGame();
+		BarrackControl screen = Barrack();
+		UnitlistBarrackHandler list = Scene.Get<UnitlistBarrackHandler>(screen, "_Unitlist");
+		u.Divisions.RemovePlayerUnit(u.UnitData.player[0]);
+		list.OnCallUpdareDraw();
+
+		GameObject row = list.GetUnit(0);
+		ExecuteEvents.Execute(row, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+
+		Assert.Same(u.UnitData.player[0], row.GetComponent<SingleUnitBlockHandler>().data);
+		Assert.Equal(1, u.UnitData.player[0].barrack);
 	}
 
 	[Fact]

@@ -306,6 +306,40 @@ public class StartTests
 		Assert.Equal(8f, GameDatas.Instance.optoinData.avgOption.textSpeeds);
 	}
 
+	/// <summary>The display (1920x1080) is larger than the window: the system page's window size
+	/// steps right to 1600x900 and is kept, applied to the window, saved on close and read back.</summary>
+	[Fact]
+	public void TheSystemPageKeepsALargerWindowSizeSavedAndReadBack()
+	{
+		NewProcess();
+		System.IO.File.Delete(Application.persistentDataPath + "/system.dat");
+		Scene.Modal();
+		var option = Control<OptionControl>("OptionScene", typeof(RectTransform), typeof(CoreSystem.valueControl));
+		var system = Control<OptionSystemControl>("OptionSystem", typeof(GameObject), typeof(SideSelector), typeof(SliderSelector), typeof(Slider), typeof(ToggleSelector));
+		var toggles = Scene.Get<ToggleSelector>(system, "m_Toggle");
+		toggles.select = new bool[5];
+		Scene.Set(toggles, "_toggleButton", Enumerable.Range(0, 5).Select(i => new GameObject("Toggle" + i).AddComponent<Toggle>()).ToArray());
+		var size = Scene.Get<SideSelector>(system, "m_windowSize");
+		Scene.Set(size, "_TextSelect", new[] { "1280x720", "1600x900", "1920x1080" });
+		Scene.Get<ButtonSelectorEvent>(size, "_OnChanged").AddListener(system.OnSetParam);
+		option.gameObject.SetActive(true);
+		system.gameObject.SetActive(true);
+		OptionControl.IsMode = 0;
+		Host.Frames(2);
+		option.Show();
+		Host.Frames(60);
+
+		size.OnRight();
+		option.Hide();
+		Host.Frames(60);
+
+		Assert.Equal(1, size.select);
+		Assert.Equal((1600, 900), (Screen.width, Screen.height));
+		Scene.SetStatic(typeof(GameDatas), "m_instance", null);
+		GameDatas.GetInstance();
+		Assert.Equal(1, GameDatas.Instance.optoinData.defaultOption.windowSize);
+	}
+
 	[Fact]
 	public void ResetPutsThePagesValuesBackToTheDefaults()
 	{

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvents that hold their listeners
-// and call them on Invoke. Listeners wired in the editor (persistent calls) do not exist here.
+// and call them on Invoke. Listeners wired in the editor (persistent calls) do not exist here: the
+// listeners a scene's builder adds are the scene's wiring, so GetPersistentEventCount counts them.
 using System;
 using System.Collections.Generic;
 
@@ -12,7 +13,8 @@ namespace UnityEngine.Events
 	[Serializable]
 	public abstract class UnityEventBase
 	{
-		public int GetPersistentEventCount() { return 0; }
+		public int GetPersistentEventCount() { return ListenerCount; }
+		internal abstract int ListenerCount { get; }
 	}
 
 	[Serializable]
@@ -22,6 +24,7 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction call) { m_Calls.Add(call); }
 		public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
 		public void RemoveAllListeners() { m_Calls.Clear(); }
+		internal override int ListenerCount { get { return m_Calls.Count; } }
 		public void Invoke()
 		{
 			foreach (UnityAction a in m_Calls.ToArray()) a();
@@ -35,6 +38,7 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
 		public void RemoveListener(UnityAction<T0> call) { m_Calls.Remove(call); }
 		public void RemoveAllListeners() { m_Calls.Clear(); }
+		internal override int ListenerCount { get { return m_Calls.Count; } }
 		public void Invoke(T0 arg0)
 		{
 			foreach (UnityAction<T0> a in m_Calls.ToArray()) a(arg0);
@@ -48,6 +52,7 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction<T0, T1> call) { m_Calls.Add(call); }
 		public void RemoveListener(UnityAction<T0, T1> call) { m_Calls.Remove(call); }
 		public void RemoveAllListeners() { m_Calls.Clear(); }
+		internal override int ListenerCount { get { return m_Calls.Count; } }
 		public void Invoke(T0 arg0, T1 arg1)
 		{
 			foreach (UnityAction<T0, T1> a in m_Calls.ToArray()) a(arg0, arg1);

@@ -1,6 +1,8 @@
 // Stand-in for the rest of Unity's modules that the game calls: camera, lights, input (no device),
 // screen and quality settings, animation, particles, render textures, asset bundles, JsonUtility.
 // They keep their fields and do real maths; nothing is drawn, read from a device or heard.
+// The display (Screen.currentResolution) has a size of its own, 1920x1080, the largest window size;
+// SetResolution changes the window only.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -114,7 +116,7 @@ namespace UnityEngine
 		public int refreshRate;
 	}
 
-	/// <summary>The game's window: 1280x720 until SetResolution; with no monitor, the display is the window.</summary>
+	/// <summary>The game's window: 1280x720 until SetResolution; the display keeps its own 1920x1080.</summary>
 	public static class Screen
 	{
 		static int s_Width = 1280, s_Height = 720;
@@ -125,7 +127,7 @@ namespace UnityEngine
 
 		public static Resolution currentResolution
 		{
-			get { return new Resolution { width = s_Width, height = s_Height, refreshRate = 60 }; }
+			get { return new Resolution { width = 1920, height = 1080, refreshRate = 60 }; }
 		}
 
 		public static void SetResolution(int width, int height, bool fullscreen)
