@@ -348,6 +348,20 @@ public class GameDataTests
 	}
 
 	[Fact]
+	public void LoadPadsTheTacticsOfAUnitSavedWithFewer()
+	{
+		GameDatas gd = NewGame();
+		gd.userData.UnitData.player[0].tactics.RemoveRange(1, 4);
+		gd.userData.UnitData.player[1].tactics.Clear();
+		gd.saveUserDatas(1, null);
+
+		gd.loadProcess(1);
+
+		Assert.Equal(new[] { "TA01", "", "", "", "" }, gd.userData.UnitData.player[0].tactics.Select(t => t.id));
+		Assert.Equal(HDDataSetDef.UNITDATASET_TACTICS, gd.userData.UnitData.player[1].tactics.Count);
+	}
+
+	[Fact]
 	public void SlotSummaryAddsThisSessionToThePlayTimeAndCarriesWhatTheSlotShows()
 	{
 		GameDatas gd = NewGame();

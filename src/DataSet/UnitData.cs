@@ -122,6 +122,16 @@ namespace DataSet
 			{
 				tactics.Add(new TacticsData(tid));
 			}
+			PadTactics(default);
+		}
+
+		/// <summary>
+		/// 戦術は UNITDATASET_TACTICS 件（覚えていない所は空）。件数の少なかった頃の保存も読み込みでそろえる
+		/// </summary>
+		[System.Runtime.Serialization.OnDeserialized]
+		void PadTactics(System.Runtime.Serialization.StreamingContext context)
+		{
+			tactics.AddRange(HDDataSetDef.SetInitialize<TacticsData>(HDDataSetDef.UNITDATASET_TACTICS - tactics.Count));
 		}
 
 		/// <summary>
