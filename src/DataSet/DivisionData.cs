@@ -298,7 +298,7 @@ namespace DataSet
 		}
 
 		/// <summary>
-		/// 枠 a と b を入れ替える（リーダーはユニットに付いて動く）
+		/// 枠 a と b を入れ替える（リーダー・戦術の使用者はユニットに付いて動く）
 		/// </summary>
 		public void ExchangeUnit(int a, int b)
 		{
@@ -312,13 +312,19 @@ namespace DataSet
 			if (unit[b] != null) unit[b].location = b;
 			if (leader == a) leader = b;
 			else if (leader == b) leader = a;
+			if (tactics.user == a) tactics.user = b;
+			else if (tactics.user == b) tactics.user = a;
 		}
 
 		/// <summary>
-		/// 枠 n のユニットを外す
+		/// 枠 n のユニットを外す（戦術の使用者なら戦術とそのスキルも外す）
 		/// </summary>
 		public void RemovePlayerUnit(int n)
 		{
+			if (tactics.user == n)
+			{
+				ClearTacticsData();
+			}
 			if (unit[n] != null)
 			{
 				unit[n].division = -1;
