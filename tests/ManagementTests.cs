@@ -228,13 +228,9 @@ public class ManagementTests
 		Assert.Equal((3, 2, 3), (player[2].leader, units[5].division, units[5].location));
 	}
 
-	[Fact]
-	public void OperationSetsADivisionsTacticFromAUnitSkillAndClearsIt()
+	/// <summary>The "Operation" modal with the widgets its handler reads, its handler and skill toggles.</summary>
+	static OperationControl Operation(out OperationHander hander, out GameObject[] skills)
 	{
-		Host.Reset();
-		DOTween.KillAll();
-		userDataSet u = NewGame();
-		FormationControl screen = Shown<FormationControl>("FormationScene");
 		OperationControl operation = Scene.Build<OperationControl>("Operation", c =>
 		{
 			OperationHander h = Scene.Get<OperationHander>(c, "_OperationHander");
@@ -256,8 +252,19 @@ public class ManagementTests
 		});
 		Scene.View<OperationView>(operation, 0);
 		Host.Frames(2);
-		OperationHander hander = Scene.Get<OperationHander>(operation, "_OperationHander");
-		GameObject[] skills = Scene.Get<GameObject[]>(hander, "_Item");
+		hander = Scene.Get<OperationHander>(operation, "_OperationHander");
+		skills = Scene.Get<GameObject[]>(hander, "_Item");
+		return operation;
+	}
+
+	[Fact]
+	public void OperationSetsADivisionsTacticFromAUnitSkillAndClearsIt()
+	{
+		Host.Reset();
+		DOTween.KillAll();
+		userDataSet u = NewGame();
+		FormationControl screen = Shown<FormationControl>("FormationScene");
+		OperationControl operation = Operation(out OperationHander hander, out GameObject[] skills);
 		DivisionData division = u.Divisions.player[0];
 
 		// Division 0's leader (unit 0) knows tactic TA01: its first skill is checked.
@@ -271,6 +278,49 @@ public class ManagementTests
 		hander.SetSkillList(new coreButtonEventData(skills[0], 0));
 		operation.OnCloseClick();
 		Assert.Equal(("", -1, -1), (division.tactics.id, division.tactics.index, division.tactics.user));
+	}
+
+	static (string, int, int) Tactic(DivisionData division, UnitData unit)
+	{
+		return (division.tactics.id, division.tactics.user, unit.skills.skills.GetSkillId("TCS090").Count);
+	}
+
+	[Fact]
+	public void OperationOpensOnADivisionWhoseFirstUnitKnowsNoTacticAndTheTacticFollowsItsUser()
+	{
+		Host.Reset();
+		DOTween.KillAll();
+		userDataSet u = NewGame();
+		FormationControl screen = Shown<FormationControl>("FormationScene");
+		OperationControl operation = Operation(out OperationHander hander, out GameObject[] skills);
+		Scene.Get<DivisionlistHandler>(screen, "_DivisionlistHandler").selectIndex = 0;
+		DivisionData division = u.Divisions.player[0];
+		UnitData unit = u.UnitData.player[0];
+
+		// Unit 0, the only one of division 0 that knows TA01, moves to slot 1: slot 0's unit knows
+		// none. Its tactic is set from slot 1.
+		screen.OnExchengeUnit(0, 1);
+		screen.OnOperationShow(new coreButtonEventData(null, 0));
+		Host.Frames(30);
+		hander.SetUnitList(new coreButtonEventData(null, 1));
+		skills[0].GetComponent<Toggle>().isOn = true;
+		hander.SetSkillList(new coreButtonEventData(skills[0], 0));
+		operation.OnCloseClick();
+		Host.Frames(30);
+		Assert.Equal(("TA01", 1, 1), Tactic(division, unit));
+
+		// Back to slot 0, the user follows; opening and closing keeps the tactic and its skill.
+		screen.OnExchengeUnit(1, -1);
+		screen.OnOperationShow(new coreButtonEventData(null, 0));
+		Host.Frames(30);
+		operation.OnCloseClick();
+		Host.Frames(30);
+		Assert.Equal(("TA01", 0, 1), Tactic(division, unit));
+
+		// Taking the user out clears the tactic and its skill.
+		screen.OnRemoveUnit(0);
+		Assert.Equal(("", -1, 0), Tactic(division, unit));
+		screen.OnOperationShow(new coreButtonEventData(null, 0));
 	}
 
 	static coreButtonEventData ItemDrop(ItemDataSet item, int unitSlot)
@@ -526,6 +576,37 @@ public class ManagementTests
 		medallion.OnRankUp(new coreButtonEventData());
 		Assert.Equal((DialogControl.Mode.Check, TextResource.Get("scene_medallion", "dialog012")), Scene.Answer());
 		Assert.Equal(1, unit.rank);
+	}
+
+	[Fact]
+	public void MedallionResetAtTheTopStepStartsTheNextRankGroup()
+	{
+		Host.Reset();
+		DOTween.KillAll();
+		userDataSet u = NewGame();
+		BarrackControl screen = Barrack();
+		MedallionControl medallion = Scene.Get<MedallionControl>(screen, "_MedallionControl");
+		UnitInfoHandler info = Scene.Get<UnitInfoHandler>(medallion, "_UnitInfoHandler");
+		UnitData unit = u.UnitData.player[0];
+		unit.rank = 1;
+		unit.exp = 10 * 59 * 59;
+		unit.valor = 4000;
+		screen.OnMedallionSetShow(new coreButtonEventData(UnitBlock(unit), 0));
+		Host.Frames(30);
+
+		// Rank 1 to the top step (2, level 99), then the reset: rank 3 (S), back to level 30.
+		medallion.OnRankUp(new coreButtonEventData());
+		Scene.Answer();
+		unit.exp = 10 * 98 * 98;
+		medallion.OnRankUp(new coreButtonEventData());
+		Assert.Equal((DialogControl.Mode.YesNo, TextResource.Get("scene_medallion", "dialog010")), Scene.Answer());
+		Assert.Equal((3, 30, 1000), (unit.rank, unit.level, unit.valor));
+		Assert.Equal(("S", TextResource.Get("scene_medallion", "dialog002")),
+			(Scene.Get<valueControl>(info, "_rankText").text, Scene.Get<valueControl>(medallion, "_RankupButton").text));
+
+		medallion.OnRankUp(new coreButtonEventData());
+		Scene.Answer();
+		Assert.Equal((4, 0, 60), (unit.rank, unit.valor, unit.GetRankMaxLevel));
 	}
 
 	[Fact]

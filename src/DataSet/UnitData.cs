@@ -322,11 +322,11 @@ namespace DataSet
 		}
 
 		/// <summary>
-		/// ランクを組の最初の段に戻す（経験値は新しい最大レベルまで）
+		/// 最上段から次の組の最初の段へ（ExValue.rankValue の最後のランクまで。経験値は新しい最大レベルまで）
 		/// </summary>
 		public void SetUnitRankReset()
 		{
-			rank = rank / 3 * 3;
+			rank = Math.Min(rank / 3 * 3 + 3, ExValue.rankValue.Length - 1);
 			GetMaxLevel();
 			exp = Math.Min(exp, (int)growth);
 		}
