@@ -122,6 +122,16 @@ namespace DataSet
 			{
 				tactics.Add(new TacticsData(tid));
 			}
+			PadTactics(default);
+		}
+
+		/// <summary>
+		/// 戦術は UNITDATASET_TACTICS 件（覚えていない所は空）。件数の少なかった頃の保存も読み込みでそろえる
+		/// </summary>
+		[System.Runtime.Serialization.OnDeserialized]
+		void PadTactics(System.Runtime.Serialization.StreamingContext context)
+		{
+			tactics.AddRange(HDDataSetDef.SetInitialize<TacticsData>(HDDataSetDef.UNITDATASET_TACTICS - tactics.Count));
 		}
 
 		/// <summary>
@@ -312,11 +322,11 @@ namespace DataSet
 		}
 
 		/// <summary>
-		/// ランクを組の最初の段に戻す（経験値は新しい最大レベルまで）
+		/// 最上段から次の組の最初の段へ（ExValue.rankValue の最後のランクまで。経験値は新しい最大レベルまで）
 		/// </summary>
 		public void SetUnitRankReset()
 		{
-			rank = rank / 3 * 3;
+			rank = Math.Min(rank / 3 * 3 + 3, ExValue.rankValue.Length - 1);
 			GetMaxLevel();
 			exp = Math.Min(exp, (int)growth);
 		}
