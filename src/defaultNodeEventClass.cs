@@ -16,6 +16,21 @@ public class defaultNodeEventClass : RootManagerEvent {
 	public static string AlbumSceneFlag = string.Empty;
 
 	/// <summary>
+	/// イベントバトルの後のノード：勝利なら分岐 "win"、敗北なら "lose" へ進む
+	/// </summary>
+	public int SetEventBattleResult(){
+		return SetGoNode(EventBattleRes ? "win" : "lose");
+	}
+
+	/// <summary>
+	/// 回想ノード：選んだシーン（AlbumSceneFlag）のシナリオを読む（読む位置は OnEventViewShow が初めに戻す）
+	/// </summary>
+	public int SetAlbumSceneStarter(){
+		_avgDataUser.filename = AlbumSceneFlag;
+		return NORMAL;
+	}
+
+	/// <summary>
 	/// Called for every node end, after the node's Post events.
 	/// </summary>
 	public int OnEndNode(){

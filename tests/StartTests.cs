@@ -154,6 +154,25 @@ public class StartTests
 	}
 
 	[Fact]
+	public void TheNodeAfterAnEventBattleTakesTheWinOrTheLoseBranch()
+	{
+		StartGame();
+		foreach (bool win in new[] { true, false })
+		{
+			RootManager.GoToRootNode(3, "root");
+			Assert.True(RunUntil("MainScene"));
+			// MapSelectorControl.onDone, then BattleCalc.CheckResult and BattleControl's end
+			RootManager.GoRootNode("battle");
+			Assert.True(RunUntil("Battle"));
+			defaultNodeEventClass.EventBattleRes = win;
+			RootManager.GoRootNode();
+
+			Assert.True(RunUntil(win ? "avgViews" : "MainScene"));
+			Assert.Equal(win ? "chapter1" : "root", Save.currentNode.file);
+		}
+	}
+
+	[Fact]
 	public void ASubFileCallRunsTheFileAndReturnsToTheNextNode()
 	{
 		StartGame();
@@ -355,6 +374,24 @@ public class StartTests
 		Assert.Equal(string.Empty, cells[1].dataName);
 		Assert.False(cells[2].gameObject.activeSelf);
 		Assert.Equal(33.0, Scene.Get<CoreSystem.valueControl>(cg, "_ParText").value1);
+	}
+
+	[Fact]
+	public void ASceneReplayPlaysTheChosenScenario()
+	{
+		StartGame();
+		Scene.Modal();
+		var replay = Control<ExtraSceneControl>("ExtraSceneCanvas", typeof(ExtraSceneDataHandler), typeof(CoreSystem.valueControl), typeof(ViewObjectData));
+		Scene.Set(replay, "_csvfile", "ExtraSceneData");
+		Scene.Set(replay, "_GotoNode", 400);
+		replay.gameObject.SetActive(true);
+		Host.Frame();
+
+		replay.OnViewShow(new CoreSystem.coreButtonEventData(null, 0));
+		Assert.True(RunUntil("avgViews"));
+
+		Assert.Equal(400, Save.currentNode.id);
+		Assert.Equal("S_demo01", GameDatas.Instance.avgDataUser.filename);
 	}
 
 	[Fact]
