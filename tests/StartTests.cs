@@ -262,6 +262,19 @@ public class StartTests
 	}
 
 	[Fact]
+	public void TheBootSplashShowsTheCautionText()
+	{
+		NewProcess();
+		Scene.Modal();
+		var splash = Control<SplashControl2>("SplashCanvas", typeof(Image), typeof(Text));
+		splash.gameObject.SetActive(true);
+		Host.Frame();
+
+		Assert.Equal("ご注意", Scene.Get<Text>(splash, "Warning_title").text);
+		Assert.Equal("この物語はフィクションです。\n登場する人物・団体は実在のものと関係ありません。", Scene.Get<Text>(splash, "Warning_text").text);
+	}
+
+	[Fact]
 	public void TheTitlesNewGameStartsTheGraphAtTheStartBranch()
 	{
 		TitleControl title = null;
@@ -417,6 +430,7 @@ public class StartTests
 		system.Flags[9] = 1;
 		system.avgDataControl.SetImageLog("ev01a");
 		system.avgDataControl.SetImageLog("ev01b");
+		system.avgDataControl.SetBgmLog("bgm/bgm01");
 
 		trophy.OnTestCheckClear();
 		trophy.OnTestCheck();
@@ -425,6 +439,8 @@ public class StartTests
 
 		Assert.Equal(1, system.achievements[0]);
 		Assert.Equal(2, system.achievements[6]);
+		// ExtraBgmData: one of its two tracks heard
+		Assert.Equal(2, system.achievements[7]);
 		Assert.Equal("トロフィー 1", Scene.Get<Text>(blocks[0], "toTitle").text);
 		Assert.Equal("ブロンズ", Scene.Get<Text>(blocks[0], "toText").text);
 		Assert.False(Scene.Get<Text>(blocks[1], "toText").enabled);
