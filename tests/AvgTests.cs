@@ -456,6 +456,22 @@ RETURN
 	}
 
 	[Fact]
+	public void AnXmlExpCutChangesTheStoredCutAndTheCutsAfterIt()
+	{
+		NewGame();
+		avgViewControlRoot r = new AvgXmlDecoder().getDecodeExec(Write("t02.xml", @"<Scenario event="""">
+<Cut type=""new""><ControlCall type=""1""/><Text>一行目</Text></Cut>
+<Cut type=""exp""><BgSprite_0 file=""bg/room02""/></Cut>
+<Cut type=""over""><Text>二行目</Text></Cut>
+</Scenario>"));
+
+		Assert.Equal(2, r.cuts.Count);
+		Assert.Equal(new[] { "bg/room02", "bg/room02" }, r.cuts.ConvertAll(c => c.bgimage[0].image));
+		Assert.Equal(new[] { 1, 0 }, r.cuts.ConvertAll(c => c.controlCall));
+		Assert.Equal("一行目", r.cuts[0].window.text);
+	}
+
+	[Fact]
 	public void TxtEncoderWritesAScriptBack()
 	{
 		NewGame();

@@ -428,10 +428,12 @@ namespace AvgSystem
 					cutnum = -1;
 
 					// An "exp" cut adds no new cut. Its children are applied to the previous cut's
-					// object, which was already stored, and the bookkeeping below is skipped.
+					// object, which then replaces the stored cut (with its call) and is the base of
+					// later cuts; the bookkeeping below is skipped.
 					if (b == "exp")
 					{
 						exc = true;
+						outload.controlCall = outobj.cuts[num - 1].controlCall;
 					}
 					else
 					{
@@ -487,7 +489,13 @@ namespace AvgSystem
 						parseStandard(outload, nd, ref isname, ref istext);
 					}
 
-					if (exc) { continue; }
+					if (exc)
+					{
+						outobj.cuts[num - 1] = outload.Optimization();
+						outload.controlCall = 0;
+						if (!outload.controlCut && !outload.select_enable) { preLoad = new avgViewControlDataLoad(outload); }
+						continue;
+					}
 					// A normal cut with no Name or Text of its own shows none. A select cut keeps
 					// the name and text inherited from the copied cut.
 					if(!outload.select_enable)
