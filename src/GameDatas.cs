@@ -68,8 +68,9 @@ public class GameDatas
 	}
 
 	/// <summary>
-	/// Creates the instance once, reads the system file (defaults when there is none) and the
-	/// slot summaries.
+	/// Creates the instance once, reads the system file (defaults when there is none), the user
+	/// data's master lists (a scene started without the node graph reads them) and the slot
+	/// summaries.
 	/// </summary>
 	public static void GetInstance() {
 		if (m_instance != null) return;
@@ -83,6 +84,7 @@ public class GameDatas
 			Screen.fullScreen = m_instance.systemData.fullScreen;
 		}
 		m_instance.systemData.SetSystemInfo();
+		m_instance.userData.OnExternalLoad(m_instance);
 		m_instance.saveloadUserCheckAll();
 	}
 
