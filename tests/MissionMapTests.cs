@@ -367,6 +367,42 @@ public class MissionMapTests
 	}
 
 	[Fact]
+	public void ADebugStartWithoutTheNodeGraphBuildsTheTestMapAndLoadsTheDebugScene()
+	{
+		Host.Reset();
+		userDataSet u = Scene.NewProcess().userData;
+		RootManagers.RootManager.isStart = false;
+		Scene.SetStatic(typeof(DebugRootManagerStart), "IsStart", false);
+		var go = new GameObject("DebugStart");
+		go.AddComponent<TestMapLOader>().mission = "q001";
+		go.AddComponent<DebugRootManagerStart>();
+
+		Assert.True(Scene.Until(() => SceneManager.GetActiveScene().name == "DebugInitGameScene"));
+		Assert.Equal("q001", u.gameData.mission);
+		Assert.NotEmpty(u.Divisions.enemy);
+		Assert.NotEmpty(u.UnitData.enemy);
+	}
+
+	[Fact]
+	public void TheDebugUnitPageListsEachUnitsSkillsWithTheirPower()
+	{
+		Host.Reset();
+		userDataSet u = Scene.NewGame().userData;
+		var page = new GameObject("DebugMapDiv").AddComponent<DebugMapDivHander>();
+		foreach (string f in new[] { "_text0", "_text1", "_text2", "_infotext" }) Scene.Set(page, f, Scene.Add<Text>(page, f));
+		u.UnitData.player[1].trick.Add(new SkillData { id = "R007", power = 3 });
+		Host.Frame();
+
+		page.OnSetPage(3);
+
+		// a line a unit in a division (36) below the heading; the trick is the last pair the page reads
+		string[] lines = Scene.Get<Text>(page, "_text0").text.Split('\n');
+		Assert.Equal(38, lines.Length);
+		Assert.EndsWith("攻撃増減[3] ", lines[2]);
+		Assert.EndsWith(" 0", lines[1]);
+	}
+
+	[Fact]
 	public void HomeMenuButtonsAskForTheirScenesAndModals()
 	{
 		var scenes = new (int button, bool battleMode, string scene)[]

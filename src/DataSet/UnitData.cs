@@ -452,14 +452,16 @@ namespace DataSet
 		}
 
 		/// <summary>
-		/// 検索用の全スキル名
+		/// 全スキルの名称と威力：GetSkillAll3 の各項目を {名称, 威力} の 2 件ずつ（空きは空文字）
 		/// </summary>
 		public List<string> GetSkillAll()
 		{
 			List<string> ret = new List<string>();
 			foreach (string[] s in GetSkillAll3())
 			{
-				if (s != null && !string.IsNullOrEmpty(s[0]) && s.Length == 3) ret.Add(s[0]);
+				int n = s != null && s.Length == 5 ? 1 : 0;
+				ret.Add(s == null ? string.Empty : s[n]);
+				ret.Add(s == null ? string.Empty : s[n + 1]);
 			}
 			return ret;
 		}
