@@ -154,6 +154,25 @@ public class StartTests
 	}
 
 	[Fact]
+	public void TheNodeAfterAnEventBattleTakesTheWinOrTheLoseBranch()
+	{
+		StartGame();
+		foreach (bool win in new[] { true, false })
+		{
+			RootManager.GoToRootNode(3, "root");
+			Assert.True(RunUntil("MainScene"));
+			// MapSelectorControl.onDone, then BattleCalc.CheckResult and BattleControl's end
+			RootManager.GoRootNode("battle");
+			Assert.True(RunUntil("Battle"));
+			defaultNodeEventClass.EventBattleRes = win;
+			RootManager.GoRootNode();
+
+			Assert.True(RunUntil(win ? "avgViews" : "MainScene"));
+			Assert.Equal(win ? "chapter1" : "root", Save.currentNode.file);
+		}
+	}
+
+	[Fact]
 	public void ASubFileCallRunsTheFileAndReturnsToTheNextNode()
 	{
 		StartGame();
@@ -240,6 +259,19 @@ public class StartTests
 		Assert.Equal(1.5f, SplashSceneControl.duration);
 		Assert.InRange(Time.time, 3.0f, 3.2f);
 		Assert.Equal(new[] { "RootManagerStart", "SplashScene", "RootManagerEnd", "RootManagerStart", "TitleScene" }, Loaded);
+	}
+
+	[Fact]
+	public void TheBootSplashShowsTheCautionText()
+	{
+		NewProcess();
+		Scene.Modal();
+		var splash = Control<SplashControl2>("SplashCanvas", typeof(Image), typeof(Text));
+		splash.gameObject.SetActive(true);
+		Host.Frame();
+
+		Assert.Equal("ご注意", Scene.Get<Text>(splash, "Warning_title").text);
+		Assert.Equal("この物語はフィクションです。\n登場する人物・団体は実在のものと関係ありません。", Scene.Get<Text>(splash, "Warning_text").text);
 	}
 
 	[Fact]
@@ -392,6 +424,24 @@ public class StartTests
 	}
 
 	[Fact]
+	public void ASceneReplayPlaysTheChosenScenario()
+	{
+		StartGame();
+		Scene.Modal();
+		var replay = Control<ExtraSceneControl>("ExtraSceneCanvas", typeof(ExtraSceneDataHandler), typeof(CoreSystem.valueControl), typeof(ViewObjectData));
+		Scene.Set(replay, "_csvfile", "ExtraSceneData");
+		Scene.Set(replay, "_GotoNode", 400);
+		replay.gameObject.SetActive(true);
+		Host.Frame();
+
+		replay.OnViewShow(new CoreSystem.coreButtonEventData(null, 0));
+		Assert.True(RunUntil("avgViews"));
+
+		Assert.Equal(400, Save.currentNode.id);
+		Assert.Equal("S_demo01", GameDatas.Instance.avgDataUser.filename);
+	}
+
+	[Fact]
 	public void TrophyChecksRaiseTheLevelsTheTrophySceneShows()
 	{
 		NewProcess();
@@ -414,6 +464,7 @@ public class StartTests
 		system.Flags[9] = 1;
 		system.avgDataControl.SetImageLog("ev01a");
 		system.avgDataControl.SetImageLog("ev01b");
+		system.avgDataControl.SetBgmLog("bgm/bgm01");
 
 		trophy.OnTestCheckClear();
 		trophy.OnTestCheck();
@@ -422,6 +473,8 @@ public class StartTests
 
 		Assert.Equal(1, system.achievements[0]);
 		Assert.Equal(2, system.achievements[6]);
+		// ExtraBgmData: one of its two tracks heard
+		Assert.Equal(2, system.achievements[7]);
 		Assert.Equal("トロフィー 1", Scene.Get<Text>(blocks[0], "toTitle").text);
 		Assert.Equal("ブロンズ", Scene.Get<Text>(blocks[0], "toText").text);
 		Assert.False(Scene.Get<Text>(blocks[1], "toText").enabled);
