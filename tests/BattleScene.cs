@@ -25,6 +25,8 @@ static class BattleScene
 	public static BattleCalc calc;
 	public static BattleUiHandler ui;
 	public static WaitButtonControl waitButton;
+	public static ResultControl result;
+	public static FinalResultControl final;
 	public static bool rootNodeAsked;
 
 	static T As<T>(this object o) { return (T)o; }
@@ -183,12 +185,14 @@ static class BattleScene
 		Set(view, "MainCamera", Panel<Camera>(t, "Main Camera").gameObject);
 		Set(view, "stage", Panel<StageData>(t, "stage").gameObject);
 		Set(view, "round", Panel<RoundControl>(t, "round").gameObject);
-		Set(view, "field", Panel<FieldValueControl>(t, "field").gameObject);
+		FieldValueControl field = Panel<FieldValueControl>(t, "field");
+		Set(view, "field", field.gameObject);
 		Set(view, "difference", Panel<DifferenceControl>(t, "difference").gameObject);
 		Set(view, "cutin", Panel<CutinControl>(t, "cutin").gameObject);
 		Set(view, "skillField", Panel<SkillField>(t, "skillField").gameObject);
-		Set(view, "ResultPanel", Panel<ResultControl>(t, "ResultPanel", 2, ("paramTexts", 13)).gameObject);
-		var final = (FinalResultControl)Part(typeof(FinalResultControl), "FinalResult", t);
+		result = Panel<ResultControl>(t, "ResultPanel", 2, ("paramTexts", 13));
+		Set(view, "ResultPanel", result.gameObject);
+		final = (FinalResultControl)Part(typeof(FinalResultControl), "FinalResult", t);
 		UnitListControl row = Panel<UnitListControl>(final.transform, "diviPrefab", 6);
 		Widget("HP", row.gauges.transform);
 		Widget("gaug_hp", row.gauges.transform);
@@ -221,6 +225,7 @@ static class BattleScene
 		GameObject font = Panel<DamageView>(prefabs, "fontPrefab").gameObject;
 		GameObject plate = Panel<PlateView>(prefabs, "platePrefab").gameObject;
 		Widget("Text", plate.transform);
+		field.platePrefab = plate;
 		GameObject speech = Panel<AttackScript>(prefabs, "scriptPrefab").gameObject;
 
 		EffectData effects = Panel<EffectData>(t, "effectData", 1, ("unit", 12));

@@ -10,8 +10,8 @@ public class BattleTests
 {
 	/// <summary>A new game, with one enemy division made from the unit master data (units 0 and 1)
 	/// and the battle settings MapSelectorControl writes for player division 0 against it; then the
-	/// battle scene loaded.</summary>
-	static userDataSet NewBattle(int charge)
+	/// battle scene loaded (after setup, if given).</summary>
+	static userDataSet NewBattle(int charge, System.Action<userDataSet> setup = null)
 	{
 		Host.Reset();
 		DOTween.KillAll();
@@ -31,6 +31,7 @@ public class BattleTests
 		bsd.battleField = 0;
 		bsd.result[1] = charge;
 		ud.gameData.battleSettingData.Add(bsd);
+		setup?.Invoke(ud);
 		BattleScene.Load();
 		return ud;
 	}
@@ -42,7 +43,7 @@ public class BattleTests
 
 	/// <summary>Runs to the end; the battle record is cleared when the final result closes, so it is
 	/// taken as it is written.</summary>
-	static List<int> RunToEnd(userDataSet ud, bool pressStart)
+	internal static List<int> RunToEnd(userDataSet ud, bool pressStart)
 	{
 		List<int> record = null;
 		for (int i = 0; i < 20 && !BattleScene.rootNodeAsked; i++)
@@ -94,16 +95,26 @@ public class BattleTests
 		Assert.True(ud.Divisions.enemy[0].CheckAllDeath());
 	}
 
+	/// <summary>A retreat after a round is a loss: each unit gains the battle's exp, no valor.</summary>
 	[Fact]
 	public void RetreatAndWinSkipEndTheBattle()
 	{
 		userDataSet ud = NewBattle(0);
+		UnitData[] units = ud.Divisions.player[0].unit;
+		int[] exp = units.Select(x => x.exp).ToArray(), valor = units.Select(x => x.valor).ToArray();
+		WaitForCommand();
+		BattleScene.ui.BattleStart(null);
+		Host.Frame();
 		WaitForCommand();
 		BattleScene.ui.Escape(null);
 		Host.Frame();
 		Assert.Equal(new List<int> { 0, 3 }, RunToEnd(ud, false));
 		Assert.Equal(3, ud.gameData.battleSettingData[0].result[0]);
 		Assert.False(ud.Divisions.enemy[0].CheckAllDeath());
+		int a = BattleScene.calc.attack;
+		Assert.True(a > 0);
+		Assert.Equal(exp.Select(x => x + a), units.Select(x => x.exp));
+		Assert.Equal(valor, units.Select(x => x.valor));
 
 		ud = NewBattle(0);
 		WaitForCommand();
@@ -310,5 +321,71 @@ public class BattleTests
 		WaitForCommand();
 		Assert.Empty(u.skills.skills.GetSkillId(HDDataSetDef.STRTAGAILMENT[5]));
 		Assert.Contains(u.skills.skills.skill, a => a.id == "Z001");
+	}
+
+	/// <summary>A round trick (T055 from an assisting division, state 2) adds to every living unit of
+	/// its side each time one of them acts: after two of the side's actions each has it once.</summary>
+	[Fact]
+	public void ARoundTrickCountsOnceForEachUnitOfTheSide()
+	{
+		userDataSet ud = NewBattle(0, u =>
+		{
+			u.Divisions.player[1].state = 2;
+			u.Divisions.player[1].trick.Add(new SkillData { id = "T055", power = 10 });
+		});
+		WaitForCommand();
+		BattleCalc bc = BattleScene.calc;
+		DivisionData p = bc.battleDivision[0];
+		bc.GetInitiative();
+		for (int acted = 0; acted < 2 && !bc.unitBattleEndFlg;)
+		{
+			bc.SetTarget();
+			bc.SkillBattleUnit();
+			if (p.unit.Contains(bc.att)) acted++;
+		}
+		int buff = 10 + (int)ud.Divisions.player[1].WIS_T;
+		Assert.All(p.unit.Where(u => u != null && !u.DEATH), u => Assert.Equal(buff, u.battle.CalcI012));
+	}
+
+	/// <summary>A surprise attack (Q001, 10, on the row both sides' first units come from) shifts the
+	/// other side's formation one slot: a unit's own continuation skill (E001) moves with it and acts
+	/// for it; after the battle the formation is back as it was backed up.</summary>
+	[Fact]
+	public void ASurpriseShiftMovesTheSkillsWithTheUnitsAndIsUndoneAfterTheBattle()
+	{
+		UnitData first = null;
+		userDataSet ud = NewBattle(0, u =>
+		{
+			u.UnitDataSet[0].skillBase.Add(new SkillData { id = "Q001", power = 10 });
+			u.UnitDataSet[0].skillBase.Add(new SkillData { id = "E001", power = 10 });
+			first = u.Divisions.player[0].unit[0];
+		});
+		DivisionData p = ud.Divisions.player[0];
+		int[] divs = (int[])p.divs.Clone();
+		WaitForCommand();
+		Assert.Equal((1, first), (first.location, p.unit[1]));
+
+		BattleScene.calc.SkillBattleContinuation();
+		Assert.Equal(new[] { 0, 10, 0, 0, 0, 0 }, p.unit.Select(u => u.battle.CalcE001));
+
+		RunToEnd(ud, true);
+		Assert.Equal(divs, p.divs);
+		Assert.Equal(p.backUpDivs, p.divs);
+		Assert.Equal((0, first), (first.location, p.unit[0]));
+	}
+
+	/// <summary>The last units of both sides down at once (as a round's poison can leave them): the
+	/// battle ends as wiped out, with no unit to show.</summary>
+	[Fact]
+	public void BothSidesWipedOutEndTheBattle()
+	{
+		userDataSet ud = NewBattle(0);
+		WaitForCommand();
+		foreach (UnitData u in BattleScene.calc.battleDivision.SelectMany(d => d.unit).Where(u => u != null))
+			u.hp.now = 0;
+		BattleScene.ui.BattleStart(null);
+
+		Assert.Equal(new List<int> { 0, 1 }, RunToEnd(ud, false));
+		Assert.True(BattleScene.calc.battleDivision.All(d => d.CheckAllDeath()));
 	}
 }

@@ -256,12 +256,17 @@ public class MissionMapTests
 		map.OnDrawMemText();
 		Assert.Equal("ターン2。反撃できる拠点が1か所あります。出撃できる隊が5隊あります。拠点を襲う敵が1隊います。", StatusHandler.memoText);
 		Assert.Equal(new[] { 1 }, u.fieldMap.GetMapBase(0).corps.Where(c => c != -1));
+
+		// The next turn end: 王都 falls to the raider. The log has the turns' bases, newest first.
+		u.fieldMap.TurnEnd();
+		Assert.Equal(new[] { "2>王都が陥落", "2>森の村を占領" }, u.activeLogControl.ActiveLog);
 	}
 
-	// The battle MapSelectorControl.onDone set up, ended with BattleCalc's result r (< 0 won).
+	// The battle MapSelectorControl.onDone set up (player division 0), ended with BattleCalc's result r (< 0 won).
 	static void Fought(userDataSet u, int enemy, int mapBase, int r)
 	{
 		var bs = new GameData.BattleSettingData { mapBase = mapBase };
+		bs.battling[0] = 0;
 		bs.battling[1] = enemy;
 		bs.result[0] = r;
 		u.gameData.battleSettingData.Clear();
@@ -274,6 +279,7 @@ public class MissionMapTests
 		Host.Reset();
 		userDataSet u = Scene.NewGame().userData;
 		StartMission(u, "q001");
+		TextResource.Initialize("jp");
 		MapBaseDataSet pass = u.fieldMap.GetMapBase(2);
 
 		// 敵先遣隊 beaten but alive: it leaves the map, 敵遊撃隊 still holds 関所.
@@ -288,6 +294,41 @@ public class MissionMapTests
 		u.fieldMap.SetBattleResult();
 		u.fieldMap.SetBattleResult();
 		Assert.Equal((1, 2, 1), (pass.dominion, u.forceData.resultNow[0], u.forceData.killing));
+		Assert.Equal("1>関所を占領", u.activeLogControl.ActiveLog[0]);
+	}
+
+	/// <summary>A battle set up on the selector at 関所 (held by two divisions), fought, and back on the
+	/// map: each unit of the player's first division gains the battle's exp (u001's row adds 50%) and,
+	/// for the win, as much valor, and the result shows the totals; the report does not say 占領, as
+	/// 関所 stays enemy-held with 敵遊撃隊; the log has the battle.</summary>
+	[Fact]
+	public void ABattleFromTheSelectorGivesExpAndValorAndItsReportAgreesWithTheMapAndTheLog()
+	{
+		Host.Reset();
+		DOTween.KillAll();
+		MapSelectorControl sc = OpenSelector(2, out userDataSet u);
+		TextResource.Initialize("jp");
+		u.UnitDataSet[0].addExpRate = 50;
+		UnitData[] units = u.Divisions.player[0].unit;
+		int[] exp = units.Select(x => x.exp).ToArray(), valor = units.Select(x => x.valor).ToArray();
+		sc.onDone(new coreButtonEventData(Command(sc, 0).gameObject, 0));
+		Assert.True(Scene.Until(() => SceneManager.GetActiveScene().name == "RootManagerEnd"));
+		Host.Reset();
+		BattleScene.Load();
+		Text report = BattleScene.final.resultLog.GetComponent<Text>();
+		BattleTests.RunToEnd(u, true);
+
+		int a = BattleScene.calc.attack;
+		Assert.True(a > 0);
+		Assert.Equal(new[] { a * 3 / 2, a, a, a, a, a }, units.Select((x, i) => x.exp - exp[i]));
+		Assert.All(units.Select((x, i) => x.valor - valor[i]), v => Assert.Equal(a, v));
+		Assert.Equal(((a * 3 / 2) + 5 * a, 6 * a), (BattleScene.result.V2, BattleScene.result.V10));
+		Assert.Contains("関所", report.text);
+		Assert.DoesNotContain("占領", report.text);
+
+		u.fieldMap.SetBattleResult();	// as MapControl.Start does back on the map
+		Assert.Equal(2, u.fieldMap.GetMapBase(2).dominion);
+		Assert.Equal("1>関所で第000てすと師団が敵先遣隊と交戦：完勝", Assert.Single(u.activeLogControl.ActiveLog));
 	}
 
 	// The mission clear screen's layout.

@@ -80,7 +80,8 @@ public partial class BattleCalc : MonoBehaviour
 			// view can compare before and after values for this action.
 			BackUpHPNowAll();
 			
-			initiativedata.unit.battle.ClearRoundTiming();
+			// ラウンドの特技は側の生存ユニット全員に足すので、側の集計値を消してから
+			foreach (UnitData u in battleDivision[initiativedata.side].unit) if (u != null) u.battle.ClearRoundTiming();
 			battleDivision[initiativedata.side].BTL_TrickSkillExecCalc(battleDivision[initiativedata.side == 0 ? 1 : 0], SkillBase.SkillTiming.ラウンド);
 
 			bevt.AddRange(initiativedata.unit.skills.skills.BattleUnitSkillExecCalc(battleDivision[initiativedata.side], battleDivision[initiativedata.side == 0 ? 1 : 0], initiativedata.unit));

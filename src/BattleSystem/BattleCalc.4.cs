@@ -708,10 +708,10 @@ namespace BattleSystem
             string file, name, col, comm;
             file = name = col = comm = string.Empty;
 
-            while (true)
+            while (dv.CheckAlive() > 0)
             {
-                // Slots 0 to 5 are tried at random until a living unit is found, so the chosen
-                // side needs at least one living unit.
+                // Slots 0 to 5 are tried at random until a living unit is found; a side with none
+                // (both sides wiped out) shows no unit.
                 int i = UnityEngine.Random.Range(0, 6);
                 if (dv.CheckAlive(i))
                 {
@@ -775,11 +775,12 @@ namespace BattleSystem
             ret.resultLog.Add(battleDivision[0].unique);
             ret.resultLog.Add(battleDivision[1].unique);
             ret.resultLog.Add(gamedata.baseName);
-            // The base line: dominion 1 is a player base, defended on a win and fallen on a loss;
-            // another's base is captured on a win. mapBase -1 means no base.
+            // The base line, as FieldMapSaveSet.SetBattleResult takes it: dominion 1 is a player
+            // base, defended on a win and fallen on a loss; another's base is captured on a win
+            // that leaves no other division there. mapBase -1 means no base.
             MapBaseDataSet mb = fieldMap.GetMapBase(gamedata.battleSettingData[0].mapBase);
             if (mb != null && mb.dominion == 1) ret.basesResult = gamedata.result[0] < 0 ? "防衛" : "陥落";
-            else if (mb != null && gamedata.result[0] < 0) ret.basesResult = "占領";
+            else if (mb != null && gamedata.result[0] < 0 && Array.TrueForAll(mb.corps, a => a == -1 || a == battleDivision[1].index)) ret.basesResult = "占領";
 
             return ret.Encode();
         }

@@ -28,7 +28,7 @@ namespace BattleSystem
 		public int Player2EnemyTarget = -1, Enemy2PlayerTarget = -1;
 		public int attDiv, attIdx, defDiv, defIdx;
 		public DataSet.UnitData att, def;
-		private List<int> shift = HDDataSetDef.SetInitialize<int>(2, 0);
+		public List<int> shift = HDDataSetDef.SetInitialize<int>(2, 0);
 		Double differenceOld = 0f;
 		public List<BattleCommand> btlCmd;
 		public int btlCmdNow;

@@ -247,14 +247,19 @@ namespace BattleSystem
 			}
 			List<int> pay = bc.TotalPayment();
 
-			// 勲功と士気は自軍師団の合計
+			// 自軍師団の全員が戦果（与えた損害）を経験値に、勝てば同じだけを勲功に得る。
+			// 結果には与えた経験値と勲功の合計、士気は師団の合計
 			List<int> vl = new List<int> { 0, 0 };
+			int exp = 0;
 			DivisionData pd = bc.battleDivision[0];
 			for (int i = 0; i < pd.divs.Length; i++)
 			{
 				if (pd.CheckUnit(i))
 				{
-					vl[0] += pd.unit[i].valor;
+					exp += pd.unit[i].AddBattleExp(bc.attack);
+					int valor = pd.unit[i].valor;
+					if (win) pd.unit[i].valor = Mathf.Min(valor + bc.attack, HDDataSetDef.MAXVALOR);
+					vl[0] += pd.unit[i].valor - valor;
 					vl[1] += pd.unit[i].loyalty;
 				}
 			}
@@ -262,7 +267,7 @@ namespace BattleSystem
 			List<string> tags = new List<string>();
 			tags.Add(bc.TagGetItem(items));
 			tags.Add(bc.TagViewUnit());
-			tags.Add(bc.TagResult(bc.attack, bc.force.resource[3].now, bc.saleIngot, pay, vl));
+			tags.Add(bc.TagResult(exp, bc.force.resource[3].now, bc.saleIngot, pay, vl));
 			tags.Add("waitunlock pause");
 			tags.Add("resultEnd");
 			tags.Add("wait");
@@ -283,6 +288,9 @@ namespace BattleSystem
 			tags.Add("wait");
 			tags.Add("blackout");
 			yield return StartCoroutine(PlayTags(tags));
+
+			// 奇襲でずれた隊列を戦闘前（backUpDivs）に戻す
+			for (int i = 0; i < bc.battleDivision.Count; i++) bc.battleDivision[i].ShiftDivs(DivisionData.UNITMAX - bc.shift[i]);
 
 			CoreModalControl.Instance.restorModalEvent(() => {
 				RootManager.GoRootNode();

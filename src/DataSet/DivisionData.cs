@@ -838,7 +838,8 @@ namespace DataSet
 		}
 
 		/// <summary>
-		/// 奇襲の隊列ずらし：枠 i のユニットを枠 (i + n) % 6 へ（リーダー・戦術の使用者も付いて動く）
+		/// 奇襲の隊列ずらし：枠 i のユニットを枠 (i + n) % 6 へ（リーダー・戦術の使用者、ユニットのスキルの対象番号も付いて動く）。
+		/// 戦闘の後は 6 - n ずらして戻す（backUpDivs の隊列になる）
 		/// </summary>
 		public void ShiftDivs(int n)
 		{
@@ -854,7 +855,9 @@ namespace DataSet
 				int j = (i + n) % UNITMAX;
 				unit[j] = u[i];
 				divs[j] = d[i];
-				if (unit[j] != null) unit[j].location = j;
+				if (unit[j] == null) continue;
+				foreach (SkillBase sb in unit[j].skills.skills.skill) if (sb.index == unit[j].location) sb.index = j;
+				unit[j].location = j;
 			}
 			if (leader > -1) leader = (leader + n) % UNITMAX;
 			if (tactics.user > -1) tactics.user = (tactics.user + n) % UNITMAX;

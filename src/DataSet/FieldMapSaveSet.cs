@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using CoreSystem;
 
 namespace DataSet
 {
@@ -282,6 +283,7 @@ namespace DataSet
 		public void SetOccupation(MapBaseDataSet b, DivisionData d)
 		{
 			b.dominion = 1;
+			AddLog("log002", b.name);
 			foreach (var ud in d.unit)
 			{
 				if (ud != null) ud.standby = 1;
@@ -303,6 +305,8 @@ namespace DataSet
 
 			bool win = bs.result[0] < 0;
 			DivisionData e = u.Divisions.enemy[bs.battling[1]];
+			AddLog("log001", bs.baseName, u.Divisions.player[bs.battling[0]].unique, e.unique,
+				TextResource.Get("scene_battle", new[] { "勝略", "勝利", "完勝", "戦中", "全滅", "敗北", "撤退" }[bs.result[0] + 3]));
 			u.forceData.resultNow[win ? 0 : 1]++;
 			if (win || e.CheckAllDeath())
 			{
@@ -315,10 +319,12 @@ namespace DataSet
 				if (b.dominion == 1 && !win)
 				{
 					b.dominion = e.dominion;
+					AddLog("log003", b.name);
 				}
 				else if (b.dominion != 1 && win && !Array.Exists(b.corps, a => a != -1))
 				{
 					b.dominion = 1;
+					AddLog("log002", b.name);
 				}
 			}
 			IsAttackMap = true;
@@ -338,6 +344,7 @@ namespace DataSet
 			foreach (var b in GetPlayerToEnemyBaseAttackMap())
 			{
 				b.dominion = u.Divisions.GetEnemys(b.corps)[0].dominion;
+				AddLog("log003", b.name);
 			}
 
 			foreach (var b in mapBase)
@@ -383,6 +390,14 @@ namespace DataSet
 			IsAttackMap = false;
 			u.forceData.domestic.UpdateDatas(this);
 			u.forceData.TurnEnd();
+		}
+
+		/// <summary>
+		/// 行動ログ（情報画面のログ）に文字表 scene_mapselector の key の行を書く
+		/// </summary>
+		private void AddLog(string key, params object[] args)
+		{
+			GameDatas.Instance.userData.activeLogControl.AddActiveLog(string.Format(TextResource.Get("scene_mapselector", key), args));
 		}
 
 		/// <summary>

@@ -294,6 +294,17 @@ namespace DataSet
 		}
 
 		/// <summary>
+		/// 戦闘の経験値 n に addExpRate ％を足して得る（今のランクの最大レベルまで）。得た量を返す
+		/// </summary>
+		public int AddBattleExp(int n)
+		{
+			int before = exp;
+			GetMaxLevel();
+			exp = Math.Max(exp, Math.Min(exp + n * (100 + unitDatas.addExpRate) / 100, (int)growth));
+			return exp - before;
+		}
+
+		/// <summary>
 		/// 次のランクへ上げる勲功（-1 これ以上上がらない）
 		/// </summary>
 		public int GetUnitRankUpCost()

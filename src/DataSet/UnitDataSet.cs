@@ -22,6 +22,10 @@ namespace DataSet
 		public int pay;
 		public int rank;
 		public int exp;
+		/// <summary>
+		/// 戦闘で得る経験値の増分（％）
+		/// </summary>
+		public int addExpRate;
 		public int loyalty;
 		/// <summary>
 		/// 初期の兵舎（-1 未加入）
