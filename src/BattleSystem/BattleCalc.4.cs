@@ -764,14 +764,7 @@ namespace BattleSystem
             // veteran is the enemy HP lost and damage is the player's HP lost.
             ret.veteran = battleDivision[1].HPMAXALL - battleDivision[1].HPALL;
             ret.damage = battleDivision[0].HPMAXALL - battleDivision[0].HPALL;
-            // Negative results are wins, from -1 down to -3; 1 to 3 are losses; any other value is
-            // shown as in battle.
-            ret.resultText = gamedata.result[0] == -1 ? "完勝" :
-                         gamedata.result[0] == -2 ? "勝利" :
-                         gamedata.result[0] == -3 ? "勝略" :
-                         gamedata.result[0] == 1 ? "全滅" :
-                         gamedata.result[0] == 2 ? "敗北" :
-                         gamedata.result[0] == 3 ? "撤退" : "戦中";
+            ret.resultText = ResultText(gamedata.result[0]);
             ret.resultLog.Add(battleDivision[0].unique);
             ret.resultLog.Add(battleDivision[1].unique);
             ret.resultLog.Add(gamedata.baseName);
@@ -780,9 +773,23 @@ namespace BattleSystem
             // that leaves no other division there. mapBase -1 means no base.
             MapBaseDataSet mb = fieldMap.GetMapBase(gamedata.battleSettingData[0].mapBase);
             if (mb != null && mb.dominion == 1) ret.basesResult = gamedata.result[0] < 0 ? "防衛" : "陥落";
-            else if (mb != null && gamedata.result[0] < 0 && Array.TrueForAll(mb.corps, a => a == -1 || a == battleDivision[1].index)) ret.basesResult = "占領";
+            else if (mb != null && gamedata.result[0] < 0 && fieldMap.CanOccupy(mb, battleDivision[1].index)) ret.basesResult = "占領";
 
             return ret.Encode();
+        }
+
+        /// <summary>
+        /// The result's word, a scene_battle key (also the map's log line). Negative results are wins,
+        /// from -1 down to -3; 1 to 3 are losses; any other value is shown as in battle.
+        /// </summary>
+        public static string ResultText(int result)
+        {
+            return result == -1 ? "完勝" :
+                         result == -2 ? "勝利" :
+                         result == -3 ? "勝略" :
+                         result == 1 ? "全滅" :
+                         result == 2 ? "敗北" :
+                         result == 3 ? "撤退" : "戦中";
         }
 
         /// <summary>

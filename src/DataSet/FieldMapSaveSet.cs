@@ -121,6 +121,14 @@ namespace DataSet
 			d.position = -1;
 		}
 
+		/// <summary>
+		/// 勝った戦闘で拠点 b を占領できる：自軍拠点でなく、負けた敵師団 enemy の他に守備が残らない
+		/// </summary>
+		public bool CanOccupy(MapBaseDataSet b, int enemy)
+		{
+			return b.dominion != 1 && Array.TrueForAll(b.corps, a => a == -1 || a == enemy);
+		}
+
 		private bool IsCorpsFree(MapBaseDataSet b)
 		{
 			return Array.IndexOf(b.corps, -1) != -1;
@@ -306,7 +314,7 @@ namespace DataSet
 			bool win = bs.result[0] < 0;
 			DivisionData e = u.Divisions.enemy[bs.battling[1]];
 			AddLog("log001", bs.baseName, u.Divisions.player[bs.battling[0]].unique, e.unique,
-				TextResource.Get("scene_battle", new[] { "勝略", "勝利", "完勝", "戦中", "全滅", "敗北", "撤退" }[bs.result[0] + 3]));
+				TextResource.Get("scene_battle", BattleSystem.BattleCalc.ResultText(bs.result[0])));
 			u.forceData.resultNow[win ? 0 : 1]++;
 			if (win || e.CheckAllDeath())
 			{
@@ -321,7 +329,7 @@ namespace DataSet
 					b.dominion = e.dominion;
 					AddLog("log003", b.name);
 				}
-				else if (b.dominion != 1 && win && !Array.Exists(b.corps, a => a != -1))
+				else if (win && CanOccupy(b, e.index))
 				{
 					b.dominion = 1;
 					AddLog("log002", b.name);
