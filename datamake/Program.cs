@@ -1,8 +1,9 @@
 // Remakes the binary data files under Assets/StreamingAssets from the readable sources kept beside
 // them, with the game's own code: data/<T>.json (a list of the master-data class T) gives
-// data/<T>.bytes, data/nodesystem.json and the other node files give data/<name>.dat (through
-// BinaryLoad.LoadFromJson), and scenario/<name>.txt gives scenario/<name>.bytes (through
-// AvgTxtDecoder); all are written with BinaryLoad.SaveToBinaryFileZip.
+// data/<T>.bytes (a mission's own map, data/MapBaseDataSet<suffix>.json, is a MapBaseDataSet list),
+// data/nodesystem.json and the other node files give data/<name>.dat (through BinaryLoad.LoadFromJson),
+// and scenario/<name>.txt gives scenario/<name>.bytes (through AvgTxtDecoder); all are written with
+// BinaryLoad.SaveToBinaryFileZip.
 using System;
 using System.IO;
 using System.Linq;
@@ -22,7 +23,7 @@ static class Program
 		foreach (string json in Directory.GetFiles(data, "*.json").OrderBy(f => f, StringComparer.Ordinal))
 		{
 			string name = Path.GetFileNameWithoutExtension(json);
-			Type type = types.FirstOrDefault(t => t.Name == (name == "ScriptEventDataSet" ? "ScriptEventData" : name));
+			Type type = types.FirstOrDefault(t => t.Name == (name == "ScriptEventDataSet" ? "ScriptEventData" : name.StartsWith("MapBaseDataSet") ? "MapBaseDataSet" : name));
 			object obj;
 			string output;
 			if (type != null)

@@ -23,6 +23,15 @@ public class defaultNodeEventClass : RootManagerEvent {
 	}
 
 	/// <summary>
+	/// ターン終了の後のノード：作戦の判定（MissionConditions.GetClear）で、敵本拠をすべて占領したら分岐 "clear"、
+	/// ターン切れなら "over"、続くなら "next" へ進む
+	/// </summary>
+	public int SetMissionClearResult(){
+		int clear = new Conditions.MissionConditions(GameDatas.Instance).GetClear(m_option[0]);
+		return SetGoNode(clear == 1 ? "clear" : clear == -1 ? "over" : "next");
+	}
+
+	/// <summary>
 	/// 回想ノード：選んだシーン（AlbumSceneFlag）のシナリオを読む（読む位置は OnEventViewShow が初めに戻す）
 	/// </summary>
 	public int SetAlbumSceneStarter(){

@@ -221,6 +221,21 @@ public class AvgTests
 		Assert.True(GameDatas.Instance.systemData.avgDataControl.GetSceneLogCheck("S_demo01"));
 	}
 
+	/// <summary>Chapter 1's novel sets the next mission flag (Flags[80] 1: q002, condition 12, opens
+	/// in the next mission select).</summary>
+	[Fact]
+	public void TheChapterNovelOpensTheNextMission()
+	{
+		NewGame();
+		Novel n = Open("S_demo02");
+		Assert.Equal(0, GameDatas.Instance.userData.Flags[80]);
+		n.Click();	// EXEC setInterMissionPos 1
+		Assert.Equal("次の作戦を選ぼう。", n.Text);
+		Assert.Equal(1, GameDatas.Instance.userData.Flags[80]);
+		n.Click();	// QUIT next
+		Assert.Equal("next", GameDatas.Instance.rootManagerSave.over);
+	}
+
 	static readonly string c02 = "本題に入ろう。\nどうする？";
 
 	[Fact]

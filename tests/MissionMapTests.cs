@@ -56,7 +56,7 @@ public class MissionMapTests
 	}
 
 	// What MissionControl.MissionSetting does when mission id starts.
-	static void StartMission(userDataSet u, string id)
+	internal static void StartMission(userDataSet u, string id)
 	{
 		u.gameData.SetMissionDataSet(id);
 		u.UnitData.enemy.Clear();

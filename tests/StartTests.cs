@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using AvgSystem;
+using DataSet;
 using DG.Tweening;
 using RootManagers;
 using UnityEngine;
@@ -133,68 +134,105 @@ public class StartTests
 		Assert.Equal(new[] { 0, 1 }, Save.isNodes.Select(n => n.id));
 	}
 
-	[Fact]
-	public void ABranchNameChoosesItsOutNodeAndAnUnknownNameKeepsTheFirst()
+	/// <summary>A node's scene hands back as its screen does (GoRootNode with the screen's branch
+	/// name), and RootManager runs the graph up to the next scene.</summary>
+	static void Go(string branch, string scene)
 	{
-		StartGame();
-		RootManager.GoToRootNode(3, "root");
-		Assert.True(RunUntil("MainScene"));
-		Assert.Equal(4, Save.nextNode.id);
-
-		// home: outNode win(4) first, end(1) second; node 1 ends in the title.
-		RootManager.GoRootNode("end");
-		Assert.True(RunUntil("TitleScene"));
-		Assert.Contains(Save.isNodes, n => n.file == "root" && n.id == 1);
-
-		RootManager.GoToRootNode(3, "root");
-		Assert.True(RunUntil("MainScene"));
-		RootManager.GoRootNode("lose");
-		Assert.True(RunUntil("avgViews"));
-		Assert.Equal("chapter1", Save.currentNode.file);
+		if (branch == null) RootManager.GoRootNode(); else RootManager.GoRootNode(branch);
+		Assert.True(RunUntil(scene));
 	}
 
 	[Fact]
-	public void TheNodeAfterAnEventBattleTakesTheWinOrTheLoseBranch()
+	public void ANewGameGoesThroughTheMissionTheHomeTurnsAndTheClearAsTheScreensAsk()
 	{
 		StartGame();
+		GameDatas.Instance.loadProcessStart();
+		Assert.True(RunUntil("avgViews"));
+		userDataSet u = GameDatas.Instance.userData;
+		// the prologue ends (AvgDataModel), the mission select starts q001 (MissionControl.OnClose)
+		Go(null, "MissionScene");
+		MissionMapTests.StartMission(u, "q001");
+		Go(null, "MainScene");
+		// occupying a base and a map battle's end come back home
+		Go("base", "MainScene");
+		Go("battle", "Battle");
+		Go(null, "MainScene");
+		// two turns end with the mission going on (MenuHandler: TurnEnd, then "win")
+		for (int turn = 2; turn <= 3; turn++)
+		{
+			u.fieldMap.TurnEnd();
+			Go("win", "MainScene");
+			Assert.Equal(3, Save.currentNode.id);
+			Assert.Equal(turn, u.gameData.missions);
+		}
+		// a battle won at the enemy HQ (as BattleCalc leaves it) takes it at the turn's end, which
+		// clears the mission; the clear screen goes on
+		MapBaseDataSet hq = u.fieldMap.GetMapBase(3);
+		var won = new GameData.BattleSettingData { baseName = hq.name, mapBase = hq.id };
+		won.battling[0] = 0;
+		won.battling[1] = hq.corps[0];
+		won.result[0] = -1;
+		u.gameData.battleSettingData.Add(won);
+		u.fieldMap.TurnEnd();
+		Assert.Equal(1, hq.dominion);
+		Go("win", "MissionClearScene");
+		Go(null, "avgViews");
+		// the chapter is a sub-file: its novel ends through its QUIT branch (AvgDataModel.cutsEnd) and
+		// the graph goes on at the node after the call, the next mission select
+		Assert.Equal("chapter1", Save.currentNode.file);
+		Assert.Equal(12, Assert.Single(Save.stackList).id);
+		RootManager.nextRootNode("next");
+		Go(null, "MissionScene");
+		Assert.Equal("root", Save.currentNode.file);
+		Assert.Equal(12, Save.currentNode.id);
+		Assert.Empty(Save.stackList);
+		// "end" leaves for the title
+		RootManager.GoToRootNode(3, "root");
+		Assert.True(RunUntil("MainScene"));
+		Go("end", "TitleScene");
+	}
+
+	[Fact]
+	public void RunningOutOfTurnsTakesTheMissionsFailedRoute()
+	{
+		StartGame();
+		userDataSet u = Scene.NewGame().userData;
+		MissionMapTests.StartMission(u, "q001");
+		u.gameData.missions = u.gameData.missionData.provision;
+		RootManager.GoToRootNode(3, "root");
+		Assert.True(RunUntil("MainScene"));
+		u.fieldMap.TurnEnd();
+		Go("win", "TitleScene");
+		Assert.Contains(Save.isNodes, n => n.id == 11);
+	}
+
+	[Fact]
+	public void AnEventBattleWonAndLostGoesDifferentWays()
+	{
+		StartGame();
+		userDataSet u = Scene.NewGame().userData;
+		// q002's map: base 0 (selected when none is, EventBattleControl.OnAddModal) holds an enemy
+		MissionMapTests.StartMission(u, "q002");
+		Assert.NotEmpty(u.Divisions.GetEnemys(u.fieldMap.GetMapBase(0).corps));
 		foreach (bool win in new[] { true, false })
 		{
-			RootManager.GoToRootNode(3, "root");
-			Assert.True(RunUntil("MainScene"));
+			RootManager.GoToRootNode(12, "root");
+			Assert.True(RunUntil("MissionScene"));
+			Go(null, "EventBattleScene");
 			// MapSelectorControl.onDone, then BattleCalc.CheckResult and BattleControl's end
-			RootManager.GoRootNode("battle");
-			Assert.True(RunUntil("Battle"));
+			Go("battle", "Battle");
 			defaultNodeEventClass.EventBattleRes = win;
-			RootManager.GoRootNode();
-
-			Assert.True(RunUntil(win ? "avgViews" : "MainScene"));
-			Assert.Equal(win ? "chapter1" : "root", Save.currentNode.file);
+			Save.isNodes.Clear();
+			Go(null, win ? "avgViews" : "TitleScene");
+			Assert.Equal(win ? "epilogue" : "title", Save.NodeName);
+			Assert.Equal(!win, Save.isNodes.Exists(n => n.id == 11));
 		}
-	}
-
-	[Fact]
-	public void ASubFileCallRunsTheFileAndReturnsToTheNextNode()
-	{
-		StartGame();
-		RootManager.GoToRootNode(4, "root");
-		Assert.True(RunUntil("avgViews"));
-
-		Assert.Equal("chapter1", Save.currentNode.file);
-		Assert.Equal(0, Save.currentNode.id);
-		RootManagerSaveSet.isNodeData back = Assert.Single(Save.stackList);
-		Assert.Equal("root", back.file);
-		Assert.Equal(5, back.id);
-
-		// The novel ends through its QUIT branch, as AvgDataModel.cutsEnd does.
-		RootManager.nextRootNode("next");
-		RootManager.GoRootNode();
-		Assert.True(RunUntil("avgViews"));
-
-		Assert.Equal("root", Save.currentNode.file);
-		Assert.Equal(5, Save.currentNode.id);
-		Assert.Empty(Save.stackList);
-		Assert.Equal("epilogue", RootManager.nodedatas.findNodeDatas(5).Name);
-		Assert.Equal(new[] { "RootManagerEnd", "RootManagerStart", "RootManagerStart", "avgViews" }, Loaded.Skip(Loaded.Count - 4));
+		// surrender (MapSelectorControl.OnRightClick) loses too
+		RootManager.GoToRootNode(13, "root");
+		Assert.True(RunUntil("EventBattleScene"));
+		Save.isNodes.Clear();
+		Go("lose", "TitleScene");
+		Assert.Contains(Save.isNodes, n => n.id == 11);
 	}
 
 	[Fact]
