@@ -95,13 +95,15 @@ public class BattleTests
 		Assert.True(ud.Divisions.enemy[0].CheckAllDeath());
 	}
 
-	/// <summary>A retreat after a round is a loss: each unit gains the battle's exp, no valor.</summary>
+	/// <summary>A retreat after a round is a loss: each unit gains the battle's exp, no valor and no
+	/// won battle; a skipped win counts one won battle for each unit.</summary>
 	[Fact]
 	public void RetreatAndWinSkipEndTheBattle()
 	{
 		userDataSet ud = NewBattle(0);
 		UnitData[] units = ud.Divisions.player[0].unit;
 		int[] exp = units.Select(x => x.exp).ToArray(), valor = units.Select(x => x.valor).ToArray();
+		int[] won = units.Select(x => x.ranking.winner).ToArray();
 		WaitForCommand();
 		BattleScene.ui.BattleStart(null);
 		Host.Frame();
@@ -115,13 +117,17 @@ public class BattleTests
 		Assert.True(a > 0);
 		Assert.Equal(exp.Select(x => x + a), units.Select(x => x.exp));
 		Assert.Equal(valor, units.Select(x => x.valor));
+		Assert.Equal(won, units.Select(x => x.ranking.winner));
 
 		ud = NewBattle(0);
+		units = ud.Divisions.player[0].unit;
+		won = units.Select(x => x.ranking.winner).ToArray();
 		WaitForCommand();
 		BattleScene.ui.WinSkip(null);
 		Host.Frame();
 		Assert.Equal(new List<int> { 0, -3 }, RunToEnd(ud, false));
 		Assert.True(ud.gameData.winSkip);
+		Assert.Equal(won.Select(x => x + 1), units.Select(x => x.ranking.winner));
 		// a skipped win leaves every enemy at 1 HP
 		Assert.All(ud.Divisions.enemy[0].unit.Where(u => u != null), u => Assert.Equal(1, u.hp.now));
 	}

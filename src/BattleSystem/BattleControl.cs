@@ -247,7 +247,7 @@ namespace BattleSystem
 			}
 			List<int> pay = bc.TotalPayment();
 
-			// 自軍師団の全員が戦果（与えた損害）を経験値に、勝てば同じだけを勲功に得る。
+			// 自軍師団の全員が戦果（与えた損害）を経験値に、勝てば同じだけを勲功に得て、勝利数に数える。
 			// 結果には与えた経験値と勲功の合計、士気は師団の合計
 			List<int> vl = new List<int> { 0, 0 };
 			int exp = 0;
@@ -259,6 +259,7 @@ namespace BattleSystem
 					exp += pd.unit[i].AddBattleExp(bc.attack);
 					int valor = pd.unit[i].valor;
 					if (win) pd.unit[i].valor = Mathf.Min(valor + bc.attack, HDDataSetDef.MAXVALOR);
+					if (win) pd.unit[i].ranking.winner++;
 					vl[0] += pd.unit[i].valor - valor;
 					vl[1] += pd.unit[i].loyalty;
 				}
