@@ -105,14 +105,8 @@ namespace BattleSystem
 		/// </summary>
 		public void Anims(List<int> status, List<int> dmg, int barrier)
 		{
-			maxHp = status[1];
 			int loss = dmg == null ? 0 : dmg.Sum() - barrier;
-			int to = Mathf.Clamp(status[0] - loss, 0, maxHp);
-			for (int i = 0; i < param.Count; i++)
-			{
-				param[i].text = status[i + 2].ToString();
-			}
-			DOTween.To(() => hp, v => { hp = v; DrawHp(); }, to, 0.5f).SetEase(Ease.OutCubic);
+			SetStatus(status, status[0] - loss);
 		}
 
 		public void Death()
@@ -133,12 +127,20 @@ namespace BattleSystem
 		public void Recovery(List<int> s, int heal)
 		{
 			Revive();
+			SetStatus(s, heal);
+		}
+
+		/// <summary>
+		/// s の最大HP と能力値を表示し、HP を to（0～最大HP）へ動かす。
+		/// </summary>
+		void SetStatus(List<int> s, int to)
+		{
 			maxHp = s[1];
 			for (int i = 0; i < param.Count; i++)
 			{
 				param[i].text = s[i + 2].ToString();
 			}
-			DOTween.To(() => hp, v => { hp = v; DrawHp(); }, Mathf.Clamp(heal, 0, maxHp), 0.5f).SetEase(Ease.OutCubic);
+			DOTween.To(() => hp, v => { hp = v; DrawHp(); }, Mathf.Clamp(to, 0, maxHp), 0.5f).SetEase(Ease.OutCubic);
 		}
 
 		void DrawHp()

@@ -214,8 +214,7 @@ namespace CoreSystem
         /// </summary>
         public void Set(double value)
         {
-            m_value1 = value;
-            drawValue();
+            value1 = value;
         }
 
         /// <summary>
@@ -233,8 +232,7 @@ namespace CoreSystem
         /// </summary>
         public void Set(string text)
         {
-            m_text = text;
-            drawValue();
+            this.text = text;
         }
 
         /// <summary>

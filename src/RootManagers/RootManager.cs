@@ -1025,8 +1025,8 @@ namespace RootManagers
             // Otherwise nextNode.id is set from the branch name, and an unknown name leaves it as it is.
             if (m_savenode != null && m_node != null)
             {
-                Debug.Log("SetGoNode(" + name + ")= " + m_node.GetNodeId(name));
                 int id = m_node.GetNodeId(name);
+                Debug.Log("SetGoNode(" + name + ")= " + id);
                 if (id != -1) m_savenode.nextNode.id = id;
                 return 0;
             }
