@@ -211,13 +211,7 @@ public class GameDatas
 	/// "start" branch.
 	/// </summary>
 	public void loadProcessStart() {
-		isLoaded = false;
-
-		userData = new userDataSet();
-		avgDataUser = new avgDataControlUser();
-		userData.OnExternalLoad(this);
-		userData.OnInitialization();
-		userData.OnPostInitialization();
+		HDDataSetDef.OnEventViewShowInit(this);
 
 		rootManagerSave = new RootManagerSaveSet();
 		rootManagerSave.currentNode.Set(0, RootManager.nodesystemdatas.startNode);

@@ -293,7 +293,7 @@ public static class HDDataSetDef
 
 	#region 回想
 	/// <summary>
-	/// 回想ギャラリーを開いたとき：回想で遊ぶ真っさらなユーザーデータにする（前の回想の変更も消える）
+	/// 回想ギャラリーを開いたとき、新しいゲーム（GameDatas.loadProcessStart）：真っさらなユーザーデータにする（前の回想の変更も消える）
 	/// </summary>
 	public static void OnEventViewShowInit(GameDatas gd)
 	{

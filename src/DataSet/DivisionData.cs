@@ -390,6 +390,17 @@ namespace DataSet
 		/// <summary>
 		/// 戦術を設定し、使用者に戦術スキルを付ける
 		/// </summary>
+		/// <summary>
+		/// 保存された作戦 t を、その使い手がいればかけ直す
+		/// </summary>
+		public void RestoreTactics(TacticalData t)
+		{
+			if (t.index > HDDataSetDef.NONINDEX && CheckUnit(t.user))
+			{
+				SetTacticsData(t.user, t.index, (HDDataSetDef.ENUMTACTICSDATASETTIMING)t.timing, t.permanency, this);
+			}
+		}
+
 		public void SetTacticsData(int user, int idx, HDDataSetDef.ENUMTACTICSDATASETTIMING timing, bool permanency, DivisionData divTo)
 		{
 			ClearTacticsData();
@@ -961,10 +972,11 @@ namespace DataSet
 			bool corps = sc.GetSkillNameActiveCount("軍団攻撃") > 0;
 			bool area = divTo.GetActiveSkills("範囲無効") == 0;
 			bool all = area && sc.GetSkillNameActiveCount("全域攻撃") > 0 && divTo.GetActiveSkills("全域無効") == 0;
-			bool cross = area && divTo.GetActiveSkills("十字無効") == 0 && sc.GetSkillNameActiveCount("十字攻撃") > 0;
-			bool pierce = area && divTo.GetActiveSkills("十字無効") == 0 && divTo.GetActiveSkills("貫通無効") == 0
+			bool crossArea = area && divTo.GetActiveSkills("十字無効") == 0;
+			bool cross = crossArea && sc.GetSkillNameActiveCount("十字攻撃") > 0;
+			bool pierce = crossArea && divTo.GetActiveSkills("貫通無効") == 0
 				&& (cross || sc.GetSkillNameActiveCount("貫通攻撃") > 0);
-			bool fan = area && divTo.GetActiveSkills("十字無効") == 0 && divTo.GetActiveSkills("扇形無効") == 0
+			bool fan = crossArea && divTo.GetActiveSkills("扇形無効") == 0
 				&& (cross || sc.GetSkillNameActiveCount("扇形攻撃") > 0);
 			bool[] flg = ud.battle.CheckAttackSkill;
 			flg[0] = side;
@@ -1046,8 +1058,6 @@ namespace DataSet
 
 		public void Init()
 		{
-			id = string.Empty;
-			name = string.Empty;
 			index = -1;
 			ReetUnitTacticalData();
 		}

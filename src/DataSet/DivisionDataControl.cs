@@ -88,10 +88,7 @@ namespace DataSet
 				}
 				d.leader = t.leader;
 				d.AutoLeaderSet();
-				if (t.tactics.index > HDDataSetDef.NONINDEX && d.CheckUnit(t.tactics.user))
-				{
-					d.SetTacticsData(t.tactics.user, t.tactics.index, (HDDataSetDef.ENUMTACTICSDATASETTIMING)t.tactics.timing, t.tactics.permanency, d);
-				}
+				d.RestoreTactics(t.tactics);
 			}
 			UpdateForceAll();
 		}
@@ -215,10 +212,7 @@ namespace DataSet
 		{
 			foreach (DivisionData d in player)
 			{
-				if (d.tactics.index > HDDataSetDef.NONINDEX && d.CheckUnit(d.tactics.user))
-				{
-					d.SetTacticsData(d.tactics.user, d.tactics.index, (HDDataSetDef.ENUMTACTICSDATASETTIMING)d.tactics.timing, d.tactics.permanency, d);
-				}
+				d.RestoreTactics(d.tactics);
 			}
 		}
 

@@ -63,12 +63,10 @@ namespace DataSet
 		/// </summary>
 		public void SetMapBase(string dataset, int difficulty, string over, List<DivisionData> enemy)
 		{
-			geographData = geographData ?? BinaryLoad.ReadDataSet<GeographDataSet>();
 			mapBase = BinaryLoad.ReadDataSet<MapBaseDataSet>(dataset + over);
-			mapBaseCashe = new Dictionary<int, MapBaseHandler>();
+			RestorData();
 			playerConnectsMap = new List<int>();
 			IsAttackMap = false;
-			SetGeograph();
 
 			// 前の戦闘設定は新しい敵師団を指さないので消す
 			GameDatas.Instance.userData.gameData.battleSettingData.Clear();
@@ -292,10 +290,7 @@ namespace DataSet
 		{
 			b.dominion = 1;
 			AddLog("log002", b.name);
-			foreach (var ud in d.unit)
-			{
-				if (ud != null) ud.standby = 1;
-			}
+			d.SetStandby();
 			IsAttackMap = true;
 		}
 

@@ -47,11 +47,11 @@ namespace DataSet
 		}
 
 		/// <summary>
-		/// 収入を求める（（都市 i の自軍拠点数 + 投資ランク）× 拠点一つの産出。保管上限で止まる）
+		/// 収入を求める（都市 i の産出 BaseInfo.adds =（自軍拠点数 + 投資ランク）× 拠点一つの産出。保管上限で止まる）
 		/// </summary>
 		public void GetAdd(int rank, int cof, int i)
 		{
-			add = Math.Max(0, Math.Min((GameDatas.Instance.userData.forceData.domestic.city[i].baseCount + rank) * cof, limit - now));
+			add = Math.Max(0, Math.Min(GameDatas.Instance.userData.forceData.domestic.city[i].adds, limit - now));
 		}
 
 		public object Clone()

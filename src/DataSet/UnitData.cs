@@ -354,7 +354,7 @@ namespace DataSet
 
 		public void Heal(float per)
 		{
-			hp.now += (int)((hp.max - hp.now) * per);
+			hp.now += GetHealthCost(per);
 		}
 		#endregion
 
