@@ -11,7 +11,7 @@ namespace DG.Tweening
 
 		public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
 		{
-			return new TweenerCore<float>(null, getter, setter, endValue, duration, Curves.Lerp, (a, b) => a + b);
+			return ShortcutExtensions.Float(null, getter, setter, endValue, duration);
 		}
 
 		public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
@@ -23,28 +23,14 @@ namespace DG.Tweening
 		/// <summary>Kills every live tween (completing it first when asked); returns how many.</summary>
 		public static int KillAll(bool complete = false)
 		{
-			int n = 0;
-			foreach (Tween t in TweenManager.Live())
-			{
-				if (!t.m_Active) continue;
-				t.KillTween(complete);
-				++n;
-			}
-			return n;
+			return ForEach(t => true, t => t.KillTween(complete));
 		}
 
 		/// <summary>Sends every live tween without infinite loops to its end; withCallbacks also fires
 		/// the callbacks inside sequences. Returns how many.</summary>
 		public static int CompleteAll(bool withCallbacks = false)
 		{
-			int n = 0;
-			foreach (Tween t in TweenManager.Live())
-			{
-				if (!t.m_Active || t.m_Loops < 0) continue;
-				t.CompleteTween(withCallbacks);
-				++n;
-			}
-			return n;
+			return ForEach(t => t.m_Loops >= 0, t => t.CompleteTween(withCallbacks));
 		}
 
 		public static bool IsTweening(object targetOrId, bool alsoCheckIfIsPlaying = false)
@@ -56,13 +42,14 @@ namespace DG.Tweening
 			return false;
 		}
 
-		/// <summary>The live tweens on that target: DOKill and DOComplete act on them.</summary>
-		internal static int ForTarget(object target, Action<Tween> action)
+		/// <summary>Acts on each live tween which picks, skipping one no longer active when reached
+		/// (KillAll, CompleteAll, DOKill and DOComplete); returns how many.</summary>
+		internal static int ForEach(Func<Tween, bool> which, Action<Tween> action)
 		{
 			int n = 0;
 			foreach (Tween t in TweenManager.Live())
 			{
-				if (!t.m_Active || !ReferenceEquals(t.m_Target, target)) continue;
+				if (!t.m_Active || !which(t)) continue;
 				action(t);
 				++n;
 			}

@@ -154,13 +154,13 @@ namespace DG.Tweening
 		/// <summary>Kills the live tweens on this component (completing them first when asked); returns how many.</summary>
 		public static int DOKill(this Component target, bool complete = false)
 		{
-			return DOTween.ForTarget(target, t => t.KillTween(complete));
+			return DOTween.ForEach(t => ReferenceEquals(t.m_Target, target), t => t.KillTween(complete));
 		}
 
 		/// <summary>Sends the live tweens on this component to their end; returns how many.</summary>
 		public static int DOComplete(this Component target, bool withCallbacks = false)
 		{
-			return DOTween.ForTarget(target, t => t.CompleteTween(withCallbacks));
+			return DOTween.ForEach(t => ReferenceEquals(t.m_Target, target), t => t.CompleteTween(withCallbacks));
 		}
 	}
 

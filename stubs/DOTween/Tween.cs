@@ -312,7 +312,7 @@ namespace DG.Tweening
 		static void Update()
 		{
 			float dt = Time.deltaTime;
-			foreach (Tween t in s_Tweens.ToArray())
+			foreach (Tween t in Live())
 			{
 				if (!t.m_Active || !t.m_Playing) continue;
 				if (t.TargetDestroyed)

@@ -60,15 +60,13 @@ namespace DG.Tweening
 
 		public static Sequence Append(this Sequence s, Tween t)
 		{
-			if (!s.m_Started) s.Add(s.m_Duration, t);
-			return s;
+			return s.Insert(s.m_Duration, t);
 		}
 
 		/// <summary>Starts with the last tween, interval or callback added.</summary>
 		public static Sequence Join(this Sequence s, Tween t)
 		{
-			if (!s.m_Started) s.Add(s.LastStart, t);
-			return s;
+			return s.Insert(s.LastStart, t);
 		}
 
 		public static Sequence Insert(this Sequence s, float atPosition, Tween t)
@@ -85,8 +83,7 @@ namespace DG.Tweening
 
 		public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
 		{
-			if (!s.m_Started) s.AddCallback(s.m_Duration, callback);
-			return s;
+			return s.InsertCallback(s.m_Duration, callback);
 		}
 
 		public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback)

@@ -91,7 +91,7 @@ namespace UnityEngine
 				return r;
 			}
 			Type t = v.GetType();
-			if (v is IList list && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+			if (v is IList list && JsonUtility.IsList(t))
 			{
 				var r = (IList)Activator.CreateInstance(t);
 				foreach (object e in list) r.Add(Copy(e, map, engine));
@@ -100,8 +100,7 @@ namespace UnityEngine
 			if (t.IsSerializable || engine)
 			{
 				if (map.TryGetValue(v, out object done)) return done;
-				object r = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
-					? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+				object r = JsonUtility.Create(t);
 				map[v] = r;
 				CopyFields(v, r, t, map);
 				return r;
@@ -118,13 +117,12 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized || f.GetValue(o) != null) continue;
-					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+					if (!JsonUtility.Serialized(f) || f.GetValue(o) != null) continue;
 					Type ft = f.FieldType;
 					object v = null;
 					if (ft == typeof(string)) v = "";
 					else if (ft.IsArray && ft.GetArrayRank() == 1) v = Array.CreateInstance(ft.GetElementType(), 0);
-					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(ft);
+					else if (JsonUtility.IsList(ft)) v = Activator.CreateInstance(ft);
 					else if (ft.IsClass && !ft.IsAbstract && !ft.ContainsGenericParameters && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft)
 						&& !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
 					{

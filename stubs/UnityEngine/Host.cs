@@ -17,7 +17,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
 		static readonly List<Scene.Data> s_Loads = new List<Scene.Data>();
 		static readonly List<KeyValuePair<string, Action>> s_Registered = new List<KeyValuePair<string, Action>>();
-		static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
 
 		internal static readonly List<Scene.Data> s_Scenes = new List<Scene.Data>();
 		internal static Scene.Data ActiveScene;
@@ -138,7 +138,7 @@ namespace UnityEngine
 
 		internal static MethodInfo FindMethod(Type type, string name, int argc)
 		{
-			string key = type.FullName + ":" + name + ":" + argc;
+			var key = (type, name, argc);
 			if (s_Methods.TryGetValue(key, out MethodInfo found)) return found;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
@@ -318,7 +318,7 @@ namespace UnityEngine
 			if (ActiveScene == data) ActiveScene = s_Scenes.FirstOrDefault() ?? new Scene.Data("Untitled", -1) { isLoaded = true };
 		}
 
-		internal static IEnumerable<GameObject> Roots(Scene.Data data)
+		internal static GameObject[] Roots(Scene.Data data)
 		{
 			return s_Objects.Where(g => !g.m_Destroyed && g.transform.m_Parent == null && g.m_Scene == data).ToArray();
 		}

@@ -284,10 +284,13 @@ namespace UnityEngine
 			var chain = new List<Type>();
 			for (Type b = t; b != null && b != typeof(object) && b != typeof(Object) && b != typeof(MonoBehaviour); b = b.BaseType) chain.Insert(0, b);
 			return chain.SelectMany(b => b.GetFields(Instance | BindingFlags.DeclaredOnly))
-				.Where(f => !f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null) && Serializable(f.FieldType));
+				.Where(f => Serialized(f) && Serializable(f.FieldType));
 		}
 
-		static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
+		/// <summary>Unity's rule for a field it serializes (the field's type aside); the cloner's too.</summary>
+		internal static bool Serialized(FieldInfo f) { return !f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null); }
+
+		internal static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
 
 		static bool Serializable(Type t)
 		{
@@ -394,7 +397,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>A new instance; one without a parameterless constructor is made without running any.</summary>
-		static object Create(Type t)
+		internal static object Create(Type t)
 		{
 			return t.IsValueType || t.GetConstructor(Instance, Type.EmptyTypes) != null
 				? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);

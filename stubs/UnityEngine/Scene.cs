@@ -2,7 +2,6 @@
 // (Host.RegisterScene); LoadScene takes effect at the end of the frame, Single unloading every scene
 // but the DontDestroyOnLoad objects.
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
@@ -35,8 +34,8 @@ namespace UnityEngine.SceneManagement
 		public int buildIndex { get { return m_Data == null ? -1 : m_Data.buildIndex; } }
 		public bool isLoaded { get { return m_Data != null && m_Data.isLoaded; } }
 		public bool IsValid() { return m_Data != null; }
-		public GameObject[] GetRootGameObjects() { return Host.Roots(m_Data).ToArray(); }
-		public int rootCount { get { return Host.Roots(m_Data).Count(); } }
+		public GameObject[] GetRootGameObjects() { return Host.Roots(m_Data); }
+		public int rootCount { get { return Host.Roots(m_Data).Length; } }
 
 		public static bool operator ==(Scene a, Scene b) { return a.m_Data == b.m_Data; }
 		public static bool operator !=(Scene a, Scene b) { return a.m_Data != b.m_Data; }
