@@ -552,9 +552,12 @@ RETURN
 		return k;
 	}
 
-	/// <summary>A modal screen T with its view: built, woken, registered by its own Start, opened.</summary>
+	/// <summary>A modal screen T with its view, beside a new modal host: built, woken, registered by
+	/// its own Start, opened.</summary>
 	static T Screen<T>(int n) where T : ControlBase
 	{
+		Scene.Modal();
+		Host.Frame();
 		GameObject g = new GameObject(typeof(T).Name);
 		g.SetActive(false);
 		g.AddComponent<GraphicRaycaster>();
@@ -577,8 +580,6 @@ RETURN
 		u.UnitData.player.Add(new DataSet.UnitData { unique = "ヒルデ", job = 2, ranking = { attack = 300, kill = 1 } });
 		u.UnitData.player.Add(new DataSet.UnitData { unique = "ヴァーリ", job = 1, ranking = { attack = 500, strike = 40 } });
 		u.gameData.missionData = new DataSet.MissionDataSet { name = "第1話", winConditions = "敵の全滅" };
-		Scene.Modal();
-		Host.Frame();
 
 		ViewInfoControl v = Screen<ViewInfoControl>(3);
 
@@ -606,8 +607,6 @@ RETURN
 		GameDatas.Instance.userData.gameData.turn = 3;
 		log.AddActiveLog("第1話 開始");
 		log.AddActiveLog("第1話 勝利");
-		Scene.Modal();
-		Host.Frame();
 
 		ViewLogControl v = Screen<ViewLogControl>(1);
 

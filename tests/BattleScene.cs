@@ -6,8 +6,6 @@ using System.Reflection;
 using BattleSystem;
 using CoreSystem;
 using UnityEngine;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -28,32 +26,6 @@ static class BattleScene
 	public static ResultControl result;
 	public static FinalResultControl final;
 	public static bool rootNodeAsked;
-
-	static T As<T>(this object o) { return (T)o; }
-
-	/// <summary>A fresh GameDatas with a new game's user data, as GameDatas.loadProcessStart makes it.</summary>
-	public static void NewGame()
-	{
-		typeof(GameDatas).GetField("m_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		GameDatas.GetInstance();
-		GameDatas g = GameDatas.Instance;
-		g.userData = new userDataSet();
-		g.avgDataUser = new AvgSystem.avgDataControlUser();
-		g.userData.OnExternalLoad(g);
-		g.userData.OnInitialization();
-		g.userData.OnPostInitialization();
-		g.optoinData.battleOption.clickWait = false;
-	}
-
-	public static void Set(object o, string field, object value)
-	{
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, Fields);
-			if (f != null) { f.SetValue(o, value); return; }
-		}
-		throw new MissingFieldException(o.GetType().Name, field);
-	}
 
 	/// <summary>A UI object that answers the lookups the panels make.</summary>
 	public static GameObject Widget(string name, Transform parent)
@@ -132,19 +104,8 @@ static class BattleScene
 
 	static void Build()
 	{
-		var sound = new GameObject("SoundManager");
-		sound.SetActive(false);
-		sound.AddComponent<SoundManager5>().audioMixer = new AudioMixer("Mixer", "Master", "Master/Bgm", "Master/System", "Master/Fx", "Master/Voice", "Master/test", "Master/test/child");
-		sound.SetActive(true);
-
-		// RootManagerStart's CoreModalControl, as player/Program.cs builds it
-		var eventSystem = new GameObject("EventSystem").AddComponent<EventSystem>();
-		var modal = new GameObject("CoreModalControl");
-		modal.SetActive(false);
-		CoreModalControl core = modal.AddComponent<CoreModalControl>();
-		Set(core, "m_EventSystemTarget", eventSystem);
-		core.addSceneList = new string[0];
-		modal.SetActive(true);
+		// RootManagerStart's CoreModalControl and sound manager, as player/Program.cs builds them
+		CoreModalControl core = Scene.Modal();
 
 		var root = new GameObject("BattleScene");
 		root.SetActive(false);
@@ -159,18 +120,18 @@ static class BattleScene
 		control = new GameObject("CanvasBattle").AddComponent<BattleControl>();
 		control.transform.SetParent(root.transform, false);
 		control.gameObject.AddComponent<GraphicRaycaster>();
-		Set(control, "bc", calc);
-		Set(control, "m_battleUiHandler", ui);
-		Set(control, "m_ViewBase", view);
-		Set(ui, "m_battleController", control);
-		Set(ui, "bc", calc);
+		Scene.Set(control, "bc", calc);
+		Scene.Set(control, "m_battleUiHandler", ui);
+		Scene.Set(control, "m_ViewBase", view);
+		Scene.Set(ui, "m_battleController", control);
+		Scene.Set(ui, "bc", calc);
 		Fill(ui, 7);
-		typeof(BattleUiHandler).GetField("buttons", Fields).GetValue(ui).As<List<GameObject>>().ForEach(b => b.AddComponent<Button>());
+		Scene.Get<List<GameObject>>(ui, "buttons").ForEach(b => b.AddComponent<Button>());
 
 		waitButton = new GameObject("CanvasWaitButton").AddComponent<WaitButtonControl>();
 		waitButton.transform.SetParent(root.transform, false);
 		waitButton.gameObject.AddComponent<GraphicRaycaster>();
-		Set(waitButton, "m_ViewBase", view);
+		Scene.Set(waitButton, "m_ViewBase", view);
 		Fill(waitButton);
 
 		Transform t = canvas.transform;
@@ -180,18 +141,18 @@ static class BattleScene
 		names.bc = calc;
 		names.config.AddComponent<Button>();
 		names.tacticsPlayer.AddComponent<Button>();
-		Set(view, "m_battleUiHandler", ui);
-		Set(view, "calc", calc);
-		Set(view, "MainCamera", Panel<Camera>(t, "Main Camera").gameObject);
-		Set(view, "stage", Panel<StageData>(t, "stage").gameObject);
-		Set(view, "round", Panel<RoundControl>(t, "round").gameObject);
+		Scene.Set(view, "m_battleUiHandler", ui);
+		Scene.Set(view, "calc", calc);
+		Scene.Set(view, "MainCamera", Panel<Camera>(t, "Main Camera").gameObject);
+		Scene.Set(view, "stage", Panel<StageData>(t, "stage").gameObject);
+		Scene.Set(view, "round", Panel<RoundControl>(t, "round").gameObject);
 		FieldValueControl field = Panel<FieldValueControl>(t, "field");
-		Set(view, "field", field.gameObject);
-		Set(view, "difference", Panel<DifferenceControl>(t, "difference").gameObject);
-		Set(view, "cutin", Panel<CutinControl>(t, "cutin").gameObject);
-		Set(view, "skillField", Panel<SkillField>(t, "skillField").gameObject);
+		Scene.Set(view, "field", field.gameObject);
+		Scene.Set(view, "difference", Panel<DifferenceControl>(t, "difference").gameObject);
+		Scene.Set(view, "cutin", Panel<CutinControl>(t, "cutin").gameObject);
+		Scene.Set(view, "skillField", Panel<SkillField>(t, "skillField").gameObject);
 		result = Panel<ResultControl>(t, "ResultPanel", 2, ("paramTexts", 13));
-		Set(view, "ResultPanel", result.gameObject);
+		Scene.Set(view, "ResultPanel", result.gameObject);
 		final = (FinalResultControl)Part(typeof(FinalResultControl), "FinalResult", t);
 		UnitListControl row = Panel<UnitListControl>(final.transform, "diviPrefab", 6);
 		Widget("HP", row.gauges.transform);
@@ -200,15 +161,15 @@ static class BattleScene
 		Fill(final, 4, ("totals", 2));
 		final.getItemText.AddComponent<TypefaceAnimator>();
 		final.resultLog.AddComponent<TypefaceAnimator>();
-		Set(view, "FinalResultPanel", final.gameObject);
+		Scene.Set(view, "FinalResultPanel", final.gameObject);
 		ScriptControl script = Panel<ScriptControl>(t, "CanvasBattleScript");
-		Set(script, "m_ViewBase", view);
+		Scene.Set(script, "m_ViewBase", view);
 		script.gameObject.AddComponent<GraphicRaycaster>();
-		Set(view, "battleScript", script.gameObject);
+		Scene.Set(view, "battleScript", script.gameObject);
 		SkillCheckControl info = Panel<SkillCheckControl>(t, "CanvasDivisionInfo");
-		Set(info, "m_ViewBase", view);
+		Scene.Set(info, "m_ViewBase", view);
 		info.gameObject.AddComponent<GraphicRaycaster>();
-		Set(view, "divisionInfo", info.gameObject);
+		Scene.Set(view, "divisionInfo", info.gameObject);
 
 		var status = new List<GameObject>();
 		for (int side = 0; side < 2; side++)
@@ -218,7 +179,7 @@ static class BattleScene
 			s.gameObject.SetActive(false);
 			status.Add(s.gameObject);
 		}
-		Set(view, "unitStatus", status);
+		Scene.Set(view, "unitStatus", status);
 		// prefabs (left active, as prefab assets are, so that their copies wake)
 		var prefabs = new GameObject("prefabs").transform;
 		prefabs.SetParent(t, false);
@@ -244,12 +205,12 @@ static class BattleScene
 			Fill(u.image.AddComponent<UnitMotionControl>(), 12);
 			sprites.Add(u.gameObject);
 		}
-		Set(view, "m_sprite", sprites);
+		Scene.Set(view, "m_sprite", sprites);
 		var encount = (EncountControl)Part(typeof(EncountControl), "encountPanel", t);
 		encount.units = sprites;
 		encount.fontPrefab = font;
 		Fill(encount, 4);
-		Set(view, "encountPanel", encount.gameObject);
+		Scene.Set(view, "encountPanel", encount.gameObject);
 		Fill(view);
 
 		root.SetActive(true);
@@ -259,8 +220,6 @@ static class BattleScene
 		core.addModal(info.gameObject);
 	}
 
-	static T Get<T>(object o, Type t, string field) { return (T)t.GetField(field, Fields).GetValue(o); }
-
 	/// <summary>Runs frames, pressing the wait button whenever the battle is paused on it with
 	/// everything shown, until done() or the frame limit.</summary>
 	public static void RunUntil(Func<bool> done, int frames = 20000)
@@ -268,7 +227,7 @@ static class BattleScene
 		for (int i = 0; i < frames && !done(); i++)
 		{
 			Host.Frame();
-			if (waitButton.isShow && Get<float>(view, typeof(ViewBase), "m_waitCounter") == -1 && Get<int>(view, typeof(ViewBase), "m_callCounter") <= 0) waitButton.OnNext();
+			if (waitButton.isShow && Scene.Get<float>(view, "m_waitCounter") == -1 && Scene.Get<int>(view, "m_callCounter") <= 0) waitButton.OnNext();
 		}
 	}
 }

@@ -15,7 +15,7 @@ public class BattleTests
 	{
 		Host.Reset();
 		DOTween.KillAll();
-		BattleScene.NewGame();
+		Scene.NewGame().optoinData.battleOption.clickWait = false;
 		userDataSet ud = GameDatas.Instance.userData;
 		var enemy = new DivisionData { index = 0, unique = "敵師団" };
 		enemy.divs[0] = 0;
@@ -39,6 +39,14 @@ public class BattleTests
 	static void WaitForCommand()
 	{
 		BattleScene.RunUntil(() => BattleScene.control.inputMode || BattleScene.rootNodeAsked);
+	}
+
+	/// <summary>NewBattle(0) at the player's first command.</summary>
+	static BattleCalc AtFirstCommand()
+	{
+		NewBattle(0);
+		WaitForCommand();
+		return BattleScene.calc;
 	}
 
 	/// <summary>Runs to the end; the battle record is cleared when the final result closes, so it is
@@ -135,9 +143,7 @@ public class BattleTests
 	[Fact]
 	public void UnitsActInInitiativeOrder()
 	{
-		NewBattle(0);
-		WaitForCommand();
-		BattleCalc bc = BattleScene.calc;
+		BattleCalc bc = AtFirstCommand();
 		List<UnitData> units = bc.battleDivision.SelectMany(d => d.unit).Where(u => u != null).ToList();
 		List<int> pow = units.Select(u => u.status.pow).ToList();
 		bc.GetInitiative();
@@ -157,9 +163,7 @@ public class BattleTests
 	[Fact]
 	public void CheckResultBands()
 	{
-		NewBattle(0);
-		WaitForCommand();
-		BattleCalc bc = BattleScene.calc;
+		BattleCalc bc = AtFirstCommand();
 		DivisionData p = bc.battleDivision[0], e = bc.battleDivision[1];
 		List<int> result = GameDatas.Instance.userData.gameData.battleSettingData[0].result;
 		void Hp(DivisionData d, float rate) { foreach (UnitData u in d.unit.Where(u => u != null)) u.hp.now = (int)(u.hp.max * rate); }
@@ -184,9 +188,7 @@ public class BattleTests
 	[Fact]
 	public void ACertainCriticalHitsHalfAgainAsHard()
 	{
-		NewBattle(0);
-		WaitForCommand();
-		BattleCalc bc = BattleScene.calc;
+		BattleCalc bc = AtFirstCommand();
 		foreach (DivisionData d in bc.battleDivision)
 			foreach (UnitData u in d.unit.Where(u => u != null)) u.skills.AddSkillsId("I008", 100, u.location, d.dominions);
 		bc.GetInitiative();
@@ -214,9 +216,7 @@ public class BattleTests
 	[Fact]
 	public void ATacticFiresAfterTheCharge()
 	{
-		NewBattle(0);
-		WaitForCommand();
-		BattleCalc bc = BattleScene.calc;
+		BattleCalc bc = AtFirstCommand();
 		DivisionData p = bc.battleDivision[0];
 		p.SetTacticsData(0, 0, HDDataSetDef.ENUMTACTICSDATASETTIMING.チャージ後即発動, false, bc.battleDivision[1]);
 		bc.InitTactics();
@@ -237,47 +237,31 @@ public class BattleTests
 		Assert.Equal(0, p.unit[0].skills.skills.GetSkillIdActiveCount("TCS090"));
 	}
 
-	/// <summary>Poison (H103), given as SetAilmentBefore gives it on a hit (the ailment skill at the
-	/// attacker's H003 power), takes that % of the unit's HP at the round's continuation.</summary>
-	[Fact]
-	public void PoisonTakesHpAtTheContinuation()
-	{
-		NewBattle(0);
-		WaitForCommand();
-		BattleCalc bc = BattleScene.calc;
-		UnitData poisoned = bc.battleDivision[1].unit[0], other = bc.battleDivision[1].unit[1];
-		int hp = poisoned.hp.now, otherHp = other.hp.now;
-		poisoned.skills.AddSkillsId(HDDataSetDef.STRTAGAILMENT[1], 20);
-
-		List<string> tags = bc.SkillBattleContinuation();
-
-		Assert.Equal(hp - hp * 20 / 100, poisoned.hp.now);
-		Assert.Equal(otherHp, other.hp.now);
-		Assert.Contains(tags, t => t.StartsWith("defend unit=10 ") && t.Contains(" ailment=01") && t.Contains(" damage=" + hp * 20 / 100 + " "));
-	}
-
 	/// <summary>Skill totals are summed afresh each time their skills run again: over two round
-	/// ends poison (H103, 20) takes 20% of what is left each time, and after two unit
+	/// ends poison (H103, 20, given as SetAilmentBefore gives it on a hit) takes 20% of what is left
+	/// each time, from that unit only and told in its defend tag, and after two unit
 	/// actions a calculation-time skill's total (I008, 100) and an always-on one's (M060, 10) are
 	/// their powers, and so is a round-timing one's (I012, 10) after the same unit acted twice.</summary>
 	[Fact]
 	public void SkillTotalsAreSummedAfreshEachTime()
 	{
-		NewBattle(0);
-		WaitForCommand();
-		BattleCalc bc = BattleScene.calc;
-		UnitData poisoned = bc.battleDivision[1].unit[0], critical = bc.battleDivision[0].unit[0];
+		BattleCalc bc = AtFirstCommand();
+		UnitData poisoned = bc.battleDivision[1].unit[0], other = bc.battleDivision[1].unit[1], critical = bc.battleDivision[0].unit[0];
 		poisoned.skills.AddSkillsId(HDDataSetDef.STRTAGAILMENT[1], 20);
 		critical.skills.AddSkillsId("I008", 100, critical.location, 0);
 		critical.skills.AddSkillsId("M060", 10, critical.location, 0);
 		critical.skills.AddSkillsId("I012", 10, critical.location, 0);
-		int hp = poisoned.hp.now;
+		int hp = poisoned.hp.now, otherHp = other.hp.now;
 		for (int i = 0; i < 2; i++)
 		{
-			hp -= hp * 20 / 100;
+			int lost = hp * 20 / 100;
+			hp -= lost;
 			bc.SkillBattleTactics4();
-			bc.SkillBattleContinuation();
+			List<string> tags = bc.SkillBattleContinuation();
 			Assert.Equal(hp, poisoned.hp.now);
+			if (i > 0) continue;
+			Assert.Equal(otherHp, other.hp.now);
+			Assert.Contains(tags, t => t.StartsWith("defend unit=10 ") && t.Contains(" ailment=01") && t.Contains(" damage=" + lost + " "));
 		}
 
 		for (int i = 0; i < 2; i++)
@@ -300,9 +284,7 @@ public class BattleTests
 	[Fact]
 	public void AFlagGoesOffWithItsSkill()
 	{
-		NewBattle(0);
-		WaitForCommand();
-		BattleCalc bc = BattleScene.calc;
+		BattleCalc bc = AtFirstCommand();
 		UnitData u = bc.battleDivision[1].unit[0];
 		u.skills.AddSkillsId(HDDataSetDef.STRTAGAILMENT[5], 0, u.location, -1, 1);
 		u.skills.AddSkillsId("G001", 0, u.location, -1, 1);

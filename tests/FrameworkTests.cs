@@ -24,10 +24,10 @@ public class FrameworkTests
 	}
 
 	/// <summary>The help screen: Stage (Image + ViewObjectData, hidden) with its page counter Stage/panel/Text
-	/// (valueSetControl "{0}/{1}").</summary>
-	static HelpControl Help()
+	/// (valueSetControl "{0}/{1}"), given its pages.</summary>
+	static HelpControl Help(string pages)
 	{
-		return Control<HelpControl>("HelpScene", (help, g) =>
+		HelpControl made = Control<HelpControl>("HelpScene", (help, g) =>
 		{
 			GameObject stage = Scene.Child(g, "Stage");
 			Scene.Set(help, "_Panel", stage.AddComponent<Image>());
@@ -39,6 +39,18 @@ public class FrameworkTests
 			Scene.Set(help, "_Text", counter);
 			stage.SetActive(false);
 		});
+		made.SetData(pages);
+		return made;
+	}
+
+	/// <summary>A fresh host with the modal control, woken.</summary>
+	static CoreModalControl Modal()
+	{
+		Host.Reset();
+		DOTween.KillAll();
+		CoreModalControl modal = Scene.Modal();
+		Host.Frame();
+		return modal;
 	}
 
 	static string Page(HelpControl help)
@@ -133,12 +145,8 @@ public class FrameworkTests
 	[Fact]
 	public void ModalScreensOpenAndCloseInQueueOrder()
 	{
-		Host.Reset();
-		DOTween.KillAll();
-		CoreModalControl modal = Scene.Modal();
-		Host.Frame();
-		HelpControl help = Help();
-		help.SetData("p1;p2;p3;");
+		CoreModalControl modal = Modal();
+		HelpControl help = Help("p1;p2;p3;");
 		ImageViewerControl viewer = Viewer();
 		GameObject viewerPanel = viewer.transform.Find("Panel").gameObject;
 		Host.Frame();                       // HelpControl.Start registers it
@@ -185,10 +193,7 @@ public class FrameworkTests
 	[Fact]
 	public void DialogAsksAndCallsBackWithTheAnswer()
 	{
-		Host.Reset();
-		DOTween.KillAll();
-		CoreModalControl modal = Scene.Modal();
-		Host.Frame();
+		CoreModalControl modal = Modal();
 		DialogControl dialog = Scene.Dialog();
 		Host.Frame();                       // DialogControl.Start registers it
 		var answers = new List<bool>();
@@ -222,13 +227,9 @@ public class FrameworkTests
 	[Fact]
 	public void DialogFunctionShowsTheErrorOrAsksBeforeItRuns()
 	{
-		Host.Reset();
-		DOTween.KillAll();
-		CoreModalControl modal = Scene.Modal();
-		Host.Frame();
+		CoreModalControl modal = Modal();
 		DialogControl dialog = Scene.Dialog();
-		HelpControl screen = Help();
-		screen.SetData("p1");
+		HelpControl screen = Help("p1");
 		Host.Frame();
 		var done = new List<object>();
 
@@ -285,12 +286,8 @@ public class FrameworkTests
 	[Fact]
 	public void ValueWidgetShowsTheHelpPageAndItsCount()
 	{
-		Host.Reset();
-		DOTween.KillAll();
-		CoreModalControl modal = Scene.Modal();
-		Host.Frame();
-		HelpControl help = Help();
-		help.SetData("p1;p2;p3;");
+		CoreModalControl modal = Modal();
+		HelpControl help = Help("p1;p2;p3;");
 		Host.Frame();
 		modal.activeModal(help.gameObject);
 		Host.Frame();
@@ -334,12 +331,8 @@ public class FrameworkTests
 	[Fact]
 	public void UpdateDrawReachesEveryHandlerUnderTheActiveScreen()
 	{
-		Host.Reset();
-		DOTween.KillAll();
-		CoreModalControl modal = Scene.Modal();
-		Host.Frame();
-		HelpControl help = Help();
-		help.SetData("p1");
+		CoreModalControl modal = Modal();
+		HelpControl help = Help("p1");
 		GameObject near = InfoPanel(help.gameObject, "info");
 		GameObject deep = InfoPanel(help.gameObject, "Stage/panel/info");
 		GameObject elsewhere = InfoPanel(new GameObject("Other"), "info");
@@ -358,12 +351,8 @@ public class FrameworkTests
 	[Fact]
 	public void ModalQueueIgnoresADoubleOpenAndReopensTheScreenBeneath()
 	{
-		Host.Reset();
-		DOTween.KillAll();
-		CoreModalControl modal = Scene.Modal();
-		Host.Frame();
-		HelpControl help = Help();
-		help.SetData("p1");
+		CoreModalControl modal = Modal();
+		HelpControl help = Help("p1");
 		ImageViewerControl viewer = Viewer();
 		GameObject picture = viewer.transform.Find("Panel/Button").gameObject;
 		Host.Frame();
@@ -398,13 +387,9 @@ public class FrameworkTests
 	[Fact]
 	public void QueuedQuestionsFollowEachOtherOverTheScreenBeneath()
 	{
-		Host.Reset();
-		DOTween.KillAll();
-		CoreModalControl modal = Scene.Modal();
-		Host.Frame();
+		CoreModalControl modal = Modal();
 		DialogControl dialog = Scene.Dialog();
-		HelpControl help = Help();
-		help.SetData("p1");
+		HelpControl help = Help("p1");
 		Host.Frame();
 		modal.activeModal(help.gameObject);
 		Host.Frame();

@@ -87,15 +87,17 @@ public class GameDataTests
 		Host.Frames(20);
 	}
 
-	// The "SaveLoad" modal as its layout holds it: control and view on one object, eleven slot
-	// buttons (quick save first) and eleven page tabs. The view reads the tabs while its panel is
-	// still hidden, so they sit beside the panel.
-	static SaveLoadControl SaveLoadScreen()
+	// The modal host and the dialog (given back), then the "SaveLoad" modal as its layout holds it:
+	// control and view on one object, eleven slot buttons (quick save first) and eleven page tabs.
+	// The view reads the tabs while its panel is still hidden, so they sit beside the panel.
+	static DialogControl SaveLoadScreen(out SaveLoadControl control)
 	{
+		Scene.Modal();
+		DialogControl dialog = Scene.Dialog();
 		var go = new GameObject("SaveLoad", typeof(Canvas), typeof(CanvasGroup), typeof(GraphicRaycaster));
 		go.SetActive(false);
 		SaveLoadView view = go.AddComponent<SaveLoadView>();
-		SaveLoadControl control = go.AddComponent<SaveLoadControl>();
+		control = go.AddComponent<SaveLoadControl>();
 		Scene.Set(control, "m_ViewBase", view);
 		for (int i = 0; i < 11; i++)
 		{
@@ -112,7 +114,7 @@ public class GameDataTests
 		Fill(control);
 		go.SetActive(true);
 		Host.Frame();
-		return control;
+		return dialog;
 	}
 
 	// As the menu and the title open it: the mode, then the modal.
@@ -275,9 +277,7 @@ public class GameDataTests
 		GameDatas gd = NewGame();
 		gd.userData.gameData.turn = 6;
 		gd.rootManagerSave.SaveName = "第一章";
-		Scene.Modal();
-		DialogControl dialog = Scene.Dialog();
-		SaveLoadControl control = SaveLoadScreen();
+		DialogControl dialog = SaveLoadScreen(out SaveLoadControl control);
 
 		gd.systemData.currentUserPage = 1;
 		Open(control, SaveLoadControl.ModeType.Save);
@@ -312,9 +312,7 @@ public class GameDataTests
 		gd.saveUserDatas(13, null);
 		gd.saveloadUserCheckAdd(13);
 		gd.userData.gameData.turn = 9;
-		Scene.Modal();
-		DialogControl dialog = Scene.Dialog();
-		SaveLoadControl control = SaveLoadScreen();
+		DialogControl dialog = SaveLoadScreen(out SaveLoadControl control);
 
 		gd.systemData.currentUserPage = 1;
 		Open(control, SaveLoadControl.ModeType.Load);

@@ -14,6 +14,8 @@ public class ManagementTests
 	/// <summary>A new game with the modal host, the sound manager and the dialog.</summary>
 	static userDataSet NewGame()
 	{
+		Host.Reset();
+		DOTween.KillAll();
 		userDataSet u = Scene.NewGame().userData;
 		Scene.Modal();
 		Scene.Dialog();
@@ -25,16 +27,26 @@ public class ManagementTests
 	/// beside the ones named by path.</summary>
 	static void Info(Component screen)
 	{
-		UnitInfoHandler info = Scene.Wire<UnitInfoHandler>(screen.transform.Find("InfoUnitPrefab").gameObject);
+		Texts(Scene.Wire<UnitInfoHandler>(screen.transform.Find("InfoUnitPrefab").gameObject));
+	}
+
+	/// <summary>The texts a unit panel's prefab holds beside the ones named by path.</summary>
+	static void Texts(UnitInfoHandler info)
+	{
 		Scene.Set(info, "_skilltext1", new GameObject("skilltext1").AddComponent<Text>());
 		Scene.Set(info, "_tacticstext1", new GameObject("tacticstext1").AddComponent<Text>());
 	}
 
-	/// <summary>The screen T, shown, as after its opening (which draws the prefab lists, not
-	/// written): an action run at once redraws it through OnOpen's already-shown branch.</summary>
-	static T Shown<T>(string name) where T : ControlBase
+	/// <summary>The screen T (its unit panel, then setup), shown, as after its opening (which draws
+	/// the prefab lists, not written): an action run at once redraws it through OnOpen's
+	/// already-shown branch.</summary>
+	static T Shown<T>(string name, System.Action<T> setup = null) where T : ControlBase
 	{
-		T screen = Scene.Build<T>(name, Info);
+		T screen = Scene.Build<T>(name, c =>
+		{
+			Info(c);
+			setup?.Invoke(c);
+		});
 		Host.Frame();
 		screen.isShow = true;
 		return screen;
@@ -57,8 +69,6 @@ public class ManagementTests
 	[Fact]
 	public void TreatmentHealsAUnitADivisionAndAllAtTheChosenSharePaidFromResource3()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
 		TreatmentControl screen = Shown<TreatmentControl>("TreatmentScene");
 		List<UnitData> units = u.UnitData.player;
@@ -95,8 +105,6 @@ public class ManagementTests
 	[Fact]
 	public void TreatmentIsRefusedWhenResource3IsShort()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
 		TreatmentControl screen = Shown<TreatmentControl>("TreatmentScene");
 		Damage(u);
@@ -118,8 +126,6 @@ public class ManagementTests
 	[Fact]
 	public void FormationPutsUnitsInAndOutRepicksTheLeaderReordersAndDisbands()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
 		FormationControl screen = Shown<FormationControl>("FormationScene");
 		DivisionlistHandler divisions = Scene.Get<DivisionlistHandler>(screen, "_DivisionlistHandler");
@@ -167,8 +173,6 @@ public class ManagementTests
 	[Fact]
 	public void FormationEditsAreRefusedOnStandbyAndOnlyReadyUnitsArePlaced()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
 		FormationControl screen = Shown<FormationControl>("FormationScene");
 		DivisionlistHandler divisions = Scene.Get<DivisionlistHandler>(screen, "_DivisionlistHandler");
@@ -200,8 +204,6 @@ public class ManagementTests
 	[Fact]
 	public void FormationPresetsAreSavedAndLoaded()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
 		FormationControl screen = Shown<FormationControl>("FormationScene");
 		DivisionlistHandler divisions = Scene.Get<DivisionlistHandler>(screen, "_DivisionlistHandler");
@@ -261,8 +263,6 @@ public class ManagementTests
 	[Fact]
 	public void OperationSetsADivisionsTacticFromAUnitSkillAndClearsIt()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
 		FormationControl screen = Shown<FormationControl>("FormationScene");
 		OperationControl operation = Operation(out OperationHander hander, out GameObject[] skills);
@@ -289,8 +289,6 @@ public class ManagementTests
 	[Fact]
 	public void OperationOpensOnADivisionWhoseFirstUnitKnowsNoTacticAndTheTacticFollowsItsUser()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
 		FormationControl screen = Shown<FormationControl>("FormationScene");
 		OperationControl operation = Operation(out OperationHander hander, out GameObject[] skills);
@@ -332,8 +330,6 @@ public class ManagementTests
 	[Fact]
 	public void EquipmentGoesInTheSlotOfItsCategoryAndComesOff()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
 		EquipmentControl screen = Shown<EquipmentControl>("EquipmentScene");
 		Scene.Get<DivisionlistHandler>(screen, "_DivisionlistHandler").selectIndex = 0;
@@ -359,8 +355,6 @@ public class ManagementTests
 	[Fact]
 	public void EquipmentAutoFitFillsOnlyEmptySlotsFromFreeStock()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
 		EquipmentControl screen = Shown<EquipmentControl>("EquipmentScene");
 		List<ItemDataSet> items = u.itemDatas;
@@ -380,8 +374,6 @@ public class ManagementTests
 	[Fact]
 	public void EquipmentIsBoughtWithinItsLimitForMaterialAndMoneyAndSoldForAQuarter()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
 		EquipmentControl screen = Shown<EquipmentControl>("EquipmentScene");
 		List<ItemDataSet> items = u.itemDatas;
@@ -419,8 +411,6 @@ public class ManagementTests
 	[Fact]
 	public void EquipmentUsesAConsumableOnTheArmy()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
 		EquipmentControl screen = Shown<EquipmentControl>("EquipmentScene");
 		ItemDataSet potion = u.itemDatas[3];
@@ -451,9 +441,8 @@ public class ManagementTests
 			}
 		});
 		Scene.View<MedallionView>(medallion, 0);
-		BarrackControl screen = Scene.Build<BarrackControl>("BarrackScene", c =>
+		return Shown<BarrackControl>("BarrackScene", c =>
 		{
-			Info(c);
 			Object.DestroyImmediate(c.transform.Find("MedallionSet").gameObject);
 			Scene.Set(c, "_MedallionControl", medallion);
 			// The roster list: one row of seven unit blocks in view; a row's click is wired to OnSetBarrackClick.
@@ -471,17 +460,31 @@ public class ManagementTests
 			Scene.Set(panel, "_columnCount", 7);
 			Scene.Get<coreButtonEvent>(list, "_OnClick").AddListener(c.OnSetBarrackClick);
 		});
-		Host.Frame();
-		// Shown, as after its opening (which draws the prefab lists, not written).
-		screen.isShow = true;
-		return screen;
+	}
+
+	/// <summary>The barrack's medallion screen shown on unit 0, once set has given the unit and the
+	/// force their values.</summary>
+	static (BarrackControl, MedallionControl, UnitData) Medallion(userDataSet u, System.Action<UnitData> set)
+	{
+		BarrackControl screen = Barrack();
+		MedallionControl medallion = Scene.Get<MedallionControl>(screen, "_MedallionControl");
+		UnitData unit = u.UnitData.player[0];
+		set(unit);
+		screen.OnMedallionSetShow(new coreButtonEventData(UnitBlock(unit), 0));
+		Host.Frames(30);
+		return (screen, medallion, unit);
+	}
+
+	/// <summary>Medal i chosen in a slot (OnSetMedalL or R), then the titles set.</summary>
+	static void Title(MedallionControl medallion, System.Action<coreButtonEventData> slot, int i)
+	{
+		slot(new coreButtonEventData(Scene.Block<Toggle>(t => t.isOn = true), i));
+		medallion.OnSetTiles(new coreButtonEventData());
 	}
 
 	[Fact]
 	public void BarrackMovesAFreeUnitToTheReserveWithoutItsEquipmentAndBack()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
 		BarrackControl screen = Barrack();
 		List<UnitData> units = u.UnitData.player;
@@ -502,8 +505,6 @@ public class ManagementTests
 	[Fact]
 	public void AUnitRowClickedInTheBarrackListMovesTheUnitToTheReserve()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
 		BarrackControl screen = Barrack();
 		UnitlistBarrackHandler list = Scene.Get<UnitlistBarrackHandler>(screen, "_Unitlist");
@@ -520,20 +521,14 @@ public class ManagementTests
 	[Fact]
 	public void MedallionGivesATitleForItsValorAndMedal()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
-		BarrackControl screen = Barrack();
-		MedallionControl medallion = Scene.Get<MedallionControl>(screen, "_MedallionControl");
-		UnitData unit = u.UnitData.player[0];
-		unit.valor = 100;
-		u.forceData.medals[1] = 1;
-
-		screen.OnMedallionSetShow(new coreButtonEventData(UnitBlock(unit), 0));
-		Host.Frames(30);
+		var (screen, medallion, unit) = Medallion(u, x =>
+		{
+			x.valor = 100;
+			u.forceData.medals[1] = 1;
+		});
 		// Medal 1 (rank 1) in the left slot picks its title 0 and costs (1+1)^2-1 = 3 valor.
-		medallion.OnSetMedalL(new coreButtonEventData(Scene.Block<Toggle>(t => t.isOn = true), 0));
-		medallion.OnSetTiles(new coreButtonEventData());
+		Title(medallion, medallion.OnSetMedalL, 0);
 		Host.Frames(30);
 
 		Assert.Equal((0, "勇猛"), (unit.title[0].index, unit.title[0].name));
@@ -546,8 +541,7 @@ public class ManagementTests
 		u.defaultScreenSet.toAutoMedalBuy = true;
 		screen.OnMedallionSetShow(new coreButtonEventData(UnitBlock(unit), 0));
 		Host.Frames(30);
-		medallion.OnSetMedalR(new coreButtonEventData(Scene.Block<Toggle>(t => t.isOn = true), 1));
-		medallion.OnSetTiles(new coreButtonEventData());
+		Title(medallion, medallion.OnSetMedalR, 1);
 		Host.Frames(30);
 
 		Assert.Equal((1, "堅守"), (unit.title[1].index, unit.title[1].name));
@@ -557,26 +551,20 @@ public class ManagementTests
 	[Fact]
 	public void MedallionRefusesATitleUnderTheMedalsRankLimitOrForAHero()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
-		BarrackControl screen = Barrack();
-		MedallionControl medallion = Scene.Get<MedallionControl>(screen, "_MedallionControl");
-		UnitData unit = u.UnitData.player[0];
-		unit.valor = 100;
-		u.forceData.medals[1] = 1;
-		u.forceData.medals[20] = 1;
+		var (_, medallion, unit) = Medallion(u, x =>
+		{
+			x.valor = 100;
+			u.forceData.medals[1] = 1;
+			u.forceData.medals[20] = 1;
+		});
 
 		// Medal 20 asks rank 1; the unit is rank 0.
-		screen.OnMedallionSetShow(new coreButtonEventData(UnitBlock(unit), 0));
-		Host.Frames(30);
-		medallion.OnSetMedalL(new coreButtonEventData(Scene.Block<Toggle>(t => t.isOn = true), 19));
-		medallion.OnSetTiles(new coreButtonEventData());
+		Title(medallion, medallion.OnSetMedalL, 19);
 		Assert.Equal((DialogControl.Mode.Check, TextResource.Get("scene_medallion", "dialog006")), Scene.Answer());
 
 		unit.type = "英雄";
-		medallion.OnSetMedalL(new coreButtonEventData(Scene.Block<Toggle>(t => t.isOn = true), 0));
-		medallion.OnSetTiles(new coreButtonEventData());
+		Title(medallion, medallion.OnSetMedalL, 0);
 		Assert.Equal((DialogControl.Mode.Check, TextResource.Get("scene_medallion", "dialog005")), Scene.Answer());
 
 		// Closing rolls the preview back.
@@ -589,16 +577,12 @@ public class ManagementTests
 	[Fact]
 	public void MedallionRanksAUnitUpAtItsLevelCapForValor()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
-		BarrackControl screen = Barrack();
-		MedallionControl medallion = Scene.Get<MedallionControl>(screen, "_MedallionControl");
-		UnitData unit = u.UnitData.player[0];
-		unit.exp = 10 * 29 * 29;
-		unit.valor = 1000;
-		screen.OnMedallionSetShow(new coreButtonEventData(UnitBlock(unit), 0));
-		Host.Frames(30);
+		var (_, medallion, unit) = Medallion(u, x =>
+		{
+			x.exp = 10 * 29 * 29;
+			x.valor = 1000;
+		});
 
 		// Level 30 is rank 0's cap; rank up costs 1000 valor.
 		medallion.OnRankUp(new coreButtonEventData());
@@ -614,18 +598,14 @@ public class ManagementTests
 	[Fact]
 	public void MedallionResetAtTheTopStepStartsTheNextRankGroup()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
-		BarrackControl screen = Barrack();
-		MedallionControl medallion = Scene.Get<MedallionControl>(screen, "_MedallionControl");
+		var (_, medallion, unit) = Medallion(u, x =>
+		{
+			x.rank = 1;
+			x.exp = 10 * 59 * 59;
+			x.valor = 4000;
+		});
 		UnitInfoHandler info = Scene.Get<UnitInfoHandler>(medallion, "_UnitInfoHandler");
-		UnitData unit = u.UnitData.player[0];
-		unit.rank = 1;
-		unit.exp = 10 * 59 * 59;
-		unit.valor = 4000;
-		screen.OnMedallionSetShow(new coreButtonEventData(UnitBlock(unit), 0));
-		Host.Frames(30);
 
 		// Rank 1 to the top step (2, level 99), then the reset: rank 3 (S), back to level 30.
 		medallion.OnRankUp(new coreButtonEventData());
@@ -645,8 +625,6 @@ public class ManagementTests
 	[Fact]
 	public void MedalShopSellsByOneFourAndTenFromStockAndResource2()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
 		MedallionBuyControl shop = Scene.Build<MedallionBuyControl>("MedallionBuy");
 		Host.Frame();
@@ -685,16 +663,12 @@ public class ManagementTests
 	[Fact]
 	public void ResearchCellLevelsForItsResourceAndMedalsThenOpensItsNeighbourAndUnits()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
 		GameDatas.Instance.optoinData.defaultOption.quitDialog = false;
 		ResearchControl screen = Scene.Build<ResearchControl>("ResearchScene", c =>
 		{
 			Scene.Set(c, "_page7", new GameObject("page7"));
-			UnitInfoHandler info = Scene.Get<UnitInfoHandler>(c, "_InfoUnitPrefab");
-			Scene.Set(info, "_skilltext1", new GameObject("skilltext1").AddComponent<Text>());
-			Scene.Set(info, "_tacticstext1", new GameObject("tacticstext1").AddComponent<Text>());
+			Texts(Scene.Get<UnitInfoHandler>(c, "_InfoUnitPrefab"));
 		});
 		Scene.View<ResearchView>(screen, 2);
 		Host.Frame();
@@ -734,8 +708,6 @@ public class ManagementTests
 	[Fact]
 	public void InvestmentRaisesACityRankForItsCostAndAStorageLimit()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		userDataSet u = NewGame();
 		// Each city row of the list says which resources its city pays with (category 4 and up:
 		// two), as the scene sets them.

@@ -142,11 +142,26 @@ public class MissionMapTests
 		return sc;
 	}
 
+	// A fresh host (no objects or tweens) and a new game on q001.
+	static userDataSet NewMission()
+	{
+		Host.Reset();
+		DOTween.KillAll();
+		userDataSet u = Scene.NewGame().userData;
+		StartMission(u, "q001");
+		return u;
+	}
+
+	// Runs frames until the scene is the active one.
+	static bool Reached(string scene)
+	{
+		return Scene.Until(() => SceneManager.GetActiveScene().name == scene);
+	}
+
 	// A new game on q001 with the selector opened on base id.
 	static MapSelectorControl OpenSelector(int id, out userDataSet u)
 	{
-		u = Scene.NewGame().userData;
-		StartMission(u, "q001");
+		u = NewMission();
 		CoreModalControl modal = Scene.Modal();
 		MapSelectorControl sc = Selector(u, id);
 		Host.Frame();
@@ -163,8 +178,6 @@ public class MissionMapTests
 	[Fact]
 	public void SelectorBattleWritesTheBattleSettingsForTheChosenDivisions()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		MapSelectorControl sc = OpenSelector(2, out userDataSet u);
 
 		// 関所 is held by two enemy divisions and touches 王都: battle and charge are on.
@@ -176,7 +189,7 @@ public class MissionMapTests
 		sc.OnSelectDivisionPlayer(new coreButtonEventData(null, 3));
 		sc.OnSelectDivisionEnemy(new coreButtonEventData(null, 1));
 		sc.onDone(new coreButtonEventData(Command(sc, 0).gameObject, 0));
-		Assert.True(Scene.Until(() => SceneManager.GetActiveScene().name == "RootManagerEnd"));
+		Assert.True(Reached("RootManagerEnd"));
 
 		Assert.Equal("battle", GameDatas.Instance.rootManagerSave.over);
 		GameData.BattleSettingData bs = Assert.Single(u.gameData.battleSettingData);
@@ -189,12 +202,10 @@ public class MissionMapTests
 	[Fact]
 	public void SelectorChargeSetsResult1()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		MapSelectorControl sc = OpenSelector(2, out userDataSet u);
 
 		sc.onDoneEnc(new coreButtonEventData(Command(sc, 1).gameObject, Command(sc, 1).buttonIndex));
-		Assert.True(Scene.Until(() => SceneManager.GetActiveScene().name == "RootManagerEnd"));
+		Assert.True(Reached("RootManagerEnd"));
 		Assert.Equal("battle", GameDatas.Instance.rootManagerSave.over);
 		Assert.Equal(new[] { 0, 1 }, Assert.Single(u.gameData.battleSettingData).result);
 	}
@@ -202,8 +213,6 @@ public class MissionMapTests
 	[Fact]
 	public void SelectorOccupiesAnUndefendedBaseThroughBase()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		MapSelectorControl sc = OpenSelector(1, out userDataSet u);
 
 		// 森の村 has no defenders: the first button occupies, charge is off.
@@ -211,7 +220,7 @@ public class MissionMapTests
 		Assert.False(Command(sc, 1).enableClick);
 
 		sc.onDone(new coreButtonEventData(Command(sc, 0).gameObject, Command(sc, 0).buttonIndex));
-		Assert.True(Scene.Until(() => SceneManager.GetActiveScene().name == "RootManagerEnd"));
+		Assert.True(Reached("RootManagerEnd"));
 		Assert.Equal("base", GameDatas.Instance.rootManagerSave.over);
 		Assert.Equal(1, u.fieldMap.GetMapBase(1).dominion);
 		Assert.True(u.Divisions.player[0].IsStandby());
@@ -221,8 +230,6 @@ public class MissionMapTests
 	[Fact]
 	public void SelectorStateTogglesSetOneDivisionOrEveryFormedOne()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		MapSelectorControl sc = OpenSelector(2, out userDataSet u);
 
 		Toggle skill = Scene.Get<MapListPlayerHandler>(sc, "_PlayerList").List[2].transform.Find("Background/Panel/Toggle").GetComponent<Toggle>();
@@ -239,9 +246,7 @@ public class MissionMapTests
 	[Fact]
 	public void MapSummaryCountsAttackedBasesFreeDivisionsAndRaidersAfterTheEnemyMoves()
 	{
-		Host.Reset();
-		userDataSet u = Scene.NewGame().userData;
-		StartMission(u, "q001");
+		userDataSet u = NewMission();
 		TextResource.Initialize("jp");
 		var g = new GameObject("Map");
 		g.SetActive(false);
@@ -276,9 +281,7 @@ public class MissionMapTests
 	[Fact]
 	public void BattleResultsOnTheMapTakeAnEmptiedBaseAndCountTheKillOnce()
 	{
-		Host.Reset();
-		userDataSet u = Scene.NewGame().userData;
-		StartMission(u, "q001");
+		userDataSet u = NewMission();
 		TextResource.Initialize("jp");
 		MapBaseDataSet pass = u.fieldMap.GetMapBase(2);
 
@@ -304,15 +307,13 @@ public class MissionMapTests
 	[Fact]
 	public void ABattleFromTheSelectorGivesExpAndValorAndItsReportAgreesWithTheMapAndTheLog()
 	{
-		Host.Reset();
-		DOTween.KillAll();
 		MapSelectorControl sc = OpenSelector(2, out userDataSet u);
 		TextResource.Initialize("jp");
 		u.UnitDataSet[0].addExpRate = 50;
 		UnitData[] units = u.Divisions.player[0].unit;
 		int[] exp = units.Select(x => x.exp).ToArray(), valor = units.Select(x => x.valor).ToArray();
 		sc.onDone(new coreButtonEventData(Command(sc, 0).gameObject, 0));
-		Assert.True(Scene.Until(() => SceneManager.GetActiveScene().name == "RootManagerEnd"));
+		Assert.True(Reached("RootManagerEnd"));
 		Host.Reset();
 		BattleScene.Load();
 		Text report = BattleScene.final.resultLog.GetComponent<Text>();
@@ -368,10 +369,7 @@ public class MissionMapTests
 	[Fact]
 	public void MissionClearRanksGrantsRewardsRecordsAndCountsTheTurnOnce()
 	{
-		Host.Reset();
-		DOTween.KillAll();
-		userDataSet u = Scene.NewGame().userData;
-		StartMission(u, "q001");
+		userDataSet u = NewMission();
 		// Won at the end of turn 5 (the counter is on 6) with 2 kills (the goal) and every base taken.
 		u.gameData.missions = 6;
 		u.forceData.killing = 2;
@@ -401,7 +399,7 @@ public class MissionMapTests
 
 		int turn = u.gameData.turn;
 		mc.OnClick();
-		Assert.True(Scene.Until(() => SceneManager.GetActiveScene().name == "RootManagerEnd"));
+		Assert.True(Reached("RootManagerEnd"));
 		Assert.Equal(turn + 5, u.gameData.turn);
 		Assert.Equal(0, u.gameData.missions);
 		Assert.Equal("", GameDatas.Instance.rootManagerSave.over);
@@ -418,7 +416,7 @@ public class MissionMapTests
 		go.AddComponent<TestMapLOader>().mission = "q001";
 		go.AddComponent<DebugRootManagerStart>();
 
-		Assert.True(Scene.Until(() => SceneManager.GetActiveScene().name == "DebugInitGameScene"));
+		Assert.True(Reached("DebugInitGameScene"));
 		Assert.Equal("q001", u.gameData.mission);
 		Assert.NotEmpty(u.Divisions.enemy);
 		Assert.NotEmpty(u.UnitData.enemy);
@@ -460,7 +458,7 @@ public class MissionMapTests
 			MapSelectorControl.battleMode = c.battleMode;
 			Host.Frame();
 			menu.OnManuScene(new coreButtonEventData(null, c.button));
-			Assert.True(Scene.Until(() => SceneManager.GetActiveScene().name == c.scene), c.scene);
+			Assert.True(Reached(c.scene), c.scene);
 		}
 		MapSelectorControl.battleMode = false;
 
@@ -484,9 +482,7 @@ public class MissionMapTests
 	[Fact]
 	public void HomeMenuEndTurnAsksThenEndsTheTurnWithIncomeThroughWin()
 	{
-		Host.Reset();
-		userDataSet u = Scene.NewGame().userData;
-		StartMission(u, "q001");
+		userDataSet u = NewMission();
 		// 王都 (city 0) and 森の村 (city 1) held; city 1 at rank 2, city 2 at rank 1; resource 1 10 under its limit.
 		u.fieldMap.GetMapBase(1).dominion = 1;
 		u.forceData.domestic.city[1].rank = 2;
@@ -503,7 +499,7 @@ public class MissionMapTests
 		Assert.Equal(1, u.gameData.missions);
 
 		dialog.onButtonEvent(true);
-		Assert.True(Scene.Until(() => SceneManager.GetActiveScene().name == "RootManagerEnd"));
+		Assert.True(Reached("RootManagerEnd"));
 		Assert.Equal("win", GameDatas.Instance.rootManagerSave.over);
 		Assert.Equal(2, u.gameData.missions);
 		// Income: (bases held + rank) x output (20, 20, 10, 40), stopped at the limit (1000).
@@ -530,7 +526,7 @@ public class MissionMapTests
 		int moved = u.gameData.moved;
 		mc.OnMissionSelect(new coreButtonEventData(list.buff[0], 0));
 		mc.OnMissionDone(new coreButtonEventData(list.buff[0], 0));
-		Assert.True(Scene.Until(() => SceneManager.GetActiveScene().name == "RootManagerEnd"));
+		Assert.True(Reached("RootManagerEnd"));
 
 		Assert.Equal("q001", u.gameData.mission);
 		Assert.Equal(1, u.gameData.missions);

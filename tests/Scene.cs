@@ -235,6 +235,7 @@ static class Scene
 			if (!Get<Text>(v, "m_TextTarget2")) Set(v, "m_TextTarget2", Resolve(c.gameObject, "Text2", typeof(Text), depth));
 			if (!Get<Image>(v, "m_targetImage")) Set(v, "m_targetImage", c.GetComponent<Image>() ?? c.gameObject.AddComponent<Image>());
 		}
+		Clips(c);
 		for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
 		{
 			foreach (FieldInfo f in t.GetFields(Own))
@@ -244,7 +245,6 @@ static class Scene
 				string path = sc != null ? sc.path : cc?.path;
 				if (path == null)
 				{
-					if (f.FieldType == typeof(AudioClip) && f.GetValue(c) == null) f.SetValue(c, Resources.Load<AudioClip>("se/" + f.Name));
 					// Unity's serializer gives a serialized array that the scene leaves unset as empty.
 					if (f.FieldType.IsArray && f.GetValue(c) == null && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
 						f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));

@@ -17,6 +17,22 @@ public class SkillTests
 		return string.Join(",", skills.Select(s => s.id));
 	}
 
+	static GameDatas NewGame()
+	{
+		Host.Reset();
+		return Scene.NewGame();
+	}
+
+	/// <summary>A new game's player divisions 0 and 1 as the two sides (dominions 0 and 1).</summary>
+	static void Sides(out DivisionData a, out DivisionData b)
+	{
+		GameDatas gd = NewGame();
+		a = gd.userData.Divisions.player[0];
+		b = gd.userData.Divisions.player[1];
+		a.dominions = 0;
+		b.dominions = 1;
+	}
+
 	[Fact]
 	public void RegistryFindsEverySkillClassAndMakesOneByTypeIdAndName()
 	{
@@ -57,8 +73,7 @@ public class SkillTests
 	[Fact]
 	public void UnitSkillsAddDeleteSortAndIntegrate()
 	{
-		Host.Reset();
-		GameDatas gd = Scene.NewGame();
+		GameDatas gd = NewGame();
 		UnitData ud = gd.userData.UnitData.player[0];
 		UnitSkills us = ud.skills;
 		Assert.Equal("Z001", Ids(us.skills.skill));
@@ -97,8 +112,7 @@ public class SkillTests
 	[Fact]
 	public void SavedSkillsRestoreThroughLoadSet()
 	{
-		Host.Reset();
-		GameDatas gd = Scene.NewGame();
+		GameDatas gd = NewGame();
 		SkillsControl sc = gd.userData.UnitData.player[0].skills.skills;
 		gd.userData.UnitData.player[0].skills.AddSkillsId("H103", 30, 4, 1, 3);
 		gd.userData.UnitData.player[0].skills.AddSkillsId("TCS090", 10, 0, 0);
@@ -122,8 +136,7 @@ public class SkillTests
 	[Fact]
 	public void RoundEndCountsDownAndDropsExpiredSkills()
 	{
-		Host.Reset();
-		GameDatas gd = Scene.NewGame();
+		GameDatas gd = NewGame();
 		UnitData ud = gd.userData.UnitData.player[0];
 		ud.skills.AddSkillsId("H103", 30, -1, 1, 2);
 		ud.skills.AddSkillsId("H104", 1);
@@ -150,12 +163,7 @@ public class SkillTests
 	[Fact]
 	public void SkillsChangeTheirValuesAtTheirBattleTimings()
 	{
-		Host.Reset();
-		GameDatas gd = Scene.NewGame();
-		DivisionData a = gd.userData.Divisions.player[0];
-		DivisionData b = gd.userData.Divisions.player[1];
-		a.dominions = 0;
-		b.dominions = 1;
+		Sides(out DivisionData a, out DivisionData b);
 		UnitData holder = a.unit[2];
 		UnitData victim = b.unit[0];
 
@@ -188,12 +196,7 @@ public class SkillTests
 	[Fact]
 	public void NormalAttackZ001HitsTheTargetThroughTheLiveBattleCalc()
 	{
-		Host.Reset();
-		GameDatas gd = Scene.NewGame();
-		DivisionData a = gd.userData.Divisions.player[0];
-		DivisionData b = gd.userData.Divisions.player[1];
-		a.dominions = 0;
-		b.dominions = 1;
+		Sides(out DivisionData a, out DivisionData b);
 		// The battle scene's calculator, found by the skill through GetBattleCalcObj.
 		GameObject go = new GameObject("BattleSystem");
 		go.AddComponent<BattleSystem.BattleView>();
@@ -215,8 +218,7 @@ public class SkillTests
 	[Fact]
 	public void StatusComesFromBaseValuesTitlesAndItems()
 	{
-		Host.Reset();
-		GameDatas gd = Scene.NewGame();
+		GameDatas gd = NewGame();
 		UnitData ud = gd.userData.UnitData.player[0];
 		ud.rank = 1;
 		ud.SetSkillTitleSkill(0, 0, gd.userData.titelData[0]);
@@ -240,8 +242,7 @@ public class SkillTests
 	[Fact]
 	public void MissionsOpenFromFlagsScenesAndClears()
 	{
-		Host.Reset();
-		GameDatas gd = Scene.NewGame();
+		GameDatas gd = NewGame();
 		ConditionsBase mc = Missions(gd);
 		int[] flags = gd.userData.Flags;
 
@@ -272,8 +273,7 @@ public class SkillTests
 	[Fact]
 	public void MissionFlag146OpensAllButTurnOverflowClosesTheStory()
 	{
-		Host.Reset();
-		GameDatas gd = Scene.NewGame();
+		GameDatas gd = NewGame();
 		ConditionsBase mc = Missions(gd);
 
 		gd.userData.Flags[146] = 1;

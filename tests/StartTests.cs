@@ -142,6 +142,13 @@ public class StartTests
 		Assert.True(RunUntil(scene));
 	}
 
+	/// <summary>RootManager sent to node id of the root file, run up to the scene it asks for.</summary>
+	static void GoTo(int id, string scene)
+	{
+		RootManager.GoToRootNode(id, "root");
+		Assert.True(RunUntil(scene));
+	}
+
 	[Fact]
 	public void ANewGameGoesThroughTheMissionTheHomeTurnsAndTheClearAsTheScreensAsk()
 	{
@@ -187,8 +194,7 @@ public class StartTests
 		Assert.Equal(12, Save.currentNode.id);
 		Assert.Empty(Save.stackList);
 		// "end" leaves for the title
-		RootManager.GoToRootNode(3, "root");
-		Assert.True(RunUntil("MainScene"));
+		GoTo(3, "MainScene");
 		Go("end", "TitleScene");
 	}
 
@@ -199,8 +205,7 @@ public class StartTests
 		userDataSet u = Scene.NewGame().userData;
 		MissionMapTests.StartMission(u, "q001");
 		u.gameData.missions = u.gameData.missionData.provision;
-		RootManager.GoToRootNode(3, "root");
-		Assert.True(RunUntil("MainScene"));
+		GoTo(3, "MainScene");
 		u.fieldMap.TurnEnd();
 		Go("win", "TitleScene");
 		Assert.Contains(Save.isNodes, n => n.id == 11);
@@ -216,8 +221,7 @@ public class StartTests
 		Assert.NotEmpty(u.Divisions.GetEnemys(u.fieldMap.GetMapBase(0).corps));
 		foreach (bool win in new[] { true, false })
 		{
-			RootManager.GoToRootNode(12, "root");
-			Assert.True(RunUntil("MissionScene"));
+			GoTo(12, "MissionScene");
 			Go(null, "EventBattleScene");
 			// MapSelectorControl.onDone, then BattleCalc.CheckResult and BattleControl's end
 			Go("battle", "Battle");
@@ -228,8 +232,7 @@ public class StartTests
 			Assert.Equal(!win, Save.isNodes.Exists(n => n.id == 11));
 		}
 		// surrender (MapSelectorControl.OnRightClick) loses too
-		RootManager.GoToRootNode(13, "root");
-		Assert.True(RunUntil("EventBattleScene"));
+		GoTo(13, "EventBattleScene");
 		Save.isNodes.Clear();
 		Go("lose", "TitleScene");
 		Assert.Contains(Save.isNodes, n => n.id == 11);
@@ -241,8 +244,7 @@ public class StartTests
 		StartGame();
 		avgDataControlUser avg = GameDatas.Instance.avgDataUser;
 		avg.indexNum = 7;
-		RootManager.GoToRootNode(2, "root");
-		Assert.True(RunUntil("avgViews"));
+		GoTo(2, "avgViews");
 
 		Assert.Equal("S_demo01", avg.filename);
 		Assert.Equal(0, avg.indexNum);
@@ -250,8 +252,7 @@ public class StartTests
 
 		avg.indexNum = 7;
 		GameDatas.isLoaded = true;
-		RootManager.GoToRootNode(2, "root");
-		Assert.True(RunUntil("avgViews"));
+		GoTo(2, "avgViews");
 
 		Assert.Equal(7, avg.indexNum);
 		Assert.True(avg.onLoaded);
@@ -262,8 +263,7 @@ public class StartTests
 	public void TheEndNodeReturnsToTheTitleAtTheStartNode()
 	{
 		StartGame();
-		RootManager.GoToRootNode(5, "root");
-		Assert.True(RunUntil("avgViews"));
+		GoTo(5, "avgViews");
 		GameDatas.Instance.userData.Flags[3] = 1;
 
 		RootManager.GoRootNode();
@@ -371,8 +371,7 @@ public class StartTests
 		option.Hide();
 		Host.Frames(60);
 
-		Scene.SetStatic(typeof(GameDatas), "m_instance", null);
-		GameDatas.GetInstance();
+		Scene.NewProcess();
 		Assert.Equal(8f, GameDatas.Instance.optoinData.avgOption.textSpeeds);
 	}
 
@@ -405,8 +404,7 @@ public class StartTests
 
 		Assert.Equal(1, size.select);
 		Assert.Equal((1600, 900), (Screen.width, Screen.height));
-		Scene.SetStatic(typeof(GameDatas), "m_instance", null);
-		GameDatas.GetInstance();
+		Scene.NewProcess();
 		Assert.Equal(1, GameDatas.Instance.optoinData.defaultOption.windowSize);
 	}
 
