@@ -52,6 +52,7 @@ public class AutoLiner : ComponentsBase {
 		
 		Vector3[] vecc = GetLinePosition ();
 		if (vecc != null) {
+			line.SetVertexCount(vecc.Length);
 			line.SetPositions(vecc);
 			line.enabled = true;
 		}

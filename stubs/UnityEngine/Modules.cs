@@ -193,7 +193,7 @@ namespace UnityEngine
 	public sealed class LineRenderer : Renderer
 	{
 		Color m_StartColor = Color.white, m_EndColor = Color.white;
-		Vector3[] m_Positions = new Vector3[0];
+		Vector3[] m_Positions = new Vector3[2];
 
 		public void SetColors(Color start, Color end)
 		{
@@ -201,7 +201,10 @@ namespace UnityEngine
 			m_EndColor = end;
 		}
 
-		public void SetPositions(Vector3[] positions) { m_Positions = (Vector3[])positions.Clone(); }
+		public void SetVertexCount(int count) { System.Array.Resize(ref m_Positions, count); }
+
+		/// <summary>Sets as many points as the vertex count holds (two unless SetVertexCount changed it).</summary>
+		public void SetPositions(Vector3[] positions) { System.Array.Copy(positions, m_Positions, System.Math.Min(positions.Length, m_Positions.Length)); }
 	}
 
 	/// <summary>Set up in the scene in Unity: the host gives it its terrainData.</summary>
