@@ -2386,7 +2386,7 @@ public class AvgEventUser : coreEventClassBase
 			{
 				return result;
 			}
-			break;
+			return result;
 		case EventType.Post:
 			break;
 		}
