@@ -202,7 +202,7 @@ namespace AvgSystem
             // has more entries than its index.
             for(int i = 0, cnt = s; i < m_logPanels.Length - 1; i++, cnt--)
             {
-                if (backLog.Count > i)
+                if (backLog.Count > i && cnt >= 0)
                 {
                     m_logPanels[i].GetComponent<AvgLogPanelHandler>().SetLogView(backLog[cnt]);
                     m_logPanels[i].SetActive(true);
