@@ -193,7 +193,7 @@ namespace AvgSystem
             AvgLogPanelHandler obj = g.GetComponent<AvgLogPanelHandler>();
 
             // An index of -1 marks a recycled item with no data, which is hidden.
-            if (n != -1)
+            if (n != -1 && n < backLog.Count)
             {
                 obj.SetLogView(backLog[n]);
                 obj.SetActive(true);
