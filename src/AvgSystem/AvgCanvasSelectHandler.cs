@@ -140,7 +140,8 @@ namespace AvgSystem
                 if(selectButton[i].GetComponent<Toggle>().isOn)
                     break;
             }
-            CoreModalControl.Instance.SetSelect(selectButton[i]);
+            if (i < selectButton.Length)
+                CoreModalControl.Instance.SetSelect(selectButton[i]);
         }
 
         public GameObject GetSelectedBack()
@@ -151,7 +152,7 @@ namespace AvgSystem
                 if (selectButton[i].GetComponent<Toggle>().isOn)
                     break;
             }
-            return selectButton[i];
+            return i < selectButton.Length ? selectButton[i] : null;
         }
 
         /// <summary>
