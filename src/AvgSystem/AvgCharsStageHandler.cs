@@ -122,7 +122,7 @@ namespace AvgSystem
                 }
             }
             for(var cnt2 = 0; cnt2 < flags.Count; cnt2++){
-                if(!flags[cnt2]){
+                if(!flags[cnt2] && m_subSprites[cnt2] != null){
                     m_subSprites[cnt2].spriteRenderer.sprite = null;
 					m_subSprites[cnt2].spriteRenderer.enabled = false;
                 }
@@ -148,7 +148,9 @@ namespace AvgSystem
             for(var cnt = 0; cnt < 10; cnt++){
                 avgViewImageData data = new avgViewImageData();
                 listobj.Add(data);
-                data.transform = new TransformSerializer(m_subSprites[cnt].transform);
+                if(m_subSprites[cnt] != null){
+                    data.transform = new TransformSerializer(m_subSprites[cnt].transform);
+                }
             }
             return listobj;
         }
