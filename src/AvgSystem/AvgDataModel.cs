@@ -1386,9 +1386,9 @@ namespace AvgSystem
                 }
             }
 
-            // The label is looked up in the cut data currently loaded, before any file jump is
-            // applied.
-            if (!string.IsNullOrEmpty(controlData.jumplabel))
+            // The label is looked up in the cut data currently loaded. With a file jump pending, it
+            // is kept and looked up once the new file is loaded.
+            if (!string.IsNullOrEmpty(controlData.jumplabel) && string.IsNullOrEmpty(controlData.jumpfile))
             {
                 controlData.indexNum = seekLabelIndex(controlData.jumplabel);
                 controlData.jumplabel = string.Empty;
@@ -1399,7 +1399,7 @@ namespace AvgSystem
                 controlData.filename = controlData.jumpfile;
                 controlData.jumpfile=string.Empty;
 
-                // The new file starts at the indexNum set above.
+                // The new file starts at its jump label if one is set, else at the indexNum above.
                 StartCoroutine(cutsStart());
             }
             else
