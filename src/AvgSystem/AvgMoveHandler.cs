@@ -336,9 +336,9 @@ namespace AvgSystem
                     else
                     {
                         // Prefab reuse relies on the instance name being the file name plus the
-                        // "(clone)" suffix. When that name differs, the old instance is destroyed
+                        // "(Clone)" suffix. When that name differs, the old instance is destroyed
                         // and the new prefab is instantiated.
-                        if (Path.GetFileNameWithoutExtension(dt.image)+"(clone)" != clone.name)
+                        if (Path.GetFileNameWithoutExtension(dt.image)+"(Clone)" != clone.name)
                         {
                             GameObject.DestroyImmediate(clone);
                             prefab = BinaryLoad.Load<GameObject>(dt.image + ".prefab", md);
