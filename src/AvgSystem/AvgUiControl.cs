@@ -88,7 +88,7 @@ namespace AvgSystem
         private GameObject m_PageButton;
 
         [SerializeField]
-        [SetComponent("CanvasUIHandler/SystemButton/WindowOnButton")]
+        [SetComponent("WindowOnButton")]
         private GameObject m_WindowOnButton;
 
         [SerializeField]
