@@ -72,8 +72,8 @@ namespace AvgSystem
             m_CanvasFaceImage.enabled = false;
             m_CanvasFaceImage.sprite = null;
 
-            // The window image stays enabled with its sprite removed.
-            m_CanvasWindowImage.enabled = true;
+            // The window image is disabled with its sprite removed.
+            m_CanvasWindowImage.enabled = false;
             m_CanvasWindowImage.sprite = null;
         }
 
@@ -118,6 +118,7 @@ namespace AvgSystem
         public void SetWindowImage(string nam, BinaryLoad.LoadType md)
         {
             BinaryLoad.updatePng2Image(m_CanvasWindowImage, nam, 0.5f, 0.5f, md);
+            m_CanvasWindowImage.enabled = true;
         }
 
         public void SetWindowAlpha(float al)
