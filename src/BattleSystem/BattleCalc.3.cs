@@ -665,10 +665,11 @@ Debug.Log("*** タグセット ***");
             Debug.Log("gamedata.scriptEvents[" + v2[0].id + "]=" + gamedata.scriptEvents[v2[0].id]);
         }
 
-        // Skipped when scriptEvent is 1, or after a loss whose script was already seen; after a
-        // win, a seen script still plays.
+        // Skipped when scriptEvent is 2, when scriptEvent is 1 and this script was already seen,
+        // or after a loss whose script was already seen.
         if(v2.Count == 0 
-            || BV.scriptEvent == 1
+            || BV.scriptEvent == 2
+            || (BV.scriptEvent == 1 && gamedata.scriptEvents[v2[0].id])
             || (!result && gamedata.scriptEvents[v2[0].id])) {
             return bevt;
         }
