@@ -897,7 +897,6 @@ namespace BattleSystem
         {
             //　各ユニットの死亡確認を取る
             var dat = TagDefensAll(false, null);
-            dat.AddRange(TagDefensAll(false, null));
             //攻撃の時もスタイル効果による攻撃表示
             tags.Clear();
             if (dat.Count > 0)
