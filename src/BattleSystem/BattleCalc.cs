@@ -173,19 +173,19 @@ namespace BattleSystem
 					{
 						if (wkcode[wkcode.Count - 1].unit == defendCode[i].unit)
 						{
-							if (defendCode[0].status[0] < defendCode[i].status[0])
-								defendCode[0].status[0] = defendCode[i].status[0];
-							defendCode[0].status[2] += defendCode[i].status[2];
-							defendCode[0].status[3] += defendCode[i].status[3];
-							defendCode[0].status[4] += defendCode[i].status[4];
-							defendCode[0].status[5] += defendCode[i].status[5];
+							if (wkcode[wkcode.Count - 1].status[0] < defendCode[i].status[0])
+								wkcode[wkcode.Count - 1].status[0] = defendCode[i].status[0];
+							wkcode[wkcode.Count - 1].status[2] += defendCode[i].status[2];
+							wkcode[wkcode.Count - 1].status[3] += defendCode[i].status[3];
+							wkcode[wkcode.Count - 1].status[4] += defendCode[i].status[4];
+							wkcode[wkcode.Count - 1].status[5] += defendCode[i].status[5];
 							for (int j = 0; j < defendCode[i].damage.Count; j++)
 							{
-								defendCode[0].damage[0] += defendCode[i].damage[j];
+								wkcode[wkcode.Count - 1].damage[0] += defendCode[i].damage[j];
 							}
 							for (int j = 0; j < defendCode[i].ailment.Count; j++)
 							{
-								defendCode[0].ailment[j] += defendCode[i].ailment[j];
+								wkcode[wkcode.Count - 1].ailment[j] += defendCode[i].ailment[j];
 							}
 						}
 					}
