@@ -106,8 +106,8 @@ namespace BattleSystem {
 			// "A5A".
 			if(sp.FindIndex(a=>a!=100)!=-1) _options.Add(string.Format("sp={0}",string.Join("",sp.ConvertAll(a=>a==100?"A":a.ToString()).ToArray())));
 			if(cutin) _options.Add("cutin");
-			// Reads effect[1], so an effect list with exactly one entry throws here.
-			if(effect!=null && effect.Count > 0) Debug.Log(" [effect]   画面効果0:"+ effect[0] + "画面効果1:"+ effect[1]);
+			// Reads effect[1], so the log is written only when the effect list holds two or more entries.
+			if(effect!=null && effect.Count > 1) Debug.Log(" [effect]   画面効果0:"+ effect[0] + "画面効果1:"+ effect[1]);
 			if(effect!=null && effect.Count > 0) _options.Add(string.Format("effect={0}",string.Join("/",effect.ConvertAll(a=>a.ToString()).ToArray())));
 			if(side>-1) _options.Add(string.Format("side={0}",side));
 			return Save(_options.ToArray());
