@@ -10,6 +10,7 @@ namespace BattleSystem
         public BattleSelecter BS;
         public Image backs;
         List<GeographDataSet> geographDataSet =  new List<GeographDataSet>();
+        List<int> optionIndex = new List<int>();
 
         void Start()
         {
@@ -19,6 +20,7 @@ namespace BattleSystem
         public void Init()
         {
             GetComponent<Dropdown>().options.Clear();
+            optionIndex.Clear();
 
             geographDataSet = BinaryLoad.ReadDataSet<GeographDataSet>();
 
@@ -26,11 +28,12 @@ namespace BattleSystem
             // must hold at least 200 entries when time is set.
             int x = BS.time ? 100 : 0;
             for (int i = x; i < x + 100; i++){
-                // Entries with an empty name are skipped, so a dropdown position does not equal
-                // the data index once any entry in the block is skipped.
+                // Entries with an empty name are skipped; optionIndex keeps the data index of
+                // each dropdown position.
                 if (geographDataSet[i].name != string.Empty)
                 {
                     GetComponent<Dropdown>().options.Add(new Dropdown.OptionData(string.Format("[{0:000}]{1}", i, geographDataSet[i].name)));
+                    optionIndex.Add(i);
                 }
             }
             GetComponent<Dropdown>().RefreshShownValue();
@@ -38,9 +41,8 @@ namespace BattleSystem
 
         public void OnValueChanged(int result)
         {
-            // Adds back the block offset to turn the dropdown position into a data index. This is
-            // only correct when no entry before the chosen one was skipped in Init.
-            result += BS.time ? 100 : 0;
+            // Looks up the data index recorded in Init for the chosen dropdown position.
+            result = optionIndex[result];
             Debug.Log("戦場選択結果(" + geographDataSet[result].image[0] + ")：" + result);
             BS.fields = result;
             backs.sprite = BinaryLoad.LoadSprite("advBgs/" + geographDataSet[result].image[0], 0.5f, 0.5f, BinaryLoad.LoadType.Auto);
