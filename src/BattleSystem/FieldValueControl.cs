@@ -328,7 +328,7 @@ namespace BattleSystem
         {
             // With no block to cross and no steps queued, the gauge only tweens straight to f1 and
             // passes endflg true, so CheckGauge2 leaves the block count as it is.
-            if(p == 0 && co.Count == 0)
+            if(co.Count == 0)
             {
                 var wt = (v / 100.0f) > 1.0 ? 1f : (v / 100f);
                 if (d == 0)
