@@ -17,7 +17,7 @@ namespace BattleSystem {
         public string Encode() {
             _options.Clear();
             _options.Add("finalResult");
-            // An empty list writes "reward=" or "totals=", which Decode cannot parse back.
+            // An empty list writes "reward=" or "totals=", which Decode reads back as an empty list.
             _options.Add(string.Format("reward={0}", string.Join("/", reward.ConvertAll(n => n.ToString()).ToArray())));
             _options.Add(string.Format("totals={0}", string.Join("/", totals.ConvertAll(n => n.ToString()).ToArray())));
 
@@ -30,14 +30,14 @@ namespace BattleSystem {
                     continue;
                 }
                 if (option.Split('=')[0].Contains("reward")) {
-                    string[] rwds = option.Split('=')[1].Split('/');
+                    string[] rwds = option.Split('=')[1].Split(new char[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries);
                     foreach (string _k in rwds) {
                         reward.Add(int.Parse(_k));
                     }
                     continue;
                 }
                 if (option.Split('=')[0].Contains("totals")) {
-                    string[] tls = option.Split('=')[1].Split('/');
+                    string[] tls = option.Split('=')[1].Split(new char[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries);
                     foreach (string _k in tls) {
                         totals.Add(int.Parse(_k));
                     }
