@@ -50,9 +50,12 @@ namespace BattleSystem {
                 if (option.Split('=')[0].Contains("cell")) {
                     string[] cells = option.Split('=')[1].Split('/');
                     foreach (string _cell in cells) {
+                        if (_cell.Length == 0) {
+                            continue;
+                        }
                         string[] sts = _cell.Split(';');
                         name.Add(sts[0]);
-                        // Every cell needs a ';' and a number; an empty "cell=" throws here.
+                        // Every non-empty cell needs a ';' and a number; an empty "cell=" adds nothing.
                         value.Add(int.Parse(sts[1]));
                     }
                     continue;
