@@ -30,8 +30,8 @@ namespace BattleSystem {
             // Battle names must not contain '/', since Decode splits on it to rebuild the list.
             _options.Add(string.Format("battles={0}", string.Join("/", battles.ToArray())));
             _options.Add(string.Format("view={0}", view));
-            // An empty list writes "damages=", and Decode then calls int.Parse on an empty string,
-            // which throws; the same holds for score and reward.
+            // An empty list writes "damages=", and Decode then skips the empty entry,
+            // leaving the list empty; the same holds for score and reward.
             _options.Add(string.Format("damages={0}", string.Join("/", damages.ConvertAll(n => n.ToString()).ToArray())));
             _options.Add(string.Format("exp={0}", exp));
             _options.Add(string.Format("gold={0}", gold));
@@ -63,7 +63,7 @@ namespace BattleSystem {
                     continue;
                 }
                 if (option.Split('=')[0].Contains("damages")) {
-                    string[] damage = option.Split('=')[1].Split('/');
+                    string[] damage = option.Split('=')[1].Split(new char[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries);
                     foreach (string _d in damage) {
                         damages.Add(int.Parse(_d));
                     }
@@ -92,14 +92,14 @@ namespace BattleSystem {
                     continue;
                 }
                 if (option.Split('=')[0].Contains("score")) {
-                    string[] points = option.Split('=')[1].Split('/');
+                    string[] points = option.Split('=')[1].Split(new char[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries);
                     foreach (string _k in points) {
                         score.Add(int.Parse(_k));
                     }
                     continue;
                 }
                 if (option.Split('=')[0].Contains("reward")) {
-                    string[] rwds = option.Split('=')[1].Split('/');
+                    string[] rwds = option.Split('=')[1].Split(new char[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries);
                     foreach (string _k in rwds) {
                         reward.Add(int.Parse(_k));
                     }
