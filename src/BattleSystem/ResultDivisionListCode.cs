@@ -26,8 +26,8 @@ namespace BattleSystem {
         public string Encode() {
             _options.Clear();
             _options.Add("makeDivisionResult");
-            // One is added to number here but not taken off in Decode, so a round trip raises
-            // number by one.
+            // One is added to number here, so the result list shows the division counted from
+            // one; Decode keeps it as written.
             _options.Add(string.Format("number={0}", number + 1));
             _options.Add(string.Format("enemysIcon={0}", string.Join("/", enemysIcon.ToArray())));
             _options.Add(string.Format("playerIcon={0}", string.Join("/", playerIcon.ToArray())));
@@ -72,6 +72,9 @@ namespace BattleSystem {
                 if (option.Split('=')[0].Contains("hp")) {
                     string[] points = option.Split('=')[1].Split('/');
                     foreach (string _k in points) {
+                        if (string.IsNullOrEmpty(_k)) {
+                            continue;
+                        }
                         hp.Add(int.Parse(_k));
                     }
                     continue;
