@@ -55,7 +55,7 @@ namespace BattleSystem
             Debug.Log($"現在の効果数(勢力："+d+") = "+ icon[d].skillIcon.Count +" アイコン名："+ sprite.name + " 内容："+ value);
 
 			//12個あったら
-			if (icon[d].skillIcon.Count == 12)
+			if (icon[d].skillIcon.Count == 12 && icon[d].skillIcon.FindIndex(a => a.GetComponent<Image>().sprite == sprite) == -1)
 			{
        			Debug.Log("###古い効果表示を消去###");
 				Delete(d, icon[d].skillIcon, 0);
@@ -117,13 +117,14 @@ namespace BattleSystem
         {
 			Debug.Log("###効果全消去###");
 
-			// Death is called on each icon but the lists are not emptied here.
+			// Death is called on each icon and the lists are then emptied.
 			for (int i = 0; i < icon.Length; i++)
             {
 				for (int j = 0; j < icon[i].skillIcon.Count; j++)
 				{
 					icon[i].skillIcon[j].GetComponent<FieldIconControl>().Death();
 				}
+				icon[i].skillIcon.Clear();
 			}
 		}
 
