@@ -196,6 +196,7 @@ namespace BattleSystem
             if (dv.divs[u] == -1) return;
 
             UnitData ud = dv.unit[u];
+            if (n >= ud.tactics.Count) { OnExit(); return; }
             // Uses the same lookup rule as Init, so hover matches the label shown.
             TacticsDataSet tds = GameDatas.Instance.userData.tacticsDatas.Find(a => a.id == ud.tactics[n].id && a.level <= ud.level);
 
