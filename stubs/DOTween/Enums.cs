@@ -48,6 +48,7 @@ namespace DG.Tweening
 	public enum RotateMode
 	{
 		Fast,
+		FastBeyond360,
 	}
 
 	public enum PathType

@@ -62,18 +62,18 @@ namespace DG.Tweening
 			return Float(target, () => target.localPosition.y, y => target.localPosition = new Vector3(target.localPosition.x, o.Snap(y), target.localPosition.z), endValue, duration);
 		}
 
-		/// <summary>Turns to the given world Euler angles the short way round; relative, by the given angles (whole turns included).</summary>
+		/// <summary>Turns to the given world Euler angles, the short way round in Fast mode, else through every angle between (whole turns included); relative, by the given angles.</summary>
 		public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
 		{
 			var t = new TweenerCore<Vector3>(target, () => target.eulerAngles, v => target.rotation = Quaternion.Euler(v), endValue, duration, Curves.Lerp, Curves.Add);
-			t.m_Near = Curves.NearAngles;
+			if (mode == RotateMode.Fast) t.m_Near = Curves.NearAngles;
 			return t;
 		}
 
 		public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
 		{
 			var t = new TweenerCore<Vector3>(target, () => target.localEulerAngles, v => target.localRotation = Quaternion.Euler(v), endValue, duration, Curves.Lerp, Curves.Add);
-			t.m_Near = Curves.NearAngles;
+			if (mode == RotateMode.Fast) t.m_Near = Curves.NearAngles;
 			return t;
 		}
 
