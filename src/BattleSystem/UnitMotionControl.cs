@@ -102,8 +102,7 @@ namespace BattleSystem
         {
             isShake = true;
             // SetMove may shorten or zero the duration; at or below miniWait no shake or tint
-            // plays and EndColor never runs, so isShake stays true and PlayAilment or StopAilment
-            // will keep waiting.
+            // plays and isShake is cleared at once, so PlayAilment or StopAilment can proceed.
             duration = BV.SetMove(duration,false);
             Vector3 vec = Vector3.zero;
             switch (vector)
@@ -126,6 +125,10 @@ namespace BattleSystem
                 });
                 //色変えとく
                 GetComponent<SpriteRenderer>().DOColor(new Color(0.5f, 0, 0), 0.1f).SetLoops(-1, LoopType.Yoyo);
+            }
+            else
+            {
+                isShake = false;
             }
         }
         //回復
@@ -170,8 +173,8 @@ namespace BattleSystem
 
         public void AvoidMotion()
         {
-            // isShake is set before the duration check; with a skipped motion nothing clears it,
-            // which blocks ailment coroutines that wait on it.
+            // isShake is set before the duration check; a skipped motion clears it at once, so
+            // ailment coroutines that wait on it can run.
             isShake = true;
             //もう一つ左のユニットが中心から離れていて、
             //中心に近いユニットは中心から近いので、元に戻ろうとする力が強く、
@@ -184,6 +187,10 @@ namespace BattleSystem
                     .OnComplete(() => {
                         EndColor();
                     });
+            }
+            else
+            {
+                isShake = false;
             }
         }
 
@@ -205,6 +212,10 @@ namespace BattleSystem
                 .OnComplete(() => {
                     EndColor();
                 });
+            }
+            else
+            {
+                isShake = false;
             }
         }
 
