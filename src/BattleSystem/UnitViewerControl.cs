@@ -115,13 +115,13 @@ namespace BattleSystem
             if (u > 5)
             {
                 imageRect.localScale = new Vector3(-1f, 1f, 1f);
-                image.GetComponent<RectTransform>().anchoredPosition = new Vector2(-50f, 105f);
+                image.GetComponent<RectTransform>().anchoredPosition = new Vector2(-50f, image.GetComponent<RectTransform>().anchoredPosition.y);
                 v.x = ((float)image.GetComponent<Image>().sprite.pivot.x / 512f) + 0.1f;
             }
             else
             {
                 imageRect.localScale = new Vector3(1f, 1f, 1f);
-                image.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 105f);
+                image.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, image.GetComponent<RectTransform>().anchoredPosition.y);
                 v.x = ((float)image.GetComponent<Image>().sprite.pivot.x / 512f);
             }
             image.GetComponent<RectTransform>().pivot = v;
@@ -229,8 +229,8 @@ namespace BattleSystem
                 : GameDatas.Instance.userData.Divisions.player.Find(a => a.index == unit.division);
             image.sprite = BinaryLoad.LoadSprite("unit/" + unit.unitDatas.image1[0], 0.5f, 0.5f, BinaryLoad.LoadType.Auto);
 
-            // SetFlip runs after this and sets anchoredPosition again, so its position is the one
-            // that remains.
+            // SetFlip runs after this and sets anchoredPosition again, keeping the y set here and
+            // changing only x.
             ChangeScale(unit.unitDatas.id);
 
             if (unit.DEATH)
