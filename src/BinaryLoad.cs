@@ -142,6 +142,7 @@ public class BinaryLoad
 		if (assetBundleDB.ContainsKey(assetName))
 		{
 			assetBundleDB[assetName].Unload(b);
+			assetBundleDB.Remove(assetName);
 		}
 	}
 
@@ -807,7 +808,7 @@ public class BinaryLoad
 				}
 				break;
 			case LoadType.AssetBundle:
-				obj = LoadFromGameBundlesToType<TextAsset>(fn);
+				obj = LoadFromAssetBundleToType<TextAsset>(fn);
 				if (obj != null)
 				{
 					tx = obj.text;
@@ -864,7 +865,7 @@ public class BinaryLoad
 			break;
 
 		case LoadType.AssetBundle:
-			obj = LoadFromGameBundlesToType<TextAsset>( fn );
+			obj = LoadFromAssetBundleToType<TextAsset>( fn );
 			if ( obj != null ) {
 				tx = obj.text;
 			} else {
@@ -885,6 +886,8 @@ public class BinaryLoad
 			tx = null;
 			break;
 		}
+
+		if ( tx == null ) return null;
 
 		return JsonMapper.ToObject<List<T>>( tx );	
 	}
