@@ -2788,7 +2788,7 @@ namespace Conditions
 					}
 					break;
 				case 200:
-					if (nextMissionFlag < 80 && charachip84 >= 4 && _userData.Flags[90] == 1)
+					if (nextMissionFlag < 80 && charachip84 >= 4 && _userData.Flags[91] == 2)
 					{
 						isChargeCheck = true;
 					}
