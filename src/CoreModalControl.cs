@@ -559,9 +559,9 @@ public bool focusActive = true;			// バックアップ用SELECT_TARGETに設定
 	
 	// ２つのオブジェクトをオープン、位置もオブジェクトで指定する
 	public void activeModal(GameObject obj,GameObject robj) {
-		// Ignores a request for an object that is already waiting in the queue, so a double press
-		// cannot queue the same open twice. Objects already on the stack are not checked.
-		if(m_modalCue.Any(a => a.obj == obj)) {
+		// Ignores a request for an object that is already waiting in the queue, except to close, so a
+		// double press cannot queue the same open twice. Objects already on the stack are not checked.
+		if(m_modalCue.Any(a => a.obj == obj && a.id != "restorModal")) {
 			return;
 		}
 		
@@ -631,7 +631,7 @@ public bool focusActive = true;			// バックアップ用SELECT_TARGETに設定
 		if((m_controlList.Contains(obj) && m_modalStack.Contains(obj)) || obj == null) {
 			while(m_modalStack.Count > 0) {
 				GameObject o = m_modalStack.Pop();
-				m_modalCue.Enqueue(new CueModals(o,restorModalExec(o),string.Empty));
+				m_modalCue.Enqueue(new CueModals(o,restorModalExec(o),"restorModal"));
 				// After each pop, the modal now on top is queued to reopen and gets back the
 				// selection saved when the popped one opened. Closing three deep enqueues close,
 				// reopen, close, reopen, then the final close.
@@ -676,6 +676,9 @@ public bool focusActive = true;			// バックアップ用SELECT_TARGETに設定
 		if(avtiveGameObject) {
 			avtiveGameObject.GetComponent<ControlBase>().OnClose();
 		}
+		if(m_modalStack.Count == 0) {
+			avtiveGameObject = null;
+		}
 		Debug.Log("restorModalExec.end");
 		yield break;
 	}
@@ -709,7 +712,7 @@ public bool focusActive = true;			// バックアップ用SELECT_TARGETに設定
 		if(m_controlList.Contains(obj)) {
 			GameObject g;
 			g = m_modalStack.Pop();
-			m_modalCue.Enqueue(new CueModals(g,restorModalExec(g),string.Empty));
+			m_modalCue.Enqueue(new CueModals(g,restorModalExec(g),"restorModal"));
 			m_modalCue.Enqueue(new CueModals(m_modalStack.Peek(),reactiveModalExec(m_modalStack.Peek(),m_modalButton.Pop()),string.Empty));
 			m_modalCue.Enqueue(new CueModals(obj,activeModalExec(obj,robj),string.Empty));
 		}
