@@ -230,8 +230,18 @@ namespace CoreSystem.Expander
 
     void Start()
     {
-      // Unlike TextExpander, this looks up without checking the keys or waiting for the tables to
-      // load.
+      // Unlike TextExpander, this looks up without checking the keys, but it does wait for the
+      // tables to load.
+      StartCoroutine(SetTextAfterLoad());
+    }
+
+    private System.Collections.IEnumerator SetTextAfterLoad()
+    {
+      while(!TextResource.isLoaded)
+      {
+        yield return 0;
+      }
+
       SetText(TextResource.Get(_file, _name, false));
     }
 
