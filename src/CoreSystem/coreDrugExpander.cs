@@ -55,6 +55,10 @@ namespace CoreSystem
     /// </summary>
     private Vector2 m_pointer;
     /// <summary>
+    /// True while a drag accepted by OnBeginDrag is in progress.
+    /// </summary>
+    private bool m_dragging;
+    /// <summary>
     /// 元の親.
     /// </summary>
     Transform _ParentBack;
@@ -285,6 +289,7 @@ namespace CoreSystem
       }
 
       CoreModalControl.SetTouch();
+      m_dragging = true;
 
       if(_DropTarget!=null)
       {
@@ -338,6 +343,12 @@ namespace CoreSystem
       if(eventData.button != PointerEventData.InputButton.Left)
         return;
 
+      if(!m_dragging)
+      {
+        return;
+      }
+      m_dragging = false;
+
       // The target is whatever the pointer's raycast hit, and may be null. Listeners run before
       // the reset, so they still see the dropped position.
       m_OnEndDrag.Invoke(new coreButtonEventData(this.gameObject,eventData.pointerCurrentRaycast.gameObject,eventData,-1));
@@ -384,6 +395,11 @@ namespace CoreSystem
         return;
 
       if(!GetTargetEnabled())
+      {
+        return;
+      }
+
+      if(!m_dragging)
       {
         return;
       }
