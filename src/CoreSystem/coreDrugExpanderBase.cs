@@ -165,9 +165,9 @@ namespace CoreSystem
 				coreExpanderEventBase.selectTarget = null;
 			}
 
-			// Re-enables raycasts on this object's CanvasGroup, which is the one turned off at
-			// drag start only when this object is itself the drag target.
-			GetComponent<CanvasGroup>().blocksRaycasts = true; 
+			// Re-enables raycasts on the drag target's CanvasGroup, which is the one turned off at
+			// drag start.
+			m_dragTarget.GetComponent<CanvasGroup>().blocksRaycasts = true; 
 			
 			if(EventSystem.current != null)
 			{
@@ -232,12 +232,12 @@ namespace CoreSystem
 				
 			}
 
-			// Clamped to a fixed 1280 by 720 screen-space area; for example a pointer at (1500,
-			// -20) places the target at (1280, 0).
+			// Clamped to the current screen-space area; for example on a 1280 by 720 screen a
+			// pointer at (1500, -20) places the target at (1280, 0).
 			if(px < 0) px = 0;
-			if(px > 1280f) px = 1280f;
+			if(px > Screen.width) px = Screen.width;
 			if(py < 0) py = 0;
-			if(py > 720f) py = 720f;
+			if(py > Screen.height) py = Screen.height;
 
 			
 			m_dragTarget.transform.position = new Vector2(px, py);
