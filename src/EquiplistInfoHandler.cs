@@ -71,9 +71,9 @@ public class EquiplistInfoHandler : ComponentsBase,ICallUpdareDraw,IShowInfo {
 			var d = _userData.itemDatas[u.cost[0]];
 			_res.text = string.Format("{0} {1}/{2}",d.name,u.cost[1]*EquipmentControl.CountPer,(d.max<0?0:d.max));
 		}
-		// From here on, whether the line is visible depends only on cost[0], which overrides the
-		// rare check above.
-		_res.SetActive( !(u.cost[0]==-1) );
+		// From here on, the line is visible when the item has a cost or passes the rare check
+		// above.
+		_res.SetActive( !(u.cost[0]==-1) || (_userData.resourceType!=null&&u.rare>2) );
 		
 		_skill.text = string.Empty;
 		// At most two attached skills are listed, and only those with a non-null id. attach must
