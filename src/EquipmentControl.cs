@@ -429,7 +429,8 @@ public class EquipmentControl : ControlBaseT<EquipmentView> {
             int n = _EquiplistHandler.selectIndex;
             // Both slots of the same category: fill whichever is empty, slot 0 first; if both are
             // filled nothing changes.
-            if (ud.equip[0].equipID == ud.equip[1].equipID)
+            if (ud.equip[0].equipID == ud.equip[1].equipID
+                && ud.equip[0].equipID == _userData.itemDatas[n].equipType.id)
             {
                 if (ud.equip[0].name == string.Empty)
                 {
