@@ -494,6 +494,8 @@ public class FormationControl : ControlBaseT<FormationView>
                 // after, so edits carry over between presets.
                 _userData.Divisions.selectPlayers = (int)f;
                 OnGetDivisionTemp();
+                _showInfo.GetComponent<IShowInfo>().InfomationDrawData();
+                CoreModalControl.Instance.CallUpdateDrawEvent();
             }
         }, DialogControl.Mode.YesNo, true, this);
 
