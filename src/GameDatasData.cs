@@ -43,7 +43,7 @@ public class GameDatasData : ICloneable
             var gd = new GameDatasData.GameDatasDatas();
             foreach (KeyValuePair<string,object> kvp in flg)
             {
-                if (kvp.Value.GetType().IsPrimitive)
+                if (!(kvp.Value is ICloneable) || kvp.Value.GetType().IsPrimitive)
                 {
                     gd.flg.Add(kvp.Key, kvp.Value);
                 }
@@ -408,7 +408,6 @@ public class GameDatasData : ICloneable
                 var bf = new BinaryFormatter();
                 bf.Serialize(ms, obj);
                 ms.Position = 0;
-                backup = ms.ToArray();
 
 
                 m_datas.flg[cn] = ms.ToArray();
