@@ -171,9 +171,8 @@ public class MainMapBase : ComponentsBase {
 
 		foreach (Transform t in Pointers) {
 			if (t != null && t.gameObject.name == id.ToString ()) {
-				// Uses localPosition, so this matches world space only when the parent has no
-				// offset.
-				Vector3 p = t.localPosition;
+				// Uses the world position, so any parent offset is included.
+				Vector3 p = t.position;
 				return Camera.main.WorldToScreenPoint(p);
 			}
 		}
