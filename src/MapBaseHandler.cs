@@ -139,7 +139,7 @@ public class MapBaseHandler : ComponentsBase
 		//destroy other lines
 		for(int k = 0; k < lines.Count; k++)
 		{
-			if( target.Count < k && target[ k ] == null && lines[ k ] != null){
+			if( ( target.Count <= k || target[ k ] == null ) && lines[ k ] != null){
 				DestroyImmediate( lines[ k ] );
 				lines[ k ] = null;
 				
