@@ -309,10 +309,9 @@ public class MapView : ViewBase {
         if (shot != null) {
             Destroy(shot); shot = null;
         }
-        // Size is fixed at 1280x720 regardless of Screen size, so other resolutions capture a crop
-        // or a padded area.
-        shot = new Texture2D((int)1280, (int)720, TextureFormat.RGB24, false); // バッファの作成とバッファのサイズの決定
-        shot.ReadPixels(new Rect(0, 0, 1280, 720), 0, 0); // テクスチャに画面の内容を書き込む
+        // Size follows the current Screen size, so the whole frame is captured.
+        shot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false); // バッファの作成とバッファのサイズの決定
+        shot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0); // テクスチャに画面の内容を書き込む
         shot.Apply(true, true); // テクスチャを適用する
     }
 
