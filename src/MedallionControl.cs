@@ -469,7 +469,7 @@ public class MedallionControl : ControlBaseT<MedallionView>, IShowInfo
 
         public void OnSetTitleExec(int n,int ev,bool b)
             {
-            if(b)
+            if(b && _medalIndex[n] != -1)
                 _titleIndex[n] = ev;
             else
                 _titleIndex[n] = -1;
