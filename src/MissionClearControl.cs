@@ -381,11 +381,11 @@ public class MissionClearControl : ControlBaseT<MissionClearView>
             n.SetActive(true);
             getItems.Add(n);
 
-            // A max of -1 marks an item never obtained. The first grant sets it to 1 whatever the
-            // reward count was, and opens rank items for its rarity.
+            // A max of -1 marks an item never obtained. The first grant sets it to the reward
+            // count and opens rank items for its rarity.
             if (ite.max == -1)
             {
-                ite.max = 1;
+                ite.max = key.Value;
                 ItemDrop.OpenRankItems(ite.rare);
             }else
             {
