@@ -67,9 +67,9 @@ public class MissionReward : MonoBehaviour
 		get {
 			Double x = (Double)force.domestic.mapOverrideCount [0] ; // 青
 			Double y = (Double)force.domestic.mapOverrideCount [3]; // 黄緑
-			// A yellow-green count of zero gives Infinity or NaN, which flows into
+			// A yellow-green count of zero gives a ratio of 0 for
 			// RewardMedallion.
-			return x / y;
+			return y == 0d ? 0d : x / y;
 		}
 	}
 	//----------------------------------------------------------------------------------------------
