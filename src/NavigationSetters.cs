@@ -240,6 +240,7 @@ public class NavigationSetters{
 	/// the Down edge is only item 6, because the loop stops at the first index past the end.
 	/// </summary>
 	public static void SideSetter(GameObject[] obj, GameObject target, PositionSide sp, int xx){
+		if(obj.Length == 0) return;
 		var list = ToSelectable(obj);
 		var tar = target.GetComponent<Selectable>();
 		int yy = list.Length / xx;
