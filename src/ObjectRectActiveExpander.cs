@@ -152,6 +152,11 @@ public class ObjectRectActiveExpander : MonoBehaviour, IObjectRectActiveReciever
 					Debug.Log("DrawData= " + _buff[j].activeSelf);
 				}
 			}
+			else if (GetTestPosition(i))
+			{
+				_buff[j].SetActive(true);
+				j++;
+			}
 		}
 
 		// Pool items not used this pass are hidden.
