@@ -136,6 +136,7 @@ public class OperationHander : ComponentsBase
 			List<TacticsDataSet> sk = ud.GetSkillAllTacticsT(ud.tactics,HDDataSetDef.UNITDATASET_TACTICS);
 			List<string> skt = new List<string>();
 			List<string> ski = new List<string>();
+			List<int> skx = new List<int>();
 			// Assumes the skill list holds at least five entries; empty names are skipped, so the
 			// visible entries are packed to the top.
 			for(int i=0;i < 5;i++){
@@ -144,6 +145,7 @@ public class OperationHander : ComponentsBase
 					if(sk[i].name != string.Empty){
 						skt.Add(UnitInfoHandler.GetDrawSkillTactics(sk[i].GetLevel,sk[i].name,sk[i].power));
 						ski.Add(sk[i].icon);
+						skx.Add(i);
 					}
 				}
 			}
@@ -152,7 +154,7 @@ public class OperationHander : ComponentsBase
 				coreToggleExpander bei = _Item[i].GetComponent<coreToggleExpander>();
 				bei.buttonIndex = -1;
 				if(i < skt.Count){
-					bei.buttonIndex = i;
+					bei.buttonIndex = skx[i];
 					Debug.Log("skli["+i+"]= "+ ski[i]);
 					drc.text = skt[i];
 					drc.targetImage.sprite = BinaryLoad.Load<Sprite>(ski[i]);
@@ -160,7 +162,7 @@ public class OperationHander : ComponentsBase
 					// A toggle is checked only when the viewed unit is the registered unit and the
 					// row is the chosen skill.
 					if(selectUnitView == selectUnit
-					&& selectList == i){
+					&& selectList == skx[i]){
 						_Item[i].GetComponent<Toggle>().isOn = true;
 					}
 				}else{
@@ -285,7 +287,7 @@ public class OperationHander : ComponentsBase
 				selectList = ev.buttonIndex;
 				// Checking a toggle binds its skill to the viewed unit; unchecking sets selectUnit
 				// to -1, which clears the tactic in SetupData.
-				if(_Item[ev.buttonIndex].GetComponent<Toggle>().isOn){
+				if(Array.Find(_Item, g => g.GetComponent<coreToggleExpander>().buttonIndex == ev.buttonIndex).GetComponent<Toggle>().isOn){
 					selectUnit = selectUnitView;
 				}else{
 					selectUnit = -1;
