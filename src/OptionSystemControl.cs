@@ -174,11 +174,12 @@ public class OptionSystemControl : ControlBase, IOptionHandler
         int qx = quality < 3 ? 0 : quality / 3;
         m_Qsetting.SetSelect(qx);
         m_Qsetting2.SetSelect(this.defaultOption.targetFrameRate);
-        // Toggle 4 is written by OnSetParam but not refreshed here.
+        // Toggle 4 is written by OnSetParam and refreshed here.
         m_Toggle.SetSelect(0, this.defaultOption.quickLoadDialog);
         m_Toggle.SetSelect(1, this.defaultOption.quickSaveDialog);
         m_Toggle.SetSelect(2, this.defaultOption.quitDialog);
         m_Toggle.SetSelect(3, this.defaultOption.sleepDialog);
+        m_Toggle.SetSelect(4, this.defaultOption.battleStartDialog);
         m_MoveSpeed.SetSelect(this.defaultOption.movespeed);
         m_inputomit.SetSelect(this.defaultOption.controlerMode);
         SetOptionValueSet();
