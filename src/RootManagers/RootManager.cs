@@ -489,10 +489,9 @@ namespace RootManagers
 
                         if (!eventSkip)
                         {
-                            // This indexes sceneTypes again by sceneType. Reaching it requires a
-                            // non-empty scene name, which can come from nd.sceneName even when
-                            // sceneType is out of range.
-                            int ev = m_sceneEvent.callFunction(m_nodesystemdatas.sceneTypes[nd.sceneType].Events
+                            // This indexes sceneTypes again by sceneType. With sceneType out of
+                            // range, no scene-type event runs and the node's own scene loads.
+                            int ev = nd.sceneType >= m_nodesystemdatas.sceneTypes.Count ? 0 : m_sceneEvent.callFunction(m_nodesystemdatas.sceneTypes[nd.sceneType].Events
                                                         , new object[] { m_rmsav, nd, coreEventClassBase.EventType.Scene, nd.sceneOption, -1 }
                                                         , null);
                             // Any positive return from the scene-type event skips loading the
@@ -686,9 +685,10 @@ namespace RootManagers
 
         public static void startRootNode(string m ,string s)
         {
-            // The node number is looked up in the file loaded now, even when s names a different
-            // file.
-            int n = GetNodeNo(m);
+            // The node number is looked up in the file s names, or in the file loaded now when s
+            // is empty or names that file.
+            NodeEditDataSave d = (string.IsNullOrEmpty(s) || s == backupFile) ? m_nodedatas : BinaryLoad.LoadFromBinaryFileZip<NodeEditDataSave>(Application.streamingAssetsPath + "/data/" + s + ".dat");
+            int n = d != null ? d.findNodes(m) : -1;
             Debug.Log("-------------------->" + n +"/" + s);
             startRootNode(n,s);
 
