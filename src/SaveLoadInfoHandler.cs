@@ -86,6 +86,11 @@ public class SaveloadInfoHandler : ComponentsBase
 	private int m_number;
 
     /// <summary>
+    /// The sprite created for the current snap image.
+    /// </summary>
+    private Sprite m_snapSprite;
+
+    /// <summary>
     /// r18マーク
     /// </summary>
     [SerializeField]
@@ -177,9 +182,15 @@ public class SaveloadInfoHandler : ComponentsBase
 
             if (md.image != null && md.image.Length > 0)
             {
+                if (m_snapSprite != null)
+                {
+                    Object.Destroy(m_snapSprite.texture);
+                    Object.Destroy(m_snapSprite);
+                }
                 Texture2D tx = new Texture2D(320, 180);
                 tx.LoadImage(md.image);
-                SnapImage.sprite = Sprite.Create(tx, new Rect(0, 0, 320, 180), Vector2.zero);
+                m_snapSprite = Sprite.Create(tx, new Rect(0, 0, 320, 180), Vector2.zero);
+                SnapImage.sprite = m_snapSprite;
                 SnapImage.color = Color.white;
             }
             else
