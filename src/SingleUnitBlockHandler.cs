@@ -281,6 +281,7 @@ public class SingleUnitBlockHandler : ComponentsBase {
 	{ 
 		// アイコン解除
 		this._Image.sprite = null;
+		this._Image.name = string.Empty;
 
 		// オブジェクトは非表示
 		this.gameObject.SetActive(false);
