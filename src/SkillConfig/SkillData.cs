@@ -803,10 +803,10 @@ namespace SkillConfig
 			// This returns an empty list rather than null, unlike the command skills above, so
 			// callers must accept both kinds of result.
 			List<string> events = new List<string>();
-			// Acts only while the division's living count is below five, i.e. three or fewer in
+			// Acts only while the division's living count is below four, i.e. three or fewer in
 			// the skill's own wording; once revived units bring the count to four or more, no
 			// further power is added here.
-			if(execActive && divFrom.CheckAlive() < 5)
+			if(execActive && divFrom.CheckAlive() < 4)
 			{
 				// Null slots in the unit array are skipped, so a division with gaps still works. A
 				// division whose slots are all null adds nothing and returns the empty list.
