@@ -41,10 +41,10 @@ namespace SkillConfig
         /// </summary>
         public void SetClassData()
         {
-            // Scans every loaded assembly. GetTypes can throw if an assembly fails to load.
+            // Scans every loaded assembly. Where GetTypes throws, the types that did load are scanned.
             foreach (var ass in AppDomain.CurrentDomain.GetAssemblies())
             {
-                foreach (var typeobj in ass.GetTypes())
+                foreach (var typeobj in GetLoadableTypes(ass))
                 {
                     // The inherit flag set to true also picks up subclasses of marked classes.
                     if (typeobj.GetCustomAttributes(typeof(SkillClassSetupAttribute), true).Length == 0)
@@ -56,6 +56,18 @@ namespace SkillConfig
             }
             // The two counts should always be equal; a mismatch would break the index pairing.
             Debug.Log("Create SkillListControl instance." + datas.Count + "/" + sbdatas.Count);
+        }
+
+        private static IEnumerable<Type> GetLoadableTypes(Assembly ass)
+        {
+            try
+            {
+                return ass.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null);
+            }
         }
 
         /// <summary>
