@@ -19,7 +19,7 @@ namespace SkillConfig
         {
             //Bitflag=10001000000000000,スキル性能値, 備考, 発動タイミング, カウント数, 所属, 所持ユニット
             //プロパティのセットは、この中で行う。
-            id   ="A001";
+            id   ="S001";
             type = SkillBase.SkillType.Passive;
             mode = SkillBase.SkillMode.Skill;
             name = "火炎砲弾";
