@@ -61,9 +61,9 @@ namespace SkillConfig
                 // Same side as the user: dominions 0 selects battleDivision[0].
                 divFrom.SetSelectTarget(divFrom.dominions == 0 ? btlCalc.battleDivision[0] : btlCalc.battleDivision[1], target, divFrom.GetDivsIndex(index), divFrom.dominions == 0 ? btlCalc.Enemy2PlayerTarget : btlCalc.Player2EnemyTarget, out dd, out ud,timing);
                 int r = btlCalc.GetTacticsRecovery(unitFrom,dd,attribute,power);
-                // Max keeps the larger value, so the wall is never lowered. With a wall of 500 and
-                // a recovery of 300, it stays 500.
-                divFrom.wall = Math.Max(divFrom.wall, r);
+                // The recovery is added to the current wall. With a wall of 500 and
+                // a recovery of 300, it becomes 800.
+                divFrom.wall = divFrom.wall + r;
                 // The wall marker is set on divFrom, not on the selected dd.
                 divFrom.battle.tacticsWall = "D002";
             }
