@@ -22,6 +22,8 @@ public class SplashControl : MonoBehaviour, IPointerClickHandler {
 
     public bool IsShow = false;
 
+    private Sequence m_Sequence;
+
     void Start() {
         Show();
     }
@@ -36,6 +38,7 @@ public class SplashControl : MonoBehaviour, IPointerClickHandler {
 
         // DoTween
         Sequence seq = DOTween.Sequence();
+        m_Sequence = seq;
 
         // 文字が出てくる
         seq.Append(m_Camera.DOLocalMove(new Vector3(0.0f, 0.0f, -17f), 2.0f).SetDelay(1.0f).SetEase(Ease.OutCubic));
@@ -67,11 +70,13 @@ public class SplashControl : MonoBehaviour, IPointerClickHandler {
 
 
     /// <summary>
-    /// Skipping does not kill the running sequence, so ShowEnd can also fire again when the
-    /// sequence ends.
+    /// Skipping kills the running sequence, so ShowEnd fires only once.
     /// </summary>
     public void OnPointerClick(PointerEventData eventData)
     {
+        if (m_Sequence == null || !m_Sequence.IsActive()) return;
+        m_Sequence.Kill();
+        m_Sequence = null;
         ShowEnd();
     }
 }

@@ -103,6 +103,8 @@ namespace DG.Tweening
 
 		public static void Kill(this Tween t, bool complete = false) { t.KillTween(complete); }
 
+		public static bool IsActive(this Tween t) { return t.m_Active; }
+
 		public static bool IsPlaying(this Tween t) { return t.m_Active && t.m_Playing && !t.m_Complete; }
 
 		/// <summary>For a coroutine: waits until the tween completes or is killed.</summary>
