@@ -111,8 +111,11 @@ public class TitleView : ViewBase {
 		
 		m_Char.anchoredPosition = new Vector2(400,0);
 		m_Logo.anchoredPosition = new Vector2(0,170);
+		m_Logo.localScale = new Vector3(1f,1f,1f);
+		m_Title_Panel.alpha = 1;
 		
 		m_Panel.anchoredPosition = new Vector2(0,-200);
+		m_Panel.GetComponent<CanvasGroup>().alpha = 1;
 		m_UiPanel.anchoredPosition = new Vector2(0,60);
 	}
 	//-----------------------------------------------------
