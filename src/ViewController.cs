@@ -40,7 +40,7 @@ public class ViewController : ViewBase
 
     IEnumerator ActionCoroutine()
     {
-        damages = Instantiate(fontPrefab);
+        GameObject damages = Instantiate(fontPrefab);
 
         damages.transform.parent = HUD.transform;
         damages.gameObject.SetActive(false);
