@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -98,13 +99,13 @@ public class textViewCsvDecoder{
   }
   /// <summary>
   /// The placement string is "posX x posY x scaleX x scaleY x rot", for example "140x0x1x1x0".
-  /// float.Parse uses the current culture and throws on bad input.
+  /// float.Parse uses the invariant culture and throws on bad input.
   /// </summary>
   void splitPositions(textViewControlData.textViewControlDataImage p, string s){
     string[] wrk = s.Split('x');
-    p.pos = new Vector3(float.Parse(wrk[0]), float.Parse(wrk[1]), 0.0f);
-    p.scale = new Vector3(float.Parse(wrk[2]), float.Parse(wrk[3]), 0.0f);
-    p.rot = float.Parse(wrk[4]);
+    p.pos = new Vector3(float.Parse(wrk[0], CultureInfo.InvariantCulture), float.Parse(wrk[1], CultureInfo.InvariantCulture), 0.0f);
+    p.scale = new Vector3(float.Parse(wrk[2], CultureInfo.InvariantCulture), float.Parse(wrk[3], CultureInfo.InvariantCulture), 0.0f);
+    p.rot = float.Parse(wrk[4], CultureInfo.InvariantCulture);
     p.posover = true;
   }
 }
