@@ -148,10 +148,14 @@ public class userDataSet
 		DialogQueue = DialogQueue ?? new Queue<InformationCutinControl.CutinQueueData>();
 		defaultScreenSet = defaultScreenSet ?? new DefaultScreenSet();
 		List<ItemDataSet> readItemDatas = BinaryLoad.ReadDataSet<ItemDataSet>();
-		// Refreshes saved items from the master data by index, so itemDatas must hold at least as
-		// many entries as the master list.
+		// Refreshes saved items from the master data by index; master entries missing from the
+		// save are appended.
 		for (int i = 0; i < readItemDatas.Count; i++) {
-			itemDatas[i].UpdateSet(readItemDatas[i]);
+			if (i < itemDatas.Count) {
+				itemDatas[i].UpdateSet(readItemDatas[i]);
+			} else {
+				itemDatas.Add(readItemDatas[i]);
+			}
 		}
 		// Pads the resources up to ForceData_RESOURCE, covering saves made with fewer entries.
 		forceData.resource.AddRange(HDDataSetDef.SetInitialize<ResourceData>(HDDataSetDef.ForceData_RESOURCE - forceData.resource.Count));
