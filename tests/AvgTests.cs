@@ -210,6 +210,10 @@ public class AvgTests
 		Assert.True(n.Choosing);
 		Assert.Equal("出撃する", n.select.transform.Find("Panel/selectButton0/Text").GetComponent<Text>().text);
 		Assert.Equal("休む", n.select.transform.Find("Panel/selectButton1/Text").GetComponent<Text>().text);
+		n.ui.OnLogShow(null);	// the log opens over the choice, before any choice is on, and closes back to it
+		Novel.Frames(() => n.log.isShow && CoreModalControl.Instance.IsStandby);
+		n.log.OnCloseClick();
+		Novel.Frames(() => !n.log.isShow && n.Choosing);
 		n.select.onSelected(0);
 		Novel.Frames(() => n.Waiting);
 		Assert.Equal(1, GameDatas.Instance.userData.Flags[180]);
