@@ -246,17 +246,37 @@ public class AvgTests
 	public void ChoiceWithoutLabelGoesOnToTheNextCut()
 	{
 		NewGame();
-		string dir = Path.Combine(Env.Persistent, "scenario2");
-		Directory.CreateDirectory(dir);
-		File.WriteAllText(Path.Combine(dir, "t02.txt"), "Cut new a\n\tText 一\nCutend\nCut select q\n\tSelect 0 True はい\n\tSelect 1 True いいえ\nCutend\nCut new b\n\tText 二\nCutend\n");
-		BinaryLoad.SaveToBinaryFileZip(new AvgTxtDecoder().getDecodeExec(Path.Combine(dir, "t02.txt")), Path.Combine(dir, "t02.bytes"));
-		GameDatas.Instance.optoinData.avgOption.loadDataDir = Path.GetRelativePath(Application.streamingAssetsPath, dir);
+		Scenarios(("t02", "Cut new a\n\tText 一\nCutend\nCut select q\n\tSelect 0 True はい\n\tSelect 1 True いいえ\nCutend\nCut new b\n\tText 二\nCutend\n"));
 		Novel n = Open("t02");
 
 		n.Click();
 		n.select.onSelected(1);
 		Novel.Frames(() => n.Waiting);
 		Assert.Equal("二", n.Text);
+	}
+
+	[Fact]
+	public void AGotoIntoAnotherFileLandsOnItsLabelThere()
+	{
+		NewGame();
+		Scenarios(("t03", "Cut new a\n\tText 一\nCutend\nGOTO b_l t04\n"), ("t04", "Cut new x\n\tText 零\nCutend\n:b_l\nCut new b\n\tText 二\nCutend\n"));
+		Novel n = Open("t03");
+
+		n.Click();
+		Assert.Equal("二", n.Text);
+	}
+
+	/// <summary>Writes scenario scripts, decodes them as the game reads them and points the novel at their folder.</summary>
+	static void Scenarios(params (string name, string text)[] files)
+	{
+		string dir = Path.Combine(Env.Persistent, "scenario2");
+		Directory.CreateDirectory(dir);
+		foreach (var (name, text) in files)
+		{
+			File.WriteAllText(Path.Combine(dir, name + ".txt"), text);
+			BinaryLoad.SaveToBinaryFileZip(new AvgTxtDecoder().getDecodeExec(Path.Combine(dir, name + ".txt")), Path.Combine(dir, name + ".bytes"));
+		}
+		GameDatas.Instance.optoinData.avgOption.loadDataDir = Path.GetRelativePath(Application.streamingAssetsPath, dir);
 	}
 
 	[Fact]
