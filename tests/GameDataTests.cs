@@ -213,6 +213,8 @@ public class GameDataTests
 		gd.avgDataUser.indexNum = 17;
 		// A save made when there were four resources.
 		gd.userData.forceData.resource.RemoveRange(4, 2);
+		// And before the item master gained its last entry.
+		gd.userData.itemDatas.RemoveAt(gd.userData.itemDatas.Count - 1);
 		gd.saveUserDatas(2, null);
 
 		gd.userData.gameData.turn = 8;
@@ -231,6 +233,7 @@ public class GameDataTests
 		Assert.Equal("ch01", gd.avgDataUser.filename);
 		Assert.Equal(17, gd.avgDataUser.indexNum);
 		Assert.Equal(6, gd.userData.forceData.resource.Count);
+		Assert.Equal(BinaryLoad.ReadDataSet<ItemDataSet>().Select(d => d.id), gd.userData.itemDatas.Select(d => d.id));
 		Host.Frame();
 		Assert.Equal("RootManagerStart", SceneManager.GetActiveScene().name);
 	}
