@@ -268,6 +268,11 @@ public class SkillTests
 		Assert.False(mc.GetConditions(44));
 		gd.userData.gameData.missionClear = 2;
 		Assert.True(mc.GetConditions(44));
+
+		// The third step of the chain counted in Flags[91] opens once the counter reaches 2.
+		flags[84] = 4;
+		flags[91] = 2;
+		Assert.True(mc.GetConditions(200));
 	}
 
 	[Fact]
