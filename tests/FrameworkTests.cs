@@ -186,8 +186,17 @@ public class FrameworkTests
 		Assert.False(help.isShow);
 		Assert.False(help.transform.Find("Stage").gameObject.activeSelf);
 		Assert.Empty(modal.modalStack);
+		Assert.Null(modal.GetAvtiveControl());   // keys reach no closed screen
 		Assert.False(modal.isLockInput);
 		Assert.True(modal.IsStandby);
+
+		modal.activeModal(help.gameObject);
+		Host.Frames(20);
+		modal.restorModal(help.gameObject);
+		modal.activeModal(help.gameObject);   // asked again before its close has run
+		Host.Frames(20);
+		Assert.True(help.isShow);
+		Assert.Equal(new[] { help.gameObject }, modal.modalStack);
 	}
 
 	[Fact]
