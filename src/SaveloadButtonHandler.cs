@@ -83,6 +83,11 @@ public class SaveloadButtonHandler : ComponentsBase
     private int m_number;
 
     /// <summary>
+    /// The sprite created for the current snap image.
+    /// </summary>
+    private Sprite m_snapSprite;
+
+    /// <summary>
     /// Hide this instance.
     /// </summary>
     public void Hide()
@@ -176,11 +181,17 @@ public class SaveloadButtonHandler : ComponentsBase
 
             if (md.image != null && md.image.Length > 0)
             {
+                if (m_snapSprite != null)
+                {
+                    Object.Destroy(m_snapSprite.texture);
+                    Object.Destroy(m_snapSprite);
+                }
                 // LoadImage resizes the texture to the decoded image. The sprite rect assumes the
                 // stored image is 320x180, the size snapScreen produces.
                 Texture2D tx = new Texture2D(320, 180);
                 tx.LoadImage(md.image);
-                _SnapImage.sprite = Sprite.Create(tx, new Rect(0, 0, 320, 180), Vector2.zero);
+                m_snapSprite = Sprite.Create(tx, new Rect(0, 0, 320, 180), Vector2.zero);
+                _SnapImage.sprite = m_snapSprite;
                 _SnapImage.color = Color.white;
             }
             else
