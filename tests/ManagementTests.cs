@@ -279,6 +279,14 @@ public class ManagementTests
 		hander.SetSkillList(new coreButtonEventData(skills[0], 0));
 		operation.OnCloseClick();
 		Assert.Equal(("", -1, -1), (division.tactics.id, division.tactics.index, division.tactics.user));
+
+		// Behind an empty skill slot, the first toggle shows TA01 and registers it from its own slot.
+		u.UnitData.player[0].tactics.Reverse(0, 2);
+		screen.OnOperationShow(new coreButtonEventData(null, 0));
+		Host.Frames(30);
+		skills[0].GetComponent<Toggle>().isOn = true;
+		hander.SetSkillList(new coreButtonEventData(skills[0], skills[0].GetComponent<coreToggleExpander>().buttonIndex));
+		Assert.Equal(("TA01", 1), (division.tactics.id, u.UnitData.player[0].tacticsIndex));
 	}
 
 	static (string, int, int) Tactic(DivisionData division, UnitData unit)
