@@ -535,6 +535,10 @@ public class ManagementTests
 			x.valor = 100;
 			u.forceData.medals[1] = 1;
 		});
+		// A title of the hovered medal ticked in the right slot, which holds no medal, is not taken.
+		medallion.InfomationDrawData(u.medalData[1]);
+		medallion.OnSetTitleR(new coreButtonEventData(Scene.Block<Toggle>(t => t.isOn = true), 0));
+		Assert.Equal(-1, unit.title[1].index);
 		// Medal 1 (rank 1) in the left slot picks its title 0 and costs (1+1)^2-1 = 3 valor.
 		Title(medallion, medallion.OnSetMedalL, 0);
 		Host.Frames(30);
