@@ -257,7 +257,7 @@ namespace RootManagers
 
                         if (!eventSkip)
                         {
-                            int ev = m_sceneEvent.callFunction(m_nodesystemdatas.sceneTypes[nd.sceneType].Events
+                            int ev = nd.sceneType >= m_nodesystemdatas.sceneTypes.Count ? 0 : m_sceneEvent.callFunction(m_nodesystemdatas.sceneTypes[nd.sceneType].Events
                                                         , new object[] { m_rmsav, nd, coreEventClassBase.EventType.Scene, nd.sceneOption, -1 }
                                                         , null);
                             if (ev > 0)
