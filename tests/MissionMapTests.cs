@@ -406,6 +406,20 @@ public class MissionMapTests
 	}
 
 	[Fact]
+	public void MissionClearStocksAllOfAFirstGrantOfSeveral()
+	{
+		userDataSet u = NewMission();
+		// On Easy the clear gives two salves; none was held before.
+		u.gameData.difficulty = 1;
+		u.itemDatas.Find(a => a.id == "E12-03").max = -1;
+		CoreModalControl modal = Scene.Modal();
+		MissionClearControl mc = ClearScreen();
+		Host.Frame();
+		modal.addModal(mc.gameObject);
+		Assert.Equal(2, u.itemDatas.Find(a => a.id == "E12-03").max);
+	}
+
+	[Fact]
 	public void ADebugStartWithoutTheNodeGraphBuildsTheTestMapAndLoadsTheDebugScene()
 	{
 		Host.Reset();
