@@ -837,7 +837,7 @@ namespace SkillConfig
 
         public override void setInfo()
         {
-            id = "A001";
+            id = "U001";
             type = SkillType.Passive;
             mode = SkillMode.Skill;
             name = "火炎砲弾";
@@ -883,7 +883,7 @@ namespace SkillConfig
         }
         public override void setInfo()
         {
-            id = "A001";
+            id = "V001";
             type = SkillType.Passive;
             mode = SkillMode.Skill;
             name = "火炎砲弾";
@@ -929,7 +929,7 @@ namespace SkillConfig
         }
         public override void setInfo()
         {
-            id = "A001";
+            id = "W001";
             type = SkillType.Passive;
             mode = SkillMode.Skill;
             name = "火炎砲弾";
