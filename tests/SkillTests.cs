@@ -191,6 +191,17 @@ public class SkillTests
 		a.SetTacticsData(0, 0, HDDataSetDef.ENUMTACTICSDATASETTIMING.チャージ後即発動, false, b);
 		Assert.Equal(new List<string> { "Status" }, a.unit[0].skills.skills.BattleRoundChargedSkillExecCalc(a, b));
 		Assert.Equal(10, a.battle.tacticsStatusPlus[0]);
+
+		// Last stand M050 (three or fewer alive): nothing with four of the division alive, its power
+		// with three.
+		holder.skills.AddSkillsId("M050", 25, holder.location, 0);
+		foreach (UnitData u in a.unit.Where(u => u != null && u != holder).Skip(3)) u.hp.now = 0;
+		Assert.Equal(4, a.CheckAlive());
+		a.AllTimingSkillExecCalc(b);
+		Assert.Equal(0, holder.battle.CalcM050);
+		a.unit.First(u => u != null && u != holder && !u.DEATH).hp.now = 0;
+		a.AllTimingSkillExecCalc(b);
+		Assert.Equal(25, holder.battle.CalcM050);
 	}
 
 	[Fact]
