@@ -212,7 +212,8 @@ public class BattleTests
 
 	/// <summary>TA01 (TCS090: 自軍全体, power 10) set on the player's division as the tactics command
 	/// leaves it, with the force to pay for it, fires after the charge: its attack tag first, every
-	/// unit's POW up to 10%, the cost paid and the one-shot tactic taken off.</summary>
+	/// unit's POW up to 10%, the cost paid and the one-shot tactic taken off. Wall building (TCS071)
+	/// fired then adds its recovery to the wall.</summary>
 	[Fact]
 	public void ATacticFiresAfterTheCharge()
 	{
@@ -235,6 +236,12 @@ public class BattleTests
 		Assert.Equal(0, p.force);
 		Assert.Equal("", p.tactics.id);
 		Assert.Equal(0, p.unit[0].skills.skills.GetSkillIdActiveCount("TCS090"));
+
+		// Wall building TCS071, fired after the charge, adds its recovery to the wall.
+		p.wall = 500;
+		p.unit[0].skills.AddSkillsId("TCS071", 0, p.unit[0].location, p.dominions);
+		p.unit[0].skills.skills.BattleRoundChargedSkillExecCalc(p, bc.battleDivision[1]);
+		Assert.Equal(500 + bc.GetTacticsRecovery(p.unit[0], p, null, 0), p.wall);
 	}
 
 	/// <summary>Skill totals are summed afresh each time their skills run again: over two round
