@@ -12,7 +12,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-/// <summary>Issue 8: the novel (AvgSystem, AvgEventUser) and the info screens beside it.</summary>
+/// <summary>The novel (AvgSystem, AvgEventUser) and the info screens beside it.</summary>
 public class AvgTests
 {
 	#region stage

@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The UI framework (issue 3): modal screens through CoreModalControl, dialogs, cue playback,
+/// <summary>The UI framework: modal screens through CoreModalControl, dialogs, cue playback,
 /// value widgets and lists, on objects built here as the game's prefabs would hold them.</summary>
 public class FrameworkTests
 {

@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 4: new game, save, load, options and system data, the save-load screen.</summary>
+/// <summary>New game, save, load, options and system data, the save-load screen.</summary>
 public class GameDataTests
 {
 	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;

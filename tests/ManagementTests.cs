@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 10: treatment, formation and operation, equipment, barrack, medallions and shop,
+/// <summary>Treatment, formation and operation, equipment, barrack, medallions and shop,
 /// research and investment, each through its screen's own handlers on a new game.</summary>
 public class ManagementTests
 {

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 9: home menu, mission select, field map and base selector, mission clear.</summary>
+/// <summary>Home menu, mission select, field map and base selector, mission clear.</summary>
 public class MissionMapTests
 {
 	// A ViewStandardBase view as its layout holds it: a target, two sliding parts and a front cover.

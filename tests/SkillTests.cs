@@ -8,7 +8,7 @@ using SkillConfig;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 6: the skill registry, a unit's skill list, skill effects at battle timings,
+/// <summary>The skill registry, a unit's skill list, skill effects at battle timings,
 /// unit status, mission unlocking and item use.</summary>
 public class SkillTests
 {

@@ -11,7 +11,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 5, the start: RootManager walking the shipped node graph (data/nodesystem, data/root,
+/// <summary>The start: RootManager walking the shipped node graph (data/nodesystem, data/root,
 /// data/chapter1) from player/'s RootManagerStart, and the splash, title, option, extra and trophy
 /// scenes through their controls' own handlers inside it.</summary>
 public class StartTests
