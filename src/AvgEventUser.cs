@@ -2882,7 +2882,7 @@ public class AvgEventUser : coreEventClassBase
 					int index2 = 0;
 					foreach(var s in GameDatas.Instance.userData.forceData.medals)
 					{
-						GameDatas.Instance.userData.forceData.medals[index2] = 999;
+						GameDatas.Instance.userData.forceData.medals[index2] = HDDataSetDef.MAXMEDALS;
 						index2 += 1;
 					}
 					break;

@@ -29,7 +29,7 @@ public class DebugGameDataHander : MonoBehaviour
     /// </summary>
     public void OnGetResource()
     {
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < HDDataSetDef.ForceData_RESOURCE; i++)
             _resource[i].text = GameDatas.Instance.userData.forceData.resource[i].now.ToString();
         _resource[6].text = GameDatas.Instance.userData.gameData.phase.now.ToString();
         _resource[7].text = GameDatas.Instance.userData.gameData.turn.ToString();
@@ -69,7 +69,7 @@ public class DebugGameDataHander : MonoBehaviour
         // Field 0 picks the player division, field 1 the standby value set on all six of its unit
         // slots; empty slots are skipped.
         int n = int.Parse(_div[0].text);
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < DataSet.DivisionData.UNITMAX; i++)
         {
             var div = GameDatas.Instance.userData.Divisions.player[n].unit[i];
             if (div != null)

@@ -100,7 +100,7 @@ public class DivisionInfoHandler : ComponentsBase,ICallUpdareDraw {
         // no match leaves the caption empty.
         _Caption04c.text = (tacticsData != null)?"Lv." + (tacticsData.cost/100).ToString()+" "+tacticsData.name:string.Empty;
 
-        for (int n = 0; n < 6; n++) {
+        for (int n = 0; n < DivisionData.UNITMAX; n++) {
             // A divs entry of -1 marks an empty slot, drawn with no unit. Every slot is locked
             // while the squad is not on standby.
             if (d.divs[n] != -1) {

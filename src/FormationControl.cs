@@ -472,7 +472,7 @@ public class FormationControl : ControlBaseT<FormationView>
         }
 
         // A division holds six unit slots, so clearing all six empties it.
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < DataSet.DivisionData.UNITMAX; i++)
         {
             _DivisionlistHandler.selectDivision.RemovePlayerUnit(i);
         }

@@ -154,7 +154,7 @@ public class MedallionBuyControl : ControlBaseT<MedallionBuyView>, IShowInfo
         DataSet.MedalDataSet m = _userData.medalData[n];
         // The 999 cap is checked before the purchase is added, so a count of 998 with step 10 can
         // end at 1008.
-        if(_userData.forceData.medals[n] >= 999)
+        if(_userData.forceData.medals[n] >= HDDataSetDef.MAXMEDALS)
             return TextResource.Get("scene_medallion","dialog013");
         if(_userData.forceData.medals[0] < CountPer)
             return TextResource.Get("scene_medallion","dialog014");
