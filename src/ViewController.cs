@@ -22,7 +22,6 @@ public class ViewController : ViewBase
     public GameObject fontPrefab;
     public GameObject panelsPrefab;
 
-    private GameObject damages;
     private GameObject panels;
     
     public List<GameObject> divi = new List<GameObject>();
