@@ -124,10 +124,10 @@ namespace CoreSystem
 			}
 		}
         /// <summary>
-        /// True when the button cannot take input, despite the name; every handler returns early
+        /// True when the button cannot take input; every handler returns early
         /// when it is true.
         /// </summary>
-        private bool IsActiveButton { get { return (
+        private bool IsInactiveButton { get { return (
 					m_ButtonTarget.IsActive() == false || 
 					m_ButtonTarget.IsInteractable()==false
 				); } }
@@ -182,7 +182,7 @@ namespace CoreSystem
             if(eventData.button != PointerEventData.InputButton.Left) return;
 
             // Clicks that end a drag are ignored.
-            if(IsActiveButton || m_enableClick == false || eventData.dragging) return;
+            if(IsInactiveButton || m_enableClick == false || eventData.dragging) return;
 			
             if(enabledEvent==false) return;
 
@@ -226,7 +226,7 @@ namespace CoreSystem
 			if(m_SingleMode==false)
 	        	CoreModalControl.Instance.SetSelect(gameObject);
             
-			if(IsActiveButton || m_enableEnter == false) return;
+			if(IsInactiveButton || m_enableEnter == false) return;
 
 			if(enabledEvent==false) return;
 
@@ -244,7 +244,7 @@ namespace CoreSystem
 		}
 		
 		public void OnPointerExit(PointerEventData eventData) {
-			if(IsActiveButton || m_enableExit == false) return;
+			if(IsInactiveButton || m_enableExit == false) return;
 
 			if(enabledEvent==false) return;
 
