@@ -237,8 +237,8 @@ namespace BattleSystem
             {
                 this.hitEffect.Add(false);
             }
-            this.surprisePanel[0].GetComponent<Image>().sprite = (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/btl_chip02b"));
-            this.surprisePanel[1].GetComponent<Image>().sprite = (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/btl_chip02a"));
+            this.surprisePanel[0].GetComponent<Image>().sprite = UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/btl_chip02b"));
+            this.surprisePanel[1].GetComponent<Image>().sprite = UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/btl_chip02a"));
             if (!GameDatas.Instance.userData.gameData.atheist)
             {
                 this.atheistPlate.SetActive(false);
@@ -273,13 +273,13 @@ namespace BattleSystem
             int num2 = 0x1b;
             for (int i = 0; i < 6; i++)
             {
-                this.statusPosion.Add(new Vector3((float)((i < 3) ? num : (num + 220)), (float)((i < 3) ? (num2 - (i * 0x37)) : (num2 - ((i - 3) * 0x37))), 0f));
+                this.statusPosion.Add(new Vector3((i < 3) ? num : (num + 220), (i < 3) ? (num2 - (i * 0x37)) : (num2 - ((i - 3) * 0x37)), 0f));
             }
             num = -304;
             num2 = 0x1b;
             for (int j = 0; j < 6; j++)
             {
-                this.statusPosion.Add(new Vector3((float)((j < 3) ? num : (num - 220)), (float)((j < 3) ? (num2 - (j * 0x37)) : (num2 - ((j - 3) * 0x37))), 0f));
+                this.statusPosion.Add(new Vector3((j < 3) ? num : (num - 220), (j < 3) ? (num2 - (j * 0x37)) : (num2 - ((j - 3) * 0x37)), 0f));
             }
         }
 
@@ -672,7 +672,7 @@ namespace BattleSystem
             {
                 // A non-zero weekTime.time selects the "N" plate sprite; zero selects the "D"
                 // sprite.
-                this.engage.GetComponent<Image>().sprite = (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/" + ((GameDatas.Instance.userData.gameData.weekTime.time != 0) ? "btl_engageN" : "btl_engageD")));
+                this.engage.GetComponent<Image>().sprite = UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/" + ((GameDatas.Instance.userData.gameData.weekTime.time != 0) ? "btl_engageN" : "btl_engageD")));
                 this.isPlateSliding = true;
                 // Plate slide: wait 1 second, fly in from x = 1408 while fading in (From() tweens
                 // from those values to the current ones), play the start sound, hold, then slide
@@ -729,7 +729,7 @@ namespace BattleSystem
             Debug.Log("ネクストラウンド");
             this.isPlateSliding = true;
             this.engage.SetActive(true);
-            this.engage.GetComponent<Image>().sprite = (UnityEngine.Sprite)Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/enc_nextround"));
+            this.engage.GetComponent<Image>().sprite = Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/enc_nextround"));
             this.engage.GetComponent<Image>().color = new UnityEngine.Color(1f, 1f, 1f, 1f);
             this.engage.GetComponent<RectTransform>().localPosition = this.engagePos;
             DG.Tweening.Sequence sequence = DOTween.Sequence();
@@ -1165,7 +1165,7 @@ namespace BattleSystem
                             // Step-back distance depends on the slot: slots 0-2 use 0.5, slots 3-5
                             // use 2, slots 6-8 use -0.5, and slots 9-11 use -2. The turn is -45 or
                             // 45 degrees depending on which side attacks.
-                            this.m_sprite[i].GetComponent<UnitControl>().DefendMove((i < 3) ? 0.5f : ((i < 6) ? ((float)2f) : ((i < 9) ? -0.5f : ((float)-2f))), new Vector3(0f, (_att.num < 6) ? -45f : 45f, 0f));
+                            this.m_sprite[i].GetComponent<UnitControl>().DefendMove((i < 3) ? 0.5f : ((i < 6) ? 2f : ((i < 9) ? -0.5f : -2f)), new Vector3(0f, (_att.num < 6) ? -45f : 45f, 0f));
                         }
                     }
                 }
@@ -1203,7 +1203,7 @@ namespace BattleSystem
                             this.m_sprite[_att.num].GetComponent<UnitControl>().PlayEffect(0, _att.effectA, _att.soundA, _att.target.ToArray());
                             if (_att.dmgCount > 1)
                             {
-                                yield return new WaitForSeconds(this.SetWait(UnityEngine.Random.Range((float)0.005f, (float)0.15f), true));
+                                yield return new WaitForSeconds(this.SetWait(UnityEngine.Random.Range(0.005f, 0.15f), true));
                             }
                         }
                     }
@@ -1273,7 +1273,7 @@ namespace BattleSystem
                                 }
                                 // Damage above 999 shakes harder. Exactly 0 damage still shakes,
                                 // using the smaller second value.
-                                this.m_sprite[_att.num].GetComponent<UnitControl>().ShakeMotion((_att.damage[i] > 999) ? ((float)0.75f) : ((float)0.5f), (_att.damage[i] > 0) ? ((float)0.75f) : ((float)0.5f), 0);
+                                this.m_sprite[_att.num].GetComponent<UnitControl>().ShakeMotion((_att.damage[i] > 999) ? 0.75f : 0.5f, (_att.damage[i] > 0) ? 0.75f : 0.5f, 0);
                             }
                         }
                         // Every hit except the last is shown with down set, so earlier numbers
@@ -1411,7 +1411,7 @@ namespace BattleSystem
                             {
                                 this.m_sprite[_def.num].GetComponent<UnitControl>().PlayEffect(1, _def.effectD, _def.soundD, new int[] { int.Parse(string.Format("{0}{1}", _def.unit[0], _def.unit[1])) });
                             }
-                            this.m_sprite[_def.num].GetComponent<UnitControl>().ShakeMotion((_def.damage[i] > 999) ? ((float)0.75f) : ((float)0.5f), (_def.damage[i] > 0) ? ((float)0.75f) : ((float)0.5f), 0);
+                            this.m_sprite[_def.num].GetComponent<UnitControl>().ShakeMotion((_def.damage[i] > 999) ? 0.75f : 0.5f, (_def.damage[i] > 0) ? 0.75f : 0.5f, 0);
                         }
                     }
                     bool down = false;
@@ -1510,7 +1510,7 @@ namespace BattleSystem
             {
                 // "+##;-##" always shows a sign. Example: 5 becomes "+5" and -12 becomes "-12"; 0
                 // never reaches this branch.
-                bool flag = sk.CreateIcon(_code.powered, (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste22")), _code.pow.ToString("+##;-##"));
+                bool flag = sk.CreateIcon(_code.powered, UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste22")), _code.pow.ToString("+##;-##"));
                 if (flag)
                 {
                     CoreSystem.SoundManager5.Instance.PlaySound(string.Empty, "se/" + ((_code.pow > 0) ? "SE0360_drain.magic02" : "SE0424_erasermasic.04"), 0f);
@@ -1532,7 +1532,7 @@ namespace BattleSystem
             }
             else
             {
-                bool flag = sk.CreateIcon(_code.powered, (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste23")), _code.def.ToString("+##;-##"));
+                bool flag = sk.CreateIcon(_code.powered, UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste23")), _code.def.ToString("+##;-##"));
                 if (flag)
                 {
                     CoreSystem.SoundManager5.Instance.PlaySound(string.Empty, "se/" + ((_code.def > 0) ? "SE0360_drain.magic02" : "SE0424_erasermasic.04"), 0f);
@@ -1554,7 +1554,7 @@ namespace BattleSystem
             }
             else
             {
-                bool flag = sk.CreateIcon(_code.powered, (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste24")), _code.spd.ToString("+##;-##"));
+                bool flag = sk.CreateIcon(_code.powered, UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste24")), _code.spd.ToString("+##;-##"));
                 if (flag)
                 {
                     CoreSystem.SoundManager5.Instance.PlaySound(string.Empty, "se/" + ((_code.spd > 0) ? "SE0360_drain.magic02" : "SE0424_erasermasic.04"), 0f);
@@ -1576,7 +1576,7 @@ namespace BattleSystem
             }
             else
             {
-                bool flag = sk.CreateIcon(_code.powered, (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste25")), _code.wis.ToString("+##;-##"));
+                bool flag = sk.CreateIcon(_code.powered, UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste25")), _code.wis.ToString("+##;-##"));
                 if (flag)
                 {
                     CoreSystem.SoundManager5.Instance.PlaySound(string.Empty, "se/" + ((_code.wis > 0) ? "SE0360_drain.magic02" : "SE0424_erasermasic.04"), 0f);
@@ -1599,7 +1599,7 @@ namespace BattleSystem
             else
             {
                 // These stats are shown as multipliers; "x#" turns 3 into "x3".
-                bool flag = sk.CreateIcon(_code.powered, (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste21")), _code.fool.ToString("x#"));
+                bool flag = sk.CreateIcon(_code.powered, UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste21")), _code.fool.ToString("x#"));
                 if (flag)
                 {
                     CoreSystem.SoundManager5.Instance.PlaySound(string.Empty, "se/SE0427_defensedownmagic.01", 0f);
@@ -1621,7 +1621,7 @@ namespace BattleSystem
             }
             else
             {
-                bool flag = sk.CreateIcon(_code.powered, (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste26")), _code.cure.ToString("x#"));
+                bool flag = sk.CreateIcon(_code.powered, UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste26")), _code.cure.ToString("x#"));
                 if (flag)
                 {
                     CoreSystem.SoundManager5.Instance.PlaySound(string.Empty, "se/SE0392_treatmentmagic.04", 0f);
@@ -1647,7 +1647,7 @@ namespace BattleSystem
                 }
                 else
                 {
-                    bool flag = sk.CreateIcon(_code.powered, (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>(string.Format(CoreSystem.TextResource.mode + "/battles/ste{0:00}", i)), _code.sp[i].ToString("x#"));
+                    bool flag = sk.CreateIcon(_code.powered, UnityEngine.Resources.Load<Sprite>(string.Format(CoreSystem.TextResource.mode + "/battles/ste{0:00}", i)), _code.sp[i].ToString("x#"));
                     if (flag)
                     {
                         CoreSystem.SoundManager5.Instance.PlaySound(string.Empty, "se/SE0372_gravity.magic04", 0f);
@@ -1822,7 +1822,7 @@ namespace BattleSystem
             {
                 // Units slide off to x = 16.5 for slots 0-5 and -16.5 for slots 6-11, with a
                 // 0.05-second stagger. Slot 11 starts 0.55 seconds late.
-                DG.Tweening.ShortcutExtensions.DOMoveX(this.m_sprite[i].transform, (float)((i > 5) ? -16.5f : 16.5f), 1f, false).SetDelay(i * 0.05f).SetEase(Ease.OutBounce);
+                DG.Tweening.ShortcutExtensions.DOMoveX(this.m_sprite[i].transform, (i > 5) ? -16.5f : 16.5f, 1f, false).SetDelay(i * 0.05f).SetEase(Ease.OutBounce);
             }
             this.m_battleUiHandler.Encount();
             GameObject.Find("DivisionText").GetComponent<DivisionText>().Hide();
@@ -1863,7 +1863,7 @@ namespace BattleSystem
             this.skillField.GetComponent<SkillField>().AllClear();
             for (int i = 0; i < this.m_sprite.Count; i++)
             {
-                DG.Tweening.ShortcutExtensions.DOMoveX(this.m_sprite[i].transform, (float)((i > 5) ? -16.5f : 16.5f), 0f, false);
+                DG.Tweening.ShortcutExtensions.DOMoveX(this.m_sprite[i].transform, (i > 5) ? -16.5f : 16.5f, 0f, false);
             }
             this.m_battleUiHandler.Encount();
             this.transform.Find("UiPanel/DivisionText").GetComponent<DivisionText>().Hide();

@@ -338,7 +338,7 @@ namespace SkillConfig
             ud.battle.WkStatusClear();
             foreach (var sb in skill)
             {
-                if ((int)sb.mode == (int)SkillBase.SkillMode.Title)
+                if (sb.mode == SkillBase.SkillMode.Title)
                 {
                     sb.setBase(null, null, ud, new DataSet.UnitData[] { ud });
                     List<string> tlst = sb.execCalac();
@@ -359,9 +359,9 @@ namespace SkillConfig
 
             // Example: cost 16 gives 50/(4+0.5) ≈ 11.11. Rank 5 gives 5 % 3 = 2, so the bonus is
             // (int)22.2 = 22. Rank multiples of 3 give no bonus.
-            double bitLmt = (double)(50.0 / (Math.Sqrt(((float)ud.cost)) + 0.5));
-            limitbonus.pow = (int)(bitLmt * (double)(ud.rank % 3));
-            limitbonus.def = (int)(bitLmt * (double)(ud.rank % 3));
+            double bitLmt = 50.0 / (Math.Sqrt(((float)ud.cost)) + 0.5);
+            limitbonus.pow = (int)(bitLmt * (ud.rank % 3));
+            limitbonus.def = (int)(bitLmt * (ud.rank % 3));
 
             BasicAD.pow += ud.battle.pow;
             BasicAD.def += ud.battle.def;
@@ -370,11 +370,11 @@ namespace SkillConfig
 
             // Example: loyalty 450 and cost 25 give 200/20/5 = 2, so pow, def and spd gain 2 and
             // wis gains (int)1.0 = 1. Loyalty below 250 makes this negative.
-            double valor = (double)((ud.loyalty - 250.0f) / 20.0 / Math.Sqrt((float)(ud.cost)));
+            double valor = (ud.loyalty - 250.0f) / 20.0 / Math.Sqrt((float)(ud.cost));
             double vadd = valor / 2;
             BasicAD.Add((int)valor, (int)valor, (int)valor, (int)vadd);
             // valor is read in hundredths of a percent. Example: 500 gives a factor of 1.05.
-            BasicAD.MulAll(1.0 + (double)ud.valor / 10000.0);
+            BasicAD.MulAll(1.0 + ud.valor / 10000.0);
 
 			BasicAD.Limit1All();
             ud.status = BasicAD;
@@ -432,7 +432,7 @@ namespace SkillConfig
 		{
 			foreach (var sb in skill)
 			{
-				if ((int)sb.mode != (int)SkillBase.SkillMode.Title &&
+				if (sb.mode != SkillBase.SkillMode.Title &&
 					sb.mode != SkillBase.SkillMode.Item &&
 					sb.timing == SkillBase.SkillTiming.オール)
 				{
@@ -492,12 +492,12 @@ namespace SkillConfig
 			// effect on the result comes only through what it leaves in place beforehand.
 			Status1ExecCalc(divFrom, divTo, ud);
             M050051052Calc(ud);
-            double CalcM050 = (double)(ud.battle.CalcM050);
-            double CalcM051 = (double)(ud.battle.CalcM051) / 100.0;
-            double CalcM052 = (double)(ud.battle.CalcM052) / 100.0;
-            double CalcM060 = (double)(ud.GetGeographEffect(divFrom.CheckJ019())) / 100.0;
-            double CalcM052Ex = (double)(ud.GetWeekCorrection()) / 100.0;
-            double CalcM053 = (double)(ud.GetCurseCorrection()) / 100.0;
+            double CalcM050 = ud.battle.CalcM050;
+            double CalcM051 = ud.battle.CalcM051 / 100.0;
+            double CalcM052 = ud.battle.CalcM052 / 100.0;
+            double CalcM060 = ud.GetGeographEffect(divFrom.CheckJ019()) / 100.0;
+            double CalcM052Ex = ud.GetWeekCorrection() / 100.0;
+            double CalcM053 = ud.GetCurseCorrection() / 100.0;
             divFrom.battle.TacticsStatusCalc();
             // TBonus must hold at least four entries, indexed as pow, def, spd, wis.
             List<double> TBonus = divFrom.GetTacricsCorrection();
@@ -505,10 +505,10 @@ namespace SkillConfig
 			CalcM060 = (extflg ? 1.0 : CalcM060);
 			// M1 applies to every stat and M031 to M034 apply to one each, all in percent.
 			// Example: M1 10 and M031 20 give 1.30.
-			double CalcM031 = (double)(ud.battle.CalcM1 + ud.battle.CalcM031 + 100) / 100.0;
-			double CalcM032 = (double)(ud.battle.CalcM1 + ud.battle.CalcM032 + 100) / 100.0;
-			double CalcM033 = (double)(ud.battle.CalcM1 + ud.battle.CalcM033 + 100) / 100.0;
-			double CalcM034 = (double)(ud.battle.CalcM1 + ud.battle.CalcM034 + 100) / 100.0;
+			double CalcM031 = (ud.battle.CalcM1 + ud.battle.CalcM031 + 100) / 100.0;
+			double CalcM032 = (ud.battle.CalcM1 + ud.battle.CalcM032 + 100) / 100.0;
+			double CalcM033 = (ud.battle.CalcM1 + ud.battle.CalcM033 + 100) / 100.0;
+			double CalcM034 = (ud.battle.CalcM1 + ud.battle.CalcM034 + 100) / 100.0;
 
             // Flat M050 is added before all the percentage factors. Example: POW 100, M050 20, all
             // factors 1.0 except M051 1.1, gives (int)132 = 132.
@@ -528,7 +528,7 @@ namespace SkillConfig
             // Example: M060 20, M061 10, M063 0 gives 110 percent.
             if (gamedata.Day)
             {
-                double CalcM061 = (double)(ud.battle.CalcM060);
+                double CalcM061 = ud.battle.CalcM060;
                 double CalcM062 = ud.battle.CalcM063==0 ? (ud.battle.CalcM061):0;
                 ud.status.MulPerAll((int)(CalcM061 - CalcM062 + 100));
                 // By day, units of tribe STRTRIBE[18] have def halved unless M063 is set. At night
@@ -543,7 +543,7 @@ namespace SkillConfig
                 // At night the roles swap: M061 raises, M060 lowers, and M062 nonzero cancels
                 // M060.
                 double CalcM061 = ud.battle.CalcM062==0 ? (ud.battle.CalcM060):0;
-                double CalcM062 = (double)(ud.battle.CalcM061);
+                double CalcM062 = ud.battle.CalcM061;
                 ud.status.MulPerAll((int)(CalcM062 - CalcM061 + 100));
                 if (ud.tribe.NTCountStr(HDDataSetDef.STRTRIBE[18]) == 0 && ud.battle.CalcM062 == 0)
                 {
@@ -645,7 +645,7 @@ namespace SkillConfig
 		public List<string> BattleCalcTimingSkillExecCalc(DataSet.DivisionData fromDiv, DataSet.DivisionData toDiv, DataSet.UnitData fromUnit)
 		{
 			SkillsControl sc = new SkillsControl();
-			sc.skill = skill.FindAll(a => ((int)a.mode != (int)SkillBase.SkillMode.Title && 
+			sc.skill = skill.FindAll(a => (a.mode != SkillBase.SkillMode.Title && 
 										   a.mode != SkillBase.SkillMode.Item && 
 										   a.timing == SkillBase.SkillTiming.計算時));
 			return BattleSkillExecCalc(sc, fromDiv, toDiv, fromUnit, null);
@@ -676,7 +676,7 @@ namespace SkillConfig
 		{
 			List<int> retPow;
 			SkillsControl sc = new SkillsControl();
-			sc.skill = skill.FindAll(a => ((int)a.mode != (int)SkillBase.SkillMode.Title &&
+			sc.skill = skill.FindAll(a => (a.mode != SkillBase.SkillMode.Title &&
 										   a.mode != SkillBase.SkillMode.Item &&
 										   a.timing == SkillBase.SkillTiming.初期化));
 
