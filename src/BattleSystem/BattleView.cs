@@ -269,17 +269,17 @@ namespace BattleSystem
         private void SetStatusPosion()
         {
             this.statusPosion = new List<Vector3>();
-            int num = 304;
-            int num2 = 0x1b;
+            int x = 304;
+            int top = 0x1b;
             for (int i = 0; i < 6; i++)
             {
-                this.statusPosion.Add(new Vector3((i < 3) ? num : (num + 220), (i < 3) ? (num2 - (i * 0x37)) : (num2 - ((i - 3) * 0x37)), 0f));
+                this.statusPosion.Add(new Vector3((i < 3) ? x : (x + 220), (i < 3) ? (top - (i * 0x37)) : (top - ((i - 3) * 0x37)), 0f));
             }
-            num = -304;
-            num2 = 0x1b;
+            x = -304;
+            top = 0x1b;
             for (int j = 0; j < 6; j++)
             {
-                this.statusPosion.Add(new Vector3((j < 3) ? num : (num - 220), (j < 3) ? (num2 - (j * 0x37)) : (num2 - ((j - 3) * 0x37)), 0f));
+                this.statusPosion.Add(new Vector3((j < 3) ? x : (x - 220), (j < 3) ? (top - (j * 0x37)) : (top - ((j - 3) * 0x37)), 0f));
             }
         }
 
@@ -322,68 +322,68 @@ namespace BattleSystem
         private void SetStatusNavigation()
         {
             List<GameObject> list = new List<GameObject>();
-            for (int i2 = 0; i2 < 12; i2++)
+            for (int i = 0; i < 12; i++)
             {
                 list.Add(null);
             }
-            int num4 = 0;
+            int cell = 0;
             for (int i = 0; i < 12; i++)
             {
                 switch (i)
                 {
                     case 9:
-                        num4 = 0;
+                        cell = 0;
                         break;
 
                     case 6:
-                        num4 = 1;
+                        cell = 1;
                         break;
 
                     case 0:
-                        num4 = 2;
+                        cell = 2;
                         break;
 
                     case 3:
-                        num4 = 3;
+                        cell = 3;
                         break;
 
                     case 10:
-                        num4 = 4;
+                        cell = 4;
                         break;
 
                     case 7:
-                        num4 = 5;
+                        cell = 5;
                         break;
 
                     case 1:
-                        num4 = 6;
+                        cell = 6;
                         break;
 
                     case 4:
-                        num4 = 7;
+                        cell = 7;
                         break;
 
                     case 11:
-                        num4 = 8;
+                        cell = 8;
                         break;
 
                     case 8:
-                        num4 = 9;
+                        cell = 9;
                         break;
 
                     case 2:
-                        num4 = 10;
+                        cell = 10;
                         break;
 
                     case 5:
-                        num4 = 11;
+                        cell = 11;
                         break;
                 }
                 // Only buttons that are currently active get a grid cell; the others stay null and
                 // are skipped below.
                 if (this.m_sprite[i].GetComponent<UnitControl>().status.GetComponent<StatusControl>().button.activeSelf)
                 {
-                    list[num4] = this.m_sprite[i].GetComponent<UnitControl>().status.GetComponent<StatusControl>().button;
+                    list[cell] = this.m_sprite[i].GetComponent<UnitControl>().status.GetComponent<StatusControl>().button;
                 }
             }
             // Every menu button points up to the first filled side-0 cell and down to the first
@@ -394,8 +394,8 @@ namespace BattleSystem
                 UnityEngine.UI.Navigation navigation = this.menuButton[j].navigation;
                 int index = this.CheckNavigation(true, list);
                 navigation.selectOnUp = list[index].GetComponent<Selectable>();
-                int num7 = this.CheckNavigation(false, list);
-                navigation.selectOnDown = list[num7].GetComponent<Selectable>();
+                int downIndex = this.CheckNavigation(false, list);
+                navigation.selectOnDown = list[downIndex].GetComponent<Selectable>();
                 this.menuButton[j].navigation = navigation;
             }
             // check[i] records empty grid cells, so later cells can see whether the cells above
@@ -433,13 +433,13 @@ namespace BattleSystem
                             case 4:
                             case 8:
                                 {
-                                    int[] numArray = new int[] { i + 3, i + 2, i + 1 };
-                                    for (int num9 = 0; num9 < numArray.Length; num9++)
+                                    int[] order = new int[] { i + 3, i + 2, i + 1 };
+                                    for (int k = 0; k < order.Length; k++)
                                     {
-                                        if (list[numArray[num9]] != null)
+                                        if (list[order[k]] != null)
                                         {
                                             UnityEngine.UI.Navigation navigation3 = list[i].GetComponent<Button>().navigation;
-                                            navigation3.selectOnLeft = list[numArray[num9]].GetComponent<Selectable>();
+                                            navigation3.selectOnLeft = list[order[k]].GetComponent<Selectable>();
                                             list[i].GetComponent<Button>().navigation = navigation3;
                                             break;
                                         }
@@ -450,13 +450,13 @@ namespace BattleSystem
                             case 5:
                             case 9:
                                 {
-                                    int[] numArray = new int[] { i + 2, i + 1 };
-                                    for (int num10 = 0; num10 < numArray.Length; num10++)
+                                    int[] order = new int[] { i + 2, i + 1 };
+                                    for (int k = 0; k < order.Length; k++)
                                     {
-                                        if (list[numArray[num10]] != null)
+                                        if (list[order[k]] != null)
                                         {
                                             UnityEngine.UI.Navigation navigation4 = list[i].GetComponent<Button>().navigation;
-                                            navigation4.selectOnLeft = list[numArray[num10]].GetComponent<Selectable>();
+                                            navigation4.selectOnLeft = list[order[k]].GetComponent<Selectable>();
                                             list[i].GetComponent<Button>().navigation = navigation4;
                                             break;
                                         }
@@ -485,13 +485,13 @@ namespace BattleSystem
                             case 7:
                             case 11:
                                 {
-                                    int[] numArray = new int[] { i - 3, i - 2, i - 1 };
-                                    for (int num11 = 0; num11 < numArray.Length; num11++)
+                                    int[] order = new int[] { i - 3, i - 2, i - 1 };
+                                    for (int k = 0; k < order.Length; k++)
                                     {
-                                        if (list[numArray[num11]] != null)
+                                        if (list[order[k]] != null)
                                         {
                                             UnityEngine.UI.Navigation navigation3 = list[i].GetComponent<Button>().navigation;
-                                            navigation3.selectOnRight = list[numArray[num11]].GetComponent<Selectable>();
+                                            navigation3.selectOnRight = list[order[k]].GetComponent<Selectable>();
                                             list[i].GetComponent<Button>().navigation = navigation3;
                                             break;
                                         }
@@ -502,13 +502,13 @@ namespace BattleSystem
                             case 6:
                             case 10:
                                 {
-                                    int[] numArray = new int[] { i - 2, i - 1 };
-                                    for (int num12 = 0; num12 < numArray.Length; num12++)
+                                    int[] order = new int[] { i - 2, i - 1 };
+                                    for (int k = 0; k < order.Length; k++)
                                     {
-                                        if (list[numArray[num12]] != null)
+                                        if (list[order[k]] != null)
                                         {
                                             UnityEngine.UI.Navigation navigation3 = list[i].GetComponent<Button>().navigation;
-                                            navigation3.selectOnRight = list[numArray[num12]].GetComponent<Selectable>();
+                                            navigation3.selectOnRight = list[order[k]].GetComponent<Selectable>();
                                             list[i].GetComponent<Button>().navigation = navigation3;
                                             break;
                                         }
@@ -539,13 +539,13 @@ namespace BattleSystem
                             case 10:
                             case 11:
                                 {
-                                    int[] numArray = new int[] { i - 8, i - 4 };
-                                    for (int num13 = 0; num13 < numArray.Length; num13++)
+                                    int[] order = new int[] { i - 8, i - 4 };
+                                    for (int k = 0; k < order.Length; k++)
                                     {
-                                        if (list[numArray[num13]] != null)
+                                        if (list[order[k]] != null)
                                         {
                                             UnityEngine.UI.Navigation navigation3 = list[i].GetComponent<Button>().navigation;
-                                            navigation3.selectOnDown = list[numArray[num13]].GetComponent<Selectable>();
+                                            navigation3.selectOnDown = list[order[k]].GetComponent<Selectable>();
                                             list[i].GetComponent<Button>().navigation = navigation3;
                                             break;
                                         }
