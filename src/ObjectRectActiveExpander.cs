@@ -197,24 +197,24 @@ public class ObjectRectActiveExpander : MonoBehaviour, IObjectRectActiveReciever
 	{
 		bool ret = false;
 		if (_targetRect != null) {
-			Vector3[] array = new Vector3[4];
-			target.GetWorldCorners(array);
+			Vector3[] targetCorners = new Vector3[4];
+			target.GetWorldCorners(targetCorners);
 			if (db) {
-				c.x += array[2].x - array[0].x;
-                c.y += array[2].y - array[0].y;
+				c.x += targetCorners[2].x - targetCorners[0].x;
+                c.y += targetCorners[2].y - targetCorners[0].y;
 			}
-			Vector3[] array2 = new Vector3[4];
-			_targetRect.GetWorldCorners(array2);
+			Vector3[] viewCorners = new Vector3[4];
+			_targetRect.GetWorldCorners(viewCorners);
 			if (f) {
-				ret = (array[2].x >= (array2[0].x - c.x))
-				&& (array[0].x <= (array2[2].x + c.x))
-				&& (array[2].y >= (array2[0].y - c.y))
-				&& (array[0].y <= (array2[2].y + c.y));
+				ret = (targetCorners[2].x >= (viewCorners[0].x - c.x))
+				&& (targetCorners[0].x <= (viewCorners[2].x + c.x))
+				&& (targetCorners[2].y >= (viewCorners[0].y - c.y))
+				&& (targetCorners[0].y <= (viewCorners[2].y + c.y));
 			} else {
-				ret = (array[0].x >= (array2[0].x - c.x))
-				&& (array[2].x <= (array2[2].x + c.x))
-				&& (array[0].y >= (array2[0].y - c.y))
-				&& (array[2].y <= (array2[2].y + c.y));
+				ret = (targetCorners[0].x >= (viewCorners[0].x - c.x))
+				&& (targetCorners[2].x <= (viewCorners[2].x + c.x))
+				&& (targetCorners[0].y >= (viewCorners[0].y - c.y))
+				&& (targetCorners[2].y <= (viewCorners[2].y + c.y));
 			}
 		}
 		return ret;
@@ -228,15 +228,15 @@ public class ObjectRectActiveExpander : MonoBehaviour, IObjectRectActiveReciever
 	{
 		if (target != null && _targetList != null && _targetRect != null) {
 			bk = target.gameObject.name;
-			Vector3[] array = new Vector3[4];
-			target.GetWorldCorners(array);
-			Vector3[] array2 = new Vector3[4];
-			_targetRect.GetWorldCorners(array2);
+			Vector3[] targetCorners = new Vector3[4];
+			target.GetWorldCorners(targetCorners);
+			Vector3[] viewCorners = new Vector3[4];
+			_targetRect.GetWorldCorners(viewCorners);
 			Vector3 v = _targetList.transform.position;
-			v.x = (array [2].x > array2 [2].x) ? v.x - (array [2].x - array2 [2].x) : v.x;
-			v.x = (array [0].x < array2 [0].x) ? v.x + (array2 [0].x - array [0].x) : v.x;
-			v.y = (array [2].y > array2 [2].y) ? v.y - (array [2].y - array2 [2].y) : v.y;
-			v.y = (array [0].y < array2 [0].y) ? v.y + (array2 [0].y - array [0].y) : v.y;
+			v.x = (targetCorners [2].x > viewCorners [2].x) ? v.x - (targetCorners [2].x - viewCorners [2].x) : v.x;
+			v.x = (targetCorners [0].x < viewCorners [0].x) ? v.x + (viewCorners [0].x - targetCorners [0].x) : v.x;
+			v.y = (targetCorners [2].y > viewCorners [2].y) ? v.y - (targetCorners [2].y - viewCorners [2].y) : v.y;
+			v.y = (targetCorners [0].y < viewCorners [0].y) ? v.y + (viewCorners [0].y - targetCorners [0].y) : v.y;
 			_targetList.transform.position = v;
 		}
 	}

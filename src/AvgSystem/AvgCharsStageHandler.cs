@@ -90,10 +90,10 @@ namespace AvgSystem
                     }
                 }
             }
-            for(var cnt2 = 0; cnt2 < flags.Count; cnt2++){
-                if(!flags[cnt2]){
-                    m_Sprites[cnt2].spriteRenderer.sprite = null;
-					m_Sprites[cnt2].spriteRenderer.enabled = false;
+            for(var i = 0; i < flags.Count; i++){
+                if(!flags[i]){
+                    m_Sprites[i].spriteRenderer.sprite = null;
+					m_Sprites[i].spriteRenderer.enabled = false;
                 }
             }
         }
@@ -121,10 +121,10 @@ namespace AvgSystem
                     }
                 }
             }
-            for(var cnt2 = 0; cnt2 < flags.Count; cnt2++){
-                if(!flags[cnt2] && m_subSprites[cnt2] != null){
-                    m_subSprites[cnt2].spriteRenderer.sprite = null;
-					m_subSprites[cnt2].spriteRenderer.enabled = false;
+            for(var i = 0; i < flags.Count; i++){
+                if(!flags[i] && m_subSprites[i] != null){
+                    m_subSprites[i].spriteRenderer.sprite = null;
+					m_subSprites[i].spriteRenderer.enabled = false;
                 }
             }
         }

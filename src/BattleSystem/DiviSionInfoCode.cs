@@ -70,10 +70,10 @@ namespace BattleSystem
                 if (option.Split('=')[0].Contains("skills")) {
                     string[] sstr = option.Split('=')[1].Split('/');
                     foreach (string _k in sstr) {
-                        string[] cvs = _k.Split(';');
+                        string[] fields = _k.Split(';');
                         // Each skill entry needs four ';' fields; fewer throws on indexing or
                         // parsing.
-                        skills.Add(new Skills(int.Parse(cvs[0]), cvs[1], cvs[2].Replace("_", " "), int.Parse(cvs[3])));
+                        skills.Add(new Skills(int.Parse(fields[0]), fields[1], fields[2].Replace("_", " "), int.Parse(fields[3])));
                     }
                     continue;
                 }
