@@ -9,7 +9,7 @@ using CoreSystem;
 public class GameObjectHelper : MonoBehaviour {
 	private CanvasGroup     m_canvasGroup;
 	private RectTransform   m_rectTransform;
-	private UnityEngine.UI.GraphicRaycaster  m_raphicRaycaster;
+	private UnityEngine.UI.GraphicRaycaster  m_graphicRaycaster;
 	private SpriteRenderer  m_spriteRenderer;
 	private Text            m_text;
 	private Image           m_image;
@@ -24,7 +24,7 @@ public class GameObjectHelper : MonoBehaviour {
 	public CanvasGroup canvasGroup { get { m_canvasGroup = m_canvasGroup ?? GetComponent<CanvasGroup>();return m_canvasGroup; } }
 	public RectTransform rectTransform { get { m_rectTransform = m_rectTransform ?? GetComponent<RectTransform>();return m_rectTransform; } }
 	public CoreSystem.SoundManager5 soundManager { get{ return SoundManager5.Instance; } }
-	public UnityEngine.UI.GraphicRaycaster graphicRaycaster { get { m_raphicRaycaster = m_raphicRaycaster ?? GetComponent<UnityEngine.UI.GraphicRaycaster>();return m_raphicRaycaster; } }
+	public UnityEngine.UI.GraphicRaycaster graphicRaycaster { get { m_graphicRaycaster = m_graphicRaycaster ?? GetComponent<UnityEngine.UI.GraphicRaycaster>();return m_graphicRaycaster; } }
 	public SpriteRenderer spriteRenderer { get { m_spriteRenderer = m_spriteRenderer ?? GetComponent<SpriteRenderer>();return m_spriteRenderer; } }
 	public Text text { get { m_text = m_text ?? GetComponent<Text>();return m_text; } }
 	public Image image { get { m_image = m_image ?? GetComponent<Image>();return m_image; } }
