@@ -44,11 +44,11 @@ namespace SkillConfig
             // The cast throws InvalidCastException when dat is not a SkillBase, and a null dat
             // fails on the first field read. Only power, count, dominion and index are copied;
             // identity and timing come from setInfo.
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -124,11 +124,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -190,11 +190,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -262,11 +262,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -329,11 +329,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -395,11 +395,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -466,11 +466,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -530,11 +530,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -594,11 +594,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -658,11 +658,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -722,11 +722,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -790,11 +790,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -858,11 +858,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -923,11 +923,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -989,11 +989,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -1054,11 +1054,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -1122,11 +1122,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -1188,11 +1188,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -1256,11 +1256,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
@@ -1321,11 +1321,11 @@ namespace SkillConfig
         }
         public override void LoadSet(object dat)
         {
-            SkillBase buff = (SkillBase)dat;
-            this.power = buff.power;
-            this.count = buff.count;
-            this.dominion = buff.dominion;
-            this.index = buff.index;
+            SkillBase src = (SkillBase)dat;
+            this.power = src.power;
+            this.count = src.count;
+            this.dominion = src.dominion;
+            this.index = src.index;
         }
         public override string GetTypeName()
         {
