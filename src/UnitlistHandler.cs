@@ -208,8 +208,7 @@ public class UnitlistHandler : ComponentsBase, ICallUpdareDraw, ICoreListExpande
 		case 2:
 			List<EquipData> eq = u.equip;
 
-			bool b = EqtypeToFindDatasR(u, _InputField.text);
-			return b;
+			return EqtypeToFindDatasR(u, _InputField.text);
 		case 3:
 			string t = TribeToFindData(u);
 			return t.ToLower().IndexOf(_InputField.text.ToLower()) != -1;

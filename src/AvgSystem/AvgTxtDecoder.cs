@@ -894,47 +894,42 @@ namespace AvgSystem
 
 		public string encAvgTransform(TransformSerializer d)
 		{
-			string ret = string.Format ("{0}x{1}x{2} {3}x{4}x{5} {6}x{7}x{8}",d.position.x,d.position.y,d.position.z,d.rotation.x,d.rotation.y,d.rotation.z,d.scale.x,d.scale.y,d.scale.z);
-			return ret;
+			return string.Format ("{0}x{1}x{2} {3}x{4}x{5} {6}x{7}x{8}",d.position.x,d.position.y,d.position.z,d.rotation.x,d.rotation.y,d.rotation.z,d.scale.x,d.scale.y,d.scale.z);
 		}
 		public string encAvgColor(ColorSerializer d)
 		{
-			string ret = string.Format ("{0}x{1}x{2}x{3}",d.r,d.g,d.b,d.a);
-			return ret;
+			return string.Format ("{0}x{1}x{2}x{3}",d.r,d.g,d.b,d.a);
 		}
 
 		public string encAvgViewImageData(avgViewImageData d)
 		{
-			string ret = string.Format ("{0} {1} {2} {3}",d.image,encAvgTransform(d.transform),encAvgColor(d.color),d.bill);
-			return ret;
+			return string.Format ("{0} {1} {2} {3}",d.image,encAvgTransform(d.transform),encAvgColor(d.color),d.bill);
 		}
 
 		public string encAvgViewImageMoveData(avgViewImageMoveData d)
 		{
-			string ret = string.Format ("{0} {1} {2} {3} {4} {5}",
+			return string.Format ("{0} {1} {2} {3} {4} {5}",
 				System.Enum.GetName(typeof(AvgMoveHandler.typeString),d.moveMode),
 				encAvgTransform(d.transform),
 				encAvgColor(d.color),
 				d.moveTime,
 				d.moveDelay,
 				d.moveLoop);
-			return ret;
 		}
 
 		public string encAvgViewImageDataCam(avgViewImageData d)
 		{
-			string ret = string.Format ("CameraPos {0}x{1}x{2} {3}x{4}x{5}",
+			return string.Format ("CameraPos {0}x{1}x{2} {3}x{4}x{5}",
 				d.transform.position.x,
 				d.transform.position.y,
 				d.transform.position.z,
 				d.transform.rotation.x,
 				d.transform.rotation.y,
 				d.transform.rotation.z);
-			return ret;
 		}
 		public string encAvgViewImageMoveDataCam(avgViewImageMoveData d)
 		{
-			string ret = string.Format ("CameraPosM {0} {1}x{2}x{3} {4}x{5}x{6} {7} {8} {9}",
+			return string.Format ("CameraPosM {0} {1}x{2}x{3} {4}x{5}x{6} {7} {8} {9}",
 				System.Enum.GetName(typeof(AvgMoveHandler.typeString),d.moveMode),
 				d.transform.position.x,
 				d.transform.position.y,
@@ -945,7 +940,6 @@ namespace AvgSystem
 				d.moveTime,
 				d.moveDelay,
 				d.moveLoop);
-			return ret;
 		}
 
 		public List<string> execEcoding(avgViewControlRoot ct,bool imgo,bool txto,bool etco)

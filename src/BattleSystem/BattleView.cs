@@ -161,8 +161,7 @@ namespace BattleSystem
         /// </summary>
         public float SetWait(float w, bool sw = false)
         {
-            float num = ((w * this.waitTime) / 1.5f) + (sw ? this.miniWait : 0f);
-            return num;
+            return ((w * this.waitTime) / 1.5f) + (sw ? this.miniWait : 0f);
         }
 
         /// <summary>
@@ -172,8 +171,7 @@ namespace BattleSystem
         /// </summary>
         public float SetMove(float w, bool sw = false)
         {
-            float num = ((w * this.moveTime) / 1.5f) + (sw ? this.miniWait : 0f);
-            return num;
+            return ((w * this.moveTime) / 1.5f) + (sw ? this.miniWait : 0f);
         }
 
         /// <summary>

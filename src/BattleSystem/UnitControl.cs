@@ -640,11 +640,9 @@ namespace BattleSystem
 
 		string GetAilmentSound(int i)
 		{
-			string s = string.Empty;
-
 			//何にもしていない
 
-			return s;
+			return string.Empty;
 		}
 
 		//異常効果が消えているか

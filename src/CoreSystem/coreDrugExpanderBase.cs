@@ -257,8 +257,7 @@ namespace CoreSystem
 			return obj.FirstOrDefault(a => a.Equals(tar));
 		}
 		public static GameObject GetDropGameObject(GameObject[] obj, GameObject tar) {
-			GameObject a = coreDrugExpanderBase<T, X>.GetDropGameObject(new List<GameObject>(obj),tar);
-			return a;
+			return coreDrugExpanderBase<T, X>.GetDropGameObject(new List<GameObject>(obj),tar);
 		}
 		/// <summary>
 		/// Returns obj when it is the drop target, otherwise null.

@@ -95,8 +95,7 @@ namespace SkillConfig
             {
                 if (t.FullName == s)
                 {
-                    SkillBase sbase = (SkillBase)Activator.CreateInstance(t);
-                    return sbase;
+                    return (SkillBase)Activator.CreateInstance(t);
                 }
             }
             return null;
@@ -112,8 +111,7 @@ namespace SkillConfig
             {
                 if (t.FullName == s)
                 {
-                    SkillBase sbase = (SkillBase)Activator.CreateInstance(t,d);
-                    return sbase;
+                    return (SkillBase)Activator.CreateInstance(t,d);
                 }
             }
             return null;

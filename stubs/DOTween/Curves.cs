@@ -144,8 +144,7 @@ namespace DG.Tweening
 			if (j == nameStart || j >= s.Length) return -1;
 			if (s[j] == '>') return j;
 			if (s[j] != '=') return -1;
-			int gt = s.IndexOf('>', j);
-			return gt;
+			return s.IndexOf('>', j);
 		}
 
 		static string TagName(string tag)
