@@ -161,8 +161,7 @@ namespace BattleSystem
         /// </summary>
         public float SetWait(float w, bool sw = false)
         {
-            float num = ((w * this.waitTime) / 1.5f) + (sw ? this.miniWait : 0f);
-            return num;
+            return ((w * this.waitTime) / 1.5f) + (sw ? this.miniWait : 0f);
         }
 
         /// <summary>
@@ -172,8 +171,7 @@ namespace BattleSystem
         /// </summary>
         public float SetMove(float w, bool sw = false)
         {
-            float num = ((w * this.moveTime) / 1.5f) + (sw ? this.miniWait : 0f);
-            return num;
+            return ((w * this.moveTime) / 1.5f) + (sw ? this.miniWait : 0f);
         }
 
         /// <summary>
@@ -237,8 +235,8 @@ namespace BattleSystem
             {
                 this.hitEffect.Add(false);
             }
-            this.surprisePanel[0].GetComponent<Image>().sprite = (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/btl_chip02b"));
-            this.surprisePanel[1].GetComponent<Image>().sprite = (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/btl_chip02a"));
+            this.surprisePanel[0].GetComponent<Image>().sprite = UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/btl_chip02b"));
+            this.surprisePanel[1].GetComponent<Image>().sprite = UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/btl_chip02a"));
             if (!GameDatas.Instance.userData.gameData.atheist)
             {
                 this.atheistPlate.SetActive(false);
@@ -269,17 +267,17 @@ namespace BattleSystem
         private void SetStatusPosion()
         {
             this.statusPosion = new List<Vector3>();
-            int num = 304;
-            int num2 = 0x1b;
+            int x = 304;
+            int top = 0x1b;
             for (int i = 0; i < 6; i++)
             {
-                this.statusPosion.Add(new Vector3((float)((i < 3) ? num : (num + 220)), (float)((i < 3) ? (num2 - (i * 0x37)) : (num2 - ((i - 3) * 0x37))), 0f));
+                this.statusPosion.Add(new Vector3((i < 3) ? x : (x + 220), (i < 3) ? (top - (i * 0x37)) : (top - ((i - 3) * 0x37)), 0f));
             }
-            num = -304;
-            num2 = 0x1b;
+            x = -304;
+            top = 0x1b;
             for (int j = 0; j < 6; j++)
             {
-                this.statusPosion.Add(new Vector3((float)((j < 3) ? num : (num - 220)), (float)((j < 3) ? (num2 - (j * 0x37)) : (num2 - ((j - 3) * 0x37))), 0f));
+                this.statusPosion.Add(new Vector3((j < 3) ? x : (x - 220), (j < 3) ? (top - (j * 0x37)) : (top - ((j - 3) * 0x37)), 0f));
             }
         }
 
@@ -322,68 +320,68 @@ namespace BattleSystem
         private void SetStatusNavigation()
         {
             List<GameObject> list = new List<GameObject>();
-            for (int i2 = 0; i2 < 12; i2++)
+            for (int i = 0; i < 12; i++)
             {
                 list.Add(null);
             }
-            int num4 = 0;
+            int cell = 0;
             for (int i = 0; i < 12; i++)
             {
                 switch (i)
                 {
                     case 9:
-                        num4 = 0;
+                        cell = 0;
                         break;
 
                     case 6:
-                        num4 = 1;
+                        cell = 1;
                         break;
 
                     case 0:
-                        num4 = 2;
+                        cell = 2;
                         break;
 
                     case 3:
-                        num4 = 3;
+                        cell = 3;
                         break;
 
                     case 10:
-                        num4 = 4;
+                        cell = 4;
                         break;
 
                     case 7:
-                        num4 = 5;
+                        cell = 5;
                         break;
 
                     case 1:
-                        num4 = 6;
+                        cell = 6;
                         break;
 
                     case 4:
-                        num4 = 7;
+                        cell = 7;
                         break;
 
                     case 11:
-                        num4 = 8;
+                        cell = 8;
                         break;
 
                     case 8:
-                        num4 = 9;
+                        cell = 9;
                         break;
 
                     case 2:
-                        num4 = 10;
+                        cell = 10;
                         break;
 
                     case 5:
-                        num4 = 11;
+                        cell = 11;
                         break;
                 }
                 // Only buttons that are currently active get a grid cell; the others stay null and
                 // are skipped below.
                 if (this.m_sprite[i].GetComponent<UnitControl>().status.GetComponent<StatusControl>().button.activeSelf)
                 {
-                    list[num4] = this.m_sprite[i].GetComponent<UnitControl>().status.GetComponent<StatusControl>().button;
+                    list[cell] = this.m_sprite[i].GetComponent<UnitControl>().status.GetComponent<StatusControl>().button;
                 }
             }
             // Every menu button points up to the first filled side-0 cell and down to the first
@@ -394,8 +392,8 @@ namespace BattleSystem
                 UnityEngine.UI.Navigation navigation = this.menuButton[j].navigation;
                 int index = this.CheckNavigation(true, list);
                 navigation.selectOnUp = list[index].GetComponent<Selectable>();
-                int num7 = this.CheckNavigation(false, list);
-                navigation.selectOnDown = list[num7].GetComponent<Selectable>();
+                int downIndex = this.CheckNavigation(false, list);
+                navigation.selectOnDown = list[downIndex].GetComponent<Selectable>();
                 this.menuButton[j].navigation = navigation;
             }
             // check[i] records empty grid cells, so later cells can see whether the cells above
@@ -433,13 +431,13 @@ namespace BattleSystem
                             case 4:
                             case 8:
                                 {
-                                    int[] numArray = new int[] { i + 3, i + 2, i + 1 };
-                                    for (int num9 = 0; num9 < numArray.Length; num9++)
+                                    int[] order = new int[] { i + 3, i + 2, i + 1 };
+                                    for (int k = 0; k < order.Length; k++)
                                     {
-                                        if (list[numArray[num9]] != null)
+                                        if (list[order[k]] != null)
                                         {
                                             UnityEngine.UI.Navigation navigation3 = list[i].GetComponent<Button>().navigation;
-                                            navigation3.selectOnLeft = list[numArray[num9]].GetComponent<Selectable>();
+                                            navigation3.selectOnLeft = list[order[k]].GetComponent<Selectable>();
                                             list[i].GetComponent<Button>().navigation = navigation3;
                                             break;
                                         }
@@ -450,13 +448,13 @@ namespace BattleSystem
                             case 5:
                             case 9:
                                 {
-                                    int[] numArray = new int[] { i + 2, i + 1 };
-                                    for (int num10 = 0; num10 < numArray.Length; num10++)
+                                    int[] order = new int[] { i + 2, i + 1 };
+                                    for (int k = 0; k < order.Length; k++)
                                     {
-                                        if (list[numArray[num10]] != null)
+                                        if (list[order[k]] != null)
                                         {
                                             UnityEngine.UI.Navigation navigation4 = list[i].GetComponent<Button>().navigation;
-                                            navigation4.selectOnLeft = list[numArray[num10]].GetComponent<Selectable>();
+                                            navigation4.selectOnLeft = list[order[k]].GetComponent<Selectable>();
                                             list[i].GetComponent<Button>().navigation = navigation4;
                                             break;
                                         }
@@ -485,13 +483,13 @@ namespace BattleSystem
                             case 7:
                             case 11:
                                 {
-                                    int[] numArray = new int[] { i - 3, i - 2, i - 1 };
-                                    for (int num11 = 0; num11 < numArray.Length; num11++)
+                                    int[] order = new int[] { i - 3, i - 2, i - 1 };
+                                    for (int k = 0; k < order.Length; k++)
                                     {
-                                        if (list[numArray[num11]] != null)
+                                        if (list[order[k]] != null)
                                         {
                                             UnityEngine.UI.Navigation navigation3 = list[i].GetComponent<Button>().navigation;
-                                            navigation3.selectOnRight = list[numArray[num11]].GetComponent<Selectable>();
+                                            navigation3.selectOnRight = list[order[k]].GetComponent<Selectable>();
                                             list[i].GetComponent<Button>().navigation = navigation3;
                                             break;
                                         }
@@ -502,13 +500,13 @@ namespace BattleSystem
                             case 6:
                             case 10:
                                 {
-                                    int[] numArray = new int[] { i - 2, i - 1 };
-                                    for (int num12 = 0; num12 < numArray.Length; num12++)
+                                    int[] order = new int[] { i - 2, i - 1 };
+                                    for (int k = 0; k < order.Length; k++)
                                     {
-                                        if (list[numArray[num12]] != null)
+                                        if (list[order[k]] != null)
                                         {
                                             UnityEngine.UI.Navigation navigation3 = list[i].GetComponent<Button>().navigation;
-                                            navigation3.selectOnRight = list[numArray[num12]].GetComponent<Selectable>();
+                                            navigation3.selectOnRight = list[order[k]].GetComponent<Selectable>();
                                             list[i].GetComponent<Button>().navigation = navigation3;
                                             break;
                                         }
@@ -539,13 +537,13 @@ namespace BattleSystem
                             case 10:
                             case 11:
                                 {
-                                    int[] numArray = new int[] { i - 8, i - 4 };
-                                    for (int num13 = 0; num13 < numArray.Length; num13++)
+                                    int[] order = new int[] { i - 8, i - 4 };
+                                    for (int k = 0; k < order.Length; k++)
                                     {
-                                        if (list[numArray[num13]] != null)
+                                        if (list[order[k]] != null)
                                         {
                                             UnityEngine.UI.Navigation navigation3 = list[i].GetComponent<Button>().navigation;
-                                            navigation3.selectOnDown = list[numArray[num13]].GetComponent<Selectable>();
+                                            navigation3.selectOnDown = list[order[k]].GetComponent<Selectable>();
                                             list[i].GetComponent<Button>().navigation = navigation3;
                                             break;
                                         }
@@ -672,7 +670,7 @@ namespace BattleSystem
             {
                 // A non-zero weekTime.time selects the "N" plate sprite; zero selects the "D"
                 // sprite.
-                this.engage.GetComponent<Image>().sprite = (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/" + ((GameDatas.Instance.userData.gameData.weekTime.time != 0) ? "btl_engageN" : "btl_engageD")));
+                this.engage.GetComponent<Image>().sprite = UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/" + ((GameDatas.Instance.userData.gameData.weekTime.time != 0) ? "btl_engageN" : "btl_engageD")));
                 this.isPlateSliding = true;
                 // Plate slide: wait 1 second, fly in from x = 1408 while fading in (From() tweens
                 // from those values to the current ones), play the start sound, hold, then slide
@@ -729,7 +727,7 @@ namespace BattleSystem
             Debug.Log("ネクストラウンド");
             this.isPlateSliding = true;
             this.engage.SetActive(true);
-            this.engage.GetComponent<Image>().sprite = (UnityEngine.Sprite)Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/enc_nextround"));
+            this.engage.GetComponent<Image>().sprite = Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/enc_nextround"));
             this.engage.GetComponent<Image>().color = new UnityEngine.Color(1f, 1f, 1f, 1f);
             this.engage.GetComponent<RectTransform>().localPosition = this.engagePos;
             DG.Tweening.Sequence sequence = DOTween.Sequence();
@@ -1165,7 +1163,7 @@ namespace BattleSystem
                             // Step-back distance depends on the slot: slots 0-2 use 0.5, slots 3-5
                             // use 2, slots 6-8 use -0.5, and slots 9-11 use -2. The turn is -45 or
                             // 45 degrees depending on which side attacks.
-                            this.m_sprite[i].GetComponent<UnitControl>().DefendMove((i < 3) ? 0.5f : ((i < 6) ? ((float)2f) : ((i < 9) ? -0.5f : ((float)-2f))), new Vector3(0f, (_att.num < 6) ? -45f : 45f, 0f));
+                            this.m_sprite[i].GetComponent<UnitControl>().DefendMove((i < 3) ? 0.5f : ((i < 6) ? 2f : ((i < 9) ? -0.5f : -2f)), new Vector3(0f, (_att.num < 6) ? -45f : 45f, 0f));
                         }
                     }
                 }
@@ -1203,7 +1201,7 @@ namespace BattleSystem
                             this.m_sprite[_att.num].GetComponent<UnitControl>().PlayEffect(0, _att.effectA, _att.soundA, _att.target.ToArray());
                             if (_att.dmgCount > 1)
                             {
-                                yield return new WaitForSeconds(this.SetWait(UnityEngine.Random.Range((float)0.005f, (float)0.15f), true));
+                                yield return new WaitForSeconds(this.SetWait(UnityEngine.Random.Range(0.005f, 0.15f), true));
                             }
                         }
                     }
@@ -1273,7 +1271,7 @@ namespace BattleSystem
                                 }
                                 // Damage above 999 shakes harder. Exactly 0 damage still shakes,
                                 // using the smaller second value.
-                                this.m_sprite[_att.num].GetComponent<UnitControl>().ShakeMotion((_att.damage[i] > 999) ? ((float)0.75f) : ((float)0.5f), (_att.damage[i] > 0) ? ((float)0.75f) : ((float)0.5f), 0);
+                                this.m_sprite[_att.num].GetComponent<UnitControl>().ShakeMotion((_att.damage[i] > 999) ? 0.75f : 0.5f, (_att.damage[i] > 0) ? 0.75f : 0.5f, 0);
                             }
                         }
                         // Every hit except the last is shown with down set, so earlier numbers
@@ -1411,7 +1409,7 @@ namespace BattleSystem
                             {
                                 this.m_sprite[_def.num].GetComponent<UnitControl>().PlayEffect(1, _def.effectD, _def.soundD, new int[] { int.Parse(string.Format("{0}{1}", _def.unit[0], _def.unit[1])) });
                             }
-                            this.m_sprite[_def.num].GetComponent<UnitControl>().ShakeMotion((_def.damage[i] > 999) ? ((float)0.75f) : ((float)0.5f), (_def.damage[i] > 0) ? ((float)0.75f) : ((float)0.5f), 0);
+                            this.m_sprite[_def.num].GetComponent<UnitControl>().ShakeMotion((_def.damage[i] > 999) ? 0.75f : 0.5f, (_def.damage[i] > 0) ? 0.75f : 0.5f, 0);
                         }
                     }
                     bool down = false;
@@ -1510,7 +1508,7 @@ namespace BattleSystem
             {
                 // "+##;-##" always shows a sign. Example: 5 becomes "+5" and -12 becomes "-12"; 0
                 // never reaches this branch.
-                bool flag = sk.CreateIcon(_code.powered, (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste22")), _code.pow.ToString("+##;-##"));
+                bool flag = sk.CreateIcon(_code.powered, UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste22")), _code.pow.ToString("+##;-##"));
                 if (flag)
                 {
                     CoreSystem.SoundManager5.Instance.PlaySound(string.Empty, "se/" + ((_code.pow > 0) ? "SE0360_drain.magic02" : "SE0424_erasermasic.04"), 0f);
@@ -1532,7 +1530,7 @@ namespace BattleSystem
             }
             else
             {
-                bool flag = sk.CreateIcon(_code.powered, (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste23")), _code.def.ToString("+##;-##"));
+                bool flag = sk.CreateIcon(_code.powered, UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste23")), _code.def.ToString("+##;-##"));
                 if (flag)
                 {
                     CoreSystem.SoundManager5.Instance.PlaySound(string.Empty, "se/" + ((_code.def > 0) ? "SE0360_drain.magic02" : "SE0424_erasermasic.04"), 0f);
@@ -1554,7 +1552,7 @@ namespace BattleSystem
             }
             else
             {
-                bool flag = sk.CreateIcon(_code.powered, (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste24")), _code.spd.ToString("+##;-##"));
+                bool flag = sk.CreateIcon(_code.powered, UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste24")), _code.spd.ToString("+##;-##"));
                 if (flag)
                 {
                     CoreSystem.SoundManager5.Instance.PlaySound(string.Empty, "se/" + ((_code.spd > 0) ? "SE0360_drain.magic02" : "SE0424_erasermasic.04"), 0f);
@@ -1576,7 +1574,7 @@ namespace BattleSystem
             }
             else
             {
-                bool flag = sk.CreateIcon(_code.powered, (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste25")), _code.wis.ToString("+##;-##"));
+                bool flag = sk.CreateIcon(_code.powered, UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste25")), _code.wis.ToString("+##;-##"));
                 if (flag)
                 {
                     CoreSystem.SoundManager5.Instance.PlaySound(string.Empty, "se/" + ((_code.wis > 0) ? "SE0360_drain.magic02" : "SE0424_erasermasic.04"), 0f);
@@ -1599,7 +1597,7 @@ namespace BattleSystem
             else
             {
                 // These stats are shown as multipliers; "x#" turns 3 into "x3".
-                bool flag = sk.CreateIcon(_code.powered, (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste21")), _code.fool.ToString("x#"));
+                bool flag = sk.CreateIcon(_code.powered, UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste21")), _code.fool.ToString("x#"));
                 if (flag)
                 {
                     CoreSystem.SoundManager5.Instance.PlaySound(string.Empty, "se/SE0427_defensedownmagic.01", 0f);
@@ -1621,7 +1619,7 @@ namespace BattleSystem
             }
             else
             {
-                bool flag = sk.CreateIcon(_code.powered, (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste26")), _code.cure.ToString("x#"));
+                bool flag = sk.CreateIcon(_code.powered, UnityEngine.Resources.Load<Sprite>((CoreSystem.TextResource.mode + "/battles/ste26")), _code.cure.ToString("x#"));
                 if (flag)
                 {
                     CoreSystem.SoundManager5.Instance.PlaySound(string.Empty, "se/SE0392_treatmentmagic.04", 0f);
@@ -1647,7 +1645,7 @@ namespace BattleSystem
                 }
                 else
                 {
-                    bool flag = sk.CreateIcon(_code.powered, (UnityEngine.Sprite)UnityEngine.Resources.Load<Sprite>(string.Format(CoreSystem.TextResource.mode + "/battles/ste{0:00}", i)), _code.sp[i].ToString("x#"));
+                    bool flag = sk.CreateIcon(_code.powered, UnityEngine.Resources.Load<Sprite>(string.Format(CoreSystem.TextResource.mode + "/battles/ste{0:00}", i)), _code.sp[i].ToString("x#"));
                     if (flag)
                     {
                         CoreSystem.SoundManager5.Instance.PlaySound(string.Empty, "se/SE0372_gravity.magic04", 0f);
@@ -1822,7 +1820,7 @@ namespace BattleSystem
             {
                 // Units slide off to x = 16.5 for slots 0-5 and -16.5 for slots 6-11, with a
                 // 0.05-second stagger. Slot 11 starts 0.55 seconds late.
-                DG.Tweening.ShortcutExtensions.DOMoveX(this.m_sprite[i].transform, (float)((i > 5) ? -16.5f : 16.5f), 1f, false).SetDelay(i * 0.05f).SetEase(Ease.OutBounce);
+                DG.Tweening.ShortcutExtensions.DOMoveX(this.m_sprite[i].transform, (i > 5) ? -16.5f : 16.5f, 1f, false).SetDelay(i * 0.05f).SetEase(Ease.OutBounce);
             }
             this.m_battleUiHandler.Encount();
             GameObject.Find("DivisionText").GetComponent<DivisionText>().Hide();
@@ -1863,7 +1861,7 @@ namespace BattleSystem
             this.skillField.GetComponent<SkillField>().AllClear();
             for (int i = 0; i < this.m_sprite.Count; i++)
             {
-                DG.Tweening.ShortcutExtensions.DOMoveX(this.m_sprite[i].transform, (float)((i > 5) ? -16.5f : 16.5f), 0f, false);
+                DG.Tweening.ShortcutExtensions.DOMoveX(this.m_sprite[i].transform, (i > 5) ? -16.5f : 16.5f, 0f, false);
             }
             this.m_battleUiHandler.Encount();
             this.transform.Find("UiPanel/DivisionText").GetComponent<DivisionText>().Hide();
