@@ -718,7 +718,7 @@ public class EquipmentControl : ControlBaseT<EquipmentView> {
         SoundManager5.Instance.PlaySystem(_soundSetClick);
         DialogFunction(string.Empty, _userData.Divisions.player[e.buttonIndex],
             OnSetDivEquipExec, TextResource.Get("scene_equipment","dialog009",true)
-            , GameDatas.Instance.optoinData.defaultOption.sleepDialog);
+            , GameDatas.Instance.optionData.defaultOption.sleepDialog);
     }
 
     public void OnSetDivEquipExec(object obj)
@@ -762,7 +762,7 @@ public class EquipmentControl : ControlBaseT<EquipmentView> {
     {
         SoundManager5.Instance.PlaySystem(_soundSetClick);
         DialogFunction(string.Empty,null,
-            OnSetAllEquipExec, TextResource.Get("scene_equipment", "dialog010", true), GameDatas.Instance.optoinData.defaultOption.sleepDialog);
+            OnSetAllEquipExec, TextResource.Get("scene_equipment", "dialog010", true), GameDatas.Instance.optionData.defaultOption.sleepDialog);
     }
 
     /// <summary>
@@ -811,7 +811,7 @@ public class EquipmentControl : ControlBaseT<EquipmentView> {
     {
         SoundManager5.Instance.PlaySystem(_soundSetClick);
         DialogFunction(string.Empty, null,
-            OnRejectAllEquipExec, TextResource.Get("scene_equipment", "dialog011", true), GameDatas.Instance.optoinData.defaultOption.sleepDialog);
+            OnRejectAllEquipExec, TextResource.Get("scene_equipment", "dialog011", true), GameDatas.Instance.optionData.defaultOption.sleepDialog);
     }
 
     /// <summary>
@@ -855,7 +855,7 @@ public class EquipmentControl : ControlBaseT<EquipmentView> {
         SoundManager5.Instance.PlaySystem(_soundSetClick);
         DialogFunction(string.Empty, _userData.Divisions.player[e.buttonIndex],
             OnRejectDivEquipExec, TextResource.Get("scene_equipment","dialog012",true)
-            , GameDatas.Instance.optoinData.defaultOption.sleepDialog);
+            , GameDatas.Instance.optionData.defaultOption.sleepDialog);
     }
 
     public void OnRejectDivEquipExec(object obj)
@@ -930,7 +930,7 @@ public class EquipmentControl : ControlBaseT<EquipmentView> {
         SoundManager5.Instance.PlaySystem(_soundSetClick);
         DialogFunction(string.Empty, null,
             OnRejectAllDeUnitEquipExec, TextResource.Get("scene_equipment", "dialog014", true)
-            , GameDatas.Instance.optoinData.defaultOption.sleepDialog);
+            , GameDatas.Instance.optionData.defaultOption.sleepDialog);
     }
 
     /// <summary>

@@ -43,7 +43,7 @@ public class GameDatas
 	public systemDataSet systemData;
 	public RootManagerSaveSet rootManagerSave;
 	public avgDataControlUser avgDataUser;
-	public OptionInformation optoinData;
+	public OptionInformation optionData;
 	public SaveLoadAttach[] savedataList;
 
 	public string gameVersion = string.Empty;
@@ -61,7 +61,7 @@ public class GameDatas
 		systemData = new systemDataSet();
 		rootManagerSave = new RootManagerSaveSet();
 		avgDataUser = new avgDataControlUser();
-		optoinData = new OptionInformation();
+		optionData = new OptionInformation();
 		savedataList = new SaveLoadAttach[SAVEDATA_MAX];
 		startPlayTimes = DateTime.Now;
 		gamePlayTimes = 0;
@@ -80,7 +80,7 @@ public class GameDatas
 			GameDatasData gd = new GameDatasData();
 			gd.loadData(SystemPath);
 			m_instance.systemData = gd.GetData<systemDataSet>();
-			m_instance.optoinData = gd.GetData<OptionInformation>();
+			m_instance.optionData = gd.GetData<OptionInformation>();
 			Screen.fullScreen = m_instance.systemData.fullScreen;
 		}
 		m_instance.systemData.SetSystemInfo();
@@ -95,7 +95,7 @@ public class GameDatas
 		m_instance.systemData.fullScreen = Screen.fullScreen;
 		if (Screen.fullScreen) return;
 
-		int size = m_instance.optoinData.defaultOption.windowSize;
+		int size = m_instance.optionData.defaultOption.windowSize;
 		int w = ScreenSizeValue[size * 2];
 		int h = ScreenSizeValue[size * 2 + 1];
 		if (Screen.width != w || Screen.height != h) {
@@ -117,7 +117,7 @@ public class GameDatas
 	public void saveSystemDatas() {
 		GameDatasData gd = new GameDatasData();
 		gd.SetData(systemData);
-		gd.SetData(optoinData);
+		gd.SetData(optionData);
 		gd.saveData(SystemPath);
 	}
 

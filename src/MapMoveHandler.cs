@@ -76,7 +76,7 @@ class MapMoveHandler : ComponentsBase,IPointerClickHandler,IBeginDragHandler,IDr
 	void OnKeyUpdate()
 	{
 		//コントローラー非対応
-		if(GameDatas.Instance != null && GameDatas.Instance.optoinData.defaultOption.controlerMode != OptionInformation.keyMode.Controler)
+		if(GameDatas.Instance != null && GameDatas.Instance.optionData.defaultOption.controlerMode != OptionInformation.keyMode.Controler)
 		{
 			// Stick and key movement run only in controller mode. If GameDatas.Instance is null,
 			// the mode check is skipped and the input is read anyway.
@@ -161,7 +161,7 @@ class MapMoveHandler : ComponentsBase,IPointerClickHandler,IBeginDragHandler,IDr
 	void OnDrag(PointerEventData eventData)
 	{
 		//差分値
-		nPos = (startPos - eventData.position) * GameDatas.Instance.optoinData.defaultOption.movespeed;
+		nPos = (startPos - eventData.position) * GameDatas.Instance.optionData.defaultOption.movespeed;
 
 		//座標移動
 		Vector3	moveVector	= new Vector3(nPos.x,0,nPos.y);

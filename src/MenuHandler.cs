@@ -163,7 +163,7 @@ public class MenuHandler : ComponentsBase {
 				CoreModalControl.Instance.restorModalEvent(()=>{
 					RootManager.GoRootNode("win");
 				});
-			}, TextResource.Get("scene_mapselector","mes001"),GameDatas.Instance.optoinData.defaultOption.sleepDialog);
+			}, TextResource.Get("scene_mapselector","mes001"),GameDatas.Instance.optionData.defaultOption.sleepDialog);
 			break;
 		case 8:
 			SoundManager5.Instance.PlaySystem(_soundOpen);

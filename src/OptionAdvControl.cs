@@ -87,7 +87,7 @@ public class OptionAdvControl : ControlBase, IOptionHandler
         {
             if ( m_avgOption == null )
             {
-                m_avgOption = GameDatas.Instance.optoinData.avgOption;
+                m_avgOption = GameDatas.Instance.optionData.avgOption;
             }
             return m_avgOption;
         }
@@ -98,7 +98,7 @@ public class OptionAdvControl : ControlBase, IOptionHandler
         {
             if ( m_defaultOption == null )
             {
-                m_defaultOption = GameDatas.Instance.optoinData.defaultOption;
+                m_defaultOption = GameDatas.Instance.optionData.defaultOption;
             }
             return m_defaultOption;
         }

@@ -47,7 +47,7 @@ public class OptionBattle2Control : ControlBase, IOptionHandler
         {
             if (m_battleOption == null)
             {
-                m_battleOption = GameDatas.Instance.optoinData.battleOption;
+                m_battleOption = GameDatas.Instance.optionData.battleOption;
                 
             }
             return m_battleOption;
@@ -59,7 +59,7 @@ public class OptionBattle2Control : ControlBase, IOptionHandler
         {
             if (m_dungeonOption == null)
             {
-                m_dungeonOption = GameDatas.Instance.optoinData.dungeonOption;
+                m_dungeonOption = GameDatas.Instance.optionData.dungeonOption;
                 
             }
             return m_dungeonOption;

@@ -33,7 +33,7 @@ public class OptionSystemControl : ControlBase, IOptionHandler
         {
             if (m_defaultOption == null)
             {
-                m_defaultOption = GameDatas.Instance.optoinData.defaultOption;
+                m_defaultOption = GameDatas.Instance.optionData.defaultOption;
             }
             return m_defaultOption;
         }
@@ -44,7 +44,7 @@ public class OptionSystemControl : ControlBase, IOptionHandler
         {
             if (m_avgOption == null)
             {
-                m_avgOption = GameDatas.Instance.optoinData.avgOption;
+                m_avgOption = GameDatas.Instance.optionData.avgOption;
                
             }
             return m_avgOption;

@@ -18,7 +18,7 @@ public class OptionTestPlay : ComponentsBase
         {
             if (m_audioData == null)
             {
-                m_audioData = GameDatas.Instance.optoinData.audioOption;
+                m_audioData = GameDatas.Instance.optionData.audioOption;
             }
             return m_audioData;
         }

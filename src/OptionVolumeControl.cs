@@ -59,7 +59,7 @@ public class OptionVolumeControl : ControlBase, IOptionHandler
         {
             if( m_audioData == null)
             {
-                m_audioData = GameDatas.Instance.optoinData.audioOption;
+                m_audioData = GameDatas.Instance.optionData.audioOption;
             }
             return m_audioData;
         }

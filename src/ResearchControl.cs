@@ -305,7 +305,7 @@ public class ResearchControl : ControlBaseT<ResearchView>
 
         // When the quitDialog option is on, the confirmation modal is shown and its OK leads to
         // OnLevelUpS; otherwise the level-up runs at once.
-        if (GameDatas.Instance.optoinData.defaultOption.quitDialog)
+        if (GameDatas.Instance.optionData.defaultOption.quitDialog)
         {
             GameObject go = CoreModalControl.Instance.GetModal("ResearchConform");
 

@@ -372,7 +372,7 @@ public class SaveLoadControl : ControlBase
         {
             yield return StartCoroutine( m_ViewBase.snapScreen());
         }
-        if( GameDatas.Instance.optoinData.defaultOption.quickSaveDialog)
+        if( GameDatas.Instance.optionData.defaultOption.quickSaveDialog)
         {
             dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quicksave"), (b) =>
             {
@@ -414,7 +414,7 @@ public class SaveLoadControl : ControlBase
     {
         if (dataList[0] == null) return false;
 
-        if (GameDatas.Instance.optoinData.defaultOption.quickLoadDialog)
+        if (GameDatas.Instance.optionData.defaultOption.quickLoadDialog)
         {
             dialogcontrol.QueueDialog(CoreSystem.TextResource.Get("system_saveload", "dialog_quickload"), (b) =>
             {

@@ -117,7 +117,7 @@ public class TreatmentControl : ControlBaseT<TreatmentView> {
 	
 	public void OnAllDivHealthUp(coreButtonEventData ev){
 		CoreSystem.SoundManager5.Instance.PlaySystem(_soundSetClick);
-		DialogFunction(OnHealthUpCheck(_userData.Divisions),_userData.Divisions,OnAllDivHealthUpExec,TextResource.Get("scene_treatment","dialog001"),GameDatas.Instance.optoinData.defaultOption.sleepDialog,this);
+		DialogFunction(OnHealthUpCheck(_userData.Divisions),_userData.Divisions,OnAllDivHealthUpExec,TextResource.Get("scene_treatment","dialog001"),GameDatas.Instance.optionData.defaultOption.sleepDialog,this);
 	}
 	
 	void OnAllDivHealthUpExec(object obj){
@@ -136,7 +136,7 @@ public class TreatmentControl : ControlBaseT<TreatmentView> {
 	
 	public void OnAllHealthUp(coreButtonEventData ev){
 		CoreSystem.SoundManager5.Instance.PlaySystem(_soundSetClick);
-		DialogFunction(OnHealthUpCheck(_userData.UnitData),_userData.UnitData,OnAllHealthExec,TextResource.Get("scene_treatment","dialog002"),GameDatas.Instance.optoinData.defaultOption.sleepDialog,this);
+		DialogFunction(OnHealthUpCheck(_userData.UnitData),_userData.UnitData,OnAllHealthExec,TextResource.Get("scene_treatment","dialog002"),GameDatas.Instance.optionData.defaultOption.sleepDialog,this);
 	}
 	
 	void OnAllHealthExec(object obj){

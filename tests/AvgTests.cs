@@ -276,7 +276,7 @@ public class AvgTests
 			File.WriteAllText(Path.Combine(dir, name + ".txt"), text);
 			BinaryLoad.SaveToBinaryFileZip(new AvgTxtDecoder().getDecodeExec(Path.Combine(dir, name + ".txt")), Path.Combine(dir, name + ".bytes"));
 		}
-		GameDatas.Instance.optoinData.avgOption.loadDataDir = Path.GetRelativePath(Application.streamingAssetsPath, dir);
+		GameDatas.Instance.optionData.avgOption.loadDataDir = Path.GetRelativePath(Application.streamingAssetsPath, dir);
 	}
 
 	[Fact]
@@ -332,7 +332,7 @@ public class AvgTests
 		n.ui.OnAutoMode();
 		Novel.Frames(() => AvgDataControl.stageStatus == AvgDataControl.StageStatus.autoWaits);
 		Assert.Equal("ヒルデ", n.Name);
-		Host.Frames((int)(GameDatas.Instance.optoinData.avgOption.autoModeTime * 60) - 2);
+		Host.Frames((int)(GameDatas.Instance.optionData.avgOption.autoModeTime * 60) - 2);
 		Assert.Equal("隊長、報告があります。", n.Text);
 		Novel.Frames(() => n.Text == c02, 60);
 		Assert.Equal(AvgDataControl.skipModeStatus.auting, AvgDataControl.skipModes);
@@ -357,7 +357,7 @@ public class AvgTests
 	public void SeenSceneIsSkippedUpToItsChoiceUnderSceneSkip()
 	{
 		NewGame();
-		AvgOptionDataSet op = GameDatas.Instance.optoinData.avgOption;
+		AvgOptionDataSet op = GameDatas.Instance.optionData.avgOption;
 		GameDatas.Instance.systemData.avgDataControl.sceneSkipSave("saveTagControl;S_demo01", op);
 		op.sceneSkipS = 1;
 		Novel n = Open("S_demo01");

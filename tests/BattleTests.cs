@@ -15,7 +15,7 @@ public class BattleTests
 	{
 		Host.Reset();
 		DOTween.KillAll();
-		Scene.NewGame().optoinData.battleOption.clickWait = false;
+		Scene.NewGame().optionData.battleOption.clickWait = false;
 		userDataSet ud = GameDatas.Instance.userData;
 		var enemy = new DivisionData { index = 0, unique = "敵師団" };
 		enemy.divs[0] = 0;

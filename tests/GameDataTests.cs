@@ -244,12 +244,12 @@ public class GameDataTests
 		Host.Reset();
 		NoSaves();
 		GameDatas gd = Scene.NewProcess();
-		gd.optoinData.defaultOption.windowSize = 2;
-		gd.optoinData.defaultOption.quickSaveDialog = false;
-		gd.optoinData.avgOption.textSpeeds = 9f;
-		gd.optoinData.audioOption.BgmVolume = 0.25f;
-		gd.optoinData.audioOption.subVoiceVolume[19] = 0.5f;
-		gd.optoinData.battleOption.script = 2;
+		gd.optionData.defaultOption.windowSize = 2;
+		gd.optionData.defaultOption.quickSaveDialog = false;
+		gd.optionData.avgOption.textSpeeds = 9f;
+		gd.optionData.audioOption.BgmVolume = 0.25f;
+		gd.optionData.audioOption.subVoiceVolume[19] = 0.5f;
+		gd.optionData.battleOption.script = 2;
 		gd.systemData.Flags[99] = 3;
 		gd.systemData.Flags8[255] = 1;
 		gd.systemData.avgDataControl.SetSceneLog("ch01");
@@ -260,12 +260,12 @@ public class GameDataTests
 		Screen.fullScreen = false;
 		gd = Scene.NewProcess();
 
-		Assert.Equal(2, gd.optoinData.defaultOption.windowSize);
-		Assert.False(gd.optoinData.defaultOption.quickSaveDialog);
-		Assert.Equal(9f, gd.optoinData.avgOption.textSpeeds);
-		Assert.Equal(0.25f, gd.optoinData.audioOption.BgmVolume);
-		Assert.Equal(0.5f, gd.optoinData.audioOption.subVoiceVolume[19]);
-		Assert.Equal(2, gd.optoinData.battleOption.script);
+		Assert.Equal(2, gd.optionData.defaultOption.windowSize);
+		Assert.False(gd.optionData.defaultOption.quickSaveDialog);
+		Assert.Equal(9f, gd.optionData.avgOption.textSpeeds);
+		Assert.Equal(0.25f, gd.optionData.audioOption.BgmVolume);
+		Assert.Equal(0.5f, gd.optionData.audioOption.subVoiceVolume[19]);
+		Assert.Equal(2, gd.optionData.battleOption.script);
 		Assert.Equal(3, gd.systemData.Flags[99]);
 		Assert.Equal(1, gd.systemData.Flags8[255]);
 		Assert.True(gd.systemData.avgDataControl.CheckSceneLog2("ch01"));

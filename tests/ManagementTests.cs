@@ -676,7 +676,7 @@ public class ManagementTests
 	public void ResearchCellLevelsForItsResourceAndMedalsThenOpensItsNeighbourAndUnits()
 	{
 		userDataSet u = NewGame();
-		GameDatas.Instance.optoinData.defaultOption.quitDialog = false;
+		GameDatas.Instance.optionData.defaultOption.quitDialog = false;
 		ResearchControl screen = Scene.Build<ResearchControl>("ResearchScene", c =>
 		{
 			Scene.Set(c, "_page7", new GameObject("page7"));

@@ -372,7 +372,7 @@ public class StartTests
 		Host.Frames(60);
 
 		Scene.NewProcess();
-		Assert.Equal(8f, GameDatas.Instance.optoinData.avgOption.textSpeeds);
+		Assert.Equal(8f, GameDatas.Instance.optionData.avgOption.textSpeeds);
 	}
 
 	/// <summary>The display (1920x1080) is larger than the window: the system page's window size
@@ -405,7 +405,7 @@ public class StartTests
 		Assert.Equal(1, size.select);
 		Assert.Equal((1600, 900), (Screen.width, Screen.height));
 		Scene.NewProcess();
-		Assert.Equal(1, GameDatas.Instance.optoinData.defaultOption.windowSize);
+		Assert.Equal(1, GameDatas.Instance.optionData.defaultOption.windowSize);
 	}
 
 	[Fact]
@@ -417,13 +417,13 @@ public class StartTests
 		option.Show();
 		Host.Frames(60);
 		speed.value = 8;
-		GameDatas.Instance.optoinData.defaultOption.movespeed = 3;
+		GameDatas.Instance.optionData.defaultOption.movespeed = 3;
 
 		option.OnResetSettingCallback(true);
 
-		Assert.Equal(5f, GameDatas.Instance.optoinData.avgOption.textSpeeds);
+		Assert.Equal(5f, GameDatas.Instance.optionData.avgOption.textSpeeds);
 		Assert.Equal(5f, speed.value);
-		Assert.Equal(1f, GameDatas.Instance.optoinData.defaultOption.movespeed);
+		Assert.Equal(1f, GameDatas.Instance.optionData.defaultOption.movespeed);
 	}
 
 	[Fact]

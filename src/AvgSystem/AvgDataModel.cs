@@ -73,7 +73,7 @@ namespace AvgSystem
 
         public avgDataControlUser controlData { get { return GameDatas.Instance.avgDataUser; } }
         public avgDataControlSystem systemData { get { return GameDatas.Instance.systemData.avgDataControl; } }
-        public AvgOptionDataSet options { get { return GameDatas.Instance.optoinData.avgOption; } }
+        public AvgOptionDataSet options { get { return GameDatas.Instance.optionData.avgOption; } }
 
         private string _tagBuff = string.Empty;
 
@@ -172,7 +172,7 @@ namespace AvgSystem
             if (string.IsNullOrEmpty(fn))
                 return false;
 
-            AudioDataSet d = GameDatas.Instance.optoinData.audioOption;
+            AudioDataSet d = GameDatas.Instance.optionData.audioOption;
             string dir = Path.GetDirectoryName(fn);
             // A directory exactly five characters long is the voice root itself and uses the main
             // voice volume. Any longer directory is read as that root plus a number. For example,

@@ -100,7 +100,7 @@ namespace AvgSystem
         {
             get
             {
-                return GameDatas.Instance.optoinData.avgOption;
+                return GameDatas.Instance.optionData.avgOption;
             }
         }
 

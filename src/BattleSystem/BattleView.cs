@@ -96,7 +96,7 @@ namespace BattleSystem
         {
             get
             {
-                return GameDatas.Instance.optoinData.battleOption.clickWait;
+                return GameDatas.Instance.optionData.battleOption.clickWait;
             }
         }
 
@@ -105,7 +105,7 @@ namespace BattleSystem
         {
             get
             {
-                return GameDatas.Instance.optoinData.battleOption.batttleSpeed;
+                return GameDatas.Instance.optionData.battleOption.batttleSpeed;
             }
         }
 
@@ -114,7 +114,7 @@ namespace BattleSystem
         {
             get
             {
-                return GameDatas.Instance.optoinData.battleOption.batttleMoved;
+                return GameDatas.Instance.optionData.battleOption.batttleMoved;
             }
         }
 
@@ -123,7 +123,7 @@ namespace BattleSystem
         {
             get
             {
-                return GameDatas.Instance.optoinData.battleOption.voice;
+                return GameDatas.Instance.optionData.battleOption.voice;
             }
         }
 
@@ -132,7 +132,7 @@ namespace BattleSystem
         {
             get
             {
-                return GameDatas.Instance.optoinData.battleOption.particle;
+                return GameDatas.Instance.optionData.battleOption.particle;
             }
         }
 
@@ -141,7 +141,7 @@ namespace BattleSystem
         {
             get
             {
-                return GameDatas.Instance.optoinData.battleOption.cutIn;
+                return GameDatas.Instance.optionData.battleOption.cutIn;
             }
         }
 
@@ -150,7 +150,7 @@ namespace BattleSystem
         {
             get
             {
-                return GameDatas.Instance.optoinData.battleOption.script;
+                return GameDatas.Instance.optionData.battleOption.script;
             }
         }
 
