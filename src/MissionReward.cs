@@ -63,10 +63,10 @@ public class MissionReward : MonoBehaviour
 		}
 	}
 	// 達成評価地数比率
-	public Double RateField {
+	public double RateField {
 		get {
-			Double x = (Double)force.domestic.mapOverrideCount [0] ; // 青
-			Double y = (Double)force.domestic.mapOverrideCount [3]; // 黄緑
+			double x = (double)force.domestic.mapOverrideCount [0] ; // 青
+			double y = (double)force.domestic.mapOverrideCount [3]; // 黄緑
 			// A yellow-green count of zero gives a ratio of 0 for
 			// RewardMedallion.
 			return y == 0d ? 0d : x / y;
@@ -88,7 +88,7 @@ public class MissionReward : MonoBehaviour
 		get{
 			// Square root of the rating's points plus half the square root of the field ratio,
 			// truncated; for example points 16 and ratio 4 give 4 + 1 = 5.
-			return (int)(((Double)HDDataSetDef.REMPOINT [EvaluateTurn]).Sqrt + RateField.Sqrt / 2d);
+			return (int)(Math.Sqrt((double)HDDataSetDef.REMPOINT [EvaluateTurn]) + Math.Sqrt(RateField) / 2d);
 		}
 	}
 	//----------------------------------------------------------------------------------------------
@@ -114,11 +114,11 @@ public class MissionReward : MonoBehaviour
 	}
 	//----------------------------------------------------------------------------------------------
 	//　攻略スコアレート
-	public Double ScoreRate{
+	public double ScoreRate{
 		get{
 			// Score divided by the square of (turn + missions + 1), times difficulty, divided by
 			// difficulty2 + 1.
-			return (Double)force.result[gamedata.chapter].score / (double)(gamedata.turn + gamedata.missions + 1) /
+			return (double)force.result[gamedata.chapter].score / (double)(gamedata.turn + gamedata.missions + 1) /
 				(double)(gamedata.turn + gamedata.missions + 1) * (double)gamedata.difficulty * 100d / (double)((gamedata.difficulty2 + 1)*100);
 		}
 	}

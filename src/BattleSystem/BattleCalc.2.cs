@@ -47,8 +47,8 @@ namespace BattleSystem
                 }
                 // With no contributing unit, count stays 0 and the result is 0 instead of dividing
                 // by zero.
-                Double val = count == 0 ? (Double)0f :
-                    (Double)(((((Double)(float)count) * 100) - ((Double)calc)) / ((Double)count));
+                double val = count == 0 ? (double)0f :
+                    (double)(((((double)(float)count) * 100) - ((double)calc)) / ((double)count));
 
                 for (int j = 0; j < battleDivision[i].divs.Length; j++)
                 {
@@ -84,8 +84,8 @@ namespace BattleSystem
                         }
                     }
                 }
-                Double val = count == 0 ? (Double)0f :
-                    (Double)(((((Double)(float)count) * 100) - ((Double)calc)) / ((Double)count));
+                double val = count == 0 ? (double)0f :
+                    (double)(((((double)(float)count) * 100) - ((double)calc)) / ((double)count));
 
                 for (int j = 0; j < battleDivision[i].divs.Length; j++)
                 {
@@ -98,13 +98,13 @@ namespace BattleSystem
                             // rule: 100 − (100 − val)(100 − own)/100. For example, val 65 and own
                             // 20 give (10000 − 35 × 80) / 100 = 72.
                             battleDivision[i].unit[j].battle.CalcE001_2 =
-                                (((Double)10000) - (((Double)100) - val) * (Double)(100 - battleDivision[i].unit[j].battle.CalcE001)) / 100;
+                                (((double)10000) - (((double)100) - val) * (double)(100 - battleDivision[i].unit[j].battle.CalcE001)) / 100;
                         }
                         else
                         {
                             // With no group value, the unit keeps only its own percentage.
                             battleDivision[i].unit[j].battle.CalcE001_2 =
-                                (Double)(float)battleDivision[i].unit[j].battle.CalcE001;
+                                (double)(float)battleDivision[i].unit[j].battle.CalcE001;
                         }
                     }
                     else
@@ -142,8 +142,8 @@ namespace BattleSystem
                         }
                     }
                 }
-                Double val = count == 0 ? (Double)0f :
-                    (Double)(((((Double)(float)count) * 100) - ((Double)calc)) / ((Double)count));
+                double val = count == 0 ? (double)0f :
+                    (double)(((((double)(float)count) * 100) - ((double)calc)) / ((double)count));
 
                 for (int j = 0; j < battleDivision[i].divs.Length; j++)
                 {
@@ -153,12 +153,12 @@ namespace BattleSystem
                         if (val > 0)
                         {
                             battleDivision[i].unit[j].battle.CalcE005_2 =
-                                (((Double)10000) - (((Double)100) - val) * (Double)(100 - battleDivision[i].unit[j].battle.CalcE005)) / 100;
+                                (((double)10000) - (((double)100) - val) * (double)(100 - battleDivision[i].unit[j].battle.CalcE005)) / 100;
                         }
                         else
                         {
                             battleDivision[i].unit[j].battle.CalcE005_2 =
-                                (Double)(float)battleDivision[i].unit[j].battle.CalcE005;
+                                (double)(float)battleDivision[i].unit[j].battle.CalcE005;
                         }
                     }
                     else
@@ -196,8 +196,8 @@ namespace BattleSystem
                         }
                     }
                 }
-                Double val = count == 0 ? (Double)0f :
-                    (Double)(((((Double)(float)count) * 100) - ((Double)calc)) / ((Double)count));
+                double val = count == 0 ? (double)0f :
+                    (double)(((((double)(float)count) * 100) - ((double)calc)) / ((double)count));
 
                 for (int j = 0; j < battleDivision[i].divs.Length; j++)
                 {
@@ -211,12 +211,12 @@ namespace BattleSystem
                         if (val > 0)
                         {
                             battleDivision[i].unit[j].battle.CalcJ023_2 =
-                                (((Double)10000) - (((Double)100) - val) * (Double)(100 - (temp))) / 100;
+                                (((double)10000) - (((double)100) - val) * (double)(100 - (temp))) / 100;
                         }
                         else
                         {
                             battleDivision[i].unit[j].battle.CalcJ023_2 =
-                                (Double)((float)temp);
+                                (double)((float)temp);
                         }
                     }
                     else
@@ -253,7 +253,7 @@ namespace BattleSystem
             }
             // The group figure is truncated to int here, so 65.5 becomes 65. That integer also
             // feeds the per-unit merge below and is returned to the caller.
-            int val = count == 0 ? 0 : (int)(double)(((Double)(float)count * 100 - ((Double)calc)) / ((Double)count));
+            int val = count == 0 ? 0 : (int)(double)(((double)(float)count * 100 - ((double)calc)) / ((double)count));
             for (int j = 0; j < defdd.unit.Length; j++)
             {
                 if (!defdd.CheckAlive(j)) continue;
@@ -440,7 +440,7 @@ namespace BattleSystem
         /// <returns>攻撃側から防御側に与えるダメージ</returns>
         public int GetTacticsDamage(UnitData attud, DivisionData defdd, UnitData defud, string atr, int skillpower)
         {
-            Double calc = 0;
+            double calc = 0;
 
             int AttackCorrection = GetAttackCorrection(
                 (HDDataSetDef.ENUMEFFECTATTRIBUTE)HDDataSetDef.STREFFECTATTRIBUTE.FindIndex(delegate (string a)
@@ -453,7 +453,7 @@ namespace BattleSystem
             // DEF 100, wall 400 and barrier 20 give 150 × 1.4 × 0.6 × 0.8 = 100.8, which returns
             // 100.
             calc = (skillpower + attud.POW) * (1 + 0.01 * (attud.level + AttackCorrection)
-                - 0.02 * ((Double)(float)defud.DEF).Sqrt) * (1 - 0.02 * ((Double)(float)defdd.wall).Sqrt) * (1 - 0.01 * (Double)defud.battle.CalcO003_2);
+                - 0.02 * Math.Sqrt((double)(float)defud.DEF)) * (1 - 0.02 * Math.Sqrt((double)(float)defdd.wall)) * (1 - 0.01 * (double)defud.battle.CalcO003_2);
             // A large DEF or wall can make a factor negative, so the product is clamped to 0
             // before truncation.
             calc = calc < 0 ? 0 : calc;
@@ -468,10 +468,10 @@ namespace BattleSystem
                 + " 防御側属性：" + displayTempString);
             Debug.Log("　攻撃側POW：" + attud.POW + " スキル威力：" + skillpower);           
             Debug.Log("　 ⇨補正計算："+ (1 + 0.01 * (attud.level + AttackCorrection)) );
-            Debug.Log("　防御側DEF：" + defud.DEF + " √(DEF)：" + ((Double)(float)defud.DEF).Sqrt);
-            Debug.Log("　 ⇨防御計算：" + 0.02 * ((Double)(float)defud.DEF).Sqrt );
-            Debug.Log("　防御側城壁：" + defdd.wall + " √(城壁)：" + ((Double)(float)defdd.wall).Sqrt);
-            Debug.Log("　 ⇨城壁計算：" + (1 - 0.02 * ((Double)(float)defdd.wall).Sqrt) );
+            Debug.Log("　防御側DEF：" + defud.DEF + " √(DEF)：" + Math.Sqrt((double)(float)defud.DEF));
+            Debug.Log("　 ⇨防御計算：" + 0.02 * Math.Sqrt((double)(float)defud.DEF) );
+            Debug.Log("　防御側城壁：" + defdd.wall + " √(城壁)：" + Math.Sqrt((double)(float)defdd.wall));
+            Debug.Log("　 ⇨城壁計算：" + (1 - 0.02 * Math.Sqrt((double)(float)defdd.wall)) );
             Debug.Log("　戦術障壁：" + defud.battle.CalcO003 + " 戦術累計：" + defud.battle.CalcO003_2);
             Debug.Log("　ダメージ：" + calc);
 
@@ -488,7 +488,7 @@ namespace BattleSystem
         /// <returns>対象に付与する治癒量</returns>
         public int GetTacticsRecovery(UnitData attud, DivisionData defdd, UnitData defud, string atr, int skillpower)
         {
-            Double calc = 0;
+            double calc = 0;
 
             // A target whose maximum HP is 0 or less receives no healing and the method returns 0.
             if (defud.hp.max > 0)
@@ -514,7 +514,7 @@ namespace BattleSystem
         /// <returns>対象に付与する治癒量</returns>
         public int GetTacticsRecovery(UnitData attud, DivisionData defdd, string atr, int skillpower)
         {
-            Double calc = skillpower + attud.WIS;
+            double calc = skillpower + attud.WIS;
             // Wall repair uses the week-based correction instead of the target's attributes.
             calc *= (1 + (0.01 * (attud.level + GetRecoveryCorrectionWall(
                 (HDDataSetDef.ENUMEFFECTATTRIBUTE)HDDataSetDef.STREFFECTATTRIBUTE.FindIndex(delegate (string a)
@@ -534,7 +534,7 @@ namespace BattleSystem
         /// <returns>城壁の破壊量</returns>
         public int GetWallDestruct(UnitData attud, DivisionData defdd, string atr, int skillpower)
         {
-            Double calc = skillpower + attud.POW;
+            double calc = skillpower + attud.POW;
             calc *= (1 + (0.01 * (attud.level + GetDestroyCorrectionWall(
                 (HDDataSetDef.ENUMEFFECTATTRIBUTE)HDDataSetDef.STREFFECTATTRIBUTE.FindIndex(delegate (string a)
                 {
@@ -542,10 +542,10 @@ namespace BattleSystem
                 })))));
             // Walls resist destruction at 1.5% per √wall, compared with 2% in tactic damage. For
             // example, a wall of 400 removes 30%.
-            calc *= (1 - 0.015 * ((Double)(float)defdd.wall).Sqrt);
+            calc *= (1 - 0.015 * Math.Sqrt((double)(float)defdd.wall));
             // Applies the defender's combined tactic-barrier percentage; as a side effect, this
             // call refreshes CalcO003_2 on the defender's units.
-            calc *= (1 - 0.01 * (Double)CalcO003004(defdd));
+            calc *= (1 - 0.01 * (double)CalcO003004(defdd));
             calc = calc < 0 ? 0 : calc;
 
             return (int)(double)calc;

@@ -17,16 +17,16 @@ namespace BattleSystem
         {
             // Difficulty 0 gives (0+1)*2.5 = 2.5 and a square root near 1.58; one medal is granted
             // when this reaches a random roll between the configured minimum and maximum rates.
-            Double f01 = (Double)(float)(gamedata.difficulty + 1) * 2.5;
-            int medallion = ((Double)f01.Sqrt >= (Double)UnityEngine.Random.Range(HDDataSetDef.MINMEDALLIONRATE, HDDataSetDef.MAXMEDALLIONRATE)) ? 1 : 0;
+            double f01 = (double)(float)(gamedata.difficulty + 1) * 2.5;
+            int medallion = ((double)Math.Sqrt(f01) >= (double)UnityEngine.Random.Range(HDDataSetDef.MINMEDALLIONRATE, HDDataSetDef.MAXMEDALLIONRATE)) ? 1 : 0;
             // Event battles add two more draws, except for the yx01 to yx23 missions.
             int medallion01 = (gamedata.eventBattle && !SetFreeBattle()) ? 2 : 0;
             medallion += medallion01;
-            Double f02 = (Double)(float)(gamedata.difficulty + gamedata.difficulty2);
+            double f02 = (double)(float)(gamedata.difficulty + gamedata.difficulty2);
             // The rare draw count combines the R003 skill value in hundredths with the square root
             // of the summed difficulties, truncated; for example R003 = 250 and difficulty total 5
             // give 2 + 2 = 4 draws.
-            int rareChance = battleDivision[0].battle.CalcR003 / 100 + (int)f02.Sqrt;
+            int rareChance = battleDivision[0].battle.CalcR003 / 100 + (int)Math.Sqrt(f02);
             List<string> retlst = new List<string>();
             var medallist = CheckMedallionList0();
             if (medallist.Count > 0)
@@ -319,7 +319,7 @@ namespace BattleSystem
             // The second argument assigns the new gap into differenceOld before the call runs, so
             // TagDifference receives the previous value first and the current value second; -1
             // means no extra modifier applies.
-            tags.AddRange(TagDifference(differenceOld, differenceOld = (Double)GameDatas.Instance.userData.Divisions.GetDifference(battleDivision[0], battleDivision[1]), -1));//-1 適用なし
+            tags.AddRange(TagDifference(differenceOld, differenceOld = (double)GameDatas.Instance.userData.Divisions.GetDifference(battleDivision[0], battleDivision[1]), -1));//-1 適用なし
         }
 
         /// <summary>

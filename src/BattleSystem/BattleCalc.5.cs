@@ -232,7 +232,7 @@ namespace BattleSystem
 			tag.Add (charge.Encode ());
 			return tag;
 		}
-		public List<string> TagDifference(Double vfrom, Double vto, int eff)
+		public List<string> TagDifference(double vfrom, double vto, int eff)
 		{
 			DifferenceCode difference = new DifferenceCode ();
 			difference.value.Add ((float)vfrom);
@@ -412,7 +412,7 @@ namespace BattleSystem
 			// Only the larger of the two reductions applies, they are not stacked: J015 30 and
 			// J014 20 leave 70% of the value.
 			if (unit.battle.CalcJ015 > 0 || unit.battle.CalcJ014 > 0) {
-				Double standpoint = 1.0f;
+				double standpoint = 1.0f;
 				if (unit.battle.CalcJ015 > unit.battle.CalcJ014)
 					standpoint = (1.0d - unit.battle.CalcJ015 / 100d);
 				else
@@ -487,12 +487,12 @@ namespace BattleSystem
 			}
 		}
 		// 毒化ダメージ
-		private Double SkillPoison(DataSet.UnitData unitFrom, string id, string name, int power ,int G001)
+		private double SkillPoison(DataSet.UnitData unitFrom, string id, string name, int power ,int G001)
 		{
 			// Power is capped at 50, so poison never exceeds half the caster's battle HP, and is
 			// halved again when G001 is positive.
 			power = power > 50 ? 50 : power;
-			Double ailmgt = (float)(unitFrom.battle.HP * power) / 100;
+			double ailmgt = (float)(unitFrom.battle.HP * power) / 100;
 			if (G001 > 0)
 				ailmgt /= 2;
 			Debug.Log ("毒化ダメージ:" + ailmgt + " = unitFrom.battle.HP:" + unitFrom.battle.HP

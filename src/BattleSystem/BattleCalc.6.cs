@@ -819,7 +819,7 @@ namespace BattleSystem
                 { // 毒 H16
                     // Only a speed advantage counts; a slower attacker contributes 0 rather than a
                     // penalty.
-                    Double spd = (Double)(float)(unitFrom.SPD - unitTo.SPD < 0 ? 0 : unitFrom.SPD - unitTo.SPD);
+                    double spd = (double)(float)(unitFrom.SPD - unitTo.SPD < 0 ? 0 : unitFrom.SPD - unitTo.SPD);
                     float div = GetAilmentDivine(unitFrom.divine, unitTo.divine);
                     // Resistance penalty: 10 per active "異常耐性", 15 per "超" tribe tag, and 10 per
                     // active "絶対治療" on the division.
@@ -833,7 +833,7 @@ namespace BattleSystem
                     // Example: CalcH016 40, speed gap 25 (sqrt gives 5), col 10, lvupex 5 gives
                     // (40 + 5 - 10 - 5) * 1 = 30. Against a roll of 0..99 that is about a 30%
                     // chance; a 0.5 divine factor makes it 15.
-                    int final = (int)((fromHarr + spd.Sqrt - col - lvupex) * div);
+                    int final = (int)((fromHarr + Math.Sqrt(spd) - col - lvupex) * div);
                     int rnd = UnityEngine.Random.Range(0, 100);
 
                     // A final of 0 or less never lands, and a final of 100 or more always lands.
