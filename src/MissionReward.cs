@@ -65,8 +65,8 @@ public class MissionReward : MonoBehaviour
 	// 達成評価地数比率
 	public double RateField {
 		get {
-			double x = (double)force.domestic.mapOverrideCount [0] ; // 青
-			double y = (double)force.domestic.mapOverrideCount [3]; // 黄緑
+			double x = force.domestic.mapOverrideCount [0] ; // 青
+			double y = force.domestic.mapOverrideCount [3]; // 黄緑
 			// A yellow-green count of zero gives a ratio of 0 for
 			// RewardMedallion.
 			return y == 0d ? 0d : x / y;
@@ -88,7 +88,7 @@ public class MissionReward : MonoBehaviour
 		get{
 			// Square root of the rating's points plus half the square root of the field ratio,
 			// truncated; for example points 16 and ratio 4 give 4 + 1 = 5.
-			return (int)(Math.Sqrt((double)HDDataSetDef.REMPOINT [EvaluateTurn]) + Math.Sqrt(RateField) / 2d);
+			return (int)(Math.Sqrt(HDDataSetDef.REMPOINT [EvaluateTurn]) + Math.Sqrt(RateField) / 2d);
 		}
 	}
 	//----------------------------------------------------------------------------------------------

@@ -47,8 +47,8 @@ namespace BattleSystem
                 }
                 // With no contributing unit, count stays 0 and the result is 0 instead of dividing
                 // by zero.
-                double val = count == 0 ? (double)0f :
-                    (double)(((((double)(float)count) * 100) - ((double)calc)) / ((double)count));
+                double val = count == 0 ? 0f :
+                    (((double)count * 100) - calc) / count;
 
                 for (int j = 0; j < battleDivision[i].divs.Length; j++)
                 {
@@ -84,8 +84,8 @@ namespace BattleSystem
                         }
                     }
                 }
-                double val = count == 0 ? (double)0f :
-                    (double)(((((double)(float)count) * 100) - ((double)calc)) / ((double)count));
+                double val = count == 0 ? 0f :
+                    (((double)count * 100) - calc) / count;
 
                 for (int j = 0; j < battleDivision[i].divs.Length; j++)
                 {
@@ -98,13 +98,13 @@ namespace BattleSystem
                             // rule: 100 − (100 − val)(100 − own)/100. For example, val 65 and own
                             // 20 give (10000 − 35 × 80) / 100 = 72.
                             battleDivision[i].unit[j].battle.CalcE001_2 =
-                                (((double)10000) - (((double)100) - val) * (double)(100 - battleDivision[i].unit[j].battle.CalcE001)) / 100;
+                                (10000 - (100 - val) * (100 - battleDivision[i].unit[j].battle.CalcE001)) / 100;
                         }
                         else
                         {
                             // With no group value, the unit keeps only its own percentage.
                             battleDivision[i].unit[j].battle.CalcE001_2 =
-                                (double)(float)battleDivision[i].unit[j].battle.CalcE001;
+                                (float)battleDivision[i].unit[j].battle.CalcE001;
                         }
                     }
                     else
@@ -142,8 +142,8 @@ namespace BattleSystem
                         }
                     }
                 }
-                double val = count == 0 ? (double)0f :
-                    (double)(((((double)(float)count) * 100) - ((double)calc)) / ((double)count));
+                double val = count == 0 ? 0f :
+                    (((double)count * 100) - calc) / count;
 
                 for (int j = 0; j < battleDivision[i].divs.Length; j++)
                 {
@@ -153,12 +153,12 @@ namespace BattleSystem
                         if (val > 0)
                         {
                             battleDivision[i].unit[j].battle.CalcE005_2 =
-                                (((double)10000) - (((double)100) - val) * (double)(100 - battleDivision[i].unit[j].battle.CalcE005)) / 100;
+                                (10000 - (100 - val) * (100 - battleDivision[i].unit[j].battle.CalcE005)) / 100;
                         }
                         else
                         {
                             battleDivision[i].unit[j].battle.CalcE005_2 =
-                                (double)(float)battleDivision[i].unit[j].battle.CalcE005;
+                                (float)battleDivision[i].unit[j].battle.CalcE005;
                         }
                     }
                     else
@@ -196,8 +196,8 @@ namespace BattleSystem
                         }
                     }
                 }
-                double val = count == 0 ? (double)0f :
-                    (double)(((((double)(float)count) * 100) - ((double)calc)) / ((double)count));
+                double val = count == 0 ? 0f :
+                    (((double)count * 100) - calc) / count;
 
                 for (int j = 0; j < battleDivision[i].divs.Length; j++)
                 {
@@ -211,12 +211,12 @@ namespace BattleSystem
                         if (val > 0)
                         {
                             battleDivision[i].unit[j].battle.CalcJ023_2 =
-                                (((double)10000) - (((double)100) - val) * (double)(100 - (temp))) / 100;
+                                (10000 - (100 - val) * (100 - (temp))) / 100;
                         }
                         else
                         {
                             battleDivision[i].unit[j].battle.CalcJ023_2 =
-                                (double)((float)temp);
+                                (float)temp;
                         }
                     }
                     else
@@ -253,7 +253,7 @@ namespace BattleSystem
             }
             // The group figure is truncated to int here, so 65.5 becomes 65. That integer also
             // feeds the per-unit merge below and is returned to the caller.
-            int val = count == 0 ? 0 : (int)(double)(((double)(float)count * 100 - ((double)calc)) / ((double)count));
+            int val = count == 0 ? 0 : (int)(((double)count * 100 - calc) / count);
             for (int j = 0; j < defdd.unit.Length; j++)
             {
                 if (!defdd.CheckAlive(j)) continue;
@@ -453,7 +453,7 @@ namespace BattleSystem
             // DEF 100, wall 400 and barrier 20 give 150 × 1.4 × 0.6 × 0.8 = 100.8, which returns
             // 100.
             calc = (skillpower + attud.POW) * (1 + 0.01 * (attud.level + AttackCorrection)
-                - 0.02 * Math.Sqrt((double)(float)defud.DEF)) * (1 - 0.02 * Math.Sqrt((double)(float)defdd.wall)) * (1 - 0.01 * (double)defud.battle.CalcO003_2);
+                - 0.02 * Math.Sqrt((float)defud.DEF)) * (1 - 0.02 * Math.Sqrt((float)defdd.wall)) * (1 - 0.01 * defud.battle.CalcO003_2);
             // A large DEF or wall can make a factor negative, so the product is clamped to 0
             // before truncation.
             calc = calc < 0 ? 0 : calc;
@@ -468,14 +468,14 @@ namespace BattleSystem
                 + " 防御側属性：" + displayTempString);
             Debug.Log("　攻撃側POW：" + attud.POW + " スキル威力：" + skillpower);           
             Debug.Log("　 ⇨補正計算："+ (1 + 0.01 * (attud.level + AttackCorrection)) );
-            Debug.Log("　防御側DEF：" + defud.DEF + " √(DEF)：" + Math.Sqrt((double)(float)defud.DEF));
-            Debug.Log("　 ⇨防御計算：" + 0.02 * Math.Sqrt((double)(float)defud.DEF) );
-            Debug.Log("　防御側城壁：" + defdd.wall + " √(城壁)：" + Math.Sqrt((double)(float)defdd.wall));
-            Debug.Log("　 ⇨城壁計算：" + (1 - 0.02 * Math.Sqrt((double)(float)defdd.wall)) );
+            Debug.Log("　防御側DEF：" + defud.DEF + " √(DEF)：" + Math.Sqrt((float)defud.DEF));
+            Debug.Log("　 ⇨防御計算：" + 0.02 * Math.Sqrt((float)defud.DEF) );
+            Debug.Log("　防御側城壁：" + defdd.wall + " √(城壁)：" + Math.Sqrt((float)defdd.wall));
+            Debug.Log("　 ⇨城壁計算：" + (1 - 0.02 * Math.Sqrt((float)defdd.wall)) );
             Debug.Log("　戦術障壁：" + defud.battle.CalcO003 + " 戦術累計：" + defud.battle.CalcO003_2);
             Debug.Log("　ダメージ：" + calc);
 
-            return (int)(double)calc;
+            return (int)calc;
         }
         /// <summary>
         /// 対象に付与する治癒量の取得
@@ -504,7 +504,7 @@ namespace BattleSystem
                     }), defud))));
             }
 
-            return (int)(double)calc;
+            return (int)calc;
         }
         /// <summary>
         /// 対象に付与する治癒量の取得
@@ -522,7 +522,7 @@ namespace BattleSystem
                     return a == atr;
                 })))));
 
-            return (int)(double)calc;
+            return (int)calc;
         }
         /// <summary>
         /// 付与する城壁の破壊量の取得
@@ -542,13 +542,13 @@ namespace BattleSystem
                 })))));
             // Walls resist destruction at 1.5% per √wall, compared with 2% in tactic damage. For
             // example, a wall of 400 removes 30%.
-            calc *= (1 - 0.015 * Math.Sqrt((double)(float)defdd.wall));
+            calc *= (1 - 0.015 * Math.Sqrt((float)defdd.wall));
             // Applies the defender's combined tactic-barrier percentage; as a side effect, this
             // call refreshes CalcO003_2 on the defender's units.
-            calc *= (1 - 0.01 * (double)CalcO003004(defdd));
+            calc *= (1 - 0.01 * CalcO003004(defdd));
             calc = calc < 0 ? 0 : calc;
 
-            return (int)(double)calc;
+            return (int)calc;
         }
         /// <summary>
         /// 対象への付与ステイタス変化値の取得

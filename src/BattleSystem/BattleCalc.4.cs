@@ -17,12 +17,12 @@ namespace BattleSystem
         {
             // Difficulty 0 gives (0+1)*2.5 = 2.5 and a square root near 1.58; one medal is granted
             // when this reaches a random roll between the configured minimum and maximum rates.
-            double f01 = (double)(float)(gamedata.difficulty + 1) * 2.5;
-            int medallion = ((double)Math.Sqrt(f01) >= (double)UnityEngine.Random.Range(HDDataSetDef.MINMEDALLIONRATE, HDDataSetDef.MAXMEDALLIONRATE)) ? 1 : 0;
+            double f01 = (float)(gamedata.difficulty + 1) * 2.5;
+            int medallion = (Math.Sqrt(f01) >= UnityEngine.Random.Range(HDDataSetDef.MINMEDALLIONRATE, HDDataSetDef.MAXMEDALLIONRATE)) ? 1 : 0;
             // Event battles add two more draws, except for the yx01 to yx23 missions.
             int medallion01 = (gamedata.eventBattle && !SetFreeBattle()) ? 2 : 0;
             medallion += medallion01;
-            double f02 = (double)(float)(gamedata.difficulty + gamedata.difficulty2);
+            double f02 = (float)(gamedata.difficulty + gamedata.difficulty2);
             // The rare draw count combines the R003 skill value in hundredths with the square root
             // of the summed difficulties, truncated; for example R003 = 250 and difficulty total 5
             // give 2 + 2 = 4 draws.
@@ -319,7 +319,7 @@ namespace BattleSystem
             // The second argument assigns the new gap into differenceOld before the call runs, so
             // TagDifference receives the previous value first and the current value second; -1
             // means no extra modifier applies.
-            tags.AddRange(TagDifference(differenceOld, differenceOld = (double)GameDatas.Instance.userData.Divisions.GetDifference(battleDivision[0], battleDivision[1]), -1));//-1 適用なし
+            tags.AddRange(TagDifference(differenceOld, differenceOld = GameDatas.Instance.userData.Divisions.GetDifference(battleDivision[0], battleDivision[1]), -1));//-1 適用なし
         }
 
         /// <summary>
@@ -759,8 +759,8 @@ namespace BattleSystem
                 }
             }
             var H = battleDivision[0].GetDivsWisHPTotalHPMax();
-            ret.hp.Add((int)(float)H[1]);
-            ret.hp.Add((int)(float)H[2]);
+            ret.hp.Add((int)H[1]);
+            ret.hp.Add((int)H[2]);
             // veteran is the enemy HP lost and damage is the player's HP lost.
             ret.veteran = battleDivision[1].HPMAXALL - battleDivision[1].HPALL;
             ret.damage = battleDivision[0].HPMAXALL - battleDivision[0].HPALL;

@@ -819,7 +819,7 @@ namespace BattleSystem
                 { // 毒 H16
                     // Only a speed advantage counts; a slower attacker contributes 0 rather than a
                     // penalty.
-                    double spd = (double)(float)(unitFrom.SPD - unitTo.SPD < 0 ? 0 : unitFrom.SPD - unitTo.SPD);
+                    double spd = (float)(unitFrom.SPD - unitTo.SPD < 0 ? 0 : unitFrom.SPD - unitTo.SPD);
                     float div = GetAilmentDivine(unitFrom.divine, unitTo.divine);
                     // Resistance penalty: 10 per active "異常耐性", 15 per "超" tribe tag, and 10 per
                     // active "絶対治療" on the division.

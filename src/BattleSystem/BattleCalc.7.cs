@@ -283,20 +283,20 @@ namespace BattleSystem
 						// Corps attack halves damage for every target, including the first, unless
 						// it is a full-area attack with no area immunity. Area immunity halves it
 						// again, so 200 becomes 50.
-						dmgD = (double)dmgD / 2;
+						dmgD = dmgD / 2;
 						if (divTo.GetActiveSkills("範囲無効") > 0) {
-							dmgD = (double)dmgD / 2;// 範囲無効もある場合は更に半分減
+							dmgD = dmgD / 2;// 範囲無効もある場合は更に半分減
 						}
 					} else {
 						if (i > 0) {// 全域攻撃
-							dmgD = (double)dmgD / 2;// 全域攻撃が発動したらダメージ半減
+							dmgD = dmgD / 2;// 全域攻撃が発動したらダメージ半減
 						}
 					}
 				} else {
 					// A plain multi-target attack keeps full damage only on the first target.
 					// Later targets take half.
 					if (i > 0) {// 範囲攻撃
-						dmgD = (double)dmgD / 2;// 範囲攻撃はダメージ半減
+						dmgD = dmgD / 2;// 範囲攻撃はダメージ半減
 					}
 				}								
 
@@ -307,7 +307,7 @@ namespace BattleSystem
 				// Self-destruct fires only when barrier plus HP minus this hit drops to zero or
 				// below; the sum is cast to int before subtracting, so a barrier of 3 and HP of 5
 				// against 8.4 damage gives -0.4 and triggers.
-				if (unitTo[i].battle.CalcI013 > 0 && ((int)(divTo.barrier + unitTo[i].HP) - dmgD) <= 0) {	// (攻13)自決
+				if (unitTo[i].battle.CalcI013 > 0 && ((divTo.barrier + unitTo[i].HP) - dmgD) <= 0) {	// (攻13)自決
 					Debug.Log("自爆スキルダメージ計算（防御側死亡時）");
 					// Each defender's blast damage is stored by board location, not loop index. It
 					// is summed into the attacker's damage later, so several self-destructing
@@ -332,7 +332,7 @@ namespace BattleSystem
 					// This uses the counter damage dmgC before the lifesteal subtraction further
 					// down. The attacker's own self-destruct check therefore ignores any healing
 					// taken from dmgA.
-					if (unitFrom.battle.CalcI013 > 0 && ((int)(divFrom.barrier + unitFrom.HP) - dmgC) <= 0) {	// (攻13)自決
+					if (unitFrom.battle.CalcI013 > 0 && ((divFrom.barrier + unitFrom.HP) - dmgC) <= 0) {	// (攻13)自決
 						Debug.Log("自爆スキルダメージ計算（攻撃側死亡時）");
 						double tottenC = unitFrom.BTL_DestructDamage(unitTo[i], true);
 						if ((unitTo[i].skills.skills.GetSkillNameActiveCount("遠隔攻撃") > 0 && divFrom.GetActiveSkills("遠隔無効") == 0) 

@@ -630,7 +630,7 @@ namespace BattleSystem
 				// and 20 it is (100*100 - 5600)/100 = 44, not 50. Adding a third unit at 50 gives
 				// (1000000 - 280000)/10000 = 72. A unit at 100 or more sets down to 0, so the
 				// result stays 100 after that. With no contributing unit it is 0.
-				double base3targetRate = base3DEFDuplicateRate == 0 ? 0f : (((double)(float)base3DEFDuplicateRate * 100) - base3DEFDown) / (double)base3DEFDuplicateRate;
+				double base3targetRate = base3DEFDuplicateRate == 0 ? 0f : (((double)base3DEFDuplicateRate * 100) - base3DEFDown) / base3DEFDuplicateRate;
                 for (int j = 0; j < battleDivision[i].divs.Length; j++)
                 {
                     if (!battleDivision[i].CheckUnit(j)) continue;
@@ -656,7 +656,7 @@ namespace BattleSystem
 						base3DEFDuplicateRate = (ulong)(base3DEFDuplicateRate == 0 ? 1 : base3DEFDuplicateRate * 100);
 					}
 				}
-				double base3targetRate = base3DEFDuplicateRate == 0 ? 0f : (((double)(float)base3DEFDuplicateRate * 100) - base3DEFDown) / (double)base3DEFDuplicateRate;
+				double base3targetRate = base3DEFDuplicateRate == 0 ? 0f : (((double)base3DEFDuplicateRate * 100) - base3DEFDown) / base3DEFDuplicateRate;
 				for (int j = 0; j < battleDivision[i].divs.Length; j++)
 				{
 					if (!battleDivision[i].CheckUnit(j)) continue;

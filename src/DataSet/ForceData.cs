@@ -454,7 +454,7 @@ namespace DataSet
 			// labExp / 10 is integer division done before the float conversion, so labExp 250 and
 			// 259 both give 25. The (int) cast truncates the Sqrt result, and the +1 keeps the
 			// lowest level at 1 or above.
-			return (int)Mathf.Sqrt((float)(labExp / 10)) + 1;
+			return (int)Mathf.Sqrt(labExp / 10) + 1;
 		}
 
 		/// <summary>
