@@ -653,10 +653,6 @@ Debug.Log("*** タグセット ***");
 
         List<string> bevt = new List<string>();
 
-        // This value is not used; the filter below recomputes the type as 1 for a win and 2 for a
-        // loss.
-        int win0loss1 = result ? 1 : 2;
-
         v2.AddRange(v.FindAll(w => w.id == n && w.type == (result ? 1 : 2)));
 
         Debug.Log("BV.scriptEvent=" + BV.scriptEvent);
