@@ -612,27 +612,27 @@ Debug.Log("*** タグセット ***");
 	{
         Debug.Log("戦闘前会話");
 
-        List<ScriptEventData> v = new List<ScriptEventData>();
-        List<ScriptEventData> v2 = new List<ScriptEventData>();
+        List<ScriptEventData> events = new List<ScriptEventData>();
+        List<ScriptEventData> matching = new List<ScriptEventData>();
 
         List<string> bevt = new List<string>();
 
-        v = BinaryLoad.ReadDataSet<ScriptEventData>("ScriptEventDataSet");
+        events = BinaryLoad.ReadDataSet<ScriptEventData>("ScriptEventDataSet");
 
-        v2.AddRange(v.FindAll(w => w.id == n && w.type == 0));
+        matching.AddRange(events.FindAll(w => w.id == n && w.type == 0));
 
         // Skipped when no pre-battle script exists, when scriptEvent is 2, or when scriptEvent is
         // 1 and this script was already seen.
-        if(v2.Count == 0
+        if(matching.Count == 0
             || BV.scriptEvent == 2 
-            || (BV.scriptEvent == 1 && gamedata.scriptEvents[v2[0].id]))
+            || (BV.scriptEvent == 1 && gamedata.scriptEvents[matching[0].id]))
         {
             return bevt;
         }
 
-        for(int i = 0; i < v2.Count; i++)
+        for(int i = 0; i < matching.Count; i++)
         {
-            bevt.AddRange(TagScriptEvent(v2[i].side, v2[i].name, v2[i].image, v2[i].voice, v2[i].text, (i == v2.Count - 1) ? true : false));
+            bevt.AddRange(TagScriptEvent(matching[i].side, matching[i].name, matching[i].image, matching[i].voice, matching[i].text, (i == matching.Count - 1) ? true : false));
 
             // Both branches add the same tag, so waitType has no effect here.
             if(BV.waitType) bevt.Add("waitunlock pause");
@@ -648,31 +648,31 @@ Debug.Log("*** タグセット ***");
     {
         Debug.Log("戦闘後会話");
 
-        List<ScriptEventData> v = BinaryLoad.ReadDataSet<ScriptEventData>("ScriptEventDataSet");
-        List<ScriptEventData> v2 = new List<ScriptEventData>();
+        List<ScriptEventData> events = BinaryLoad.ReadDataSet<ScriptEventData>("ScriptEventDataSet");
+        List<ScriptEventData> matching = new List<ScriptEventData>();
 
         List<string> bevt = new List<string>();
 
-        v2.AddRange(v.FindAll(w => w.id == n && w.type == (result ? 1 : 2)));
+        matching.AddRange(events.FindAll(w => w.id == n && w.type == (result ? 1 : 2)));
 
         Debug.Log("BV.scriptEvent=" + BV.scriptEvent);
         Debug.Log("result=" + result);
-        if(v2.Count > 0) {
-            Debug.Log("gamedata.scriptEvents[" + v2[0].id + "]=" + gamedata.scriptEvents[v2[0].id]);
+        if(matching.Count > 0) {
+            Debug.Log("gamedata.scriptEvents[" + matching[0].id + "]=" + gamedata.scriptEvents[matching[0].id]);
         }
 
         // Skipped when scriptEvent is 2, when scriptEvent is 1 and this script was already seen,
         // or after a loss whose script was already seen.
-        if(v2.Count == 0 
+        if(matching.Count == 0 
             || BV.scriptEvent == 2
-            || (BV.scriptEvent == 1 && gamedata.scriptEvents[v2[0].id])
-            || (!result && gamedata.scriptEvents[v2[0].id])) {
+            || (BV.scriptEvent == 1 && gamedata.scriptEvents[matching[0].id])
+            || (!result && gamedata.scriptEvents[matching[0].id])) {
             return bevt;
         }
 
-        for(int i = 0; i < v2.Count; i++)
+        for(int i = 0; i < matching.Count; i++)
         {
-            bevt.AddRange(TagScriptEvent(v2[i].side, v2[i].name, v2[i].image, v2[i].voice, v2[i].text, (i == v2.Count - 1) ? true : false));
+            bevt.AddRange(TagScriptEvent(matching[i].side, matching[i].name, matching[i].image, matching[i].voice, matching[i].text, (i == matching.Count - 1) ? true : false));
 
             if(BV.waitType) bevt.Add("waitunlock pause");
             else            bevt.Add("waitunlock pause");
@@ -681,7 +681,7 @@ Debug.Log("*** タグセット ***");
         }
 
         // The script is marked seen by the id of its first entry.
-        gamedata.scriptEvents[v2[0].id] = true;
+        gamedata.scriptEvents[matching[0].id] = true;
 
         return bevt;
     }
