@@ -680,24 +680,24 @@ namespace BattleSystem
             // Returns a multiplier for the forced-ailment roll: 1 by default, 0.5 for the same
             // divine pair, 2 for the opposed pair. The pairs are 0/1, 2/3 and 4/5.
             float ret = 1.0F;
-            foreach (int m1 in from)
+            foreach (int fromDivine in from)
             {
-                if (m1 == HDDataSetDef.NONDIVINE)
+                if (fromDivine == HDDataSetDef.NONDIVINE)
                 {
                     continue;
                 }
-                switch (m1)
+                switch (fromDivine)
                 {
                     case 0:
                         // Every matching pair overwrites ret, so the last match in from and to
                         // order wins; mixed matches do not combine.
-                        foreach (int m2 in to)
+                        foreach (int toDivine in to)
                         {
-                            if (m2 == 0)
+                            if (toDivine == 0)
                             {
                                 ret = 0.5f;
                             }
-                            if (m2 == 1)
+                            if (toDivine == 1)
                             {
                                 ret = 2.0f;
                             }
@@ -705,13 +705,13 @@ namespace BattleSystem
                         break;
 
                     case 1:
-                        foreach (int m2 in to)
+                        foreach (int toDivine in to)
                         {
-                            if (m2 == 1)
+                            if (toDivine == 1)
                             {
                                 ret = 0.5f;
                             }
-                            if (m2 == 0)
+                            if (toDivine == 0)
                             {
                                 ret = 2.0f;
                             }
@@ -719,13 +719,13 @@ namespace BattleSystem
                         break;
 
                     case 2:
-                        foreach (int m2 in to)
+                        foreach (int toDivine in to)
                         {
-                            if (m2 == 2)
+                            if (toDivine == 2)
                             {
                                 ret = 0.5f;
                             }
-                            if (m2 == 3)
+                            if (toDivine == 3)
                             {
                                 ret = 2.0f;
                             }
@@ -733,13 +733,13 @@ namespace BattleSystem
                         break;
 
                     case 3:
-                        foreach (int m2 in to)
+                        foreach (int toDivine in to)
                         {
-                            if (m2 == 3)
+                            if (toDivine == 3)
                             {
                                 ret = 0.5f;
                             }
-                            if (m2 == 2)
+                            if (toDivine == 2)
                             {
                                 ret = 2.0f;
                             }
@@ -747,13 +747,13 @@ namespace BattleSystem
                         break;
 
                     case 4:
-                        foreach (int m2 in to)
+                        foreach (int toDivine in to)
                         {
-                            if (m2 == 4)
+                            if (toDivine == 4)
                             {
                                 ret = 0.5f;
                             }
-                            if (m2 == 5)
+                            if (toDivine == 5)
                             {
                                 ret = 2.0f;
                             }
@@ -761,13 +761,13 @@ namespace BattleSystem
                         break;
 
                     case 5:
-                        foreach (int m2 in to)
+                        foreach (int toDivine in to)
                         {
-                            if (m2 == 5)
+                            if (toDivine == 5)
                             {
                                 ret = 0.5f;
                             }
-                            if (m2 == 4)
+                            if (toDivine == 4)
                             {
                                 ret = 2.0f;
                             }
