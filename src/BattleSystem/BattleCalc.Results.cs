@@ -20,8 +20,7 @@ namespace BattleSystem
             double f01 = (float)(gamedata.difficulty + 1) * 2.5;
             int medallion = (Math.Sqrt(f01) >= UnityEngine.Random.Range(HDDataSetDef.MINMEDALLIONRATE, HDDataSetDef.MAXMEDALLIONRATE)) ? 1 : 0;
             // Event battles add two more draws, except for the yx01 to yx23 missions.
-            int medallion01 = (gamedata.eventBattle && !SetFreeBattle()) ? 2 : 0;
-            medallion += medallion01;
+            medallion += (gamedata.eventBattle && !SetFreeBattle()) ? 2 : 0;
             double f02 = (float)(gamedata.difficulty + gamedata.difficulty2);
             // The rare draw count combines the R003 skill value in hundredths with the square root
             // of the summed difficulties, truncated; for example R003 = 250 and difficulty total 5
