@@ -389,7 +389,7 @@ namespace BattleSystem
 																			PassiveData.Find(a => a.id == battleDivision[i].battle.trick.assist[j].trick[0].id).name,
 																			GetT039(battleDivision[i].battle.trick.assist[j].BTL_CalcTrickSkillT039())));
 						}
-						else if (battleDivision[i].battle.trick.assist[j].trick[0].id == "T038")
+						else if (battleDivision[i].battle.trick.assist[j].trick[0].id == HDDataSetDef.STRT038)
 						{
 							divis[i].skills.Add(new DiviSionInfoCode.Skills((int)HDDataSetDef.ENUMPASSIVETYPE.戦場発動型, battleDivision[i].battle.trick.assist[j].trick[0].id,
 																			PassiveData.Find(a => a.id == battleDivision[i].battle.trick.assist[j].trick[0].id).name,
