@@ -680,24 +680,24 @@ namespace BattleSystem
             // Returns a multiplier for the forced-ailment roll: 1 by default, 0.5 for the same
             // divine pair, 2 for the opposed pair. The pairs are 0/1, 2/3 and 4/5.
             float ret = 1.0F;
-            foreach (int m1 in from)
+            foreach (int fromDivine in from)
             {
-                if (m1 == HDDataSetDef.NONDIVINE)
+                if (fromDivine == HDDataSetDef.NONDIVINE)
                 {
                     continue;
                 }
-                switch (m1)
+                switch (fromDivine)
                 {
                     case 0:
                         // Every matching pair overwrites ret, so the last match in from and to
                         // order wins; mixed matches do not combine.
-                        foreach (int m2 in to)
+                        foreach (int toDivine in to)
                         {
-                            if (m2 == 0)
+                            if (toDivine == 0)
                             {
                                 ret = 0.5f;
                             }
-                            if (m2 == 1)
+                            if (toDivine == 1)
                             {
                                 ret = 2.0f;
                             }
@@ -705,13 +705,13 @@ namespace BattleSystem
                         break;
 
                     case 1:
-                        foreach (int m2 in to)
+                        foreach (int toDivine in to)
                         {
-                            if (m2 == 1)
+                            if (toDivine == 1)
                             {
                                 ret = 0.5f;
                             }
-                            if (m2 == 0)
+                            if (toDivine == 0)
                             {
                                 ret = 2.0f;
                             }
@@ -719,13 +719,13 @@ namespace BattleSystem
                         break;
 
                     case 2:
-                        foreach (int m2 in to)
+                        foreach (int toDivine in to)
                         {
-                            if (m2 == 2)
+                            if (toDivine == 2)
                             {
                                 ret = 0.5f;
                             }
-                            if (m2 == 3)
+                            if (toDivine == 3)
                             {
                                 ret = 2.0f;
                             }
@@ -733,13 +733,13 @@ namespace BattleSystem
                         break;
 
                     case 3:
-                        foreach (int m2 in to)
+                        foreach (int toDivine in to)
                         {
-                            if (m2 == 3)
+                            if (toDivine == 3)
                             {
                                 ret = 0.5f;
                             }
-                            if (m2 == 2)
+                            if (toDivine == 2)
                             {
                                 ret = 2.0f;
                             }
@@ -747,13 +747,13 @@ namespace BattleSystem
                         break;
 
                     case 4:
-                        foreach (int m2 in to)
+                        foreach (int toDivine in to)
                         {
-                            if (m2 == 4)
+                            if (toDivine == 4)
                             {
                                 ret = 0.5f;
                             }
-                            if (m2 == 5)
+                            if (toDivine == 5)
                             {
                                 ret = 2.0f;
                             }
@@ -761,13 +761,13 @@ namespace BattleSystem
                         break;
 
                     case 5:
-                        foreach (int m2 in to)
+                        foreach (int toDivine in to)
                         {
-                            if (m2 == 5)
+                            if (toDivine == 5)
                             {
                                 ret = 0.5f;
                             }
-                            if (m2 == 4)
+                            if (toDivine == 4)
                             {
                                 ret = 2.0f;
                             }
@@ -819,7 +819,7 @@ namespace BattleSystem
                 { // 毒 H16
                     // Only a speed advantage counts; a slower attacker contributes 0 rather than a
                     // penalty.
-                    Double spd = (Double)(float)(unitFrom.SPD - unitTo.SPD < 0 ? 0 : unitFrom.SPD - unitTo.SPD);
+                    double spd = (float)(unitFrom.SPD - unitTo.SPD < 0 ? 0 : unitFrom.SPD - unitTo.SPD);
                     float div = GetAilmentDivine(unitFrom.divine, unitTo.divine);
                     // Resistance penalty: 10 per active "異常耐性", 15 per "超" tribe tag, and 10 per
                     // active "絶対治療" on the division.
@@ -833,7 +833,7 @@ namespace BattleSystem
                     // Example: CalcH016 40, speed gap 25 (sqrt gives 5), col 10, lvupex 5 gives
                     // (40 + 5 - 10 - 5) * 1 = 30. Against a roll of 0..99 that is about a 30%
                     // chance; a 0.5 divine factor makes it 15.
-                    int final = (int)((fromHarr + spd.Sqrt - col - lvupex) * div);
+                    int final = (int)((fromHarr + Math.Sqrt(spd) - col - lvupex) * div);
                     int rnd = UnityEngine.Random.Range(0, 100);
 
                     // A final of 0 or less never lands, and a final of 100 or more always lands.
