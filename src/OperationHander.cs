@@ -287,7 +287,7 @@ public class OperationHander : ComponentsBase
 				selectList = ev.buttonIndex;
 				// Checking a toggle binds its skill to the viewed unit; unchecking sets selectUnit
 				// to -1, which clears the tactic in SetupData.
-				if(Array.Find(_Item, g => g.GetComponent<coreToggleExpander>().buttonIndex == ev.buttonIndex).GetComponent<Toggle>().isOn){
+				if(ev.selectTarget.GetComponent<Toggle>().isOn){
 					selectUnit = selectUnitView;
 				}else{
 					selectUnit = -1;
