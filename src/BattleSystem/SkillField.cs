@@ -54,8 +54,10 @@ namespace BattleSystem
         {
             Debug.Log($"現在の効果数(勢力："+d+") = "+ icon[d].skillIcon.Count +" アイコン名："+ sprite.name + " 内容："+ value);
 
+			int index = icon[d].skillIcon.FindIndex(a => a.GetComponent<Image>().sprite == sprite);
+
 			//12個あったら
-			if (icon[d].skillIcon.Count == 12 && icon[d].skillIcon.FindIndex(a => a.GetComponent<Image>().sprite == sprite) == -1)
+			if (icon[d].skillIcon.Count == 12 && index == -1)
 			{
        			Debug.Log("###古い効果表示を消去###");
 				Delete(d, icon[d].skillIcon, 0);
@@ -67,8 +69,7 @@ namespace BattleSystem
 			// Slot X for the new icon, e.g. the third enemy icon sits at 390 + 2 * -32 = 326.
 			px = px + icon[d].skillIcon.Count * sx;
 
-			int index;
-			if ((index = icon[d].skillIcon.FindIndex(a => a.GetComponent<Image>().sprite == sprite)) != -1)
+			if (index != -1)
 			{
 				icon[d].skillIcon[index].GetComponent<FieldIconControl>().text.text = value;
 				return false;
