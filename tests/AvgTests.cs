@@ -538,6 +538,33 @@ RETURN
 		Assert.Equal("chars/hero_a", again.cuts[0].mainimage[0].image);
 	}
 
+	/// <summary>Light lines that give only an intensity keep the rest as it was; a spot light's range
+	/// and angle are its own; a cut's waits written back by the encoder read again.</summary>
+	[Fact]
+	public void TxtLightsAndWaitsReadAsWritten()
+	{
+		NewGame();
+		avgViewControlRoot r = new AvgTxtDecoder().getDecodeExec(Write("t03.txt", @"Cut new a
+	DirectLight 0.5
+	PointLight 0.75
+	SpotLightLeft 0.25
+	SpotLightRight 1 * * 12 * 30
+	PreWait 1.5
+	Text x
+Cutend
+"));
+		avgViewLightData lights = r.cuts[0].lights;
+		Assert.Equal(new[] { 0.5f, 0.75f, 0.25f, 1f }, new[] { lights.direct.intensity, lights.point.intensity, lights.spotL.intensity, lights.spotR.intensity });
+		Assert.Equal((12f, 30f), (lights.spotR.range, lights.spotR.angle));
+		Assert.NotEqual(12f, lights.point.range);
+
+		string bin = Path.Combine(Env.Persistent, "t03.bin");
+		BinaryLoad.SaveToBinaryFile(r, bin);
+		string back = Path.Combine(Env.Persistent, "t03_back.txt");
+		new AvgTxtDecoder().setEcodeExec(bin, back, true, true, true);
+		Assert.Equal(1.5f, new AvgTxtDecoder().getDecodeExec(back).cuts[0].preWait);
+	}
+
 	/// <summary>
 	/// Fills the serialized component fields of a screen as its prefab does: each at its
 	/// [SetComponent] path (arrays with the attribute's count, others with n), else under the field's

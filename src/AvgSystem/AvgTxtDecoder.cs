@@ -576,7 +576,7 @@ namespace AvgSystem
 					} else {
 						dataload.lights.direct.enable = true;
 						dataload.lights.direct.intensity = float.Parse (tinobj [1]);
-						if (tinobj [2] != "null" && tinobj [2] != "*") {
+						if (checkSplitText (tinobj [2])) {
 							float[] vec = getXparse (tinobj [2]);
 							dataload.lights.direct.color = new ColorSerializer (vec [0], vec [1], vec [2], 1f);
 						}
@@ -589,15 +589,15 @@ namespace AvgSystem
 						dataload.lights.point.enable = true;
 						dataload.lights.point.intensity = float.Parse (tinobj [1]);
 						float[] vec;
-						if (tinobj [2] != "null" && tinobj [2] != "*") {
+						if (checkSplitText (tinobj [2])) {
 							vec = getXparse (tinobj [2]);
 							dataload.lights.point.position = new Vector3Serializer (vec [0], vec [1], vec [2]);
 						}
-						if (!string.IsNullOrEmpty (tinobj [3]) && tinobj [3] != "null" && tinobj [3] != "*") {
+						if (checkSplitText (tinobj [3])) {
 							vec = getXparse (tinobj [3]);
 							dataload.lights.point.color = new ColorSerializer (vec [0], vec [1], vec [2], 1f);
 						}
-						if (!string.IsNullOrEmpty (tinobj [4]) && tinobj [4] != "null" && tinobj [4] != "*") {
+						if (checkSplitText (tinobj [4])) {
 							dataload.lights.point.range = float.Parse (tinobj [4]);
 						}
 					}
@@ -609,22 +609,22 @@ namespace AvgSystem
 						dataload.lights.spotL.enable = true;
 						dataload.lights.spotL.intensity = float.Parse (tinobj [1]);
 						float[] vec;
-						if (tinobj [2] != "null" && tinobj [2] != "*") {
+						if (checkSplitText (tinobj [2])) {
 							vec = getXparse (tinobj [2]);
 							dataload.lights.spotL.position = new Vector3Serializer (vec [0], vec [1], vec [2]);
 						}
-						if (tinobj [3] != "null" && tinobj [3] != "*") {
+						if (checkSplitText (tinobj [3])) {
 							vec = getXparse (tinobj [3]);
 							dataload.lights.spotL.color = new ColorSerializer (vec [0], vec [1], vec [2], 1f);
 						}
-						if (tinobj [4] != "null" && tinobj [4] != "*") {
+						if (checkSplitText (tinobj [4])) {
 							dataload.lights.spotL.range = float.Parse (tinobj [4]);
 						}
-						if (tinobj [5] != "null" && tinobj [5] != "*") {
+						if (checkSplitText (tinobj [5])) {
 							vec = getXparse (tinobj [5]);
 							dataload.lights.spotL.rotation = new Vector3Serializer (vec [0], vec [1], vec [2]);
 						}
-						if (tinobj [6] != "null" && tinobj [6] != "*") {
+						if (checkSplitText (tinobj [6])) {
 							dataload.lights.spotL.angle = float.Parse (tinobj [6]);
 						}
 					}
@@ -636,22 +636,22 @@ namespace AvgSystem
 						dataload.lights.spotR.enable = true;
 						dataload.lights.spotR.intensity = float.Parse (tinobj [1]);
 						float[] vec;
-						if (tinobj [2] != "null" && tinobj [2] != "*") {
+						if (checkSplitText (tinobj [2])) {
 							vec = getXparse (tinobj [2]);
 							dataload.lights.spotR.position = new Vector3Serializer (vec [0], vec [1], vec [2]);
 						}
-						if (tinobj [3] != "null" && tinobj [3] != "*") {
+						if (checkSplitText (tinobj [3])) {
 							vec = getXparse (tinobj [3]);
 							dataload.lights.spotR.color = new ColorSerializer (vec [0], vec [1], vec [2], 1f);
 						}
-						if (tinobj [4] != "null" && tinobj [4] != "*") {
+						if (checkSplitText (tinobj [4])) {
 							dataload.lights.spotR.range = float.Parse (tinobj [4]);
 						}
-						if (tinobj [5] != "null" && tinobj [5] != "*") {
+						if (checkSplitText (tinobj [5])) {
 							vec = getXparse (tinobj [5]);
 							dataload.lights.spotR.rotation = new Vector3Serializer (vec [0], vec [1], vec [2]);
 						}
-						if (tinobj [6] != "null" && tinobj [6] != "*") {
+						if (checkSplitText (tinobj [6])) {
 							dataload.lights.spotR.angle = float.Parse (tinobj [6]);
 						}
 					}
@@ -1030,9 +1030,9 @@ namespace AvgSystem
 					if (string.IsNullOrEmpty (cut.jumplabel) != true)
 						_data.Add (string.Format ("\tJumpLabel {0}",cut.jumplabel));
 					if (cut.preWait != 0f)
-						_data.Add (string.Format ("\tPreWait {0}f", cut.preWait));
+						_data.Add (string.Format ("\tPreWait {0}", cut.preWait));
 					if (cut.postWait != 0f)
-						_data.Add (string.Format ("\tPostWait {0}f", cut.postWait));
+						_data.Add (string.Format ("\tPostWait {0}", cut.postWait));
 				}
 
 				if (etco) {
