@@ -103,6 +103,22 @@ public class BattleTests
 		Assert.True(ud.Divisions.enemy[0].CheckAllDeath());
 	}
 
+	/// <summary>Units come in with the encounter entry (a move of SetMove(1)) when the battle opens
+	/// with an encounter, and with the normal one (SetMove(0.25)) otherwise.</summary>
+	[Fact]
+	public void UnitsEnterAsTheBattleOpens()
+	{
+		foreach (bool encounter in new[] { false, true })
+		{
+			NewBattle(encounter ? 1 : 0);
+			UnitControl first = Scene.Get<List<GameObject>>(BattleScene.view, "m_sprite")[0].GetComponent<UnitControl>();
+			BattleScene.RunUntil(() => first.isMove);
+			int frames = 0;
+			for (; first.isMove; frames++) Host.Frame();
+			Assert.InRange(frames / 60f, BattleScene.view.SetMove(encounter ? 0.9f : 0.2f), BattleScene.view.SetMove(encounter ? 1.1f : 0.3f));
+		}
+	}
+
 	/// <summary>A retreat after a round is a loss: each unit gains the battle's exp, no valor and no
 	/// won battle; a skipped win counts one won battle for each unit.</summary>
 	[Fact]
@@ -213,7 +229,8 @@ public class BattleTests
 	/// <summary>TA01 (TCS090: 自軍全体, power 10) set on the player's division as the tactics command
 	/// leaves it, with the force to pay for it, fires after the charge: its attack tag first, every
 	/// unit's POW up to 10%, the cost paid and the one-shot tactic taken off. Wall building (TCS071)
-	/// fired then adds its recovery to the wall.</summary>
+	/// fired then adds its recovery to the wall; the field tag carries a division's special-attack
+	/// bonuses.</summary>
 	[Fact]
 	public void ATacticFiresAfterTheCharge()
 	{
@@ -242,6 +259,14 @@ public class BattleTests
 		p.unit[0].skills.AddSkillsId("TCS071", 0, p.unit[0].location, p.dominions);
 		p.unit[0].skills.skills.BattleRoundChargedSkillExecCalc(p, bc.battleDivision[1]);
 		Assert.Equal(500 + bc.GetTacticsRecovery(p.unit[0], p, null, 0), p.wall);
+
+		// A field tag's special-attack slots (CalcK) of several digits read back slot by slot.
+		List<int> sp = HDDataSetDef.SetInitialize<int>(21, 100);
+		sp[1] = 150;
+		sp[2] = 0;
+		var field = new FieldCode();
+		field.Decode(bc.TagField(0, 100, 100, 100, 100, 100, 100, false, sp, null, -1)[0].Split(' '));
+		Assert.Equal(sp, field.sp);
 	}
 
 	/// <summary>Skill totals are summed afresh each time their skills run again: over two round

@@ -781,11 +781,11 @@ namespace BattleSystem
                 }
                 if (_reg.encount)
                 {
-                    this.m_sprite[i].GetComponent<UnitControl>().UnitEntryNormal(i);
+                    this.m_sprite[i].GetComponent<UnitControl>().UnitEntryEncount(i);
                 }
                 else
                 {
-                    this.m_sprite[i].GetComponent<UnitControl>().UnitEntryEncount(i);
+                    this.m_sprite[i].GetComponent<UnitControl>().UnitEntryNormal(i);
                 }
             }
             yield return new WaitForSeconds(this.SetWait(_reg.encount ? 0.5f : 1f, false));

@@ -101,10 +101,9 @@ namespace BattleSystem {
 			if(fool!=100) _options.Add(string.Format("fool={0}",fool));
 			if(cure!=100) _options.Add(string.Format("cure={0}",cure));
 			// sp is written only if some slot is not 100. A slot of 100 is written as "A" and any
-			// other slot as its decimal digits, one slot after another. Decode reads one character
-			// per slot, so only single-digit values come back intact: [100,5,100] encodes as
-			// "A5A".
-			if(sp.FindIndex(a=>a!=100)!=-1) _options.Add(string.Format("sp={0}",string.Join("",sp.ConvertAll(a=>a==100?"A":a.ToString()).ToArray())));
+			// other slot as its decimal digits, slots divided by "/": [100,50,100] encodes as
+			// "A/50/A".
+			if(sp.FindIndex(a=>a!=100)!=-1) _options.Add(string.Format("sp={0}",string.Join("/",sp.ConvertAll(a=>a==100?"A":a.ToString()).ToArray())));
 			if(cutin) _options.Add("cutin");
 			// Reads effect[1], so the log is written only when the effect list holds two or more entries.
 			if(effect!=null && effect.Count > 1) Debug.Log(" [effect]   画面効果0:"+ effect[0] + "画面効果1:"+ effect[1]);
@@ -137,13 +136,13 @@ namespace BattleSystem {
 				} else if(_elm[0].Contains("cure")) {
 					cure = int.Parse(_elm[1]);
 				} else if(_elm[0].Contains("sp")) {
-					string _text;
-					for(int _i = 0; _i < _elm[1].Length; _i++) {
-						if((_text=_elm[1].Substring(_i,1))=="A") {
+					string[] _text = _elm[1].Split('/');
+					for(int _i = 0; _i < _text.Length; _i++) {
+						if(_text[_i]=="A") {
 							sp[_i] = 100;
 						} else {
 							Debug.Log("_elm[1]=" + _elm[1]);
-							sp[_i] = int.Parse(_elm[1].Substring(_i,1));
+							sp[_i] = int.Parse(_text[_i]);
 						}
 					}
 				} else if(_elm[0].Contains("effect")) {
