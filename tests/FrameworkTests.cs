@@ -424,6 +424,28 @@ public class FrameworkTests
 		Assert.True(help.GetComponent<GraphicRaycaster>().enabled);
 	}
 
+	/// <summary>The option chosen in a toggle group takes no events until another is chosen, on the
+	/// key-driven toggle as on the plain one.</summary>
+	[Fact]
+	public void AChosenToggleInAGroupTakesNoMoreEvents()
+	{
+		Modal();
+		ToggleGroup group = new GameObject("Tab").AddComponent<ToggleGroup>();
+		group.allowSwitchOff = true;
+		coreToggleKeyExpander keyed = Scene.Build<coreToggleKeyExpander>("Key", e =>
+		{
+			Toggle toggle = Scene.Wire<Toggle>(e.gameObject);
+			toggle.group = group;
+			Scene.Set(e, "m_ButtonTarget", toggle);
+		});
+		keyed.isOn = true;
+		Host.Frame();
+		Assert.False(keyed.enabledEvent);
+		keyed.isOn = false;
+		Host.Frame();
+		Assert.True(keyed.enabledEvent);
+	}
+
 	[Fact]
 	public void WaitReleaserFreesOnlyAWaitunlockAndStopEndsTheList()
 	{

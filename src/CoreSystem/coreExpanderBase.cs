@@ -33,6 +33,10 @@ namespace CoreSystem
         protected coreButtonEvent m_OnDeselect = null;
         [SerializeField]
         protected coreButtonEvent m_OnSubmit = null;
+        /// <summary>
+        /// Set when code adds a submit listener, which GetPersistentEventCount does not count.
+        /// </summary>
+        private bool m_codeSubmit;
 
 		[SerializeField]
         protected AudioClip m_OnClickSound;
@@ -95,9 +99,9 @@ namespace CoreSystem
 		public void ResetSelect() { m_OnSelect = new coreButtonEvent(); }
 		public coreButtonEvent GetOnSelect() { return m_OnSelect; }
 
-		public void AddOnSubmit(UnityAction<coreButtonEventData> ev) { m_OnSubmit.AddListener(ev); }
-		public void SetOnSubmit(UnityAction<coreButtonEventData> ev) { m_OnSubmit.RemoveAllListeners(); m_OnSubmit.AddListener(ev); }
-		public void SetOnSubmit(coreButtonEvent ev) { m_OnSubmit = ev; }
+		public void AddOnSubmit(UnityAction<coreButtonEventData> ev) { m_OnSubmit.AddListener(ev); m_codeSubmit = true; }
+		public void SetOnSubmit(UnityAction<coreButtonEventData> ev) { m_OnSubmit.RemoveAllListeners(); m_OnSubmit.AddListener(ev); m_codeSubmit = true; }
+		public void SetOnSubmit(coreButtonEvent ev) { m_OnSubmit = ev; m_codeSubmit = false; }
 		public void RemoveOnSubmit(UnityAction<coreButtonEventData> ev) { m_OnSubmit.RemoveListener(ev); }
 		public coreButtonEvent GetOnSubmit() { return m_OnSubmit; }
 
@@ -208,9 +212,9 @@ namespace CoreSystem
 			// passes.
 			PointerEventData tmp = new PointerEventData(EventSystem.current);
 			tmp.button = PointerEventData.InputButton.Left;
-			// Only listeners set in the inspector count here; with none, submit falls back to the
-			// click path with its checks and sound, and runtime submit listeners do not run.
-			if(this.m_OnSubmit.GetPersistentEventCount() > 0)
+			// With no submit listener, set in the inspector or added by code, submit falls back to
+			// the click path with its checks and sound.
+			if(this.m_OnSubmit.GetPersistentEventCount() > 0 || m_codeSubmit)
 			{
 				m_OnSubmit.Invoke(new coreButtonEventData(gameObject, null, tmp, buttonIndex));
 			}

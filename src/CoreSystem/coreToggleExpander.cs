@@ -50,7 +50,7 @@ namespace CoreSystem
         /// In a group without m_SetUnlock, events are on only while the toggle is off, so the
         /// option already chosen cannot be triggered again.
         /// </summary>
-        private void Update()
+        protected virtual void Update()
         {
             if (!IsToggle)
             {

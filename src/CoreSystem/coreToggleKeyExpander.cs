@@ -49,8 +49,9 @@ namespace CoreSystem
 
 
 
-        private void Update()
+        protected override void Update()
         {
+            base.Update();
             if (isKeyEnable)
             {
                 OnKeyCheck();
