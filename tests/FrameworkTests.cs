@@ -424,8 +424,8 @@ public class FrameworkTests
 		Assert.True(help.GetComponent<GraphicRaycaster>().enabled);
 	}
 
-	/// <summary>The option chosen in a toggle group takes no events until another is chosen, on the
-	/// key-driven toggle as on the plain one.</summary>
+	/// <summary>The option chosen in a toggle group takes no events until it is switched off, on the
+	/// key-driven toggle too (its own Update runs the plain toggle's group guard).</summary>
 	[Fact]
 	public void AChosenToggleInAGroupTakesNoMoreEvents()
 	{
